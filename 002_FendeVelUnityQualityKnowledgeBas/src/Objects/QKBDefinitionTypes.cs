@@ -1,0 +1,22 @@
+namespace FendeVel.Unity.QualityKnowledgeBases.Objects {
+	/// <summary>
+	/// Represents qkb internal definition types.
+	/// </summary>
+	public enum QKBDefinitionTypes {
+
+		/// <summary>
+		/// AllDefinitions is not a real definition kind but a filter value meaning every type.
+		/// </summary>
+		AllDefinitions,
+		Case,
+		Gender,
+		Extraction,
+		Identification,
+		Match,
+		Parse,
+		PatternAnalysis,
+		Standardization,
+        LanguageGuess,
+        LocaleGuess
+	}
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows;
+using Microsoft.Practices.Composite.Events;
+using Microsoft.Practices.Composite.Presentation.Commands;
+using Microsoft.Practices.Unity;
+using FendeVel.Unity.Common.Commands;
+using FendeVel.Unity.Common.Services;
+using FendeVel.Unity.QualityKnowledgeBases.Objects;
+using FendeVel.Unity.QualityKnowledgeBases.PresentationModels;
+using FendeVel.Unity.QualityKnowledgeBases.Services;
+using FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView.AbstractQKBFileListView;
+
+namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView.PhonticsView
+{
+    /// <summary>
+    /// Lists phonetics libraries; the shared base presenter does the list work and this subclass
+    /// supplies only the phonetics-specific text and help page.
+    /// </summary>
+    public class PhonticsPresenter : AbstractQKBFileListPresenter
+    {
+        #region Constructors
+
+        /// <summary>
+        /// All arguments go straight to the base constructor unchanged, so the titles below are set
+        /// only after the base presenter has been built.
+        /// </summary>
+        public PhonticsPresenter(IQKBLocale locale,
+            IQKBLocaleService svcLocale, ICommands commands,
+            IUnityContainer container, IEventAggregator aggregator, 
+            IIconService svcIcons, IQKBIconService svcQKBIcons, IMessageBoxService svcMsg,
+            IQKBFileListView view, QKBFileListPM pm)
+            : base(locale, svcLocale, commands, container, aggregator, svcIcons, svcQKBIcons, svcMsg, view, pm)
+        {
+            Title = Properties.Resources.TitlePhoneticsLibs;
+            // Sets the loading indicator's text, kept apart from the list's own title, which is
+            // set on the line above.
+            indicPresenter.Title = Properties.Resources.LoadingLabelPhoneticsLibs;
+
+            TypeNamePlural = Properties.Resources.PhoneticsLibraryPluralName;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// A fixed literal rather than a resource string, so it stays the same whatever the UI
+        /// language.
+        /// </summary>
+        public override string Type => "Phonetics";
+
+        public override string TypeName => Properties.Resources.QKBFilePhonetixTypeName;
+
+        #endregion
+
+        /// <summary>
+        /// Returns a bare file name for this kind's help page; the shown code adds no path.
+        /// </summary>
+        protected override string GetHelpDoc()
+        {
+            return "DMCust_PhoneticsLib_Nav.html";
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using Microsoft.Practices.Composite.Presentation.Regions;
+using Microsoft.Practices.Composite.Regions;
+
+using System.Windows.Controls;
+
+namespace FendeVel.Unity.CustomizeEditors.Editor.SchemeEditor
+{
+	/// <summary>
+	/// Interaction logic for SchemeEditorView.xaml
+	/// </summary>
+	public partial class SchemeEditorView : UserControl,
+											ISchemeEditorView
+	{
+		#region Ctor
+
+		public SchemeEditorView()
+		{
+			InitializeComponent();
+		}
+
+		#endregion
+
+		#region Public Properties
+
+		/// <summary>
+		/// Exposes the Prism region manager attached to this control so its regions resolve against
+		/// the manager set here.
+		/// </summary>
+		public IRegionManager RegionManager
+		{
+			get { return Microsoft.Practices.Composite.Presentation.Regions.RegionManager.GetRegionManager(this); }
+			set { Microsoft.Practices.Composite.Presentation.Regions.RegionManager.SetRegionManager(this, value); }
+		}
+
+		#endregion
+	}
+}

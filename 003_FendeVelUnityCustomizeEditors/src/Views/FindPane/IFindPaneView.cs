@@ -1,0 +1,10 @@
+namespace FendeVel.Unity.CustomizeEditors.Views.FindPane
+{
+    /// <summary>
+    /// View of the find pane.
+    /// </summary>
+    public interface IFindPaneView
+    {
+        object Model { set; }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Windows.Controls;
+
+namespace FendeVel.Unity.CustomizeEditors.Views.TestResultView
+{
+    /// <summary>
+    /// Marker interface; table test views only need to be disposable.
+    /// </summary>
+    public interface ITreeDataTableTestView : IDisposable
+    {
+    }
+    /// <summary>
+    /// Interaction logic for TreeDataTableMatchcodeLayoutTestView.xaml
+    /// </summary>
+    public partial class TreeDataTableMatchcodeLayoutTestView : UserControl, ITreeDataTableTestView
+    {
+        public TreeDataTableMatchcodeLayoutTestView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The view only holds the model as its data context; the XAML does all display.
+        /// </summary>
+        public object Model { set { DataContext = value; } }
+
+        #region ITestResultView 成员
+
+        public void Dispose()
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+#region Using Directives
+
+
+#endregion
+
+namespace FendeVel.Unity.IntegrationServers.Views.TransportView
+{
+	public interface ITransportView
+	{
+		object Model
+		{
+			get;
+			set;
+		}
+	}
+}

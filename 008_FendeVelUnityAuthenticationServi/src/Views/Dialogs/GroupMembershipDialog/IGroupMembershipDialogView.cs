@@ -1,0 +1,7 @@
+namespace FendeVel.Unity.AuthenticationServiceClientManager.Views.Dialogs.GroupMembershipDialog
+{
+	public interface IGroupMembershipDialogView
+	{
+		object Model { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace FendeVel.Unity.AuthenticationServiceClientManager.Views.Dialogs.MembersTreeListView
+{
+	public interface IMembersGridView
+	{
+		object Model { get; set; }
+	}
+}

@@ -1,0 +1,21 @@
+using System.Windows.Controls;
+
+namespace FendeVel.Unity.AuthenticationServiceClientManager.Views.Dialogs.MembersTreeListView
+{
+    public partial class MembersTreeView : UserControl, IMembersTreeView
+    {
+        public MembersTreeView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Exposes DataContext so the presenter can bind itself as this view's model.
+        /// </summary>
+        public object Model
+        {
+            get { return this.DataContext; }
+            set { this.DataContext = value; }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FendeVel.Unity.AuthenticationServiceClientManager.Views.Dialogs.UserMembershipDialog
+{
+	public interface IUserMembershipDialogView
+	{
+		object Model { get; set; }
+	}
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Windows.Data;
+
+namespace FendeVel.Unity.DatabaseConnection.Converters {
+	/// <summary>
+	/// Multiple bool or type converter
+	/// </summary>
+	public class MultiConditionToBoolConverter : IMultiValueConverter {
+		#region IMultiValueConverter Members
+
+		/// <summary>
+		/// Convert
+		/// </summary>
+		public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
+			// A null array gives false, but fewer than two values, or values that are not bool,
+			// throw at the casts below.
+			if (values == null) {
+				return false;
+			}
+
+			bool ab = (bool)values[0];
+			bool gm = (bool)values[1];
+
+			// Only the first two values count; any further bindings are ignored.
+			if (ab & gm) {
+				return true;
+			}
+
+			return false;
+		}
+
+		public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture) {
+			return null;
+		}
+
+		#endregion
+	}
+}

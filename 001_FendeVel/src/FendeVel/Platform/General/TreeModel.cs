@@ -120,6 +120,46 @@ namespace FendeVel.Platform.General
             Notify("RootNodes");
         }
 
+        /// <summary>
+        /// Remove the root node that holds the item
+        /// </summary>
+        public bool RemoveRoot(T item)
+        {
+            if (!HasRoot)
+                return false;
+            foreach (TNode node in _rootNodes)
+            {
+                if (Equals(node.Tag, item))
+                {
+                    node.Clear();
+                    _rootNodes.Remove(node);
+                    Notify("RootNodes");
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Select the node of the current SelectedItem, loading branches as needed
+        /// </summary>
+        public virtual bool SynchTreeWithSelection()
+        {
+            if (!HasRoot || SelectedItem == null)
+                return false;
+            foreach (TNode node in _rootNodes)
+            {
+                if (Equals(node.Tag, SelectedItem))
+                {
+                    node.IsSelected = true;
+                    return true;
+                }
+                if (node.DeepSelect(SelectedItem))
+                    return true;
+            }
+            return false;
+        }
+
         #region INotifyPropertyChanged Members
         /// <summary>Event if property changes</summary>
         public event PropertyChangedEventHandler PropertyChanged;

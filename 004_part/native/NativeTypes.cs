@@ -1,0 +1,171 @@
+// Native types of part 004 (MFC, ATL, the C++ standard library and the dialogs' own classes), which the
+// decompiled code uses only through pointers: declared opaque, as in the native half they stand for.
+
+internal struct AFX_CMDHANDLERINFO { }
+internal struct AFX_MSGMAP { }
+internal struct CAdvanced { }
+internal struct CArchConfEvt { }
+internal struct CArchConfEvtItem { }
+internal struct CArchJobEvt { }
+internal struct CArchJobEvtItem { }
+internal struct CArchSvcEvt { }
+internal struct CArchSvcEvtItem { }
+internal struct CArchive { }
+internal struct CBuilderAction { }
+internal struct CCompareDBField { }
+internal struct CCompareDBFieldDlg { }
+internal struct CCompareDateDlg { }
+internal struct CCompareDifference { }
+internal struct CCompareDifferenceDlg { }
+internal struct CCompareLength { }
+internal struct CCompareLengthDlg { }
+internal struct CCompareList { }
+internal struct CCompareListDlg { }
+internal struct CComparePartial { }
+internal struct CComparePartialDlg { }
+internal struct CComparePortion { }
+internal struct CComparePortionDlg { }
+internal struct CCompareRange { }
+internal struct CCompareRangeDlg { }
+internal struct CCustMet { }
+internal struct CDC { }
+internal struct CDataExchange { }
+internal struct CDataSourceWiz { }
+internal struct CEmailEvt { }
+internal struct CEmailEvtItem { }
+internal struct CEventDlg { }
+internal struct CEventItem { }
+internal struct CExcelSideHdg { }
+internal struct CExportJobWiz { }
+internal struct CExportSvcWiz { }
+internal struct CExprParser { internal struct parse_info { } }
+internal struct CExtDataWiz { }
+internal struct CFieldDlg { }
+internal struct CFieldSetDlg { }
+internal struct CFieldSetView { }
+internal struct CFieldView { }
+internal struct CFileLogEvt { }
+internal struct CFileLogEvtItem { }
+internal struct CFixedInputWiz { }
+internal struct CGenericEvt { }
+internal struct CGenericEvtItem { }
+internal struct CGroupDlg { }
+internal struct CHotLinkList { }
+internal struct CImpDBDlg { }
+internal struct CImpDataSetDlg { }
+internal struct CImport { }
+internal struct CImportCCBPP { }
+internal struct CInsertField { }
+internal struct CInternalRule { }
+internal struct CItemView { }
+internal struct CKeyPair { }
+internal struct CListCtrl { }
+internal struct CLoginDlg { }
+internal struct CMonViewInfo { }
+internal struct CMyEdit { }
+internal struct CObject { }
+internal struct CObjectsWiz { }
+internal struct CRaiseEventEvt { }
+internal struct CRaiseEventEvtItem { }
+internal struct CReportGroupDlg { }
+internal struct CReportGroupView { }
+internal struct CReposLogEvt { }
+internal struct CReposLogEvtItem { }
+internal struct CReposView { }
+internal struct CResolveDlg { }
+internal struct CRuleBuilderDoc { }
+internal struct CRuleBuilderMain { }
+internal struct CRuleBuilderView { }
+internal struct CRuleDlg { }
+internal struct CRuleFieldLister { }
+internal struct CRuleSetDlg { internal struct rule_info { } }
+internal struct CRuleSetView { }
+internal struct CRuleView { }
+internal struct CRunArchitectEvtItem { }
+internal struct CRunLocalEvt { }
+internal struct CRunLocalProp { internal enum eRunLocalType { } }
+internal struct CRunProfilerEvtItem { }
+internal struct CRunProgEvt { }
+internal struct CRunProgEvtItem { }
+internal struct CRuntimeClass { }
+internal struct CServerDlg { }
+internal struct CSourceDlg { }
+internal struct CSourceView { }
+internal struct CSrcReposWiz { }
+internal struct CTabActions { }
+internal struct CTabExpression { }
+internal struct CTableWriteEvt { }
+internal struct CTableWriteEvtItem { }
+internal struct CTaskView { }
+internal struct CThresholdDlg { }
+internal struct CThresholdView { }
+internal struct CWinApp { }
+internal struct CWnd { }
+internal struct DfbString { }
+internal struct DfbStringLessInsensitive { }
+internal struct DmonAdmin { }
+internal struct DmonView { }
+internal struct HICON__ { }
+internal struct adv_field_info { }
+internal struct ae { }
+internal struct cf { }
+internal struct dimension_details { }
+internal struct dimension_ids { }
+internal struct fo { }
+internal struct ftxt_field_info { }
+internal struct gc { }
+internal struct gl { }
+internal struct hc { }
+internal struct ig { }
+internal struct kb { }
+internal struct kz { }
+internal struct lc { }
+internal struct ld { }
+internal struct override_info { }
+internal struct rule_details { }
+internal struct tagCREATESTRUCTW { }
+internal struct tagMSG { }
+internal struct tagNMHDR { }
+internal struct tagRECT { }
+internal struct threshold_level { }
+internal struct CCmdTarget { }
+internal struct CComboBox { }
+internal struct CDFGrid { }
+internal struct CDialog { }
+internal struct CIconButton { }
+internal struct CIconPushButton { }
+internal struct CImageList { }
+internal struct CPropertyPage { }
+internal struct CPropertySheet { }
+internal struct CRect { }
+internal struct CRichEditCtrl { }
+internal struct CTaskListCtrl { }
+internal struct CTreeCtrl { }
+internal struct CUGCtrl { }
+internal struct HINSTANCE__ { }
+internal struct HWND__ { }
+internal struct StepEngine { }
+internal struct UIView { }
+internal struct _IMAGELIST { }
+internal struct _TREEITEM { }
+internal struct bstr_t { }
+internal struct dg { }
+
+namespace ATL
+{
+    internal struct ae { }
+    internal struct af { }
+}
+
+namespace std
+{
+    internal struct hg { }
+    internal struct hn { }
+    internal struct ho { }
+    internal struct ki { }
+    internal struct kj { }
+    internal struct kk { }
+    internal struct km { }
+    internal struct kn { }
+    internal struct kp { }
+}

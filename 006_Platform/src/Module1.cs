@@ -36,27 +36,27 @@ internal partial class Module1 {
 
     // --- native entry points ---------------------------------------------
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ushort* DfUtf8ToUCGetString(
         DfUtf8ToUC* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void DfUtf8ToUCDestroy(
         DfUtf8ToUC* p0);
 
     /// <summary>
     /// The Create entries take caller-supplied storage as p0 and return the constructed object.
     /// </summary>
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe CCacheConnect* CCacheConnectCreate(
         CCacheConnect* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal extern static unsafe bool CCacheConnectDisconnect(
         CCacheConnect* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ATL.x* CCacheConnectGetStatus(
         CCacheConnect* p0,
         ATL.x* p1);
@@ -65,11 +65,11 @@ internal partial class Module1 {
     internal extern static unsafe void StepEngineDestroy(
         StepEngine* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void CCacheConnectDestroy(
         CCacheConnect* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal extern static unsafe bool FileRemove(
         ATL.y* p0);
@@ -78,16 +78,16 @@ internal partial class Module1 {
     /// DfbDatavarCreate has overloads for int, bool, sbyte*, and DfbString* values. The marshaled
     /// parameter type picks which one is called.
     /// </summary>
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbDatavar* DfbDatavarCreate(
         DfbDatavar* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void DfbDatavarDestroy(
         DfbDatavar* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ATL.x* CCacheConnectSendMessage(
         CCacheConnect* p0,
         ATL.x* p1,
@@ -97,26 +97,26 @@ internal partial class Module1 {
     /// <summary>
     /// The bool is marshaled as one byte, as the native signature expects.
     /// </summary>
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbDatavar* DfbDatavarCreate(
         DfbDatavar* p0,
         [MarshalAs(UnmanagedType.U1)] bool p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ushort* FileGetFilePath(
         ATL.y* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ATL.x* StringAssign(
         ATL.x* p0,
         ushort* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ATL.x* StringConstruct(
         ATL.x* p0,
         ushort* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ATL.x* CCacheConnectSendMessageWithLength(
         CCacheConnect* p0,
         ATL.x* p1,
@@ -124,96 +124,96 @@ internal partial class Module1 {
         int p3,
         void* p4);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbDatavar* DfbDatavarCreate(
         DfbDatavar* p0,
         sbyte* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbString* DfbStringCreate(
         DfbString* p0,
         ushort* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbDatavar* DfbDatavarCreate(
         DfbDatavar* p0,
         DfbString* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbDatavar* DfbDatavarAssign(
         DfbDatavar* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int DfbDatavarGetType(
         DfbDatavar* p0,
         bool* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void DfbDatavarRelease(
         DfbDatavar* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbString* DfbDatavarAssignString(
         DfbDatavar* p0,
         DfbString* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbString* DfbStringAppend(
         DfbString* p0,
         DfbString* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DacDataSource* dacCreateDataSource(
         int p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfUtf8ToUC* DfbStringGetString(
         DfbString* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void readSettingsFromIni(
         StepEngine* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe StepEngine* createStepEngine(
         int p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int SetEnvironmentVariableW(
         ushort* p0,
         ushort* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static uint GetCurrentProcessId();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbString* DfbStringStrcat(
         DfbString* p0,
         sbyte* p1,
         [MarshalAs(UnmanagedType.U1)] bool p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void DfbStringStartOver(
         DfbString* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbString* DfbStringStrcat(
         DfbString* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void StringDestroy(
         ATL.x* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbString* DfbStringStrcat(
         DfbString* p0,
         DfbString* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe sbyte* DfbStringGetUtf8Data(
         DfbString* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe CCBMain* createCCBMain(
         int p0);
 
@@ -229,34 +229,34 @@ internal partial class Module1 {
     internal extern static unsafe void delete(
         void* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int _localtime32_s(
         tm* p0,
         int* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void ConvertFileNameToObjectName_Customize(
         int p0,
         ATL.x* p1,
         ATL.x* p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void ConvertObjectNameToFileName_Customize(
         int p0,
         ATL.x* p1,
         ATL.x* p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int np_uchar_chscan(
         int p0,
         sbyte* p1,
         int* p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void np_fio_text_close(
         np_textfile* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int np_fio_text_getenc(
         np_textfile* p0);
 
@@ -267,7 +267,7 @@ internal partial class Module1 {
     /// <summary>
     /// The opened file is returned through p4.
     /// </summary>
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int np_fio_text_open(
         sbyte* p0,
         int p1,
@@ -275,23 +275,23 @@ internal partial class Module1 {
         int p3,
         np_textfile** p4);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void* AllocateMemory(
         uint p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void CFileDestroy(
         CFile* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe CFile* CFileCreate(
         CFile* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void cd_free_res(
         cd_guess_result* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int cd_guess_fields(
         sbyte* p0,
         int p1,
@@ -302,133 +302,133 @@ internal partial class Module1 {
         int p6,
         int p7);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int np_uchar_toint(
         sbyte* p0,
         int* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void RemoveEncryptionExtension(
         ATL.x* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void AddEncryptionExtension(
         ATL.x* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static void ShowLibCheck();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void GetAboutText(
         ATL.x* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ATL.x* StringConstruct(
         ATL.x* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void DisplayNewHTMLHelp(
         HWND__* p0,
         ushort* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int IsFontInstalled(
         ATL.x* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ATL.x* GetDataFontName(
         ATL.x* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static void dfSetExecHomeEnvVar();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ushort* dfGetPatchLevel();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ushort* dfGetVersion();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int ReleaseDC(
         HWND__* p0,
         HDC__* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int GetDeviceCaps(
         HDC__* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe HDC__* GetDC(
         HWND__* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void dfGetDataFont(
         tagLOGFONTW* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ushort* dfGetBaseRegistryPath();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ushort* dfGetExePathFilename(
         ushort* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ushort* dfGetExePath();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int dfWriteIniFileMachine(
         ushort* p0,
         ushort* p1,
         ushort* p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int dfWriteIniFile(
         ushort* p0,
         ushort* p1,
         ushort* p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ushort* dfReadIniFileMachine(
         ushort* p0,
         ushort* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ushort* dfReadIniFile(
         ushort* p0,
         ushort* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static int dfUserHasMachineAccess();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void CFileFindDestroy(
         CFileFind* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void CFileFindClose(
         CFileFind* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe CFileFind* CFileFindCreate(
         CFileFind* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ATL.x* EncodingGetBaseName(
         CEncoding* p0,
         ATL.x* p1,
         int p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int EncodingGetBytesPerChar(
         CEncoding* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int EncodingGetType(
         CEncoding* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe CEncoding* EncodingGetBaseEncoding(
         CEncoding* p0);
 
@@ -440,24 +440,24 @@ internal partial class Module1 {
         void* p0,
         uint p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void* @new(
         uint p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int dflic5_checkin(
         sbyte* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe sbyte* dflic5_errmsg(
         int p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbString* DfbStringConcat(
         DfbString* p0,
         sbyte* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe sbyte* dflic5_last_module_errmsg();
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
@@ -469,14 +469,14 @@ internal partial class Module1 {
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal extern static int dflic_dfapp_register();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void MaintainStateDestroy(
         AFX_MAINTAIN_STATE2* p0);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     internal extern static unsafe AFX_MODULE_STATE* AfxGetStaticModuleState();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe AFX_MAINTAIN_STATE2* MaintainStateCreate(
         AFX_MAINTAIN_STATE2* p0,
         AFX_MODULE_STATE* p1);
@@ -486,145 +486,145 @@ internal partial class Module1 {
         void* p0,
         uint p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal extern static unsafe bool ConfigFileIsActive(
         DfbConfigFile* p0,
         DfbString* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void ConfigFileLoadParameters(
         DfbConfigFile* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbConfigFile* ConfigFileCreate(
         DfbConfigFile* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbConfigOptions* dfbGetConfigOptions(
         DfbString* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void GenExceptionDestroy(
         GenException* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal extern static unsafe bool DfbStringIsValid(
         DfbString* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ProfileCursor* ViewerTagPrevious(
         PrViewer* p0,
         int p1,
         DfbString* p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int ViewerTagRgb(
         PrViewer* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ProfileCursor* ViewerTagAt(
         PrViewer* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe uint DfbStringGetHash(
         DfbString* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ProfileCursor* ViewerTagFirst(
         PrViewer* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ProfileCursor* ViewerTagLast(
         PrViewer* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal extern static unsafe bool ViewerPrintTag(
         PrViewer* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal extern static unsafe bool ViewerPrint(
         PrViewer* p0,
         DfbString* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ProfileCursor* ViewerTagNext(
         PrViewer* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void ProfileCursorDelete(
         ProfileCursor* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ProfileCursor* ViewerTagCurrent(
         PrViewer* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal extern static unsafe bool ViewerTagExists(
         PrViewer* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbString* GenExceptionGetMessage(
         GenException* p0,
         DfbString* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void __CxxUnregisterExceptionObject(
         void* p0,
         int p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static int __CxxQueryExceptionSize();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int __CxxDetectRethrow(
         void* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int __CxxRegisterExceptionObject(
         void* p0,
         void* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int __CxxExceptionFilter(
         void* p0,
         void* p1,
         int p2,
         void* p3);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbString* ViewerTagCurrentLinked(
         PrViewer* p0,
         DfbString* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     internal extern static unsafe bool ViewerPrintText(
         PrViewer* p0,
         DfbString* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void ViewerDestroy(
         PrViewer* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe PrViewer* ViewerCreate(
         PrViewer* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe sbyte* getRepositoryAdminError();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void* createRepositoryAdmin(
         int p0,
         sbyte* p1);
@@ -641,50 +641,50 @@ internal partial class Module1 {
     internal extern static unsafe void AtlComModuleTerm(
         ATL.CAtlComModule* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void free(
         void* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static int dfUDGetCharPosInBlock(
         uint p0,
         uint p1,
         uint p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static int dfUDNumCharsInBlock(
         uint p0,
         uint p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static int dfUDCharExists(
         uint p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static int dfUDIsCtrlChar(
         uint p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int dfUDGetUnicodeName(
         sbyte* p0,
         uint p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static void dfUDClose();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static int dfUDInitialize();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe ATL.x* StringConstruct(
         ATL.x* p0,
         ATL.x* p1);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.ThisCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe DfbAutoSingleton* AutoSingletonCreate(
         DfbAutoSingleton* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static int AfxIsModuleDll();
 
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
@@ -693,7 +693,7 @@ internal partial class Module1 {
         uint p1,
         void* p2);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe HINSTANCE__* AfxGetInstanceHandleHelper();
 
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
@@ -705,23 +705,23 @@ internal partial class Module1 {
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void* _getFiberPtrId();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static void _cexit();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.StdCall)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static void Sleep(uint p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static void abort();
 
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal extern static void __security_init_cookie();
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe int __FrameUnwindFilter(
         _EXCEPTION_POINTERS* p0);
 
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
+    [DllImport(NativeLibrary, SetLastError = true, CallingConvention = CallingConvention.Cdecl)] [MethodImpl(MethodImplOptions.Unmanaged)] [SuppressUnmanagedCodeSecurity]
     internal extern static void terminate();
 
     /// <summary>

@@ -295,6 +295,19 @@ namespace FendeVel.Controls.Forms
 			flag_ZM,
 			flag_ZW
 		}
+
+		/// <summary>
+		/// Button images (add, delete, update, move up, move down): each value is the image's index in a
+		/// button image list filled in this order.
+		/// </summary>
+		public enum Flag
+		{
+			add_green,
+			del_red,
+			upd_black,
+			up,
+			down
+		}
 		#endregion
 
 		/// <summary>

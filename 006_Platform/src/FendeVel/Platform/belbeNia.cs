@@ -187,7 +187,7 @@ namespace FendeVel.Platform
 }
 namespace FendeVel.Platform
 {
-    public class DFRegistryAccess
+    public partial class DFRegistryAccess
     {
         public static bool UserHasMachineAccess()
         {
@@ -272,7 +272,7 @@ namespace FendeVel.Platform
         }
       
     }
-    public class Licensing
+    public partial class Licensing
     {
         /// <summary>
         /// Registers the application with the native licensing layer; it should run before licensed
@@ -291,7 +291,8 @@ namespace FendeVel.Platform
     public enum Features
     {
         customize = 0,
-        mdm_generic = 1
+        mdm_generic = 1,
+        DataNormCluster = 2
     }
 
     /// <summary>
@@ -328,7 +329,10 @@ namespace FendeVel.Platform
         Scheme = 12,
         Vocabulary = 13,
         Scheduler = 14,
-        AnalysisReport = 15
+        AnalysisReport = 15,
+        // Names the parse tool (010) uses for the same item types.
+        VaultItemTypeVocabulary = Vocabulary,
+        VLT_PROFILE_REPORT = ProfileReport
     }	
 
     public enum tType
@@ -557,7 +561,7 @@ namespace FendeVel.Platform
     		return m_Name;
     	}
     }
-    public class ProfileViewer : IDisposable
+    public partial class ProfileViewer : IDisposable
     {
         private int mMaxFreqRows;
         private bool mIsOpen;
@@ -774,7 +778,7 @@ namespace FendeVel.Platform
     	}
     }
 
-    public class UnicodeInfo : IDisposable
+    public partial class UnicodeInfo : IDisposable
     {
     	/// <summary>
     	/// Each instance initializes the shared native Unicode data and Dispose closes it, so

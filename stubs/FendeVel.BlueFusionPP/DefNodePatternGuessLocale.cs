@@ -1,0 +1,20 @@
+// Stand-in for the native definition engine wrapper: DefNodePatternGuessLocale, a grammar locale guess node.
+namespace FendeVel.BlueFusionPP
+{
+    public partial class DefNodePatternGuessLocale : DefNode
+    {
+        public string GetGrammar() { return Read("Library", string.Empty); }
+        public void SetGrammar(string grammar) { Keep("Library", grammar); }
+        public override bool CanTakeLibrary() { return true; }
+        public string GetRootCategory() { return Read("RootCategory", string.Empty); }
+        public void SetRootCategory(string category) { Keep("RootCategory", category); }
+        public AbbrevDescDictionary AllCategoriesFromGrammar(string grammar) { return Vault.Instance().CategoriesOf(grammar); }
+        public ParameterParseOptimization GetParameters() { var p = Read<ParameterParseOptimization>("Parameters"); if (p == null) { p = new ParameterParseOptimization(); Keep("Parameters", p); } return p; }
+        public string GetSoughtCategory() { return Read("SoughtCategory", string.Empty); }
+        public bool GetStopFlag() { return Read("Stop", false); }
+        public bool GetElementFlag() { return Read("Element", false); }
+        public void SetElementFlag(bool flag) { Keep("Element", flag); }
+        public LocalePatternLikelihood GetLikelihood() { return Read("Likelihood", LocalePatternLikelihood.DefaultLocalePatternLikelihood); }
+        public void Set(string grammar, string rootCategory, string soughtCategory, bool element, LocalePatternLikelihood likelihood, bool stop) { Keep("Library", grammar); Keep("RootCategory", rootCategory); Keep("SoughtCategory", soughtCategory); Keep("Element", element); Keep("Likelihood", likelihood); Keep("Stop", stop); }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the native definition engine wrapper: OutputNodeLibVocabNoise, the input with its noise words filtered.
+using System.Collections.Generic;
+
+namespace FendeVel.BlueFusionPP
+{
+    public partial class OutputNodeLibVocabNoise : Output
+    {
+        private readonly List<OutputPhraseTransform> result = new List<OutputPhraseTransform>();
+        protected override void Build() { result.Add(new OutputPhraseTransform { In = input, Out = input, Rule = 0, Score = 100 }); }
+        public List<OutputPhraseTransform> Result() { return result; }
+        public uint Rules() { return 1; }
+        public bool SkipDefaultRule() { return false; }
+        public bool Changed(int rule) { return result.Exists(r => r.Rule == rule && r.In != r.Out); }
+        public List<bool> AllNoise() { return Words.ConvertAll(w => false); }
+        public List<List<string>> FilteredWords() { return Words.ConvertAll(w => new List<string>()); }
+    }
+}

@@ -12,7 +12,7 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Utils
     /// </summary>
     public static class ASCMObjectUtil
     {
-        public static IList<IAuthServerEntity> ConvertToBaseList(IList<IAuthServerGroup> list)
+        public static IList<IAuthServerEntity> ConvertToBaseList(this IList<IAuthServerGroup> list)
         {
             return ObjectUtil.ConvertToBaseList<IAuthServerEntity, IAuthServerGroup>(list);
         }
@@ -160,7 +160,7 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Utils
                 = new Dictionary<string, Func<IAuthServerObjectFactory, IAuthenticationClientEntity, IAuthServerEntity>>();
 
             convertToMap.Add("Subject", toUser);
-            convertToMap.Add("Group", toUser);
+            convertToMap.Add("Group", toGroup);
             convertToMap.Add("SharedLogin", toSharedLogin);
             convertToMap.Add("Principal", toEntity);
             convertToMap.Add("Domain", toEntity);

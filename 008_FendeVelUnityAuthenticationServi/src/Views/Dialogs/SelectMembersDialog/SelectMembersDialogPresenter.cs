@@ -233,7 +233,7 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Views.Dialogs.Select
 			if (selectedUser.IsNotNull())
 			{
 				IDMUserMembershipDialogPresenter dlg = _container.Resolve<IDMUserMembershipDialogPresenter>();
-				dlg.Owner = Window.GetWindow(_view);
+				dlg.Owner = Window.GetWindow(_view as DependencyObject);
 				dlg.User = selectedUser;
 
 				dlg.Show();
@@ -244,7 +244,7 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Views.Dialogs.Select
 				if (selectedGroup.IsNotNull())
 				{
 					IDMGroupMembershipDialogPresenter dlg = _container.Resolve<IDMGroupMembershipDialogPresenter>();
-					dlg.Owner = Window.GetWindow(_view);
+					dlg.Owner = Window.GetWindow(_view as DependencyObject);
 					dlg.Group = selectedGroup;
 
 					dlg.Show();

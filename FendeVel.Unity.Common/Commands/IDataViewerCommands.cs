@@ -1,0 +1,6 @@
+namespace FendeVel.Unity.Common.Commands
+{
+    public interface IDataViewerCommands
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Microsoft.Practices.Composite.Presentation.Events;
+using FendeVel.Unity.Common.Objects;
+
+namespace FendeVel.Unity.Common.Events
+{
+    /// <summary>Opens a connection's properties dialog.</summary>
+    public class OpenDatabaseConnectionEvent : CompositePresentationEvent<IEntity>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Microsoft.Practices.Composite.Presentation.Events;
+using FendeVel.Unity.Common.Objects;
+
+namespace FendeVel.Unity.Common.Events
+{
+    /// <summary>Saves the credentials of a connection chosen in a list.</summary>
+    public class SaveCredentialsFromListEvent : CompositePresentationEvent<IEntity>
+    {
+    }
+}

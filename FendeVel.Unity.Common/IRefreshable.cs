@@ -1,0 +1,10 @@
+namespace FendeVel.Unity.Common
+{
+    /// <summary>
+    /// Something that brings itself up to date on request; returns whether it did.
+    /// </summary>
+    public interface IRefreshable
+    {
+        bool Refresh(params object[] refreshParams);
+    }
+}

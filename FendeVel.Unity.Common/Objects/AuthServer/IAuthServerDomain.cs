@@ -1,0 +1,6 @@
+namespace FendeVel.Unity.Common.Objects.AuthServer
+{
+    public interface IAuthServerDomain : IAuthServerEntity
+    {
+    }
+}

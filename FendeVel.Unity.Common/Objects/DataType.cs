@@ -1,0 +1,15 @@
+namespace FendeVel.Unity.Common.Objects
+{
+    /// <summary>Kind of a column's values.</summary>
+    public enum DataType
+    {
+        String,
+        Integer,
+        Numeric,
+        DateTime,
+        Bool,
+        Char,
+        DT_UTF,
+        AllDataType
+    }
+}

@@ -1,0 +1,8 @@
+namespace FendeVel.Unity.Common.Objects
+{
+    public interface IServerVersionInfo
+    {
+        int Major { get; }
+        int Minor { get; }
+    }
+}

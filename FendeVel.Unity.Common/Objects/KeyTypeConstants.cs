@@ -1,0 +1,8 @@
+namespace FendeVel.Unity.Common.Objects
+{
+    public enum KeyTypeConstants
+    {
+        kPrimaryKey,
+        kForeignKey
+    }
+}

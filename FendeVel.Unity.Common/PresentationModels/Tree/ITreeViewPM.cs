@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace FendeVel.Unity.Common.PresentationModels.Tree
+{
+    /// <summary>
+    /// The model of a tree view: its root nodes.
+    /// </summary>
+    public interface ITreeViewPM
+    {
+        IList<ITreeViewItemPM> RootItems { get; }
+
+        /// <summary>Loads the root nodes again.</summary>
+        void Refresh();
+    }
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.Common.Services;
+
+namespace FendeVel.Unity.Common.PresentationModels.Tree
+{
+    /// <summary>
+    /// A tree node of an entity whose children come from a navigation service: its name, ID and type icon come
+    /// from the entity, and each child entity gets a node of the same kind.
+    /// </summary>
+    public class NavigableEntityPM : AbstractTreeViewItemPM<IEntity>
+    {
+        private readonly INavigationService<IEntity> navigationService;
+        private readonly IIconService iconService;
+
+        public NavigableEntityPM(IEntity entity, INavigationService<IEntity> navSvc, IIconService iconSvc, ITreeViewPM treeModel)
+            : this(entity, navSvc, iconSvc, treeModel, null, true)
+        {
+        }
+
+        public NavigableEntityPM(IEntity entity, INavigationService<IEntity> navSvc, IIconService iconSvc, ITreeViewPM treeModel, ITreeViewItemPM parent)
+            : this(entity, navSvc, iconSvc, treeModel, parent, true)
+        {
+        }
+
+        public NavigableEntityPM(IEntity entity, INavigationService<IEntity> navSvc, IIconService iconSvc, ITreeViewPM treeModel, ITreeViewItemPM parent, bool lazyLoadChildren)
+            : base(treeModel, parent, lazyLoadChildren)
+        {
+            Entity = entity;
+            navigationService = navSvc;
+            iconService = iconSvc;
+            if (entity != null)
+            {
+                Name = entity.Name;
+                ID = entity.ID;
+                if (iconSvc != null) Icon = iconSvc.GetTypeIcon(entity.Type);
+            }
+        }
+
+        public IEntity Entity { get; private set; }
+
+        protected override bool AllowsChildren()
+        {
+            return navigationService != null && navigationService.AllowsChildren(Entity);
+        }
+
+        protected override IEnumerable<IEntity> LoadChildren()
+        {
+            return navigationService.GetChildren(Entity);
+        }
+
+        protected override ITreeViewItemPM CreateChildPM(IEntity child)
+        {
+            return new NavigableEntityPM(child, navigationService, iconService, TreeModel, this);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace FendeVel.Unity.Common.Services
+{
+    public interface IFoldersService
+    {
+    }
+}

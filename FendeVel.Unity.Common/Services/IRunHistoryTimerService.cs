@@ -1,0 +1,7 @@
+namespace FendeVel.Unity.Common.Services
+{
+    public interface IRunHistoryTimerService : ITimerService
+    {
+        bool IsPublishingRefreshEvent { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace FendeVel.Unity.Common.Views.DataSample
+{
+    public interface IDataSamplePresenter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FendeVel.Unity.Common.Views.DatabaseConnection
+{
+    public interface IDatabasesRootPM
+    {
+    }
+}

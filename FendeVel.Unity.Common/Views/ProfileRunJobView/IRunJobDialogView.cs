@@ -1,0 +1,7 @@
+namespace FendeVel.Unity.Common.Views.ProfileRunJobView
+{
+    public interface IRunJobDialogView
+    {
+        object Model { get; set; }
+    }
+}

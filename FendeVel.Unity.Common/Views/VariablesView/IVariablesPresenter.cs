@@ -1,0 +1,7 @@
+namespace FendeVel.Unity.Common.Views.VariablesView
+{
+    public interface IVariablesPresenter
+    {
+        IVariablesView View { get; }
+    }
+}

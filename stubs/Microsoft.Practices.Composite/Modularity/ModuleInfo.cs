@@ -1,0 +1,20 @@
+// Stand-in for Prism 2's ModuleInfo: one entry of a module catalog.
+using System;
+
+namespace Microsoft.Practices.Composite.Modularity
+{
+    public class ModuleInfo
+    {
+        public ModuleInfo(string moduleName, Type moduleType)
+        {
+            ModuleName = moduleName;
+            ModuleType = moduleType;
+        }
+
+        public string ModuleName { get; private set; }
+
+        public Type ModuleType { get; private set; }
+
+        public bool IsInitialized { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for Prism 2's IRegion: a named place in the UI that holds views, some of them active.
+namespace Microsoft.Practices.Composite.Regions
+{
+    public interface IRegion
+    {
+        string Name { get; set; }
+
+        IViewsCollection Views { get; }
+
+        IViewsCollection ActiveViews { get; }
+
+        IRegionManager RegionManager { get; set; }
+
+        IRegionManager Add(object view);
+
+        IRegionManager Add(object view, string viewName);
+
+        IRegionManager Add(object view, string viewName, bool createRegionManagerScope);
+
+        void Remove(object view);
+
+        void Activate(object view);
+
+        void Deactivate(object view);
+
+        object GetView(string viewName);
+    }
+}

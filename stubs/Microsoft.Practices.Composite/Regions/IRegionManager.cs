@@ -1,0 +1,10 @@
+// Stand-in for Prism 2's IRegionManager: the named regions of one window or view.
+namespace Microsoft.Practices.Composite.Regions
+{
+    public interface IRegionManager
+    {
+        IRegionCollection Regions { get; }
+
+        IRegionManager CreateRegionManager();
+    }
+}

@@ -8,6 +8,12 @@ namespace FendeVel.Unity.Common
     /// </summary>
     public class SelectionEventArgs : EventArgs
     {
+        /// <summary>Nothing is selected.</summary>
+        public SelectionEventArgs()
+            : this((IList)new ArrayList())
+        {
+        }
+
         public SelectionEventArgs(IList selectedItems)
         {
             SelectedItems = selectedItems;

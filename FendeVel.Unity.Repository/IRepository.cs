@@ -7,6 +7,8 @@ namespace FendeVel.Unity.Repository
     {
         string Name { get; }
 
+        string GetName();
+
         /// <summary>The engine's handle of the open repository.</summary>
         IntPtr GetRepositoryInstance();
     }

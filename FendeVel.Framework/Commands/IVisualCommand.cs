@@ -5,23 +5,23 @@ using System.Windows.Media;
 namespace FendeVel.Framework.Commands
 {
     /// <summary>
-    /// A command with what a menu item, button or key binding shows of it: text, icon, tool tip, key gesture,
-    /// whether it is enabled, visible or checked.
+    /// A command with what a menu item, button or key binding shows of it: text, icon, tool tip, key gesture (and
+    /// its display text), whether it is checked and visible.
     /// </summary>
     public interface IVisualCommand : ICommand
     {
-        string Text { get; set; }
+        string Text { get; }
 
-        ImageSource Icon { get; set; }
+        ImageSource Icon { get; }
 
-        string ToolTip { get; set; }
+        string ToolTip { get; }
 
-        KeyGesture KeyGesture { get; set; }
+        KeyGesture KeyGesture { get; }
 
-        bool IsEnabled { get; set; }
+        string KeyGestureText { get; }
 
-        bool IsChecked { get; set; }
+        bool IsChecked { get; }
 
-        Visibility Visibility { get; set; }
+        Visibility Visibility { get; }
     }
 }

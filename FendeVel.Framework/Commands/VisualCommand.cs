@@ -92,6 +92,12 @@ namespace FendeVel.Framework.Commands
             set { Set(ref keyGesture, value, "KeyGesture"); }
         }
 
+        /// <summary>The key gesture as a menu shows it, e.g. "Ctrl+S".</summary>
+        public string KeyGestureText
+        {
+            get { return keyGesture == null ? null : keyGesture.GetDisplayStringForCulture(System.Globalization.CultureInfo.CurrentUICulture); }
+        }
+
         public bool IsEnabled
         {
             get { return isEnabled; }
@@ -125,6 +131,12 @@ namespace FendeVel.Framework.Commands
         public virtual bool CanExecute(object parameter)
         {
             return isEnabled;
+        }
+
+        /// <summary>Runs the command as a click would, if it is enabled.</summary>
+        public void Execute()
+        {
+            Execute(null);
         }
 
         public virtual void Execute(object parameter)

@@ -62,6 +62,12 @@ namespace FendeVel.Unity.Common.Commands
             set { keyGesture = value; OnPropertyChanged("KeyGesture"); }
         }
 
+        /// <summary>The key gesture as a menu shows it, e.g. "Ctrl+S".</summary>
+        public string KeyGestureText
+        {
+            get { return keyGesture == null ? null : keyGesture.GetDisplayStringForCulture(System.Globalization.CultureInfo.CurrentUICulture); }
+        }
+
         public bool IsEnabled
         {
             get { return isEnabled; }

@@ -25,12 +25,19 @@ namespace FendeVel.Unity.Common.Miscellaneous
         public int CurrentItemIndex { get; private set; }
         public int TotalItemCount { get; private set; }
         public int Percent { get; private set; }
-        public Window ProgressUIWindow { get; set; }
+        // Kept untyped so the manager can be made where no window can be.
+        private object _progressUIWindow;
+
+        public Window ProgressUIWindow
+        {
+            get { return (Window)_progressUIWindow; }
+            set { _progressUIWindow = value; }
+        }
 
         /// <summary>The dispatcher of the progress window, else of the current thread.</summary>
         public Dispatcher ProgressUIDispatcher
         {
-            get { return ProgressUIWindow != null ? ProgressUIWindow.Dispatcher : Dispatcher.CurrentDispatcher; }
+            get { return _progressUIWindow != null ? ((DispatcherObject)_progressUIWindow).Dispatcher : Dispatcher.CurrentDispatcher; }
         }
 
         public IList<KeyValuePair<LogLevel, string>> LogEntries

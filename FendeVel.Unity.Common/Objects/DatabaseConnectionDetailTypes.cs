@@ -84,6 +84,7 @@ namespace FendeVel.Unity.Common.Objects
         DOMAIN_ODBC_CONNECTION_COLLECTION,
         DATAHUB_CONNECTION_COLLECTION,
         Custom_Odbc_dsn,
-        Column
+        Column,
+        Db2
     }
 }

@@ -285,5 +285,85 @@ namespace FendeVel.Unity.Common.Properties
         {
             get { return ResourceManager.GetString("VariableNameDialogInvalidNameTitle", resourceCulture); }
         }
+
+        public static string RunServiceStateCompletedWithErrors
+        {
+            get { return ResourceManager.GetString("RunServiceStateCompletedWithErrors", resourceCulture); }
+        }
+
+        public static string RunServiceStateAbortedWithErrors
+        {
+            get { return ResourceManager.GetString("RunServiceStateAbortedWithErrors", resourceCulture); }
+        }
+
+        public static string RunServiceStateCompletedSuccessfully
+        {
+            get { return ResourceManager.GetString("RunServiceStateCompletedSuccessfully", resourceCulture); }
+        }
+
+        public static string RunServiceStateQueued
+        {
+            get { return ResourceManager.GetString("RunServiceStateQueued", resourceCulture); }
+        }
+
+        public static string RunServiceStateRunning
+        {
+            get { return ResourceManager.GetString("RunServiceStateRunning", resourceCulture); }
+        }
+
+        public static string RunServiceStateStopped
+        {
+            get { return ResourceManager.GetString("RunServiceStateStopped", resourceCulture); }
+        }
+
+        public static string CommandsEditVariableValueText
+        {
+            get { return ResourceManager.GetString("CommandsEditVariableValueText", resourceCulture); }
+        }
+
+        public static string CommandsEditVariableValueToolTip
+        {
+            get { return ResourceManager.GetString("CommandsEditVariableValueToolTip", resourceCulture); }
+        }
+
+        public static string VariableNameDialogNewVariableTitle
+        {
+            get { return ResourceManager.GetString("VariableNameDialogNewVariableTitle", resourceCulture); }
+        }
+
+        public static string VariableNameDialogNewVariableLabel
+        {
+            get { return ResourceManager.GetString("VariableNameDialogNewVariableLabel", resourceCulture); }
+        }
+
+        public static string CommandsEditVariableToolTipText
+        {
+            get { return ResourceManager.GetString("CommandsEditVariableToolTipText", resourceCulture); }
+        }
+
+        public static string AbstractEditorPresenterLoadTitle
+        {
+            get { return ResourceManager.GetString("AbstractEditorPresenterLoadTitle", resourceCulture); }
+        }
+
+        public static string AbstractEditorPresenterLoadMessage
+        {
+            get { return ResourceManager.GetString("AbstractEditorPresenterLoadMessage", resourceCulture); }
+        }
+
+        public static string AbstractEditorPresenterLoadMessageLoadButton
+        {
+            get { return ResourceManager.GetString("AbstractEditorPresenterLoadMessageLoadButton", resourceCulture); }
+        }
+
+        public static string AbstractEditorPresenterLoadMessageIgnoreButton
+        {
+            get { return ResourceManager.GetString("AbstractEditorPresenterLoadMessageIgnoreButton", resourceCulture); }
+        }
+
+        public static string AbstractEditorPresenterLoadMessageSaveAsButton
+        {
+            get { return ResourceManager.GetString("AbstractEditorPresenterLoadMessageSaveAsButton", resourceCulture); }
+        }
     }
 }

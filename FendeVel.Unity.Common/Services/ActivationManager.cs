@@ -34,6 +34,17 @@ namespace FendeVel.Unity.Common.Services
             instance.Register(element, handler);
         }
 
+        /// <summary>For callers that hold a view by its interface: the view must be a DependencyObject.</summary>
+        public static void SetActivationChangedListener(object element, ActivationChangedEventHandler handler)
+        {
+            SetActivationChangedListener((DependencyObject)element, handler);
+        }
+
+        public static void ClearActivationChangedListener(object element)
+        {
+            ClearActivationChangedListener((DependencyObject)element);
+        }
+
         public static void ClearActivationChangedListener(DependencyObject element)
         {
             instance.Unregister(element);

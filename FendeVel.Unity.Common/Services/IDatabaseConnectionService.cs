@@ -63,6 +63,7 @@ namespace FendeVel.Unity.Common.Services
         bool DeleteSavedConnection(string dsnName, string type);
         bool DeleteSavedConnection(string strConnType, SavedConnectionTypes target, string dsnName);
         bool CreateRegisteredDSN(DataSourceTypes connType, DatabaseConnectionDetailTypes detailType, string dsnName, string dsnDesc, string connStr, string domain, string fileOverride);
+        bool CreateRegisteredDSN(DataSourceTypes connType, DatabaseConnectionDetailTypes detailType, string dsnName, string dsnDesc, string connStr, string domain, bool isMachineLevel);
         void UpdateCache(string dsnName, DataSourceTypes type, string connectString);
         void UpdateCache(string dsnName, DataSourceTypes type, string connectString, bool noDsnUpdate);
         bool TestConnect(string sConn, bool prompt, bool isRemoveDSN, out string connectString);

@@ -13,6 +13,7 @@ namespace FendeVel.Unity.Common.Services
 
         MessageBoxResult Show(string message, string caption, MessageBoxButton button, MessageBoxImage image);
 
+        MessageBoxResult Show(Window owner, string message);
         MessageBoxResult Show(Window owner, string message, string caption);
 
         MessageBoxResult Show(Window owner, string message, string caption, MessageBoxButton button, MessageBoxImage image);

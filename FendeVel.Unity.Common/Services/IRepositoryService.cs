@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Repository;
 
 namespace FendeVel.Unity.Common.Services
@@ -7,5 +8,8 @@ namespace FendeVel.Unity.Common.Services
     public interface IRepositoryService
     {
         IList<IRepository> Repositories { get; }
+
+        /// <summary>The stored object an entity stands for; null when there is none.</summary>
+        IRepositoryObject GetRepositoryObject(IRepositoryEntity entity);
     }
 }

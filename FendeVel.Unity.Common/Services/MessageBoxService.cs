@@ -22,6 +22,11 @@ namespace FendeVel.Unity.Common.Services
             return Show(null, message, caption, button, image);
         }
 
+        public MessageBoxResult Show(Window owner, string message)
+        {
+            return Show(owner, message, string.Empty);
+        }
+
         public MessageBoxResult Show(Window owner, string message, string caption)
         {
             return Show(owner, message, caption, MessageBoxButton.OK, MessageBoxImage.None);

@@ -166,6 +166,14 @@ namespace FendeVel.Unity.DataAccess
         #endregion
 
         #region Connect strings
+        /// <summary>A password as a connect-string value: in braces (closing braces doubled) when it holds ; { } or =.</summary>
+        public string EscapePassword(string password)
+        {
+            if (string.IsNullOrEmpty(password) || password.IndexOfAny(new[] { ';', '{', '}', '=' }) < 0)
+                return password;
+            return "{" + password.Replace("}", "}}") + "}";
+        }
+
         public string GetConnectStringElement(string connectString, string element)
         {
             return ConnectString.Get(connectString, element);
@@ -243,7 +251,7 @@ namespace FendeVel.Unity.DataAccess
             string resolved;
             bool promptless;
             if (!ResolveConnection(connectString, out resolved, out promptless))
-                throw new DFDataAccessException("Empty connect string", DFErrorTypes.CONNECTION);
+                throw new DFDataAccessException("Empty connect string");
             return new DFConnection(resolved);
         }
 

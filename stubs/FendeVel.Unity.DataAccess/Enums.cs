@@ -13,11 +13,15 @@ namespace FendeVel.Unity.DataAccess
         File = 6,
         // Other names callers use; kept as values of their own so that ToString gives back the name.
         Odbc = 7,
-        OleDB = 8
+        OleDB = 8,
+        DFTK = 9,
+        DSN = 10,
+        DATAACCESS = 11,
+        FEDERATION = 12
     }
 
     /// <summary>Result of DFDacCursor.Next. OK, CR_SUCCESS, NextOk, None and End are the names callers
-    /// compare Next() with for "a row was read"; EOF means no more rows.</summary>
+    /// compare Next() with for "a row was read" (also CURSOR_NEXT_OK); EOF means no more rows.</summary>
     public enum CursorNextTypes
     {
         OK = 0,
@@ -25,6 +29,7 @@ namespace FendeVel.Unity.DataAccess
         NextOk = OK,
         None = OK,
         End = OK,
+        CURSOR_NEXT_OK = OK,
         EOF = 1,
         ERROR = 2
     }
@@ -32,7 +37,10 @@ namespace FendeVel.Unity.DataAccess
     public enum SavedConnectionTypes
     {
         CREDENTIALS = 0,
-        CONNECTION = 1
+        CONNECTION = 1,
+        Credentials = 2,
+        ConnectionString = 3,
+        dfIDB_CONNECTION = 4
     }
 
     public enum AlterConnectStringActions
@@ -42,12 +50,16 @@ namespace FendeVel.Unity.DataAccess
         REMOVECREDENTIALS = 2
     }
 
+    /// <summary>Kind of a data access error: Unknown for a connection that failed, AUTHENTICATION for refused
+    /// credentials, DatabaseException for an error the database reported.</summary>
     public enum DFErrorTypes
     {
-        GENERAL = 0,
+        Unknown = 0,
         AUTHENTICATION = 1,
-        CONNECTION = 2,
-        NODATA = 3
+        DatabaseException = 2,
+        NoData = 3,
+        UserCancel = 4,
+        LogonCanceled = 5
     }
 
     public enum DFDataTypes
@@ -63,7 +75,12 @@ namespace FendeVel.Unity.DataAccess
         ColumnDateTime = DateTime,
         Binary = 5,
         Boolean = 6,
-        ColumnBoolean = Boolean
+        ColumnBoolean = Boolean,
+        DF_UTF8_STRING_TYPE = String,
+        DF_INTEGER_TYPE = Integer,
+        DF_REAL_TYPE = Double,
+        DF_DATE_TIME_TYPE = DateTime,
+        DF_BOOL_TYPE = Boolean
     }
 
     [System.Flags]

@@ -14,6 +14,7 @@ namespace FendeVel.Unity.DataAccess
         IDFDacCursor GetDataSourceList(DataSourceTypes type, int flags);
         string GetConnectString(string dsnName, DataSourceTypes type);
         bool ResolveConnection(string connectString, out string resolved, out bool promptless);
+        bool ResolveConnection(string connectString, out string resolved, out bool promptless, ResolveFlags flags);
         void UpdateCache(string dsnName, DataSourceTypes type, string connectString);
         void ClearCache();
         void ClearCache(string dsnName, DataSourceTypes type);

@@ -77,6 +77,13 @@ namespace FendeVel.Framework.Views.AbstractDialog
             }
         }
 
+        /// <summary>What the dialog shows left of its buttons.</summary>
+        public object InfoContent
+        {
+            get { return _dialog.InfoContent; }
+            set { _dialog.InfoContent = value; }
+        }
+
         public string Title
         {
             get { return title; }
@@ -126,6 +133,18 @@ namespace FendeVel.Framework.Views.AbstractDialog
                 height = value;
                 _dialog.Height = value;
             }
+        }
+
+        public double MinHeight
+        {
+            get { return _dialog.MinHeight; }
+            set { _dialog.MinHeight = value; }
+        }
+
+        public double MinWidth
+        {
+            get { return _dialog.MinWidth; }
+            set { _dialog.MinWidth = value; }
         }
 
         public SizeToContent SizeToContent

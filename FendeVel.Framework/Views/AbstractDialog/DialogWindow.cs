@@ -13,6 +13,7 @@ namespace FendeVel.Framework.Views.AbstractDialog
     {
         private readonly ContentControl contentHost = new ContentControl();
         private readonly StackPanel buttonRow = new StackPanel();
+        private readonly ContentControl infoHost = new ContentControl();
         private Visibility minimizeVisibility = Visibility.Collapsed;
         private Visibility maximizeVisibility = Visibility.Collapsed;
 
@@ -25,8 +26,15 @@ namespace FendeVel.Framework.Views.AbstractDialog
             buttonRow.HorizontalAlignment = HorizontalAlignment.Right;
             buttonRow.Margin = new Thickness(8);
             var panel = new DockPanel();
-            DockPanel.SetDock(buttonRow, Dock.Bottom);
-            panel.Children.Add(buttonRow);
+            // The bottom row: the info content (a Test button, a hint) on the left, the buttons on the right.
+            var bottom = new DockPanel();
+            infoHost.Margin = new Thickness(8);
+            infoHost.VerticalAlignment = VerticalAlignment.Center;
+            DockPanel.SetDock(infoHost, Dock.Left);
+            bottom.Children.Add(infoHost);
+            bottom.Children.Add(buttonRow);
+            DockPanel.SetDock(bottom, Dock.Bottom);
+            panel.Children.Add(bottom);
             contentHost.Margin = new Thickness(8, 8, 8, 0);
             panel.Children.Add(contentHost);
             base.Content = panel;
@@ -37,6 +45,13 @@ namespace FendeVel.Framework.Views.AbstractDialog
         {
             get { return contentHost.Content; }
             set { contentHost.Content = value; }
+        }
+
+        /// <summary>What the dialog shows left of its buttons (part 009's connection dialogs put their Test button there).</summary>
+        public object InfoContent
+        {
+            get { return infoHost.Content; }
+            set { infoHost.Content = value; }
         }
 
         public Visibility MinimizeVisibility

@@ -161,11 +161,15 @@ namespace FendeVel.Unity.Common.PresentationModels.Tree
             {
                 IEnumerable<T> items = LoadChildren();
                 if (items == null) return;
+                var loaded = new List<ITreeViewItemPM>();
                 foreach (T item in items)
                 {
                     ITreeViewItemPM child = CreateChildPM(item);
-                    if (child != null) children.Add(child);
+                    if (child != null) loaded.Add(child);
                 }
+                IComparer<ITreeViewItemPM> sorter = TreeModel == null ? null : TreeModel.Sorter;
+                if (sorter != null) loaded.Sort(sorter);
+                foreach (ITreeViewItemPM child in loaded) children.Add(child);
             }
             catch (Exception e)
             {

@@ -9,6 +9,9 @@ namespace FendeVel.Unity.Common.PresentationModels.Tree
     {
         IList<ITreeViewItemPM> RootItems { get; }
 
+        /// <summary>Orders the children of each node as they load; null keeps the order they come in.</summary>
+        IComparer<ITreeViewItemPM> Sorter { get; set; }
+
         /// <summary>Loads the root nodes again.</summary>
         void Refresh();
     }

@@ -10,8 +10,10 @@ namespace FendeVel.Unity.Common.PresentationModels.Tree
     /// </summary>
     public class NavigableEntityPM : AbstractTreeViewItemPM<IEntity>
     {
-        private readonly INavigationService<IEntity> navigationService;
-        private readonly IIconService iconService;
+        /// <summary>The navigation service the children come from (derived nodes of part 009 read it as _svc).</summary>
+        protected readonly INavigationService<IEntity> _svc;
+        /// <summary>The icon service (derived nodes of part 009 read it as _iconSvc).</summary>
+        protected readonly IIconService _iconSvc;
 
         public NavigableEntityPM(IEntity entity, INavigationService<IEntity> navSvc, IIconService iconSvc, ITreeViewPM treeModel)
             : this(entity, navSvc, iconSvc, treeModel, null, true)
@@ -27,8 +29,8 @@ namespace FendeVel.Unity.Common.PresentationModels.Tree
             : base(treeModel, parent, lazyLoadChildren)
         {
             Entity = entity;
-            navigationService = navSvc;
-            iconService = iconSvc;
+            _svc = navSvc;
+            _iconSvc = iconSvc;
             if (entity != null)
             {
                 Name = entity.Name;
@@ -41,17 +43,17 @@ namespace FendeVel.Unity.Common.PresentationModels.Tree
 
         protected override bool AllowsChildren()
         {
-            return navigationService != null && navigationService.AllowsChildren(Entity);
+            return _svc != null && _svc.AllowsChildren(Entity);
         }
 
         protected override IEnumerable<IEntity> LoadChildren()
         {
-            return navigationService.GetChildren(Entity);
+            return _svc.GetChildren(Entity);
         }
 
         protected override ITreeViewItemPM CreateChildPM(IEntity child)
         {
-            return new NavigableEntityPM(child, navigationService, iconService, TreeModel, this);
+            return new NavigableEntityPM(child, _svc, _iconSvc, TreeModel, this);
         }
     }
 }

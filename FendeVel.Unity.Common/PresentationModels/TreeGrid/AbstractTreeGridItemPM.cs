@@ -27,9 +27,11 @@ namespace FendeVel.Unity.Common.PresentationModels.TreeGrid
             get { return Name; }
         }
 
+        /// <summary>The text of the item; items that can be renamed take a new name through the setter.</summary>
         public virtual string Name
         {
             get { return ToString(); }
+            set { }
         }
 
         public ITreeGridItemPM Parent { get; private set; }

@@ -1,6 +1,8 @@
 namespace FendeVel.Unity.Common.Views.DatabaseConnection
 {
-    public interface ICustomDsnPresenter
+    /// <summary>The dialog of a custom DSN.</summary>
+    public interface ICustomDsnPresenter : IConnectionDsnPresenter
     {
+        void Dispose();
     }
 }

@@ -1,6 +1,9 @@
+using FendeVel.Unity.Common.View;
+
 namespace FendeVel.Unity.Common.Views.DatabaseConnection
 {
-    public interface IDatabaseConnectionListPresenter
+    /// <summary>The list of all data connections, shown in the details area.</summary>
+    public interface IDatabaseConnectionListPresenter : IViewPresenter
     {
     }
 }

@@ -1,6 +1,9 @@
+using FendeVel.Unity.Common.Navigation;
+
 namespace FendeVel.Unity.Common.Views.DatabaseConnection
 {
-    public interface IDatabasesRootPM
+    /// <summary>The root node of the data connections in the navigation tree.</summary>
+    public interface IDatabasesRootPM : IDataItem
     {
     }
 }

@@ -1,6 +1,7 @@
 namespace FendeVel.Unity.Common.Views.DatabaseConnection
 {
-    public interface IDomainOdbcDsnPresenter
+    /// <summary>The dialog of a domain ODBC DSN.</summary>
+    public interface IDomainOdbcDsnPresenter : ICustomDsnPresenter
     {
     }
 }

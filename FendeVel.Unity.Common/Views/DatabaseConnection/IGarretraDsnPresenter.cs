@@ -1,6 +1,7 @@
 namespace FendeVel.Unity.Common.Views.DatabaseConnection
 {
-    public interface IGarretraDsnPresenter
+    /// <summary>The dialog of a file or dataset library DSN.</summary>
+    public interface IGarretraDsnPresenter : ICustomDsnPresenter
     {
     }
 }

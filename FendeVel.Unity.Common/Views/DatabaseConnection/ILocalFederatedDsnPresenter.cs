@@ -1,6 +1,8 @@
 namespace FendeVel.Unity.Common.Views.DatabaseConnection
 {
-    public interface ILocalFederatedDsnPresenter
+    /// <summary>The dialog of a localized DSN made from a federation server's DSN.</summary>
+    public interface ILocalFederatedDsnPresenter : IFederatedDsnPresenter
     {
+        bool SetConnection(bool isLocalized, string dsName, string description, string connInfo, string domain);
     }
 }

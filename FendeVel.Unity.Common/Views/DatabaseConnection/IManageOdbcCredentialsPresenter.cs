@@ -1,6 +1,11 @@
+using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.Common.Services;
 namespace FendeVel.Unity.Common.Views.DatabaseConnection
 {
     public interface IManageOdbcCredentialsPresenter
     {
+        bool LoadOdbcDsnConnections(IISEntity serverPM, IManagementServersService managementServerSvc);
+
+        bool Show();
     }
 }

@@ -38,14 +38,21 @@ namespace FendeVel.Unity.Common.Views.TableView
             set { _isNullDisplayStringUsed = value; }
         }
 
+        /// <summary>The selected cells, as CellInfo.</summary>
         public ICollection SelectedItems
         {
-            get { return grid.SelectedItems; }
+            get
+            {
+                return grid.SelectedCells
+                    .Select(c => new CellInfo(grid.Items.IndexOf(c.Item), grid.Columns.IndexOf(c.Column)))
+                    .Where(c => c.Row >= 0 && c.Column >= 0)
+                    .ToList();
+            }
         }
 
         public IList<int> SelectedRows
         {
-            get { return grid.SelectedItems.Cast<object>().Select(i => grid.Items.IndexOf(i)).Where(i => i >= 0).OrderBy(i => i).ToList(); }
+            get { return grid.SelectedCells.Select(c => grid.Items.IndexOf(c.Item)).Where(i => i >= 0).Distinct().OrderBy(i => i).ToList(); }
         }
 
         public event SelectionEventHandler SelectionChanged;
@@ -91,10 +98,10 @@ namespace FendeVel.Unity.Common.Views.TableView
             }
         }
 
-        private void grid_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void grid_SelectedCellsChanged(object sender, SelectedCellsChangedEventArgs e)
         {
             if (SelectionChanged != null)
-                SelectionChanged(this, new SelectionEventArgs((IList)grid.SelectedItems));
+                SelectionChanged(this, new SelectionEventArgs((IList)SelectedItems));
         }
 
         private void grid_PreviewKeyDown(object sender, KeyEventArgs e)

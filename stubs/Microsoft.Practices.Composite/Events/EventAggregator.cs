@@ -8,14 +8,14 @@ namespace Microsoft.Practices.Composite.Events
     {
         private readonly Dictionary<Type, EventBase> events = new Dictionary<Type, EventBase>();
 
-        public TEventType GetEvent<TEventType>() where TEventType : EventBase, new()
+        public TEventType GetEvent<TEventType>() where TEventType : EventBase
         {
             lock (events)
             {
                 EventBase existing;
                 if (!events.TryGetValue(typeof(TEventType), out existing))
                 {
-                    existing = new TEventType();
+                    existing = Activator.CreateInstance<TEventType>();
                     events[typeof(TEventType)] = existing;
                 }
                 return (TEventType)existing;

@@ -1,4 +1,4 @@
-namespace FendeVel.Unity.Common
+namespace FendeVel.Unity.Common.Miscellaneous
 {
     /// <summary>
     /// Something that brings itself up to date on request; returns whether it did.

@@ -2,7 +2,7 @@ using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Views.DatabaseConnection;
 using FendeVel.Unity.Repository;
 
-namespace FendeVel.Unity.Common.Events.DatabaseConnection
+namespace FendeVel.Unity.Common.Events
 {
     /// <summary>A connection that was added, renamed, changed or deleted: its new and old data URIs and the connection.</summary>
     public class ConnectionEventInfo : IConnectionEventInfo

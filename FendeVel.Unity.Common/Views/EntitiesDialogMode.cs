@@ -1,0 +1,8 @@
+namespace FendeVel.Unity.Common.Views
+{
+    public enum EntitiesDialogMode
+    {
+        Open,
+        SelectLocation
+    }
+}

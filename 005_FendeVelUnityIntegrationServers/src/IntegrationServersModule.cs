@@ -123,6 +123,7 @@ namespace FendeVel.Unity.IntegrationServers
                 managementServersService );
 
             _container.RegisterType<IDmsSecurityAdminService, DmsSecurityAdminService> ( );
+            _container.RegisterType<FendeVel.Unity.Common.Services.Job.IDMSJobViewService, DMSJobViewService> ( );
 
             // Registering security related types
             _container.RegisterType<IDMSSecurityAccountDescriptor, DMSSecurityAccountDescriptor> ( );

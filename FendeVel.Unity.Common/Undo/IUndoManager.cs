@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using System.Windows.Input;
+using FendeVel.Unity.Common.Commands;
 
 namespace FendeVel.Unity.Common.Undo
 {
@@ -16,9 +16,9 @@ namespace FendeVel.Unity.Common.Undo
         /// <summary>False while an undo or redo runs.</summary>
         bool IsEnabled { get; }
 
-        ICommand UndoCommand { get; }
+        AgentCommand2 UndoCommand { get; }
 
-        ICommand RedoCommand { get; }
+        AgentCommand2 RedoCommand { get; }
 
         /// <summary>Records a change already made; it becomes the next to undo and the redo list is cleared.</summary>
         void AddUndoable(IUndoable undoable);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Input;
+using FendeVel.Unity.Common.Commands;
 
 namespace FendeVel.Unity.Common.Undo
 {
@@ -13,14 +14,14 @@ namespace FendeVel.Unity.Common.Undo
     {
         private readonly Stack<IUndoable> undoStack = new Stack<IUndoable>();
         private readonly Stack<IUndoable> redoStack = new Stack<IUndoable>();
-        private readonly StepCommand undoCommand;
-        private readonly StepCommand redoCommand;
+        private readonly AgentCommand2 undoCommand;
+        private readonly AgentCommand2 redoCommand;
         private bool isBusy;
 
         public UndoManager()
         {
-            undoCommand = new StepCommand(Undo, () => CanUndo);
-            redoCommand = new StepCommand(Redo, () => CanRedo);
+            undoCommand = new AgentCommand2(Undo, false);
+            redoCommand = new AgentCommand2(Redo, false);
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -40,12 +41,12 @@ namespace FendeVel.Unity.Common.Undo
             get { return !isBusy; }
         }
 
-        public ICommand UndoCommand
+        public AgentCommand2 UndoCommand
         {
             get { return undoCommand; }
         }
 
-        public ICommand RedoCommand
+        public AgentCommand2 RedoCommand
         {
             get { return redoCommand; }
         }
@@ -111,43 +112,13 @@ namespace FendeVel.Unity.Common.Undo
         {
             OnPropertyChanged("CanUndo");
             OnPropertyChanged("CanRedo");
-            undoCommand.RaiseCanExecuteChanged();
-            redoCommand.RaiseCanExecuteChanged();
+            undoCommand.IsEnabled = CanUndo;
+            redoCommand.IsEnabled = CanRedo;
         }
 
         private void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-
-        /// <summary>The Undo or Redo command: runs the step while it can.</summary>
-        private sealed class StepCommand : ICommand
-        {
-            private readonly Action execute;
-            private readonly Func<bool> canExecute;
-
-            public StepCommand(Action execute, Func<bool> canExecute)
-            {
-                this.execute = execute;
-                this.canExecute = canExecute;
-            }
-
-            public event EventHandler CanExecuteChanged;
-
-            public bool CanExecute(object parameter)
-            {
-                return canExecute();
-            }
-
-            public void Execute(object parameter)
-            {
-                execute();
-            }
-
-            public void RaiseCanExecuteChanged()
-            {
-                CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-            }
         }
     }
 }

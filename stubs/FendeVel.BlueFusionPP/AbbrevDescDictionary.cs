@@ -9,7 +9,7 @@ namespace FendeVel.BlueFusionPP
         public void Add(AbbrevDesc item) { items.Add(item); }
         public int IndexOf(AbbrevDesc item) { return items.IndexOf(item); }
         public int Count { get { return items.Count; } }
-        public List<AbbrevDesc> GetArray() { return new List<AbbrevDesc>(items); }
+        public AbbrevDesc[] GetArray() { return items.ToArray(); }
         public AbbrevDesc GetAbbreviation(string abbreviation) { return items.Find(i => i.Abbreviation == abbreviation); }
         public string GetAbbreviationDescription(string abbreviation) { var a = GetAbbreviation(abbreviation); return a == null ? null : a.Description; }
         public IEnumerator<AbbrevDesc> GetEnumerator() { return items.GetEnumerator(); }

@@ -17,6 +17,22 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Objects {
 		PatternAnalysis,
 		Standardization,
         LanguageGuess,
-        LocaleGuess
+        LocaleGuess,
+
+        // Definition kinds the customize editors (part 003) also name; added after the others so
+        // the values above keep their numbers.
+        Casing,
+        DynamicCategorization,
+        EmbeddedRules,
+        GenderAnalysis,
+        GeneralCategorization,
+        Parsing,
+        Pattern,
+        PatternRecognition,
+        QKBCustom,
+        QKBCustomMatch,
+        QKBCustomReference,
+        REGEX_NORMALIZATION,
+        TRANSFORM
 	}
 }

@@ -199,7 +199,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
 
         public IQKBDefinition Model { get; private set; }
 
-        public DefinitionItemPM(IQKBIconService svcIcon, IQKBDefinition qdef, ITreeGridItemPM parent)
+        public DefinitionItemPM(IQKBIconService svcIcon, IQKBDefinition qdef, ITreeGridItemPM parent = null)
             : base(parent)
         {
             Model = qdef;

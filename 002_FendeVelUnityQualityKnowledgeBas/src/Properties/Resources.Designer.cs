@@ -2608,5 +2608,35 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Properties {
                 return ResourceManager.GetString("VocabularyLibrarySingularTitleCaseName", resourceCulture);
             }
         }
+        
+        public static string DetailsViewSaveTooltip {
+            get {
+                return ResourceManager.GetString("DetailsViewSaveTooltip", resourceCulture);
+            }
+        }
+        
+        public static string MainPropertiesGridRelavantQKBsQuickTip {
+            get {
+                return ResourceManager.GetString("MainPropertiesGridRelavantQKBsQuickTip", resourceCulture);
+            }
+        }
+        
+        public static string DetailsViewDeleteTooltip {
+            get {
+                return ResourceManager.GetString("DetailsViewDeleteTooltip", resourceCulture);
+            }
+        }
+        
+        public static string MainPropertiesGridNameHeader {
+            get {
+                return ResourceManager.GetString("MainPropertiesGridNameHeader", resourceCulture);
+            }
+        }
+        
+        public static string MainPropertiesGridPathHeader {
+            get {
+                return ResourceManager.GetString("MainPropertiesGridPathHeader", resourceCulture);
+            }
+        }
     }
 }

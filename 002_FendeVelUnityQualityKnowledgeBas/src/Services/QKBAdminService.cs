@@ -26,7 +26,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
         private readonly char[] delimiterChars = { DELIMITER };
         private const char DELIMITER = ';';
         private const string FILENAME_FOR_TESTING = "dfx.meta";
-        private readonly Microsoft.Practices.Unity.IUnityContainer container;
+        private readonly IUnityContainer container;
         private readonly IMessageBoxService svcMsg;
         private readonly IQKBLocaleService svcLocale;
         private readonly IEventAggregator aggregator;
@@ -35,7 +35,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
 
         #region Contructor
 
-        public QKBAdminService(Microsoft.Practices.Unity.IUnityContainer container, IQKBLocaleService localeService, IEventAggregator aggregator, IMessageBoxService svcMsg)
+        public QKBAdminService(IUnityContainer container, IQKBLocaleService localeService, IEventAggregator aggregator, IMessageBoxService svcMsg)
         {
             this.container = container;
             this.svcLocale = localeService;

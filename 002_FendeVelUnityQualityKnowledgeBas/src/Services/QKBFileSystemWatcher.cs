@@ -10,6 +10,7 @@ using FendeVel.Framework.Logging;
 using FendeVel.Unity.Common.Services;
 using System.Windows;
 using System.Reflection;
+using RenamedEventArgs = System.IO.RenamedEventArgs;
 
 namespace FendeVel.Unity.QualityKnowledgeBases.Services
 {

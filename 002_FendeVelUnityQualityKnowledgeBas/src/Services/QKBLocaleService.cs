@@ -199,7 +199,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
         {
             get
             {
-                // Open entities are taken from the visuals whose model is a QKB entity, so this
+                // Open entities are taken from the editors whose entity is a QKB entity, so this
                 // reflects the views, not the loaded data.
                 IList<IVisualPresenter> visuals = container.Resolve<IVisualsManager>().Visuals;
                 if (visuals == null)
@@ -208,8 +208,8 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
                 }
 
                 return (from visual in visuals
-                        where visual.Model is IQKBEntity
-                        select (IQKBEntity)visual.Model).ToList();
+                        where (visual as FendeVel.Unity.Common.Editor.IEditorPresenter)?.Entity is IQKBEntity
+                        select (IQKBEntity)(visual as FendeVel.Unity.Common.Editor.IEditorPresenter)?.Entity).ToList();
             }
         }
 

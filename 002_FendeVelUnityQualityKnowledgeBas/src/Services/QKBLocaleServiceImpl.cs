@@ -620,7 +620,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
                 List<QKBDefinitionTypes> defTypes = new List<QKBDefinitionTypes>();
                 List<IQKBDataType> dataTypes = new List<IQKBDataType>();
 
-                if (type == QKBDefinitionTypes.AllDefinitionTypes)
+                if (type == QKBDefinitionTypes.AllDefinitions)
                 {
                     foreach(QKBDefinitionTypes aType in System.Enum.GetValues(typeof(QKBDefinitionTypes)))
                     {
@@ -681,9 +681,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
 
         public IQKBDefinition GetDefinition(IQKBDataType dataType, QKBDefinitionTypes defType, string name)
         {
-            // AllDefinitionTypes is rejected before the availability check, so it throws even when
+            // AllDefinitions is rejected before the availability check, so it throws even when
             // the locale isn't loaded.
-            if (defType == QKBDefinitionTypes.AllDefinitionTypes)
+            if (defType == QKBDefinitionTypes.AllDefinitions)
             {
                 throw new Exception("Invalid argument");
             }

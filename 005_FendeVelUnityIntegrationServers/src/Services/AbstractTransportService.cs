@@ -9,6 +9,7 @@ using FendeVel.Framework.Logging;
 using FendeVel.Unity.IntegrationServers.Properties;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.Miscellaneous;
+using LogLevel = FendeVel.Unity.Common.Miscellaneous.LogLevel;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Views.OverwriteDialog;
 using FendeVel.Unity.IntegrationServers.Objects;

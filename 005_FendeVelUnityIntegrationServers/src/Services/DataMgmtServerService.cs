@@ -1974,12 +1974,12 @@ namespace FendeVel.Unity.IntegrationServers.Services
 
                         if (!String.IsNullOrEmpty(getLoadedObjsItemRsp.Fileowner))
                         {
-                            strFileOwner = m_AuthServer.GetUserByID(getLoadedObjsItemRsp.Fileowner, ref strAccountName);
+                            strFileOwner = m_AuthServer.GetUserByID(getLoadedObjsItemRsp.Fileowner, out strAccountName);
                         }
 
                         if (!String.IsNullOrEmpty(getLoadedObjsItemRsp.DataOwner))
                         {
-                            strDataOwner = m_AuthServer.GetUserByID(getLoadedObjsItemRsp.DataOwner, ref strAccountName);
+                            strDataOwner = m_AuthServer.GetUserByID(getLoadedObjsItemRsp.DataOwner, out strAccountName);
                         }
                     }
                     // Owner ids are replaced by the names from the auth server, or by empty
@@ -2760,7 +2760,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
             string strMessage = null;
             // A failed auth server connect throws, which makes the whole connect fail even though
             // the job server connect itself succeeded.
-            if (!service.Connect(strAuthSrvConnStr, strUserId, strPassword, ref strMessage))
+            if (!service.Connect(strAuthSrvConnStr, strUserId, strPassword, out strMessage))
             {
                 throw new Exception(strMessage);
             }

@@ -131,7 +131,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
 
                 // Connect reports failure through its return value. The ref argument then holds
                 // the text used as the exception message.
-                if (!authService.Connect(connStr, username, password, ref platformDefaultASDomain))
+                if (!authService.Connect(connStr, username, password, out platformDefaultASDomain))
                 {
                     throw new Exception(platformDefaultASDomain);
                 }
@@ -516,7 +516,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
             if (acctDescriptor.Type == DMSSecurityAccountType.User)
             {
                 log.Debug("Before _authService.GetUserByID");
-                string userName = _authService.GetUserByID(acctDescriptor.AccountId, ref authError);
+                string userName = _authService.GetUserByID(acctDescriptor.AccountId, out authError);
                 log.Debug("After _authService.GetUserByID");
                 // Only a found name replaces the defaults. The description then comes from the
                 // full user list, so a user missing from that list gets an empty description, not
@@ -527,7 +527,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
 
                     // The whole user list is fetched once per descriptor, so listing many accounts
                     // repeats this call for each.
-                    var users = _authService.GetUsers(ref authError);
+                    var users = _authService.GetUsers(out authError);
                     acctDescriptor.AccountDescription = this.getDescription<IAuthServerUser>(users, acctDescriptor.AccountId);
                     log.Debug("User ID=" + acctDescriptor.AccountId + ", Name=" + userName);
                 }
@@ -535,13 +535,13 @@ namespace FendeVel.Unity.IntegrationServers.Services
             else if (acctDescriptor.Type == DMSSecurityAccountType.Group)
             {
                 log.Debug("Before _authService.GetGroupByID");
-                string groupName = _authService.GetGroupByID(acctDescriptor.AccountId, ref authError);
+                string groupName = _authService.GetGroupByID(acctDescriptor.AccountId, out authError);
                 log.Debug("After _authService.GetGroupByID");
                 if (groupName != null)
                 {
                     acctDescriptor.AccountName = groupName;
 
-                    var groups = _authService.GetGroups(ref authError);
+                    var groups = _authService.GetGroups(out authError);
                     acctDescriptor.AccountDescription = this.getDescription<IAuthServerGroup>(groups, acctDescriptor.AccountId);
                     log.Debug("User ID=" + acctDescriptor.AccountId + ", Name=" + groupName);
                 }
@@ -568,28 +568,28 @@ namespace FendeVel.Unity.IntegrationServers.Services
             acctDescriptor.AccountDescription = Properties.Resources.UnknownASAccountName;            
 
             log.Debug("Before _authService.GetUserByID");
-            string userName = _authService.GetUserByID(acctDescriptor.AccountId, ref authError);
+            string userName = _authService.GetUserByID(acctDescriptor.AccountId, out authError);
             log.Debug("After _authService.GetUserByID");
             if (userName != null)
             {
                 acctDescriptor.Type = DMSSecurityAccountType.User;
                 acctDescriptor.AccountName = userName;
 
-                var users = _authService.GetUsers(ref authError);
+                var users = _authService.GetUsers(out authError);
                 acctDescriptor.AccountDescription = this.getDescription<IAuthServerUser>(users, acctDescriptor.AccountId);
                 log.Debug("User ID=" + acctDescriptor.AccountId + ", Name=" + userName);
             }
             else
             {
                 log.Debug("Before _authService.GetGroupByID");
-                string groupName = _authService.GetGroupByID(acctDescriptor.AccountId, ref authError);
+                string groupName = _authService.GetGroupByID(acctDescriptor.AccountId, out authError);
                 log.Debug("After _authService.GetGroupByID");
                 if (groupName != null)
                 {
                     acctDescriptor.Type = DMSSecurityAccountType.Group;
                     acctDescriptor.AccountName = groupName;
 
-                    var groups = _authService.GetGroups(ref authError);
+                    var groups = _authService.GetGroups(out authError);
                     acctDescriptor.AccountDescription = this.getDescription<IAuthServerGroup>(groups, acctDescriptor.AccountId);
                     log.Debug("Group ID=" + acctDescriptor.AccountId + ", Name=" + groupName);
                 }

@@ -9,6 +9,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
     using FendeVel.Unity.Common.Objects;
     using FendeVel.Unity.Common.Services;
     using FendeVel.Unity.Common.Miscellaneous;
+    using LogLevel = FendeVel.Unity.Common.Miscellaneous.LogLevel;
 
     using Microsoft.Practices.Unity;
     using FendeVel.Framework.Logging;

@@ -1,4 +1,4 @@
-using System.ComponentModel;
+using System;
 
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.Views.AbstractDialog;
@@ -29,6 +29,9 @@ namespace FendeVel.Unity.Common.Views.AuthenticationDialog
 
         public IDataMgmtServerJobService AuthenticationService { get; set; }
 
+        /// <summary>Signs in elsewhere than a server service: given user and password, the error or null.</summary>
+        public Func<string, string, string> SignIn { get; set; }
+
         public string UserName
         {
             get { return _userName; }
@@ -45,7 +48,10 @@ namespace FendeVel.Unity.Common.Views.AuthenticationDialog
         protected override void ExecuteOK()
         {
             string error;
-            if (AuthenticationService.Connect(UserName, View.Password, out error))
+            bool connected = AuthenticationService != null
+                ? AuthenticationService.Connect(UserName, View.Password, out error)
+                : (error = SignIn(UserName, View.Password)) == null;
+            if (connected)
                 Close(true);
             else
                 Message = error;

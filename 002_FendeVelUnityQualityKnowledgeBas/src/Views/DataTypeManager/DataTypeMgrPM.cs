@@ -22,6 +22,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.DataTypeManager
 
     using Microsoft.Practices.Composite.Events;
     using Microsoft.Practices.Unity;
+    using VisualCommand = FendeVel.Unity.Common.Commands.VisualCommand;
 
     /// <summary>
     /// Presentation model for data type (datagrid and editing).

@@ -8,6 +8,7 @@ using System.Windows.Media;
 using FendeVel.Framework.Views.AbstractWizard;
 using FendeVel.Framework.Views.Help;
 using FendeVel.QKBDIME;
+using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Commands;
 using FendeVel.Unity.Common.Miscellaneous;
 using FendeVel.Unity.Common.Services;
@@ -139,7 +140,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.ExportWizard
       // A child container that resolves IUnityContainer to itself, so the progress presenter and
       // anything it builds come from this child.
       IUnityContainer dummyContainerL = container.CreateChildContainer();
-      dummyContainerL.RegisterType<IUnityContainer>(new InjectionFactory((o, x) => { return dummyContainerL; }));
+      dummyContainerL.RegisterType<IUnityContainer>(new InjectionFactory((o, x, n) => { return dummyContainerL; }));
       var progressPM = dummyContainerL.Resolve<IProgressIndicatorPresenter>();
       progressPM.IsIndeterminate = true;
       progressPM.DetailsVisible = true;
@@ -231,8 +232,8 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.ExportWizard
 
         foreach (FendeVel.QKBDIME.ItemSpec spec in specs) {
           QKBDefinitionTypes defType = _typeConverter.ConvertFromDIMEType(spec.Type());
-          // Prerequisites of the Unexposed type have no row and are never added.
-          if (defType != QKBDefinitionTypes.Unexposed) {
+          // Prerequisites of a type with no definition kind (AllDefinitions) have no row and are never added.
+          if (defType != QKBDefinitionTypes.AllDefinitions) {
             bool found = false;
             foreach (AvailExportDefPM subItem in _view.availableDefList.Items) {
               if (subItem.DefType == defType && subItem.Name == spec.Name() && subItem.Locale.ISOName == spec.LocaleISO()) {

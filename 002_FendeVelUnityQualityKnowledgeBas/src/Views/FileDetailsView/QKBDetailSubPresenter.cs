@@ -33,6 +33,7 @@ using Messaging = System.Windows.Threading;
 using System.Linq;
 
 using MessageBox = System.Windows.MessageBox;
+using VisualCommand = FendeVel.Unity.Common.Commands.VisualCommand;
 
 namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
 {

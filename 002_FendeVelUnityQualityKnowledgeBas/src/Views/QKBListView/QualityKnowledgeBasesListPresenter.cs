@@ -23,7 +23,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.QKBListView
 
         QualityKnowledgeBasesListView view;
 
-        private Microsoft.Practices.Unity.IUnityContainer container;
+        private IUnityContainer container;
 
         private Microsoft.Practices.Composite.Regions.IRegionManager regionMgr;
 
@@ -38,7 +38,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.QKBListView
         private AgentCommand2 cmdRefresh;
 
         public QualityKnowledgeBasesListPresenter(QualityKnowledgeBasesListView view,
-            Microsoft.Practices.Unity.IUnityContainer container,
+            IUnityContainer container,
             Microsoft.Practices.Composite.Events.IEventAggregator aggregator,
             ICommands commands,
             IIconService iconSvc,

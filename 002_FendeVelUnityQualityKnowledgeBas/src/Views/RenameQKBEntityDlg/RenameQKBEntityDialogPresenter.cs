@@ -5,6 +5,7 @@ using FendeVel.Framework.Views.AbstractDialog;
 using System.Windows;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
 using FendeVel.BlueFusionPP;
+using Definition = FendeVel.Unity.QualityKnowledgeBases.Objects.Definition;
 using FendeVel.Unity.QualityKnowledgeBases.Services;
 using FendeVel.Unity.Common.Services;
 using System.ComponentModel;

@@ -21,7 +21,7 @@ using FendeVel.Unity.IntegrationServers.Scheduling;
 using FendeVel.Unity.IntegrationServers.Services;
 using FendeVel.Unity.IntegrationServers.Views;
 using FendeVel.Unity.IntegrationServers.Views.DMSEntityListView;
-using FendeVel.Unity.IntegrationServers.Views.Common.ImageManagementTab;
+// (no image management tab in this module: its namespace would hide FendeVel.Unity.Common for the views)
 using FendeVel.Unity.IntegrationServers.Views.LoadServiceDialog;
 using FendeVel.Unity.IntegrationServers.Views.RequestRunAsDialog;
 using FendeVel.Unity.IntegrationServers.Views.RequestCredentials;

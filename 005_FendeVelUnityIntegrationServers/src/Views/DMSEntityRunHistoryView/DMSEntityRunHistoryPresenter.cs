@@ -20,6 +20,7 @@ using FendeVel.Unity.IntegrationServers.Views.DMSRunHistoryLogView;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Unity;
+using VisualCommand = FendeVel.Unity.Common.Commands.VisualCommand;
 
 namespace FendeVel.Unity.IntegrationServers.Views.DMSEntityRunHistoryView
 {
@@ -209,7 +210,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.DMSEntityRunHistoryView
 				// The flag is set only for the GetRunHistory call, and the finally block clears it
 				// even if the call throws.
 				_dmsSvc.SetOnceHistoryFromDMSServer(_dmsEntity, true);
-				entities = _dmsSvc.GetRunHistory(_dmsEntity);
+				entities = _dmsSvc.GetRunHistory(_dmsEntity, null);
 			}
 			finally
 			{

@@ -7,6 +7,8 @@ namespace FendeVel.Unity.IntegrationServers.Views.DMSEntityRunHistoryView
     {
         Retry,
         Terminate,
-        Continue
+        Continue,
+        // The stop service names the Retry answer (stop the run again) StopRun.
+        StopRun = Retry
     }
 }

@@ -36,5 +36,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.ImportWizard
 		{
 			get;
 		}
+		/// <summary>Moves the wizard to its next page.</summary>
+		void OnNext();
 	}
 }

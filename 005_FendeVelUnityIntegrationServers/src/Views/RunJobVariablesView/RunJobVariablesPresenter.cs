@@ -1,3 +1,4 @@
+using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Commands;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Properties;

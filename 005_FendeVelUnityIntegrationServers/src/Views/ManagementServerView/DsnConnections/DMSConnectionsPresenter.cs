@@ -408,7 +408,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.ManagementServerView.DsnConnec
                 // "C:\Temp\conns\a.cfg". There is no separator handling, so the path is joined
                 // exactly as given.
                 entity.TempPath = _filePath.Trim() + entity.Path;
-                _managementServerSvc.DownloadConnectionFromDMS(_serverPM as IDMSEntity, entity, entity.TempPath);
+                _managementServerSvc.DownloadConnectionFromDMS(_serverPM, entity, entity.TempPath);
 
                 string description;
                 string server;

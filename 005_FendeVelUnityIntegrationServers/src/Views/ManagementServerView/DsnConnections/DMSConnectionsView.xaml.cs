@@ -35,6 +35,15 @@ namespace FendeVel.Unity.IntegrationServers.Views.ManagementServerView.DsnConnec
         public IEntity SelectedItem { get { return _selectedItem; } set { _selectedItem = value; } }
         #endregion IClientView
 
+        /// <summary>
+        /// The grid's selection changed: keep the first selected entity and signal the presenter.
+        /// </summary>
+        private void _connections_SelectionChanged(object sender, SelectionChangedEventArgs e) {
+            _selectedItem = outputFields.SelectedItem as IEntity;
+            if (SelectionChanged != null)
+                SelectionChanged(this, new SelectionEventArgs(outputFields.SelectedItems));
+        }
+
         #region IDMSConnectionsView
 
         /// <summary>

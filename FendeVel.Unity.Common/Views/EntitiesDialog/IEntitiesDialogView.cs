@@ -1,0 +1,7 @@
+namespace FendeVel.Unity.Common.Views
+{
+    public interface IEntitiesDialogView
+    {
+        object Model { get; set; }
+    }
+}

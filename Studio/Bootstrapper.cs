@@ -40,7 +40,7 @@ namespace FendeVel.Unity.Studio
         {
             catalog.AddModule(typeof(FendeVel.Unity.QualityKnowledgeBases.QualityKnowledgeBasesModule));
             // catalog.AddModule(typeof(FendeVel.Unity.CustomizeEditors.CustomizeEditorsModule));
-            // catalog.AddModule(typeof(FendeVel.Unity.DatabaseConnection.DatabaseConnectionModule));
+            catalog.AddModule(typeof(FendeVel.Unity.DatabaseConnection.DatabaseConnectionModule));
             catalog.AddModule(typeof(FendeVel.Unity.IntegrationServers.IntegrationServersModule));
             catalog.AddModule(typeof(FendeVel.Unity.AuthenticationServiceClientManager.AscmModule));
         }
@@ -88,6 +88,7 @@ namespace FendeVel.Unity.Studio
             container.RegisterType<ITreeGridPM, TreeGridPM>();
             container.RegisterSingleton<FendeVel.Unity.Common.Miscellaneous.ApplicationClosingVoter.IApplicationClosingVoterManager, FendeVel.Unity.Common.Miscellaneous.ApplicationClosingVoter.ApplicationClosingVoterManager>();
             container.RegisterSingleton<IDataGridPrintService, DataGridPrintService>();
+            container.RegisterType<FendeVel.Unity.Common.Views.PortletsContainerView.IPortletsContainerPresenter, FendeVel.Unity.Common.Views.PortletsContainerView.PortletsContainerPresenter>();
 
             container.RegisterInstance<ITreeViewPM>(new NavigationTreePM(container));
         }

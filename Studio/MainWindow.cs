@@ -52,6 +52,9 @@ namespace FendeVel.Unity.Studio
             navigation.ItemTemplate = BuildNodeTemplate();
             navigation.ItemContainerStyle = BuildNodeStyle();
             navigation.SelectedItemChanged += (s, e) => ShowDetails(e.NewValue);
+            navigation.SelectedItemChanged += (s, e) => HandOnSelection(e.NewValue);
+            container.Resolve<Microsoft.Practices.Composite.Events.IEventAggregator>().GetEvent<FendeVel.Unity.Common.Events.ShowDetailsEvent>()
+                .Subscribe(ShowDetailsOf, Microsoft.Practices.Composite.Presentation.Events.ThreadOption.UIThread, true);
             Grid.SetColumn(navigation, 0);
             body.Children.Add(navigation);
             var splitter = new GridSplitter { Width = 4, HorizontalAlignment = HorizontalAlignment.Stretch };
@@ -105,6 +108,30 @@ namespace FendeVel.Unity.Studio
             if (provider == null || provider.ViewPresenter == null || provider.ViewPresenter.View == null) return;
             region.Add(provider.ViewPresenter.View);
             region.Activate(provider.ViewPresenter.View);
+        }
+
+        /// <summary>
+        /// Tells the module root (an administration item) above the selected node about the selection, so its
+        /// commands follow it, and takes that root's context menu for the tree.
+        /// </summary>
+        private void HandOnSelection(object selected)
+        {
+            var node = selected as ITreeViewItemPM;
+            while (node != null && node.Parent != null) node = node.Parent;
+            var root = node as FendeVel.Unity.Common.Navigation.IAdministrationItem;
+            if (root != null) root.HandleSelectionChanged(this, new SelectionEventArgs(selected));
+            var menus = node as FendeVel.Unity.Common.Navigation.IContextMenuProvider;
+            navigation.ContextMenu = menus == null ? null : menus.ContextMenu;
+        }
+
+        /// <summary>Shows a presenter that a module asks to show (ShowDetailsEvent) in the details region.</summary>
+        private void ShowDetailsOf(IViewPresenter presenter)
+        {
+            IRegion region = regionManager.Regions[RegionNames.Details];
+            foreach (object view in region.Views.ToList()) region.Remove(view);
+            if (presenter == null || presenter.View == null) return;
+            region.Add(presenter.View);
+            region.Activate(presenter.View);
         }
 
         private Menu BuildMenu(ICommands commands)

@@ -8,6 +8,7 @@ namespace FendeVel.BlueFusionPP
         private readonly List<AbbrevDesc> items = new List<AbbrevDesc>();
         public void Add(AbbrevDesc item) { items.Add(item); }
         public int IndexOf(AbbrevDesc item) { return items.IndexOf(item); }
+        public AbbrevDesc this[int index] { get { return items[index]; } }
         public int Count { get { return items.Count; } }
         public AbbrevDesc[] GetArray() { return items.ToArray(); }
         public AbbrevDesc GetAbbreviation(string abbreviation) { return items.Find(i => i.Abbreviation == abbreviation); }

@@ -4,6 +4,6 @@ namespace FendeVel.BlueFusionPP
     public partial class DefNodeMatchScoreThreshold : DefNode
     {
         public double Threshold() { return Read("Threshold", 0.0); }
-        public void SetThreshold(double threshold) { Keep("Threshold", threshold); }
+        public void Threshold(double threshold) { Keep("Threshold", threshold); }
     }
 }

@@ -6,12 +6,13 @@ namespace FendeVel.BlueFusionPP
     public partial class DefNodeTokenMappingParse : DefNode
     {
         public AbbrevDescDictionary AllCategories() { return Vault.Instance().CategoriesOf(Read("Library", string.Empty)); }
-        public List<string> AllNoSolCategories() { var l = new List<string>(); foreach (var a in AllCategories().GetArray()) l.Add(a.Abbreviation); return l; }
+        public AbbrevDescDictionary AllNoSolCategories() { return AllCategories(); }
         public string GetDefaultToken() { return Read("DefaultToken", string.Empty); }
         public void SetDefaultToken(string token) { Keep("DefaultToken", token); }
-        public List<string> GetExcludedCategories() { var l = Read<List<string>>("Excluded"); if (l == null) { l = new List<string>(); Keep("Excluded", l); } return l; }
-        public void ExcludeCategory(string category) { if (!GetExcludedCategories().Contains(category)) GetExcludedCategories().Add(category); }
-        public void IncludeCategory(string category) { GetExcludedCategories().Remove(category); }
+        /// <summary>Each category the node has been told about, and whether it is excluded (true) or included (false).</summary>
+        public Dictionary<string, bool> GetExcludedCategories() { var d = Read<Dictionary<string, bool>>("Excluded"); if (d == null) { d = new Dictionary<string, bool>(); Keep("Excluded", d); } return d; }
+        public void ExcludeCategory(string category) { GetExcludedCategories()[category] = true; }
+        public void IncludeCategory(string category) { GetExcludedCategories()[category] = false; }
         public void RemoveAllExcludedCategories() { GetExcludedCategories().Clear(); }
         public List<NoSolutionTokenMapStruct> GetNoSolutionTokens() { return Read("NoSolution", new List<NoSolutionTokenMapStruct>()); }
         public void SetNoSolutionTokens(List<NoSolutionTokenMapStruct> maps) { Keep("NoSolution", maps); }

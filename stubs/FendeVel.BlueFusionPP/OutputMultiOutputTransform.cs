@@ -7,6 +7,6 @@ namespace FendeVel.BlueFusionPP
     {
         public string In = string.Empty;
         public int Rule;
-        public List<string> Suggestions = new List<string>();
+        public List<OutputSuggestion> Suggestions = new List<OutputSuggestion>();
     }
 }

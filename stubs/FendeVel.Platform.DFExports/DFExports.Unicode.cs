@@ -79,20 +79,21 @@ namespace FendeVel.Platform
             delete(encoding, 4);
         }
 
+        // Entry 0 of the list is "(None)" (-1): the file is read in the system's default encoding.
         public static int GetNumEncodings(CEncoding* encoding)
         {
-            return encodings.Length;
+            return encodings.Length + 1;
         }
 
         /// <summary>The code page of the encoding at index.</summary>
         public static int GetEncodingVal(CEncoding* encoding, int index)
         {
-            return encodings[index].CodePage;
+            return index == 0 ? -1 : encodings[index - 1].CodePage;
         }
 
         public static string GetEncodingDesc(CEncoding* encoding, int index)
         {
-            return encodings[index].DisplayName;
+            return index == 0 ? "(None)" : encodings[index - 1].DisplayName;
         }
 
         /// <summary>The code page that the file's byte-order mark names, or -1 when it has none.</summary>

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.DataAccess;
 using FendeVel.Unity.Common.Properties ;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.DatabaseConnection.Services;
@@ -119,7 +120,10 @@ namespace FendeVel.Unity.DatabaseConnection.Models
                               (this.Table.Database.DbConnectionDetailColType != DatabaseConnectionDetailTypes.FASTLOADER_ORACLE) &&
                               (this.Table.Database.DbConnectionDetailColType != DatabaseConnectionDetailTypes.FEDSERVER);
 
-            bool success = service.RefreshTableDetails(null, catalog, 
+            // The count connects with the resolved connect string of the table's connection.
+            string connectString = this.DatabaseService.GetResolvedConnectString(db.Name,
+                db.DbConnectionDetailColType == DatabaseConnectionDetailTypes.ODBC ? DataSourceTypes.ODBC : DataSourceTypes.DFHUB);
+            bool success = service.RefreshTableDetails(connectString, catalog, 
                 this.Table.SchemaName, 
                 Table.Name, isDefaultSchema);
 

@@ -21,6 +21,8 @@ using FendeVel.Unity.Repository;
 using FendeVel.Unity.Common.Events;
 using FendeVel.Unity.DatabaseConnection.Properties;
 
+// The file imports both FendeVel.Framework and FendeVel.Unity.Common namespaces that hold a IVisualCommand; it means the studio's (which derives from the framework's).
+using IVisualCommand = FendeVel.Unity.Common.Commands.IVisualCommand;
 namespace FendeVel.Unity.DatabaseConnection.PresentationModels
 {
 	/// <summary>
@@ -46,7 +48,7 @@ namespace FendeVel.Unity.DatabaseConnection.PresentationModels
 
 		private readonly List<IVisualCommand> _newConnectionCommands;
 		private readonly List<IVisualCommand> _generalCommands;
-		private Microsoft.Practices.Unity.IUnityContainer _container;
+		private IUnityContainer _container;
 		private EventAggregator _aggregator;
 		private ICommands _commands;
 		private IIconTypeCacheService _iconSvc;

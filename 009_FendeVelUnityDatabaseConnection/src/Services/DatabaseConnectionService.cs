@@ -3859,6 +3859,15 @@ namespace FendeVel.Unity.DatabaseConnection.Services
 			return result;
 		}
 
+		/// <summary>
+		/// The form the custom and library DSN dialogs call. The data access layer registers its DSNs for
+		/// the user, so isMachineLevel does not change where the DSN goes.
+		/// </summary>
+		public bool CreateRegisteredDSN(DataAccess.DataSourceTypes connType, Common.Objects.DatabaseConnectionDetailTypes detailType, string dsnName, string dsnDesc, string connStr, string domain, bool isMachineLevel)
+		{
+			return CreateRegisteredDSN(connType, detailType, dsnName, dsnDesc, connStr, domain, (string)null);
+		}
+
 		public void UpdateCache(string dsnName, DataAccess.DataSourceTypes type, string connectString)
 		{
 			UpdateCache(dsnName, type, connectString, false);

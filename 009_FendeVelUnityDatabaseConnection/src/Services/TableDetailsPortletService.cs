@@ -99,6 +99,10 @@ namespace FendeVel.Unity.DatabaseConnection.Services
             tci.schemaName   = schemaName;
             tci.tableName    = tableName;
             tci.isNeedCatalog = isNeedCatalog;
+            tci.connectString = connectString;
+
+            // The count runs on the worker; RowCountCalcFinished tells when it is there.
+            rowCountThread.RunWorkerAsync(tci);
 
             return (true);
         }

@@ -4,6 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using FendeVel.Unity.Common;
 
+using FendeVel.Unity.DatabaseConnection.Views.ConnectionsListView;
+
 namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionListView
 {
     /// <summary>

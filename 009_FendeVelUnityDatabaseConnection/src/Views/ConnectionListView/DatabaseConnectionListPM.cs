@@ -7,6 +7,8 @@ using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Windows.Forms.Objects;
 
+using FendeVel.Unity.DatabaseConnection.Views.ConnectionsListView;
+
 namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionListView
 {
 	/// <summary>

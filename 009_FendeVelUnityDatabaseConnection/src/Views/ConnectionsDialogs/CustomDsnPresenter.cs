@@ -58,6 +58,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
     /// when the element is absent or is TKTS.
     /// </summary>
     private bool isDfxType = false;
+    // Read when the DSN is registered and never set, so custom DSNs are registered for the user.
+    protected bool isMachineLevelConnection = false;
     #endregion Private Members
 
     #region Constructors

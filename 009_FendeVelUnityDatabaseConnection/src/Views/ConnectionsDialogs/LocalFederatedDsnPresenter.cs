@@ -3,12 +3,10 @@ using System.Text;
 using System.Windows;
 using FendeVel.Framework.Commands;
 using FendeVel.Framework.Logging;
-using FendeVel.Framework.Properties;
 using FendeVel.Platform.FedServer;
-using FendeVel.Platform.FedServer.FedServerConnect;
+using static FendeVel.Platform.FedServer.FedServerConnect;
 using FendeVel.Platform.General;
 using FendeVel.Unity.Common.Commands;
-using FendeVel.Unity.Common.Events.DatabaseConnection;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.Views.DatabaseConnection;
@@ -31,6 +29,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
         private DataHubConnectionObject _fedDSN;
         private ILocalFederatedDsnView _localView;
         private string _dFederatedDsn;
+        // The file a server-side (DMS) DSN is written to before it is uploaded; null registers the DSN locally.
+        private string _fileName;
         private ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Namespace);
         /// <summary>
         ///Field is bound to a Xaml and is used to display or hide server options
@@ -51,7 +51,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
         /// <param name="commands">Common Commands Class.</param>
         /// <param name="mgrRegion">Region Manager.</param>
         public LocalFederatedDsnPresenter(
-            Microsoft.Practices.Unity.IUnityContainer container, ILocalFederatedDsnView localFederatedView, 
+            IUnityContainer container, ILocalFederatedDsnView localFederatedView, 
                 Microsoft.Practices.Composite.Events.IEventAggregator eventAggregator, IDatabaseConnectionService svcDatabase, ICommands commands, Microsoft.Practices.Composite.Regions.IRegionManager mgrRegion) 
             : base(container, localFederatedView, eventAggregator, svcDatabase, commands, mgrRegion)
         {

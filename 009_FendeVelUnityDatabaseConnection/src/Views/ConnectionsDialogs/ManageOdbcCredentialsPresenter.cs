@@ -13,6 +13,8 @@ using FendeVel.Unity.DatabaseConnection.Properties;
 using FendeVel.Unity.Common.Views.AbstractDialog;
 using FendeVel.Framework.Views.Help;
 
+// The file imports both FendeVel.Framework and FendeVel.Unity.Common namespaces that hold a AbstractDialogPresenter; it means the studio's (which derives from the framework's).
+using AbstractDialogPresenter = FendeVel.Unity.Common.Views.AbstractDialog.AbstractDialogPresenter;
 namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
 {
 	public class ManageOdbcCredentialsPresenter : AbstractDialogPresenter,

@@ -13,12 +13,12 @@ using Microsoft.Practices.Unity;
 using FendeVel.Unity.Common.Views.AbstractDialog;
 using FendeVel.Unity.Common.Views.DatabaseConnection;
 using FendeVel.Unity.Common.Services;
-using FendeVel.Unity.Common.Views.Connections;
 using FendeVel.Unity.Common.Objects;
-using FendeVel.Unity.Common.Services.ManagementServers;
 using FendeVel.Unity.DataAccess;
 using FendeVel.Unity.DatabaseConnection.Properties;
 
+// The file imports both FendeVel.Framework and FendeVel.Unity.Common namespaces that hold a AbstractDialogPresenter; it means the studio's (which derives from the framework's).
+using AbstractDialogPresenter = FendeVel.Unity.Common.Views.AbstractDialog.AbstractDialogPresenter;
 namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
 {
     /// <summary>

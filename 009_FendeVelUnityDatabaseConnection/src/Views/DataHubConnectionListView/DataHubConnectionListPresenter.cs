@@ -25,6 +25,8 @@ using Microsoft.Practices.Unity;
 using FendeVel.Unity.Repository;
 using CommonResources = FendeVel.Unity.Common.Properties.Resources;
 
+// The file imports both FendeVel.Framework and FendeVel.Unity.Common namespaces that hold a VisualCommand; it means the studio's (which derives from the framework's).
+using VisualCommand = FendeVel.Unity.Common.Commands.VisualCommand;
 namespace FendeVel.Unity.DatabaseConnection.Views.DataHubConnectionListView
 {
     /// <summary>

@@ -90,9 +90,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseConnectionOptions
                 }
                 Unity.DotNetCurVer.DFCurVer.WriteSystemAppConfigSetting("DAC", "DISABLESYSCATENUM", _value);
 
-                // This saves the settings class of this project, but the filter values above were
-                // set on the Unity.Common settings.
-                Properties.Settings.Default.Save();
+                // The filter values above were set on the Unity.Common settings, so those are saved.
+                Unity.Common.Properties.Settings.Default.Save();
 
             }
 

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 using FendeVel.Unity.Common.Views.Options;
 using FendeVel.Unity.DatabaseConnection.Properties;
-using FendeVel.Unity.DatabaseConnection.Objects.Types;
+using static FendeVel.Unity.DatabaseConnection.Objects.Types;
 using FendeVel.Unity.Common.Controls;
 
 

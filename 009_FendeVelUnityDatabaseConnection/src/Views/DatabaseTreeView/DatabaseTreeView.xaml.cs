@@ -101,7 +101,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseTreeView
         /// </summary>
         private void tree_PreviewKeyDown(System.Object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (e.Key == Key.Return)
+            if (e.Key == System.Windows.Input.Key.Return)
             {
                 if (tree.SelectedItem is DatabasesItemPM)
                 {

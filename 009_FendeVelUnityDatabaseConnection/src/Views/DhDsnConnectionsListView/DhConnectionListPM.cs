@@ -52,7 +52,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DhDsnConnectionsListView
                 // Reset before the call, so the item list is empty rather than stale even if the
                 // service throws.
                 this._dsnConnectionItems = new List<DataHubConnectionObject>();
-                EntityList = this._svcDatabase.GetDhDSN(SelectedEntity);
+                EntityList = this._svcDatabase.GetDhDSN(SelectedEntity, 0, SelectedEntity.Name);
 
                 // The order is by Name using the default string comparer. OrderBy is deferred, so
                 // it is enumerated by the loop below from the service list held before this field

@@ -13,7 +13,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.SelectTables
     /// Tree model for choosing tables of one connection; tables are fetched off the UI thread and
     /// only the newest request may populate RootItems.
     /// </summary>
-    public class SelectTablesPM : AbstractTreeViewPM, ISelectTablesPM
+    public class SelectTablesPM : AbstractTreeViewPM, ISelectTablesPM, INavigationService<IEntity>
     {
         private static FendeVel.Framework.Logging.ILog log = FendeVel.Framework.Logging.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Namespace);
 

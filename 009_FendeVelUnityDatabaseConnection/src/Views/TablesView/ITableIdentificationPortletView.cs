@@ -1,5 +1,4 @@
 using FendeVel.Unity.Common.Objects;
-using FendeVel.Unity.Common.PresentationModels.TablesView;
 
 namespace FendeVel.Unity.DatabaseConnection.Views.TablesView
 {

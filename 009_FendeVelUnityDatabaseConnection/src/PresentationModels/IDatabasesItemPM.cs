@@ -1,0 +1,6 @@
+namespace FendeVel.Unity.DatabaseConnection.PresentationModels
+{
+    public interface IDatabasesItemPM
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FendeVel.Unity.DatabaseConnection.Views
+{
+    public interface IDatabaseConnectionPortletView
+    {
+    }
+}

@@ -89,6 +89,11 @@ namespace FendeVel.Unity.Studio
             container.RegisterSingleton<FendeVel.Unity.Common.Miscellaneous.ApplicationClosingVoter.IApplicationClosingVoterManager, FendeVel.Unity.Common.Miscellaneous.ApplicationClosingVoter.ApplicationClosingVoterManager>();
             container.RegisterSingleton<IDataGridPrintService, DataGridPrintService>();
             container.RegisterType<FendeVel.Unity.Common.Views.PortletsContainerView.IPortletsContainerPresenter, FendeVel.Unity.Common.Views.PortletsContainerView.PortletsContainerPresenter>();
+            // An entity's summary tab (the portlets its module lists), the collection menu of lists, and the data
+            // viewers' commands (the table windows of 009).
+            container.RegisterType<FendeVel.Unity.Common.Views.IEntitySummaryPresenter, FendeVel.Unity.Common.Views.EntitySummaryPresenter>();
+            container.RegisterType<FendeVel.Unity.Common.Views.ICollectionContextMenuPresenter, FendeVel.Unity.Common.Views.CollectionContextMenuPresenter>();
+            container.RegisterSingleton<IDataViewerCommands, DataViewerCommands>();
 
             container.RegisterInstance<ITreeViewPM>(new NavigationTreePM(container));
         }

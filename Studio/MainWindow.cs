@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -5,6 +6,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Commands;
+using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.PresentationModels.Tree;
 using FendeVel.Unity.Common.View;
 using FendeVel.Unity.Common.Views.Options;
@@ -26,6 +28,9 @@ namespace FendeVel.Unity.Studio
         private readonly IUnityContainer container;
         private readonly TreeView navigation = new TreeView();
         private readonly IRegionManager regionManager;
+        private static readonly FendeVel.Framework.Logging.ILog log = FendeVel.Framework.Logging.LogManager.GetLogger(typeof(MainWindow).Namespace);
+        /// <summary>The entity details shown, disposed when other details replace them.</summary>
+        private EntityDetailsPresenter shownDetails;
 
         public MainWindow(IUnityContainer container)
         {
@@ -55,6 +60,8 @@ namespace FendeVel.Unity.Studio
             navigation.SelectedItemChanged += (s, e) => HandOnSelection(e.NewValue);
             container.Resolve<Microsoft.Practices.Composite.Events.IEventAggregator>().GetEvent<FendeVel.Unity.Common.Events.ShowDetailsEvent>()
                 .Subscribe(ShowDetailsOf, Microsoft.Practices.Composite.Presentation.Events.ThreadOption.UIThread, true);
+            container.Resolve<Microsoft.Practices.Composite.Events.IEventAggregator>().GetEvent<FendeVel.Unity.Common.Events.ShowEntityDetailsEvent>()
+                .Subscribe(ShowEntityDetails, Microsoft.Practices.Composite.Presentation.Events.ThreadOption.UIThread, true);
             Grid.SetColumn(navigation, 0);
             body.Children.Add(navigation);
             var splitter = new GridSplitter { Width = 4, HorizontalAlignment = HorizontalAlignment.Stretch };
@@ -100,14 +107,41 @@ namespace FendeVel.Unity.Studio
             navigation.ItemsSource = model.RootItems;
         }
 
+        /// <summary>
+        /// Shows the details of the selected node: the presenter of a node that gives one, else the details its
+        /// module registered for the node's entity (<see cref="EntityDetailsPresenter"/>).
+        /// </summary>
         private void ShowDetails(object selected)
         {
-            IRegion region = regionManager.Regions[RegionNames.Details];
-            foreach (object view in region.Views.ToList()) region.Remove(view);
             var provider = selected as IViewPresenterProvider;
-            if (provider == null || provider.ViewPresenter == null || provider.ViewPresenter.View == null) return;
-            region.Add(provider.ViewPresenter.View);
-            region.Activate(provider.ViewPresenter.View);
+            if (provider != null)
+                ShowDetailsOf(provider.ViewPresenter);
+            else
+                ShowEntityDetails(EntityOf(selected));
+        }
+
+        /// <summary>The entity of a navigation node that holds one (the nodes of the entities a module browses).</summary>
+        private static IEntity EntityOf(object node)
+        {
+            if (node == null) return null;
+            var property = node.GetType().GetProperties().FirstOrDefault(p => p.Name == "Entity" && typeof(IEntity).IsAssignableFrom(p.PropertyType));
+            return property == null ? null : property.GetValue(node, null) as IEntity;
+        }
+
+        /// <summary>Shows an entity's details (a selected node's, or those a module asks for by ShowEntityDetailsEvent).</summary>
+        private void ShowEntityDetails(IEntity entity)
+        {
+            EntityDetailsPresenter details = null;
+            try
+            {
+                details = EntityDetailsPresenter.For(container, entity);
+            }
+            catch (Exception ex)
+            {
+                log.Error("Showing the details of " + entity.Name, ex);
+            }
+            ShowDetailsOf(details);
+            shownDetails = details;
         }
 
         /// <summary>
@@ -129,6 +163,11 @@ namespace FendeVel.Unity.Studio
         {
             IRegion region = regionManager.Regions[RegionNames.Details];
             foreach (object view in region.Views.ToList()) region.Remove(view);
+            if (shownDetails != null)
+            {
+                shownDetails.Dispose();
+                shownDetails = null;
+            }
             if (presenter == null || presenter.View == null) return;
             region.Add(presenter.View);
             region.Activate(presenter.View);

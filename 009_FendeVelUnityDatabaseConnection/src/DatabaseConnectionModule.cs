@@ -153,6 +153,12 @@ namespace FendeVel.Unity.DatabaseConnection
             container.RegisterType<IColumnsView, ColumnsView>();
             container.RegisterType<ITableIdentificationPortletView, TableIdentificationPortletView>();
             container.RegisterType<ITableIdentificationPorletPresenter, TableIdentificationPortletPresenter>();
+            container.RegisterType<IImpactAnalysisPortletPresenter, ImpactAnalysisPortletPresenter>();
+            container.RegisterType<IColumnReportPresenter, ColumnReportPresenter>();
+            container.RegisterType<ITableDataView, TableDataView>();
+            container.RegisterType<ITableDataPresenter, TableDataPresenter>();
+            container.RegisterType<ITableGraphView, TableGraphView>();
+            container.RegisterType<ITableGraphPresenter, TableGraphPresenter>();
 
             // Resolving IDataItem under this name yields the root item for data connections.
             container.RegisterType<IDataItem, DatabasesRootPM>("Data Connections");

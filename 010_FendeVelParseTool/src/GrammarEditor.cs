@@ -471,7 +471,7 @@ namespace FendeVel.ParseTool
 			ChooseLibraryDlg csDlg = new ChooseLibraryDlg();
 			csDlg.Type = ChooseLibraryDlg.LibraryType.Grammar;
 			csDlg.BlueFusion = blueFusionHelper;
-			csDlg.FileDesc = mainForm.GetText(mainForm.textBoxChopper);
+			csDlg.FileDesc = mainForm.GetText(mainForm.textBoxGrammar);
 			// Lets the dialog know an open file has to be released before another is chosen;
 			// CloseCurrentFile does that release.
 			csDlg.IsOldFileExist = this.FileName.Length > 0;

@@ -7,6 +7,7 @@ using FendeVel.Platform;
 
 namespace FendeVel.ParseTool
 {
+#if UNUSED_SECOND_COPY // ConditionInfo stands twice: the code uses the copy in PriorityInfo.cs (ColumnName, ComparisonType, ...); this one stays out of the build.
 	/// <summary>
 	/// One filter condition; the form keeps separate lists for the data and element filters.
 	/// </summary>
@@ -21,8 +22,11 @@ namespace FendeVel.ParseTool
 		public string AndOrOp;
 	}
 
+#endif
+
 	public partial class ParseToolForm : System.Windows.Forms.Form
 	{
+#if UNUSED_SECOND_COPY // WordFreqInfo and DataInfo stand twice: the code uses the copies in ParseToolForm.7.cs (Word/Count/Category, OrigData/Words, ...); these stay out of the build.
 		class WordFreqInfo
 		{
 			public int ID;
@@ -41,6 +45,8 @@ namespace FendeVel.ParseTool
 			public int beginOffset;
 			public int endOffset;
 		}
+
+#endif
 
 		private const string SECTION_QKB	= "QKB";
 		private const string KEY_QKBLIST	= "QKBLIST";

@@ -321,7 +321,7 @@ namespace FendeVel.ParseTool {
         private void CloseWordsView() {
             index = -1;
             mainForm.WordList.VirtualListSize = 0;
-            mainForm.WordList.Items.Clear();
+            if (!mainForm.WordList.VirtualMode) mainForm.WordList.Items.Clear(); // a virtual list holds no items (Mono refuses Clear on it)
             mainForm.WordText.Text = "";
             mainForm.WordCatList.Items.Clear();
         }
@@ -555,7 +555,7 @@ namespace FendeVel.ParseTool {
 
             int theIndex = mainForm.listViewVocabs.SelectedIndices[0];
             mainForm.listViewVocabs.SelectedIndices.Clear();
-            mainForm.WordList.Items.Clear();
+            if (!mainForm.WordList.VirtualMode) mainForm.WordList.Items.Clear(); // a virtual list holds no items (Mono refuses Clear on it)
             mainForm.WordCatList.Items.Clear();
             mainForm.WordText.Text = "";
 
@@ -1688,7 +1688,7 @@ namespace FendeVel.ParseTool {
             //
             mainForm.WordText.Text = "";
             mainForm.WordCatList.Items.Clear();
-            mainForm.WordList.Items.Clear();
+            if (!mainForm.WordList.VirtualMode) mainForm.WordList.Items.Clear(); // a virtual list holds no items (Mono refuses Clear on it)
             mainForm.WordList.BeginUpdate();
             // The list is virtual. Setting VirtualListSize makes the rows exist, so Items[0] below
             // is valid.

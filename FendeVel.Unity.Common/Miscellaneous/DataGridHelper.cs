@@ -54,5 +54,20 @@ namespace FendeVel.Unity.Common.Miscellaneous
         {
             grid.Language = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag);
         }
+        /// <summary>The cell at a row and column of the grid, brought into view first; null when there is none.</summary>
+        public static DataGridCell GetCell(this DataGrid grid, int rowIndex, int columnIndex)
+        {
+            if (rowIndex < 0 || rowIndex >= grid.Items.Count || columnIndex < 0 || columnIndex >= grid.Columns.Count) return null;
+            var row = grid.ItemContainerGenerator.ContainerFromIndex(rowIndex) as DataGridRow;
+            if (row == null)
+            {
+                grid.ScrollIntoView(grid.Items[rowIndex]);
+                grid.UpdateLayout();
+                row = grid.ItemContainerGenerator.ContainerFromIndex(rowIndex) as DataGridRow;
+            }
+            if (row == null) return null;
+            var content = grid.Columns[columnIndex].GetCellContent(row);
+            return content == null ? null : content.Parent as DataGridCell;
+        }
     }
 }

@@ -10,6 +10,7 @@ namespace FendeVel.Unity.Common.Objects
         Bool,
         Char,
         DT_UTF,
-        AllDataType
+        AllDataType,
+        DT_UTF8String
     }
 }

@@ -140,7 +140,7 @@ namespace FendeVel.Platform
         }
 
         /// <summary>
-        /// The values of one field (start, length, in characters) of a fixed-width file of recordLength characters
+        /// The values of one field (start from 1, length, in characters, as the fixed-width pages give them) of a fixed-width file of recordLength characters
         /// a record, after skipRows records; at most maxRows when above 0. A record shorter than the field gives
         /// what it holds when truncate is set, else an error. Values are trimmed of trailing blanks.
         /// </summary>
@@ -153,6 +153,7 @@ namespace FendeVel.Platform
                 errMessage = "The record length must be above 0.";
                 return false;
             }
+            start--;
             try
             {
                 using (StreamReader reader = OpenText(path, codePage, useBOM))

@@ -113,14 +113,14 @@ namespace FendeVel.Platform.Tests
             DFHelpers.AdjustRecordLengthForEOL(file, 0, true, ref recordLength);
             Assert.Equal(10, recordLength);
             List<FreqInfo> freq = new List<FreqInfo>();
-            Assert.True(engine.GenerateFreqDist(file, Layout("id", 0, 2, "city", 2, 6), recordLength, 0, 0, false, true, 0, "city", freq, ref err), err);
+            Assert.True(engine.GenerateFreqDist(file, Layout("id", 1, 2, "city", 3, 6), recordLength, 0, 0, false, true, 0, "city", freq, ref err), err);
             Assert.Equal("Boston=2,Denver=1", Dist(freq));
 
             // A record too short for the field is an error unless truncation is allowed.
             string shortFile = temp.Write("01Bost");
             freq.Clear();
-            Assert.False(engine.GenerateFreqDist(shortFile, Layout("city", 2, 6), 8, 0, 0, false, true, 0, "city", freq, ref err));
-            Assert.True(engine.GenerateFreqDist(shortFile, Layout("city", 2, 6), 8, 0, 0, true, true, 0, "city", freq, ref err));
+            Assert.False(engine.GenerateFreqDist(shortFile, Layout("city", 3, 6), 8, 0, 0, false, true, 0, "city", freq, ref err));
+            Assert.True(engine.GenerateFreqDist(shortFile, Layout("city", 3, 6), 8, 0, 0, true, true, 0, "city", freq, ref err));
             Assert.Equal("Bost=1", Dist(freq));
         }
 

@@ -6,6 +6,7 @@ using FendeVel.Unity.DataAccess;
 using FendeVel.Unity.DatabaseConnection.Models;
 using FendeVel.Unity.DatabaseConnection.Services;
 using FendeVel.Unity.DatabaseConnection.Views.DataSample;
+using FendeVel.Unity.DatabaseConnection.Views.ShowTableView;
 using FendeVel.Unity.DatabaseConnection.Views.DatabaseConnectionOptions;
 using Xunit;
 
@@ -213,6 +214,30 @@ namespace FendeVel.Unity.DatabaseConnection.Tests
             Assert.Equal("\"", svc.GetQuoteString(Db.Connection(svc, Db.Dsn)));
             Assert.Equal(DatabaseConnectionDetailTypes.ODBC, made.DbConnectionDetailColType);
             Assert.Equal("dfd:///ODBC/ProgramTest////", made.PathURI.ToString());
+        }
+
+        private class TabView : ITableDataView, ITableGraphView
+        {
+            public object Model { get; set; }
+        }
+
+        [Fact]
+        public void OpensATableWithItsDataAndGraphTabs()
+        {
+            var svc = Db.Service();
+            var customers = Db.Table(svc, "customers");
+
+            var data = new TableDataPresenter(new TabView(), customers, svc);
+            data.Load();
+            var graph = new TableGraphPresenter(new TabView(), customers, svc);
+            graph.Load();
+            graph.SelectedColumn = customers.Columns.First(c => c.Name == "city");
+
+            Assert.Equal(new[] { "id", "name", "city" }, data.Rows.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(new object[] { "2", "Bo Chen", "Denver" }, data.Rows.Rows.Cast<System.Data.DataRow>().Single(r => "2".Equals(r["id"])).ItemArray);
+            Assert.Equal("3 rows.", data.Status);
+            Assert.Equal(new[] { "Boston:2", "Denver:1" }, graph.Bars.Select(b => b.Value + ":" + b.Count));
+            Assert.Equal(0.5, graph.Bars[1].Share);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace FendeVel.Unity.Studio
         protected virtual void ConfigureModuleCatalog(ModuleCatalog catalog)
         {
             catalog.AddModule(typeof(FendeVel.Unity.QualityKnowledgeBases.QualityKnowledgeBasesModule));
-            // catalog.AddModule(typeof(FendeVel.Unity.CustomizeEditors.CustomizeEditorsModule));
+            catalog.AddModule(typeof(FendeVel.Unity.CustomizeEditors.CustomizeEditorsModule));
             catalog.AddModule(typeof(FendeVel.Unity.DatabaseConnection.DatabaseConnectionModule));
             catalog.AddModule(typeof(FendeVel.Unity.IntegrationServers.IntegrationServersModule));
             catalog.AddModule(typeof(FendeVel.Unity.AuthenticationServiceClientManager.AscmModule));
@@ -83,6 +83,8 @@ namespace FendeVel.Unity.Studio
             container.RegisterType<FendeVel.Unity.Common.Views.MetadataOptions.IMetadataOptionsPresenter, FendeVel.Unity.Common.Views.MetadataOptions.MetadataOptionsPresenter>();
 
             container.RegisterType<IUndoManager, UndoManager>();
+            container.RegisterType<FendeVel.Unity.Common.IDebugData, FendeVel.Unity.Common.DebugData>();
+            container.RegisterType<FendeVel.Unity.Common.Views.Message.IMessagePresenter, FendeVel.Unity.Common.Views.Message.MessagePresenter>();
             container.RegisterType<IHelpPresenter, HelpPresenter>(new InjectionConstructor());
             container.RegisterType<IProgressIndicatorPresenter, ProgressIndicatorPresenter>();
             container.RegisterType<ITreeGridPM, TreeGridPM>();

@@ -9,13 +9,9 @@ namespace FendeVel.Framework.Logging
     {
         string Name { get; }
 
-        bool IsDebugEnabled { get; }
-
         void Debug(object message);
 
         void Debug(object message, Exception exception);
-
-        void DebugFormat(string format, params object[] args);
 
         void Info(object message);
 
@@ -26,8 +22,6 @@ namespace FendeVel.Framework.Logging
         void Warn(object message);
 
         void Warn(object message, Exception exception);
-
-        void WarnFormat(string format, params object[] args);
 
         void Error(object message);
 

@@ -8,12 +8,11 @@ namespace FendeVel.Framework.Logging
     /// <summary>
     /// Hands out one logger per name. Every message at or above <see cref="Threshold"/> is written as one line
     /// ("time level [thread] name - message") to System.Diagnostics.Trace, where the host's trace listeners
-    /// (config file, debugger) pick it up, and to the extra sinks added with <see cref="AddSink"/>.
+    /// (config file, debugger) pick it up.
     /// </summary>
     public static class LogManager
     {
         private static readonly Dictionary<string, ILog> loggers = new Dictionary<string, ILog>();
-        private static readonly List<Action<string>> sinks = new List<Action<string>>();
 
         static LogManager()
         {
@@ -43,15 +42,6 @@ namespace FendeVel.Framework.Logging
             return GetLogger(type.FullName);
         }
 
-        /// <summary>Adds a receiver of every formatted log line.</summary>
-        public static void AddSink(Action<string> sink)
-        {
-            lock (sinks)
-            {
-                sinks.Add(sink);
-            }
-        }
-
         internal static void Write(string name, LogLevel level, object message, Exception exception)
         {
             if (level < Threshold) return;
@@ -59,12 +49,6 @@ namespace FendeVel.Framework.Logging
                 DateTime.Now, level.ToString().ToUpperInvariant(), System.Threading.Thread.CurrentThread.ManagedThreadId, name, message);
             if (exception != null) line += Environment.NewLine + exception;
             Trace.WriteLine(line);
-            Action<string>[] current;
-            lock (sinks)
-            {
-                current = sinks.ToArray();
-            }
-            foreach (Action<string> sink in current) sink(line);
         }
 
         private sealed class Logger : ILog
@@ -76,16 +60,9 @@ namespace FendeVel.Framework.Logging
 
             public string Name { get; private set; }
 
-            public bool IsDebugEnabled
-            {
-                get { return Threshold <= LogLevel.Debug; }
-            }
-
             public void Debug(object message) { Write(Name, LogLevel.Debug, message, null); }
 
             public void Debug(object message, Exception exception) { Write(Name, LogLevel.Debug, message, exception); }
-
-            public void DebugFormat(string format, params object[] args) { Write(Name, LogLevel.Debug, Format(format, args), null); }
 
             public void Info(object message) { Write(Name, LogLevel.Info, message, null); }
 
@@ -96,8 +73,6 @@ namespace FendeVel.Framework.Logging
             public void Warn(object message) { Write(Name, LogLevel.Warn, message, null); }
 
             public void Warn(object message, Exception exception) { Write(Name, LogLevel.Warn, message, exception); }
-
-            public void WarnFormat(string format, params object[] args) { Write(Name, LogLevel.Warn, Format(format, args), null); }
 
             public void Error(object message) { Write(Name, LogLevel.Error, message, null); }
 

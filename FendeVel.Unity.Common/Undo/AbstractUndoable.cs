@@ -1,24 +1,18 @@
 namespace FendeVel.Unity.Common.Undo
 {
     /// <summary>
-    /// Base of the changes that can be undone, with the texts their undo and redo entries show.
+    /// Base of the changes that can be undone. Derived changes may name their undo and redo entries; nothing
+    /// shows those names yet.
     /// </summary>
     public abstract class AbstractUndoable : IUndoable
     {
         protected AbstractUndoable()
-            : this("Undo", "Redo")
         {
         }
 
         protected AbstractUndoable(string undoText, string redoText)
         {
-            UndoText = undoText;
-            RedoText = redoText;
         }
-
-        public string UndoText { get; protected set; }
-
-        public string RedoText { get; protected set; }
 
         public abstract void Undo();
 

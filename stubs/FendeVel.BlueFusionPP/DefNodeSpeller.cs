@@ -12,7 +12,7 @@ namespace FendeVel.BlueFusionPP
         public bool PresetIsDefined(SpellerPreset preset) { return values.ContainsKey("Preset:" + preset) || preset != SpellerPreset.SPELLER_PRESET_CUSTOM; }
         public void GetPresetValues(SpellerPreset preset, ref NodeSpellerPresetParams param) { var p = Read<NodeSpellerPresetParams>("Preset:" + preset); param = p != null ? p.Copy() : NodeSpellerPresetParams.ForPreset(preset); }
         public void SetPresetValues(SpellerPreset preset, NodeSpellerPresetParams param) { Keep("Preset:" + preset, param.Copy()); }
-        public void Set(string phonetics, string known, SpellerPreset preset, int min, int max, bool caseInsensitive, bool disablePhonetics) { Keep("Phonetics", phonetics); Keep("Library", known); Keep("Preset", preset); Keep("MinSensitivity", min); Keep("MaxSensitivity", max); Keep("CaseInsensitive", caseInsensitive); Keep("DisablePhonetics", disablePhonetics); }
+        public void Set(string phonetics, string known, SpellerPreset preset, int min, int max, bool disablePhonetics, bool caseInsensitive) { Keep("Phonetics", phonetics); Keep("Library", known); Keep("Preset", preset); Keep("MinSensitivity", min); Keep("MaxSensitivity", max); Keep("CaseInsensitive", caseInsensitive); Keep("DisablePhonetics", disablePhonetics); }
         public override bool CanTakeLibrary() { return true; }
     }
 }

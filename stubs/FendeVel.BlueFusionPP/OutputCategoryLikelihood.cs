@@ -5,11 +5,11 @@ namespace FendeVel.BlueFusionPP
     {
         public string Category = string.Empty, Entity = string.Empty, OriginType = string.Empty;
         public Likelihood Likelihood = Likelihood.UnsetLikelihood;
-        public bool Fuzzy;
+        public string Fuzzy = string.Empty;
         public int OriginIndex = -1;
         public string GetCategory() { return Category; }
         public string GetEntity() { return Entity; }
-        public bool GetFuzzy() { return Fuzzy; }
+        public string GetFuzzy() { return Fuzzy; }
         public Likelihood GetLikelihood() { return Likelihood; }
         public int GetOriginIndex() { return OriginIndex; }
         public string GetOriginType() { return OriginType; }

@@ -3,10 +3,10 @@ namespace FendeVel.BlueFusionPP
 {
     public partial class OutputSolution
     {
-        private readonly int score;
+        private readonly uint score;
         private readonly OutputSolutionRule rule;
-        public OutputSolution(int score, OutputSolutionRule rule) { this.score = score; this.rule = rule; }
-        public int Score() { return score; }
+        public OutputSolution(uint score, OutputSolutionRule rule) { this.score = score; this.rule = rule; }
+        public uint Score() { return score; }
         public OutputSolutionRule Rule() { return rule; }
     }
 }

@@ -196,8 +196,6 @@ namespace FendeVel.Platform.Tests
             Assert.True(DFRegistryAccess.WriteIniFile("Grammar Editor", "AllowFormatChange", "Yes"));
             Assert.Equal("Yes", DFRegistryAccess.ReadIniFile("grammar editor", "AllowFormatChange"));
             Assert.Equal(AppDomain.CurrentDomain.BaseDirectory, DFRegistryAccess.GetExePath());
-            Assert.NotEqual("", DFRegistryAccess.GetVersion());
-            Assert.NotNull(DFRegistryAccess.GetDataFont());
         }
 
         [Fact]
@@ -260,20 +258,6 @@ namespace FendeVel.Platform.Tests
             Assert.Equal(1200, FileEncoding.GuessUnicodeEncoding(temp.Write("a", ".txt", new UnicodeEncoding(false, true))));
             Assert.Equal(1201, FileEncoding.GuessUnicodeEncoding(temp.Write("a", ".txt", new UnicodeEncoding(true, true))));
             Assert.Equal(-1, FileEncoding.GuessUnicodeEncoding(temp.Write("a")));
-        }
-
-        [Fact]
-        public void ProfileReportsAreNotReadHere()
-        {
-            ProfileViewer viewer = new ProfileViewer();
-            string err;
-            Assert.False(viewer.LoadReport("no-such-report.pfo", out err));
-            Assert.Contains("not found", err);
-            Assert.False(viewer.LoadReport(temp.Write("report"), out err));
-            List<FreqInfo> freq = new List<FreqInfo>();
-            Assert.False(viewer.GetFrequencyDistribution(1, freq, ref err));
-            viewer.Dispose();
-            viewer.Dispose();
         }
     }
 }

@@ -129,6 +129,8 @@ namespace FendeVel.Unity.CustomizeEditors.Objects
                     errMsg = "Unable to create new scheme due to: " + errMsg;
                     return false;
                 }
+                // The new file is addressed by its short name from now on.
+                this.ShortName = System.IO.Path.GetFileName(this.FilePath);
 
                 // The new scheme is created under the current Locale, so later calls address it
                 // there.

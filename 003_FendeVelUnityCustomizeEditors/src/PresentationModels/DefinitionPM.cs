@@ -12,6 +12,7 @@ using FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM;
 using Microsoft.Practices.Composite.Events;
 using FendeVel.Unity.CustomizeEditors.Events;
 using FendeVel.Unity.Common.Commands;
+using IVisualCommand = FendeVel.Framework.Commands.IVisualCommand;
 using FendeVel.BlueFusionPP;
 using System.Windows;
 using Microsoft.Practices.Composite.Presentation.Events;
@@ -29,7 +30,6 @@ using FendeVel.Framework.Logging;
 using FendeVel.Unity.CustomizeEditors.Views.PFDView;
 using FendeVel.Unity.CustomizeEditors.Utils;
 using System.Windows.Controls;
-using FendeVel.Unity.CustomizeEditors.PresentationModels.NodeTestPM;
 using FendeVel.Unity.Common.Miscellaneous;
 using System.Windows.Media;
 
@@ -1695,7 +1695,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels
         {
             foreach (NodePM pm in allPMCache)
             {
-                pm.ID = GetNodeId(pm);
+                pm.ID = GetNodeId(pm as INodePM);
             }
         }
 

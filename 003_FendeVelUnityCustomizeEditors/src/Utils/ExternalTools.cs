@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using FendeVel.Controls.Forms;
+using FendeVel.Controls;
 using FendeVel.Platform;
 
 namespace FendeVel.Unity.CustomizeEditors.Utils {

@@ -21,7 +21,7 @@ namespace Microsoft.Practices.Composite.Modularity
                 throw new ArgumentException(moduleType.FullName + " is not an IModule.");
             if (modules.Any(m => m.ModuleType == moduleType))
                 throw new InvalidOperationException(moduleType.FullName + " is already in the catalog.");
-            modules.Add(new ModuleInfo(moduleType.Name, moduleType));
+            modules.Add(new ModuleInfo(moduleType));
             return this;
         }
     }

@@ -5,13 +5,10 @@ namespace Microsoft.Practices.Composite.Modularity
 {
     public class ModuleInfo
     {
-        public ModuleInfo(string moduleName, Type moduleType)
+        public ModuleInfo(Type moduleType)
         {
-            ModuleName = moduleName;
             ModuleType = moduleType;
         }
-
-        public string ModuleName { get; private set; }
 
         public Type ModuleType { get; private set; }
 

@@ -15,6 +15,15 @@ namespace FendeVel.Unity.CustomizeEditors.Editor.ChopTableView
 			this.view = view;
 		}
 
+		#region IQKBEntityPresenter Members
+
+		public IEntity ActiveItem
+		{
+			set { }
+		}
+
+		#endregion
+
 		#region IViewPresenter Members
 
 		public object Header

@@ -11,7 +11,6 @@ using FendeVel.Unity.Common.Events;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Undo;
 using FendeVel.Unity.CustomizeEditors.Commands;
-using FendeVel.Unity.CustomizeEditors.Editor.Commands;
 using FendeVel.Unity.CustomizeEditors.Events;
 using FendeVel.Unity.CustomizeEditors.Services;
 using FendeVel.Unity.CustomizeEditors.Views.DefinitionView;

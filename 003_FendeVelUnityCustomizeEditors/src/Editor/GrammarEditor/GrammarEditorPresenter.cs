@@ -16,7 +16,7 @@ using Microsoft.Practices.Composite.Regions;
 
 namespace FendeVel.Unity.CustomizeEditors.Editor.GrammarEditor
 {
-	public class GrammarEditorPresenter: AbstractQKBEditorPresenter,
+	public partial class GrammarEditorPresenter : AbstractQKBEditorPresenter,
 										   IEditorPresenter
 	{
 		private IGrammarEditorView view;

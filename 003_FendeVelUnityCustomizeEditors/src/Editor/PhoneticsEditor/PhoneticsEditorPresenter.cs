@@ -16,7 +16,7 @@ using Microsoft.Practices.Composite.Regions;
 
 namespace FendeVel.Unity.CustomizeEditors.Editor.PhoneticsEditor
 {
-	public class PhoneticsEditorPresenter: AbstractQKBEditorPresenter,
+	public partial class PhoneticsEditorPresenter : AbstractQKBEditorPresenter,
 										   IEditorPresenter
 	{
 		private IPhoneticsEditorView view;

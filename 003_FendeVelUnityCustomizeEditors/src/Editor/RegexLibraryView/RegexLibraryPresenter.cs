@@ -1,7 +1,6 @@
 using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.CustomizeEditors.Commands;
-using FendeVel.Unity.CustomizeEditors.TreeView;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Composite.Regions;
 using Microsoft.Practices.Unity;
@@ -27,6 +26,15 @@ namespace FendeVel.Unity.CustomizeEditors.Editor.RegexLibraryView
         {
             this.view = view;
         }
+
+        #region IQKBEntityPresenter Members
+
+        public IEntity ActiveItem
+        {
+            set { }
+        }
+
+        #endregion
 
         #region IPresenter Members
 

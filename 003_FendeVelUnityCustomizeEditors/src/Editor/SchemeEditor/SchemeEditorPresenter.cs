@@ -20,7 +20,7 @@ using Microsoft.Practices.Composite.Regions;
 
 namespace FendeVel.Unity.CustomizeEditors.Editor.SchemeEditor
 {
-	public class SchemeEditorPresenter : AbstractQKBEditorPresenter,
+	public partial class SchemeEditorPresenter : AbstractQKBEditorPresenter,
 										 IEditorPresenter
 	{
 		private ISchemeEditorView view;

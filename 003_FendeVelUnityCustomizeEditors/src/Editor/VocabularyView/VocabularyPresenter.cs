@@ -2,7 +2,6 @@ using System.Windows;
 using FendeVel.Unity.Common.Constants;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.CustomizeEditors.Commands;
-using FendeVel.Unity.CustomizeEditors.TreeView;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Composite.Regions;
 using Microsoft.Practices.Unity;
@@ -28,6 +27,15 @@ namespace FendeVel.Unity.CustomizeEditors.Editor.VocabularyView
         {
             this.view = view;
         }
+
+        #region IQKBEntityPresenter Members
+
+        public IEntity ActiveItem
+        {
+            set { }
+        }
+
+        #endregion
 
         #region IPresenter Members
 

@@ -2,7 +2,6 @@ using FendeVel.BlueFusionPP;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.CustomizeEditors.Properties;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
-using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyDescriptors;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {

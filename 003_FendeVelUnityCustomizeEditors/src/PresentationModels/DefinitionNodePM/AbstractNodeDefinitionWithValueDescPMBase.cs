@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using FendeVel.BlueFusionPP;
 using FendeVel.Unity.CustomizeEditors.Properties;
-using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyEditors;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;

@@ -20,7 +20,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
         protected abstract string GetLibrary();
 
 
-        public LibraryFileNodePMBase(Microsoft.Practices.Unity.IUnityContainer container)
+        public LibraryFileNodePMBase(IUnityContainer container)
             : base(container)
         {
             CanRemove = true;

@@ -4,7 +4,6 @@ using FendeVel.BlueFusionPP;
 using FendeVel.DataQuality.Foundation.BlueFusionCSharp.DataDomain;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.Common.Objects;
-using FendeVel.Unity.CustomizeEditors.Storage;
 using FendeVel.Unity.UIContract.Services;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
@@ -66,7 +65,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
                 definition = Unity.CustomizeEditors.Properties.Resources.NoneItem;
 
             return new PropertyEntityListSelectionItem(Unity.CustomizeEditors.Properties.Resources.DefinitionNodeEmbedDefinitionCaseDefinitionChooserLabel,
-                        Unity.CustomizeEditors.Properties.Resources.DefinitionNodeEmbedDefinitionCaseDefinitionChooserEditLabel, toDisplayDefinitions.ToList().FindIndex(x => x.Name == definition), toDisplayDefinitions)
+                        Unity.CustomizeEditors.Properties.Resources.DefinitionNodeEmbedDefinitionCaseDefinitionChooserEditLabel, toDisplayDefinitions.ToList().FindIndex(x => x.Name == definition), toDisplayDefinitions.ToList())
             {
                 IsSelectAnExistEntity = CheckIfDefExisted(definition)
             };

@@ -4,7 +4,6 @@ using FendeVel.BlueFusionPP;
 using FendeVel.DataQuality.Foundation.BlueFusionCSharp.DataDomain;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.Common.Objects;
-using FendeVel.Unity.CustomizeEditors.Storage;
 using FendeVel.Unity.UIContract.Services;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
@@ -40,7 +39,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
                 definition =Unity.CustomizeEditors.Properties.Resources.NoneItem;
 
             return new PropertyEntityListSelectionItem(Unity.CustomizeEditors.Properties.Resources.DefinitionNodeEmbedDefinitionGuessLangDefChooserLabel,
-                        Unity.CustomizeEditors.Properties.Resources.DefinitionNodeEmbedDefinitionGuessLangDefChooserEditLabel, toDisplayDefinitions.ToList().FindIndex(x => x.Name == definition), toDisplayDefinitions)
+                        Unity.CustomizeEditors.Properties.Resources.DefinitionNodeEmbedDefinitionGuessLangDefChooserEditLabel, toDisplayDefinitions.ToList().FindIndex(x => x.Name == definition), toDisplayDefinitions.ToList())
                         {
                             IsSelectAnExistEntity = CheckIfDefExisted(definition)
                         };

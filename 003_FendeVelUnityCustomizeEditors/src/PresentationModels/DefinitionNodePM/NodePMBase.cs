@@ -12,7 +12,6 @@ using FendeVel.Unity.CustomizeEditors.PFD;
 using FendeVel.Unity.CustomizeEditors.Properties;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
-using FendeVel.Unity.CustomizeEditors.PropertySimpleGrid;
 using FendeVel.Unity.CustomizeEditors.Services;
 using FendeVel.Unity.CustomizeEditors.Utils;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
@@ -40,6 +39,12 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
         private bool isDisabledByPreviousNode;
         private TestingStatus status;
 
+        /// <summary>The engine node this model wraps, as its own node type.</summary>
+        protected T node
+        {
+            get { return (T)BFPPNode; }
+        }
+
         public NodePMBase(IUnityContainer container)
         {
             this.container = container;
@@ -61,7 +66,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
             // A Note node keeps its text in the title, every other node in the comment, so the
             // same note item reads from one or the other.
             Note = new PropertyTextItem("", (this.node is Note) ? this.node.GetTitle() : this.node.GetComment(), false, true);
-            Note.Name = Resources.NoteDefaultTitle;
+            ((PropertyItemControls.PropertyItems.Base.PropertyItemBase)Note).Name = Resources.NoteDefaultTitle;
             Note.PropertyChanged +=
                 (new QuickPropertyChangeHandler(
                         new Action(UpdateNote),
@@ -111,6 +116,17 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
                         handler,
                         new PropertyChangedEventHandler(OnBasePropertyChanged),
                         propertyNames)).Handler;
+        }
+
+        /// <summary>
+        /// Adds an item that writes to the node itself (through the collection-changed handler it was
+        /// made with); its changes are only forwarded, so the node is validated and the update is
+        /// published.
+        /// </summary>
+        protected void AddPropertyItemWithHandler(IPropertyItem item)
+        {
+            this.properties.Add(item);
+            item.PropertyChanged += new PropertyChangedEventHandler(OnBasePropertyChanged);
         }
 
         protected void AddSeparator()

@@ -1,7 +1,6 @@
 using FendeVel.BlueFusionPP;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
-using FendeVel.Unity.CustomizeEditors.Undos;
 using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;

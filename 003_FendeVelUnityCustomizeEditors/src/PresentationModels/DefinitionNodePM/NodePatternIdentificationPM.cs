@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel;
-using FendeVel.Unity.CustomizeEditors.EventAggregationMessages;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.Utils;
-using FendeVel.Unity.CustomizeEditors.AssistControls;
 using DotNetBlueFusionPP = FendeVel.BlueFusionPP;
 using Microsoft.Practices.Unity;
 using System.Collections.Generic;
@@ -274,7 +272,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
                     {
                         log.Error(e);
                         svcError.PromptException(Properties.Resources.DefinitionEditorErrorTitle,
-                            Properties.Resources.DefinitionEditorErrorMsgFailToSaveAllForNodePatternIdentification, e);
+                            Properties.Resources.DefinitionEditorErrorMsgFailToSaveAllForNodePatternIdentification, e, System.Windows.MessageBoxButton.OK);
                     }
                 }
             }

@@ -1,5 +1,3 @@
-using FendeVel.Unity.CustomizeEditors.AssistControls;
-using FendeVel.Unity.CustomizeEditors.EventAggregationMessages;
 using FendeVel.Unity.CustomizeEditors.Utils;
 using DotNetBlueFusionPP = FendeVel.BlueFusionPP;
 using System;
@@ -13,7 +11,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
     /// </summary>
     public class NodePatternParsePM : NodePatternPMBase<DotNetBlueFusionPP.DefNodePatternParse>
     {
-        public NodePatternParsePM(Microsoft.Practices.Unity.IUnityContainer container)
+        public NodePatternParsePM(IUnityContainer container)
             : base(container)
         {
             // The parse node cannot be removed from the editor.
@@ -109,7 +107,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
                 {
                     log.Error(e);
                     svcError.PromptException(Properties.Resources.DefinitionEditorErrorTitle,
-                        Properties.Resources.DefinitionEditorErrorMsgFailToUpdateRootCategoryForNodePatternParse, e);
+                        Properties.Resources.DefinitionEditorErrorMsgFailToUpdateRootCategoryForNodePatternParse, e, System.Windows.MessageBoxButton.OK);
                 }
             }
         }

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using Microsoft.Practices.Composite.Presentation.Events;
-using FendeVel.Unity.CustomizeEditors.Globals;
 using FendeVel.Unity.CustomizeEditors.Properties;
 
 

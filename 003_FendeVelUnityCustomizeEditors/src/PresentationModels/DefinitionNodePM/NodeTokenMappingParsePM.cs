@@ -6,12 +6,12 @@ using Microsoft.Practices.Unity;
 
 using FendeVel.BlueFusionPP;
 using FendeVel.Unity.CustomizeEditors.Objects;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.Utils;
 
 using Res = FendeVel.Unity.CustomizeEditors.Properties.Resources;
 using PSK = FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItemStringKeys;
-using QKB = FendeVel.Unity.CustomizeEditors.Utils.DialogueQKBMethods;
 
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM

@@ -17,7 +17,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.TestResult
 
         public string InvalidMsg { get; private set; }
 
-        public FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult.INodeTestPM NodePM { get; set; }
+        public FendeVel.Unity.CustomizeEditors.PresentationModels.INodeTestPM NodePM { get; set; }
 
         public object InputValue { get; set; }
 

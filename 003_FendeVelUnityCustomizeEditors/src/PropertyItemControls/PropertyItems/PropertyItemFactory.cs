@@ -30,7 +30,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems
         }
         public static IPropertyStringListSelectionItem CreateLikeHoodPropertyItem(
           int i,
-          string label)
+          string label = null)
         {
             // A null label falls back to the default. The underscore marks the WPF access key.
             return new PropertyStringListSelectionItem(label ?? "_Likelihood:", i,
@@ -45,7 +45,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems
         }
         public static IPropertyStringListSelectionItem CreateLanguageRegexLikelihoodPropertyItem(
           int i,
-          string label)
+          string label = null)
         {
             return new PropertyStringListSelectionItem(label ?? "_Likelihood:", i,
                 EnumHelper.LanguageRegexLikeliHood);

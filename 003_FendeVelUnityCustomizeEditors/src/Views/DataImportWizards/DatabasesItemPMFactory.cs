@@ -14,7 +14,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards
     public class DatabasesItemPM : AbstractTreeViewItemPM<IEntity>
     {
         #region Private Fields
-        Microsoft.Practices.Unity.IUnityContainer _container;
+        IUnityContainer _container;
         IDatabaseConnectionService _dbSvc;
         IDatabaseConnectionPathURIService _uriSvc;
         ITreeViewPM _treeModel;

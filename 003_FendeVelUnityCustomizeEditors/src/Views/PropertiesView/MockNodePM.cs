@@ -16,7 +16,6 @@ using FendeVel.Unity.CustomizeEditors.Utils;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems.Base;
-using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems.PropertyFuzzinessCategory;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.PropertiesView
 {
@@ -67,9 +66,9 @@ namespace FendeVel.Unity.CustomizeEditors.Views.PropertiesView
             LoadGroupProperty();            
             // Range bounds are 50 and 80; the same pair is reused inside the group item.
             LoadPropertyItem(new PropertySensitivityRangeItem(null, 50, 80));            
-            LoadPropertyItem(new PropertyTextItem("Text Label:", "ReadOnly Text", readOnly: true, returnReadOnly: false));            
-            LoadPropertyItem(new PropertyTextItem("Text Label:", "Editable Return Text", readOnly: false, returnReadOnly: true));            
-            LoadPropertyItem(new PropertyTextItem("Text Label:", "Editable Text"));            
+            LoadPropertyItem(new PropertyTextItem("Text Label:", "ReadOnly Text", true, false));            
+            LoadPropertyItem(new PropertyTextItem("Text Label:", "Editable Return Text", false, true));            
+            LoadPropertyItem(new PropertyTextItem("Text Label:", "Editable Text", false, false));            
             LoadPropertyItem(new PropertyTokenCombinationRulesItem(true,true));
             LoadPropertyItem(new PropertyTokenConfigItem("Mock Token Config", new List<KeyValuePair<string, bool>>()
             { 
@@ -79,11 +78,11 @@ namespace FendeVel.Unity.CustomizeEditors.Views.PropertiesView
             }, null));            
             LoadPropertyItem(new PropertyTokenSeparatorItem("Mock Token Separator", new List<KeyValuePair<string, SeparatorInfoInfo>>() 
             { 
-                new KeyValuePair<string,SeparatorInfoInfo>("MockToken 1",new SeparatorInfoInfo("Mock Separator 1")), 
+                new KeyValuePair<string,SeparatorInfoInfo>("MockToken 1",new SeparatorInfoInfo("Mock Separator 1", true)), 
                 new KeyValuePair<string,SeparatorInfoInfo>("MockToken 2",new SeparatorInfoInfo("Mock Separator 2", false)),
-                new KeyValuePair<string,SeparatorInfoInfo>("MockToken 3",new SeparatorInfoInfo("Mock Separator 3"))
+                new KeyValuePair<string,SeparatorInfoInfo>("MockToken 3",new SeparatorInfoInfo("Mock Separator 3", true))
             }, 32, null));
-            LoadPropertyItem(new PropertyValueDescriptionListItem("Value Description", null,0, 16, 32,null));
+            LoadPropertyItem(new PropertyValueDescriptionListItem("Value Description", null,0, 16, 32,null, "Mock values must be unique.", "Mock", "Apply the mock change?"));
             LoadPropertyItem(new PropertyVaultFileItem("Vault File List Label:", null,"Scheme"));
 
             // Console starts as "Log" and grows by appending; it is never cleared.

@@ -14,7 +14,6 @@ using System.Windows;
 using FendeVel.Unity.Common.Controls;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using System.Text.RegularExpressions;
-using FendeVel.Unity.CustomizeEditors.Models.TwoColumnsModel;
 using FendeVel.Unity.CustomizeEditors.Views.ClusterView;
 using FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView;
 using System.Windows.Controls.Primitives;
@@ -22,14 +21,10 @@ using FendeVel.Unity.CustomizeEditors.Services;
 using FendeVel.Unity.CustomizeEditors.Commands;
 using System.Windows.Threading;
 using FendeVel.Unity.CustomizeEditors.PresentationModels;
-using FendeVel.Unity.CustomizeEditors.Analysis;
-using FendeVel.Unity.CustomizeEditors.Views.FindTermView;
-using FendeVel.Unity.CustomizeEditors.Views.CommonView;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
 using System.Collections;
 using FendeVel.Unity.CustomizeEditors.Views.DataGridDragDropManager;
-using FendeVel.Unity.CustomizeEditors.Views.ImportEntriesView;
 
 
 namespace FendeVel.Unity.CustomizeEditors.Views.SchemeStandardsView

@@ -7,9 +7,6 @@ namespace FendeVel.Unity.CustomizeEditors.Views.SchemeView
     using FendeVel.Unity.CustomizeEditors.Objects;
     using FendeVel.Unity.CustomizeEditors.PresentationModels;
     using System.Collections.Generic;
-    using FendeVel.Unity.CustomizeEditors.Resources;
-    using FendeVel.Unity.CustomizeEditors.Parameters;
-    using FendeVel.Unity.CustomizeEditors.Logger;
 
     #region ISchemePresenter
     /// <summary>
@@ -20,7 +17,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.SchemeView
     /// Scheme editor presenter. IsDirty tracks unsaved changes, and DirtyChanged lets the host
     /// update its state when that flag flips.
     /// </summary>
-    public interface ISchemePresenter : IQKBEntityPresenter
+    public interface ISchemePresenter : IQKBEntityPresenter, System.IDisposable
     {
        bool Save();
        void Refresh();

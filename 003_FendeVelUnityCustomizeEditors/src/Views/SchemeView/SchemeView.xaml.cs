@@ -1,5 +1,4 @@
 using FendeVel.Unity.CustomizeEditors.Views.NotesView;
-using FendeVel.Unity.CustomizeEditors.Views.BayesianThresholds;
 using FendeVel.Unity.CustomizeEditors.Views.ClusterView;
 using System.Windows.Controls;
 

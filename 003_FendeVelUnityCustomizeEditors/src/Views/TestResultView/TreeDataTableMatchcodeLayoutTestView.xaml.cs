@@ -6,9 +6,13 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestResultView
     /// <summary>
     /// Marker interface; table test views only need to be disposable.
     /// </summary>
+    // ITreeDataTableTestView also stands in ISLNView.cs, with the Model member its views implement;
+    // that copy is built and this one is kept out.
+#if ITREEDATATABLETESTVIEW_COPY
     public interface ITreeDataTableTestView : IDisposable
     {
     }
+#endif
     /// <summary>
     /// Interaction logic for TreeDataTableMatchcodeLayoutTestView.xaml
     /// </summary>

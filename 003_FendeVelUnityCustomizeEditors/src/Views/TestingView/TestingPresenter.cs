@@ -24,6 +24,8 @@ using FendeVel.Unity.Common.View;
 using FendeVel.Unity.Common.Miscellaneous;
 using FendeVel.Unity.Common.Views.ProgressIndicatorView;
 using FendeVel.Unity.Common.Commands;
+using VisualCommand = FendeVel.Unity.Common.Commands.VisualCommand;
+using IVisualCommand = FendeVel.Framework.Commands.IVisualCommand;
 using FendeVel.Unity.CustomizeEditors.PFD;
 using FendeVel.Unity.CustomizeEditors.Events;
 using FendeVel.Unity.CustomizeEditors.Objects;
@@ -260,7 +262,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
         ///         The definition commands.
         ///     </para>
         /// </param>
-        /// <param name="container" type="Microsoft.Practices.Unity.IUnityContainer">
+        /// <param name="container" type="IUnityContainer">
         ///     <para>
         ///         The container instance.
         ///     </para>

@@ -26,7 +26,7 @@ using FendeVel.Unity.CustomizeEditors.Services;
     /// </summary>
     public class EntriesPM:INotifyPropertyChanged, IDisposable
 {
-    private Microsoft.Practices.Unity.IUnityContainer container;
+    private IUnityContainer container;
     private IUndoManager mgrUndo;
     private ICustomizeIconService svcIcon;
     private IList<StringPair> entries;
@@ -47,7 +47,7 @@ using FendeVel.Unity.CustomizeEditors.Services;
     public delegate void EntriesDuplicatedEventHandler(IList<string> listDuplicate, DependencyObject ownerView);
     public event EntriesDuplicatedEventHandler EntriesDuplicated;
 
-    public EntriesPM(Microsoft.Practices.Unity.IUnityContainer container, IUndoManager mgrUndo, ICustomizeIconService svcIcon)
+    public EntriesPM(IUnityContainer container, IUndoManager mgrUndo, ICustomizeIconService svcIcon)
         : base()
     {
         this.container = container;

@@ -10,7 +10,6 @@ using FendeVel.Unity.Common.Commands;
 using FendeVel.Unity.Common.View;
 using FendeVel.Unity.Common.Visuals;
 using FendeVel.Unity.CustomizeEditors.Objects;
-using FendeVel.Unity.CustomizeEditors.Resources.Image;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
 {

@@ -275,6 +275,7 @@ namespace FendeVel.Platform
             if (!ReadDelimited(fileName, fields, delimiter, qualifier, skipRows, preserveWhitespace, maxRows > 0 ? maxRows : maxOutput,
                 useBOM, encoding, fieldName, read, out errMessage))
                 return false;
+            values.Clear();
             values.AddRange(read.ToArray());
             return true;
         }
@@ -291,6 +292,7 @@ namespace FendeVel.Platform
                 errMessage = error;
                 return false;
             }
+            values.Clear();
             values.AddRange(read.ToArray());
             return true;
         }

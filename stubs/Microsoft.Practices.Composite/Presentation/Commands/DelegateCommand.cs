@@ -47,11 +47,6 @@ namespace Microsoft.Practices.Composite.Presentation.Commands
             executeMethod(parameter);
         }
 
-        public void RaiseCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-        }
-
         bool ICommand.CanExecute(object parameter)
         {
             return CanExecute(parameter == null ? default(T) : (T)parameter);

@@ -32,7 +32,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ActionsV
             // Both columns take 0.5 star, so they split the grid width equally.
             var nominalTokenColumn = new DataGridTextColumn
             {
-                Header = Resources.DefinitionPropertyViewControlColumnNorminalToken,
+                Header = Properties.Resources.DefinitionPropertyViewControlColumnNorminalToken,
                 Binding = new Binding("NominalToken"),
                 Width = new DataGridLength(0.5, DataGridLengthUnitType.Star),
                 IsReadOnly = true
@@ -43,7 +43,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ActionsV
             // later change to IsEditable does not update it.
             var tokenColumn = new TokenColumn(propertyViewPm.Tokens)
             {
-                Header = Resources.DefinitionPropertyViewControlColumnReplacement,
+                Header = Properties.Resources.DefinitionPropertyViewControlColumnReplacement,
                 IsReadOnly = !pm.IsEditable,
                 Width = new DataGridLength(0.5, DataGridLengthUnitType.Star)
             };

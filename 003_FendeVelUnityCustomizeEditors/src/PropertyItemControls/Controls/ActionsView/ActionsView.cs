@@ -5,7 +5,6 @@ using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.CustomizeEditors.Properties;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPresentationModel;
-using FendeVel.Unity.CustomizeEditors.Service.Data;
 using System;
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ActionsView
 {

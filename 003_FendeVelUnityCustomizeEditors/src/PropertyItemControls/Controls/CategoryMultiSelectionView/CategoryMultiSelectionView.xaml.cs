@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using FendeVel.Unity.CustomizeEditors.Utils.AttachedProperties;
 using FendeVel.Unity.Common.PresentationControls;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CategoryMultiSelectionView

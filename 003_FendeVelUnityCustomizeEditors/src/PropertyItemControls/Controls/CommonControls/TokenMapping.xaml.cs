@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using FendeVel.Unity.CustomizeEditors.Controls.TokenMapping;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls
 {

@@ -3,10 +3,8 @@ using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.CustomizeEditors.Utils;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPresentationModel;
-using FendeVel.Unity.CustomizeEditors.Audits;
 using FendeVel.Framework.Commands;
 using FendeVel.Unity.CustomizeEditors.Views.DefinitionViews;
-using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.MainView;
 using FendeVel.Unity.CustomizeEditors.Events;
 using FendeVel.Framework;
 using FendeVel.Framework.ActiveItems.Objects;
@@ -46,7 +44,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.IntegerV
                     if (this.item != null && item.Value.CompareTo(value) != 0)
                     {
                         var oriValue = this.Value;
-                        var dlgPM = this.ds.Resolve<ConfirmBeforeApplyDialogView.ConfirmBeforeApplyDialogPresenter>();
+                        var dlgPM = this.ds.Resolve<Views.DefinitionViews.ConfirmBeforeApplyDialogView.ConfirmBeforeApplyDialogPresenter>();
                         if (dlgPM.Show() == false)
                         {
                             // A declined change is not stored; raising Value later makes the

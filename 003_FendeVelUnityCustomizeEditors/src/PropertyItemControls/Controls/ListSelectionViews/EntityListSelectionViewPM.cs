@@ -11,12 +11,8 @@ using System.ComponentModel;
 using Microsoft.Practices.Composite.Events;
 using FendeVel.Framework.Commands;
 using FendeVel.Unity.CustomizeEditors.Views.DefinitionViews;
-using FendeVel.Unity.CustomizeEditors.Env;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls;
-using FendeVel.Unity.CustomizeEditors.Models.IndicatorDefinition;
-using FendeVel.Unity.CustomizeEditors.Service;
 using FendeVel.Unity.CustomizeEditors.Properties;
-using FendeVel.Unity.CustomizeEditors.ModuleRegister;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ListSelectionViews
 {
@@ -64,7 +60,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ListSele
                     bool isSelectIndexNone = (Items[value].Name == Resources.NoneItem || string.IsNullOrEmpty(Items[value].Name));
                     if (isSelectNotEqual && IsNeedConfirmBeforeApply && (item.IsDefinitionEmpty | isSelectIndexNone))
                     {
-                        var dialog = this.ds.Resolve<ConfirmBeforeApplyDialogView.ConfirmBeforeApplyDialogPresenter>();
+                        var dialog = this.ds.Resolve<Views.DefinitionViews.ConfirmBeforeApplyDialogView.ConfirmBeforeApplyDialogPresenter>();
                         dialog.Title = ConfirmationCaption;
                         dialog.Text = Resources.WarningForLosingTokenConfig;
                         if (dialog.Show() == false)

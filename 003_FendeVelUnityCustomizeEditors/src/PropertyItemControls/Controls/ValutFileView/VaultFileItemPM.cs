@@ -29,7 +29,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ValutFil
     /// Lists library files for the item's type and locale, keeps the selection in step with the
     /// item's short name, and opens or creates a file.
     /// </summary>
-    public class VaultFileItemPM : AbstractCollectionPropertyItem<IPropertyVaultFileItem, IQKBFileEntity>
+    public class VaultFileItemPM : AbstractCollectionPropertyItem<IPropertyVaultFileItem, IQKBFileEntity>, IEditableViewPM
     {
         IEventAggregator aggregator;
         IList<IQKBFileEntity> internalList;
@@ -189,7 +189,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ValutFil
 
             // Runs on the worker thread; it only stores the result, and Items is filled later on
             // completion.
-            internalList = this.svcLocale.GetFiles(this.locale, item.Type, familyLocaleFilter);
+            internalList = this.svcLocale.GetFiles(this.locale, item.Type, (int)familyLocaleFilter);
         }
 
         private void OnCompletedThreadedLibraryLoad(object sender, RunWorkerCompletedEventArgs e)

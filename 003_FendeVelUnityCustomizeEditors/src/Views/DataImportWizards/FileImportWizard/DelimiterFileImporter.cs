@@ -11,6 +11,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.FileImportWiza
 {
     public class DelimiterFileImporter : AbstractFileImporter
     {
+        private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Namespace);
         private const string COLUMN_NAME = "Column";
         /// <summary>
         /// Number of rows sampled when guessing how many fields the file has.

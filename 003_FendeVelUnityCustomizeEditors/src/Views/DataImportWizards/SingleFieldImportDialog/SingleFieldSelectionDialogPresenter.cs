@@ -7,7 +7,6 @@ using FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.TableImportWizard;
 using Microsoft.Practices.Unity;
 using System.Collections.Generic;
 using System.Windows;
-using FendeVel.Unity.CustomizeEditors.Common;
 using System.Data;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading;
 using FendeVel.Framework.Logging;
-using FendeVel.Unity.CustomizeEditors.Common;
 using FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.ColumnChooserWizardPage;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services;
@@ -130,7 +129,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.TableImportWiz
                     return;
                 }
 
-                DBService.GetCursorSelect(table, PopSQL(),ref dacCursor);
+                DBService.GetCursorSelect(table, PopSQL(), out dacCursor);
 
                 if (dacCursor != null)
                 {

@@ -1,4 +1,3 @@
-using FendeVel.Unity.CustomizeEditors.Models;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.NotesView.NoteEditDialogView
 {

@@ -1,5 +1,3 @@
-using FendeVel.Unity.CustomizeEditors.Editors;
-using FendeVel.Unity.CustomizeEditors.Editors.QKBEditor.Definition;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PresentationModels.TestResult;
 using System.Data;
@@ -51,7 +49,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
         /// Initializes a new instance of the DataTableWithRuleTestResultBase class.
         /// </summary>
         /// <param name="container">IUnityContainer instance.</param>
-        public DataTableWithRuleTestResultBase(Microsoft.Practices.Unity.IUnityContainer container)
+        public DataTableWithRuleTestResultBase(IUnityContainer container)
             : base(container)
         {
         }

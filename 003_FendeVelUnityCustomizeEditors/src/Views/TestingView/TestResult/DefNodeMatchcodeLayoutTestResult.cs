@@ -84,7 +84,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
         /// Initializes a DefNodeMatchcodeLayoutTestResult.
         /// </summary>
         /// <param name="container"></param>
-        public NodeMatchcodeLayout_DefNodeMatchcodeLayoutTestResult(Microsoft.Practices.Unity.IUnityContainer container)
+        public NodeMatchcodeLayout_DefNodeMatchcodeLayoutTestResult(IUnityContainer container)
             : base(container, typeof(myModel.TestResult.ITreeDataTableMatchcodeLayoutTestResult).ToString())
         {
         }

@@ -11,7 +11,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
         /// Initializes a NodeLibSchemeLanguageTestResult
         /// </summary>
         /// <param name="container"></param>
-        public NodeLibSchemeLanguageTestResult(Microsoft.Practices.Unity.IUnityContainer container)
+        public NodeLibSchemeLanguageTestResult(IUnityContainer container)
             : base(container)
         {
         }

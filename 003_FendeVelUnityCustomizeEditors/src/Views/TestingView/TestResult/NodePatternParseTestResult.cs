@@ -1,5 +1,6 @@
 using FendeVel.BlueFusionPP;
 using FendeVel.Unity.Common.Commands;
+using FendeVel.Unity.Common.PresentationModels.Tree;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.CustomizeEditors.Commands;
 using FendeVel.Unity.CustomizeEditors.Objects;

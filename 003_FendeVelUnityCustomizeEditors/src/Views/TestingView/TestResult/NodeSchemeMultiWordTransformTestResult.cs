@@ -89,7 +89,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
                     {
                         IList<KeyValuePair<string, WordRunStatus>> inputs =
                             PrepareInputs(previousExtractedWordsSEP, tokenWords, mapping);
-                        SchemeMultiWordTransform item = new SchemeMultiWordTransform(wordTransform.Input, inputs, extracted ? wordTransform.Word : "", wordTransform.Scheme, wordTransform.Token);
+                        SchemeMultiWordTransform item = new SchemeMultiWordTransform(wordTransform.Input, inputs, extracted ? wordTransform.Word : "", wordTransform.Scheme, wordTransform.Token, wordTransform.TokenChanged);
                         // The item is added only when NotExitsInResult returns false.
                         if (!NotExitsInResult(item, Result))
                         {

@@ -11,7 +11,7 @@ using System.Reflection;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
-    public abstract class TestResultBase<T> : ITestResult, IDisposable
+    public abstract partial class TestResultBase<T> : ITestResult, IDisposable
     {
         /// <summary>
         /// The logger is named after the namespace, so all result types share one logger.

@@ -13,7 +13,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
         /// Initializes a new instance of the TokenProcessDataTableTestResultBase class.
         /// </summary>
         /// <param name="container">The IUnityContainer instance.</param>
-        public TokenProcessDataTableTestResultBase(Microsoft.Practices.Unity.IUnityContainer container)
+        public TokenProcessDataTableTestResultBase(IUnityContainer container)
             : base(container)
         {
         }

@@ -23,7 +23,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
         /// </summary>
         /// <param name="container">IUnityContainer instance</param>
         /// <param name="viewKey">view key</param>
-        public TreeDataTableTestResultBase(Microsoft.Practices.Unity.IUnityContainer container, string viewKey)
+        public TreeDataTableTestResultBase(IUnityContainer container, string viewKey)
             : base(container, viewKey)
         {
         }

@@ -1,0 +1,28 @@
+namespace FendeVel.Unity.CustomizeEditors.Editor.RegexLibraryEditor
+{
+    using System;
+    using FendeVel.Unity.Common.Objects;
+
+    /// <summary>
+    /// The rest of RegexLibraryEditorPresenter: like the chop-table editor, this in-app library editor neither saves
+    /// nor stamps a modifier (library files are edited in their external editors).
+    /// </summary>
+    public partial class RegexLibraryEditorPresenter
+    {
+        protected override bool Save(IEntity entity)
+        {
+            // Library files are saved by their external editors, not through this editor.
+            throw new NotSupportedException();
+        }
+
+        protected override void SetModifier(string modifier)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override string GetModifier()
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace FendeVel.Unity.CustomizeEditors.Editor.VocabularyView
+{
+    using FendeVel.Unity.Common.Editor;
+    using FendeVel.Unity.CustomizeEditors.Views;
+
+    /// <summary>Presents a vocabulary file.</summary>
+    public interface IVocabularyPresenter : IQKBEntityPresenter
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace FendeVel.Unity.CustomizeEditors.Views.ErrorLogView
+{
+    /// <summary>The error log view.</summary>
+    public interface IErrorLogView
+    {
+    }
+}

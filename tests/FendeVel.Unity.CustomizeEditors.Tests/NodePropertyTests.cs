@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using System.Linq;
+using FendeVel.BlueFusionPP;
+using FendeVel.Unity.CustomizeEditors.Objects;
+using FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
+using FendeVel.Unity.CustomizeEditors.Utils;
+using Xunit;
+
+namespace FendeVel.Unity.CustomizeEditors.Tests
+{
+    /// <summary>
+    /// Jobs D1/D2: a node's property panel model shows what its engine node holds and validates it; D10/D16: the
+    /// optimization and fuzziness items are read from and written to the engine's settings. An edit in the panel
+    /// ends in NodePMBase.OnPropertyChanged, whose error prompt names WPF message-box types Mono cannot load, so the
+    /// edits are followed here through the same wiring (QuickPropertyChangeHandler) the models use.
+    /// </summary>
+    public class NodePropertyTests
+    {
+        private static DefNodeTokenCombRule Rule(params string[] categories)
+        {
+            var rule = new DefNodeTokenCombRule();
+            rule.SetWeight(2.5);
+            rule.SetUsed(false);
+            rule.SetSensitivities(90, 60);
+            rule.SetComment("merge given names");
+            rule.Conditions(categories.Select(c => new Condition("GIVEN", c, Likelihood.High, false)).ToList());
+            return rule;
+        }
+
+        [Fact]
+        public void ANodesPanelShowsWhatTheNodeHolds()
+        {
+            INodePM pm = new OpenDefinition(new Definition()).Load<NodeTokenCombRulePM>(Rule());
+
+            var items = pm.PropertyItems.Where(i => i != null).ToList();
+            Assert.Equal(2.5, items.OfType<PropertyDoubleItem>().Single().Value);
+            Assert.False(items.OfType<PropertyBooleanItem>().Single().Value);
+            var range = items.OfType<PropertySensitivityRangeItem>().Single();
+            Assert.Equal(new[] { 60, 90 }, new[] { range.MinValue, range.MaxValue });
+            Assert.Equal("merge given names", pm.Note.Value);
+            Assert.True(pm.ValidateChanges());
+            Assert.Equal(string.Empty, pm.ValidationErrorMSG);
+        }
+
+        [Fact]
+        public void ItemsOfAReadOnlyDefinitionCannotBeEdited()
+        {
+            INodePM editable = new OpenDefinition(new Definition()).Load<NodeMatchScoreThresholdPM>(new DefNodeMatchScoreThreshold());
+            INodePM locked = new OpenDefinition(new Definition(), true).Load<NodeMatchScoreThresholdPM>(new DefNodeMatchScoreThreshold());
+
+            Assert.True(editable.PropertyItems.Single().IsEditable);
+            Assert.False(locked.PropertyItems.Single().IsEditable);
+        }
+
+        [Fact]
+        public void ARuleOnACategoryTheVocabulariesLackIsInvalidAndNamesIt()
+        {
+            INodePM pm = new OpenDefinition(new Definition()).Load<NodeTokenCombRulePM>(Rule("ZZ", "YY", "ZZ"));
+
+            Assert.False(pm.ValidateChanges());
+            Assert.Equal("Invalid categories: 'ZZ', 'YY'.", pm.ValidationErrorMSG);
+            Assert.False(pm.IsValid);
+            Assert.Equal(pm.ValidationErrorMSG, pm.MissingInformation);
+        }
+
+        [Fact]
+        public void ALibraryNodeWithoutItsLibraryIsInvalid()
+        {
+            INodePM pm = new OpenDefinition(new Definition()).Load<NodeLibChopPM>(new DefNodeLibChop());
+
+            Assert.False(pm.ValidateChanges());
+            Assert.Equal(Properties.Resources.DefinitionNodeRequiredChopTableMsg, pm.ValidationErrorMSG);
+            Assert.False(pm.IsValid);
+        }
+
+        [Fact]
+        public void AnEditRunsTheNodeWriterBeforeThePanelHearsOfIt()
+        {
+            var node = new DefNodeMatchScoreThreshold();
+            var item = new PropertyDoubleItem("Threshold", node.Threshold());
+            var heard = new List<string>();
+            item.PropertyChanged += new QuickPropertyChangeHandler(() => { heard.Add("write"); node.Threshold(item.Value); },
+                (s, e) => heard.Add(e.PropertyName), "Value").Handler;
+
+            item.Value = node.Threshold();
+            Assert.Empty(heard);
+
+            item.Value = 0.75;
+            Assert.Equal(0.75, node.Threshold());
+            Assert.Equal(new[] { "write", "Value" }, heard);
+
+            item.IsContainerEditable = true;
+            Assert.Equal(new[] { "write", "Value", "IsEditable" }, heard);
+        }
+
+        [Fact]
+        public void ACustomFuzzinessIsWrittenToTheSpellersCustomPreset()
+        {
+            var speller = new DefNodeSpeller();
+            Fuzziness[] presets = PropertyItemFactory.CreateFuzzinessArray(speller);
+            Assert.Equal(System.Enum.GetValues(typeof(SpellerPreset)).Length, presets.Length);
+
+            Fuzziness custom = presets[(int)SpellerPreset.SPELLER_PRESET_CUSTOM];
+            custom.maxNumSuggPerWord.Value = 7;
+            custom.allowTransposition = true;
+            custom.costThreshold.Value = 1.5;
+            // As NodeSpellerPM.SavePresetInfo writes it.
+            var param = new NodeSpellerPresetParams();
+            speller.GetPresetValues(SpellerPreset.SPELLER_PRESET_CUSTOM, ref param);
+            PropertyItemFactory.MappingFuzzToPP(custom, param);
+            speller.SetPresetValues(SpellerPreset.SPELLER_PRESET_CUSTOM, param);
+
+            Fuzziness read = PropertyItemFactory.CreateFuzzinessArray(speller)[(int)SpellerPreset.SPELLER_PRESET_CUSTOM];
+            Assert.Equal(7u, read.maxNumSuggPerWord.Value);
+            Assert.True(read.allowTransposition);
+            Assert.Equal(1.5, read.costThreshold.Value);
+            Assert.NotEqual(7u, PropertyItemFactory.CreateFuzzinessArray(speller)[(int)SpellerPreset.Moderate].maxNumSuggPerWord.Value);
+        }
+
+        [Fact]
+        public void TheParseDepthIsShownFromFiveLevelsUp()
+        {
+            var engine = new ParameterParseOptimization();
+            engine.SetLevels(7);
+            engine.SetResources(ResourceLimit.High);
+
+            IPropertyOptimizationParamItem item = PropertyItemFactory.CreateOptimizationParamItem(engine);
+            Assert.Equal(2, item.Value.SelectedTreeDepthIndex);
+            Assert.Equal("7", PropertyItemFactory.GetDepthesNames()[item.Value.SelectedTreeDepthIndex]);
+            Assert.Equal("High", PropertyItemFactory.GetResourcesNames()[item.Value.SelectedResourceLimitIndex]);
+
+            item.Value.SelectedTreeDepthIndex = 5;
+            PropertyItemFactory.SetParameterParseOptimization(engine, item.Value);
+            Assert.Equal(10u, engine.GetLevels());
+            Assert.Equal(ResourceLimit.High, engine.GetResources());
+        }
+    }
+}

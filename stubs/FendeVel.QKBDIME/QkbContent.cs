@@ -43,14 +43,6 @@ namespace FendeVel.QKBDIME
             return line == null ? string.Empty : line.Substring(key.Length + 1).Trim();
         }
 
-        internal static IEnumerable<string> Isos(string qkb)
-        {
-            string folder = Path.Combine(qkb, "locale");
-            return Directory.Exists(folder)
-                ? Directory.GetFiles(folder, "*.loc.qkb").Select(f => Path.GetFileName(f)).Select(f => f.Substring(0, f.Length - 8))
-                : Enumerable.Empty<string>();
-        }
-
         internal static List<string> Chain(string qkb, string iso)
         {
             var chain = new List<string>();

@@ -33,10 +33,5 @@ namespace FendeVel.Unity.DataAccess
                 default: return DFDataTypes.String;
             }
         }
-
-        public static DFDataTypes GetTypeFromSQLType(int sqlType)
-        {
-            return GetTypeFromSQLType3(sqlType, 0, 0);
-        }
     }
 }

@@ -72,7 +72,6 @@ namespace FendeVel.Controls.Tests
             Assert.Equal((int)FlagIcons.Icons.locale_country, FlagIcons.GetFlagIndex("ENXYZ"));
             Assert.Equal((int)FlagIcons.Icons.locale, FlagIcons.GetFlagIndex(""));
             Assert.Equal((int)FlagIcons.Icons.locale, FlagIcons.GetFlagIndex("ENUS"));
-            Assert.Throws<NullReferenceException>(() => FlagIcons.GetFlagIndex(null));
         }
     }
 

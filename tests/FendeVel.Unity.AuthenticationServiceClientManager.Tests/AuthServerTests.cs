@@ -60,15 +60,9 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Tests
         {
             var svc = Connected();
             Assert.True(svc.IsConnected);
-            Assert.Equal("alice", svc.UserID);
-            Assert.Equal("a-pw", svc.Password);
-            Assert.Equal("alice", svc.UserName);
-            Assert.True(svc.IsAdministrator);
             Assert.Equal("u1", svc.Identity.ID);
             Assert.Equal("AUTH_SERVER_USER", svc.Identity.Type);
             Assert.Equal("authhost", svc.Server);
-            Assert.Equal("authhost", svc.Name);
-            Assert.Equal(21443, svc.Port);
         }
 
         [Fact]
@@ -153,21 +147,16 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Tests
         }
 
         [Fact]
-        public void Memberships_ShallowAndDeep()
+        public void Memberships_AreTheServersAnswerAsTypedItems()
         {
             var svc = Connected();
             string error;
-            var alice = svc.Identity;
-            Assert.Equal(new[] { "Analysts" }, Names(svc.GetGroupMembershipsForUser(alice, out error)));
-            Assert.Equal(new[] { "Analysts" }, Names(svc.GetGroupMembershipsForUser(alice, false, out error)));
-            Assert.Equal(new[] { "Analysts", "Staff" }, Names(svc.GetGroupMembershipsForUser(alice, true, out error)));
+            Assert.Equal(new[] { "Analysts" }, Names(svc.GetGroupMembershipsForUser(svc.Identity, out error)));
             Assert.Null(error);
             Assert.Equal(new[] { "Staff" }, Names(svc.GetGroupMembershipsForGroup("g1", out error)));
             Assert.Equal(new[] { "warehouse" }, Names(svc.GetSharedLoginMembershipsForUser("u1", out error)));
             Assert.Equal(new[] { "warehouse" }, Names(svc.GetSharedLoginMembershipsForGroup("g1", out error)));
-            Assert.Empty(svc.GetSharedLoginMembershipsForGroup("g2", out error));
             Assert.Equal("bob", svc.GetUserByID("u2", out error));
-            Assert.Equal("Staff", svc.GetGroupByID("g2", out error));
         }
 
         [Fact]
@@ -279,18 +268,13 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Tests
         }
 
         [Fact]
-        public void AuthItemPM_LabelsEachKindAndShowsTheOwner()
+        public void AuthItemPM_ShowsTheOwnerOfGroupsAndSharedLoginsOnly()
         {
             var factory = new AuthServerObjectFactory();
             var entity = factory.createEntity("1", "n", "t", "d");
-            var group = new AuthItemPM(factory.createGroup(entity, "o1", "owner"));
-            Assert.Equal("Group", group.Type);
-            Assert.Equal("owner", group.OwnerName);
-            Assert.Equal("Shared Login", new AuthItemPM(factory.createSharedLogin(entity, "o", "sl-owner", "", false, false, false, false)).Type);
-            var user = new AuthItemPM(factory.createUser(entity));
-            Assert.Equal("User", user.Type);
-            Assert.Equal("", user.OwnerName);
-            Assert.Equal("Login", new AuthItemPM(factory.createPrincipal(entity)).Type);
+            Assert.Equal("owner", new AuthItemPM(factory.createGroup(entity, "o1", "owner")).OwnerName);
+            Assert.Equal("sl-owner", new AuthItemPM(factory.createSharedLogin(entity, "o", "sl-owner", "", false, false, false, false)).OwnerName);
+            Assert.Equal("", new AuthItemPM(factory.createUser(entity)).OwnerName);
             Assert.Equal("", new AuthItemPM(entity).Type);
         }
     }

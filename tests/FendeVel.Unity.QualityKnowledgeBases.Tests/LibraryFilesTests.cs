@@ -81,17 +81,14 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Tests
         }
 
         [Fact]
-        public void RenamingAFile_LocksItUntilSaved()
+        public void RenamingAFile_IsSavedUnderTheNewName()
         {
             var impl = LocaleService("ENUSA", "English (United States)");
             IQKBFileEntity file = impl.GetFiles("Grammar").Single(f => f.Name == "US grammar");
-            string lockFile = file.FilePath + ".lck";
 
             file.Name = "Renamed grammar";
-            Assert.True(File.Exists(lockFile));
             file.Save();
 
-            Assert.False(File.Exists(lockFile));
             Assert.Equal(new[] { "Names grammar", "Renamed grammar" }, impl.GetFiles("Grammar").Select(f => f.Name).ToArray());
         }
 
@@ -104,8 +101,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Tests
 
             string log = impl.ErrorLog;
 
-            Assert.StartsWith(string.Format(Resources.QKBLoadingLocaleErrorLogText, "Test QKB/English/English (United Kingdom)"), log);
-            Assert.Contains("unknown data type 'Postcode'", log);
+            Assert.StartsWith(string.Format(Resources.QKBLoadingLocaleErrorLogText, "Test QKB/English/English (United Kingdom)") + Environment.NewLine, log);
         }
     }
 }

@@ -62,7 +62,7 @@ namespace FendeVel.Unity.CustomizeEditors
             // Named registration, so this panel sits alongside the IOptionsPanelPresenter
             // registrations of other modules; an unnamed one would replace the default
             // registration.
-            this.container.RegisterType<Common.Views.Options.IOptionsPanelPresenter, OptionsView.CustomizeEditorsOptionsPresenter>("CustomizeEditors");
+            this.container.RegisterType<Unity.Common.Views.Options.IOptionsPanelPresenter, OptionsView.CustomizeEditorsOptionsPresenter>("CustomizeEditors");
 
             log.Debug("CustomizeEditors module initialized");
         }

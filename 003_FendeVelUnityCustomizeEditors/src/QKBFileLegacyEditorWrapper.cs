@@ -47,8 +47,8 @@ namespace FendeVel.Unity.CustomizeEditors {
                 // A locked file is never opened. The wrapper disposes at once, so it also leaves
                 // the cache and the next call starts from scratch.
                 if (file.IsLocked) {
-                    svcMsg.Show(string.Format(Resources.QKBFileEditorLockedMessageBoxFmt, file.Name),
-                        Resources.WarningDialogTitle,
+                    svcMsg.Show(string.Format(Properties.Resources.QKBFileEditorLockedMessageBoxFmt, file.Name),
+                        Properties.Resources.WarningDialogTitle,
                         MessageBoxButton.OK,
                         MessageBoxImage.Exclamation);
                     Dispose();

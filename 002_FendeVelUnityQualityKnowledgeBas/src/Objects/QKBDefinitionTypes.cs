@@ -21,13 +21,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Objects {
 
         // Definition kinds the customize editors (part 003) also name; added after the others so
         // the values above keep their numbers.
-        Casing,
         DynamicCategorization,
         EmbeddedRules,
-        GenderAnalysis,
         GeneralCategorization,
-        Parsing,
-        Pattern,
         PatternRecognition,
         QKBCustom,
         QKBCustomMatch,

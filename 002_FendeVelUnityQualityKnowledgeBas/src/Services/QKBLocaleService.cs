@@ -1512,6 +1512,16 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
             DefinitionType result = DefinitionType.dntUNKNOWN;
             switch (type)
             {
+                // The kinds only the customize editors name have no engine type: unknown to it too.
+                case QKBDefinitionTypes.DynamicCategorization:
+                case QKBDefinitionTypes.EmbeddedRules:
+                case QKBDefinitionTypes.GeneralCategorization:
+                case QKBDefinitionTypes.PatternRecognition:
+                case QKBDefinitionTypes.QKBCustom:
+                case QKBDefinitionTypes.QKBCustomMatch:
+                case QKBDefinitionTypes.QKBCustomReference:
+                case QKBDefinitionTypes.REGEX_NORMALIZATION:
+                case QKBDefinitionTypes.TRANSFORM:
                 case default(QKBDefinitionTypes): result = DefinitionType.dntUNKNOWN; break;
                 // Reverses GetQKBDefType: value 3 becomes 2. The default (zero) value of
                 // QKBDefinitionTypes maps to dntUNKNOWN, so both enums must keep this one-step

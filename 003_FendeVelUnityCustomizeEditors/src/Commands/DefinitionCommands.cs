@@ -5,6 +5,7 @@ using FendeVel.Unity.CustomizeEditors.Services;
 
 namespace FendeVel.Unity.CustomizeEditors.Commands
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Supplies one shared CompoundCommand per definition-diagram action, so every editor view
     /// registers its own handlers on the same instance.

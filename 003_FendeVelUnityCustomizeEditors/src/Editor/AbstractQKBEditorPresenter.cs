@@ -32,6 +32,7 @@ using FendeVel.Unity.CustomizeEditors.Views.QKBEntitySaveAsDialogView;
 
 namespace FendeVel.Unity.CustomizeEditors.Editor
 {
+    using Resources = FendeVel.Unity.Common.Properties.Resources;
     /// <summary>
     /// Abstract presenter class for QKB entity editors.
     /// Provides all of the base functionality that a QKB editor is expected to have

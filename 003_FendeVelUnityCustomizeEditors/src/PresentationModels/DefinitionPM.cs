@@ -30,6 +30,7 @@ using FendeVel.Framework.Logging;
 using FendeVel.Unity.CustomizeEditors.Views.PFDView;
 using FendeVel.Unity.CustomizeEditors.Utils;
 using System.Windows.Controls;
+using FendeVel.Unity.CustomizeEditors.PresentationModels.NodeTestPM;
 using FendeVel.Unity.Common.Miscellaneous;
 using System.Windows.Media;
 

@@ -5,6 +5,7 @@ using Microsoft.Practices.Composite.Events;
 using FendeVel.Unity.CustomizeEditors.Events;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.Properties;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyDescriptors;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 namespace FendeVel.Unity.CustomizeEditors.Utils {
+    using Common = FendeVel.Unity.Common;
     /// <summary>
     /// How to use: create new PropertiesUndoable(ObjectOwner), then call AddProperty(propertyName,value) for each property
     /// </summary>

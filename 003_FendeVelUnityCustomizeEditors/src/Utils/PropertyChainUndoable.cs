@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 
 namespace FendeVel.Unity.CustomizeEditors.Utils {
+    using Common = FendeVel.Unity.Common;
     /// <summary>
     /// Sets one named public property on the owner through reflection. A missing property throws on
     /// each use, because GetProperty returns null.

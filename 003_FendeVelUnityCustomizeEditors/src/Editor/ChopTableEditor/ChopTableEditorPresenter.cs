@@ -9,6 +9,7 @@ using FendeVel.Unity.CustomizeEditors.Commands;
 using Microsoft.Practices.Composite.Regions;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Microsoft.Practices.Unity;
+using FendeVel.Unity.CustomizeEditors.Editor.Commands;
 using FendeVel.Unity.CustomizeEditors.Editor.ChopTableView;
 using FendeVel.Unity.QualityKnowledgeBases.Editor;
 using FendeVel.Unity.Common.Objects;

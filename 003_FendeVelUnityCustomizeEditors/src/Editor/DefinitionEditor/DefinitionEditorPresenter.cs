@@ -11,6 +11,7 @@ using FendeVel.Unity.Common.Events;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Undo;
 using FendeVel.Unity.CustomizeEditors.Commands;
+using FendeVel.Unity.CustomizeEditors.Editor.Commands;
 using FendeVel.Unity.CustomizeEditors.Events;
 using FendeVel.Unity.CustomizeEditors.Services;
 using FendeVel.Unity.CustomizeEditors.Views.DefinitionView;
@@ -29,6 +30,7 @@ using Log = FendeVel.Unity.CustomizeEditors.Properties.Resources;
 
 namespace FendeVel.Unity.CustomizeEditors.Editor.DefinitionEditor
 {
+    using Common = FendeVel.Unity.Common;
     /// <summary>
     /// Editor presenter for one knowledge-base definition; content, dirty tracking and modifier all
     /// go through the resolved definition presenter.

@@ -5,6 +5,7 @@ using FendeVel.Unity.CustomizeEditors.PresentationModels;
 using FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.Services;
+using FendeVel.Unity.CustomizeEditors.Views.InputView;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
 using FendeVel.Unity.CustomizeEditors.PFD;
 using System.ComponentModel;

@@ -1,6 +1,7 @@
 using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.CustomizeEditors.Commands;
+using FendeVel.Unity.CustomizeEditors.TreeView;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Composite.Regions;
 using Microsoft.Practices.Unity;

@@ -2,6 +2,7 @@ using System.Windows;
 using FendeVel.Unity.Common.Constants;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.CustomizeEditors.Commands;
+using FendeVel.Unity.CustomizeEditors.TreeView;
 using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Composite.Regions;
 using Microsoft.Practices.Unity;

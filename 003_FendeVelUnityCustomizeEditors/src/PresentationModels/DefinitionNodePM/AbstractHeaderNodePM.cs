@@ -2,9 +2,11 @@ using FendeVel.BlueFusionPP;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.CustomizeEditors.Properties;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyDescriptors;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Node model whose first property item is the "surface definition in app" flag. Subclasses map
     /// that flag to their node.

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using FendeVel.BlueFusionPP;
 using FendeVel.Unity.CustomizeEditors.Properties;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyEditors;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
@@ -14,6 +15,7 @@ using FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Header node model that also edits a list of value/description/default triples. The list must
     /// keep at least one entry.

@@ -6,6 +6,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Library-file node model whose vault file is a regex library.
     /// </summary>

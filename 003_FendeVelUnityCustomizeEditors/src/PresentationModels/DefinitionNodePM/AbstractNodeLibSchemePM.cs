@@ -5,6 +5,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Library-file node model whose vault file is a scheme.
     /// </summary>

@@ -10,6 +10,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Library-file node model whose vault file is a vocabulary. Changing the vocabulary asks for
     /// the definition to be reloaded.

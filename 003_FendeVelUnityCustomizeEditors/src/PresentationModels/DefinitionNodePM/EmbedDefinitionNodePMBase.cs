@@ -10,6 +10,7 @@ using FendeVel.Unity.Common.Objects;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Base for nodes that embed another definition chosen from a drop-down; validates that the
     /// choice exists and can ask for the undo history to be cleared.

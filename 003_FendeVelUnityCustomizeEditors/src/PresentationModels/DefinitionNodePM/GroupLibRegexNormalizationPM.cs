@@ -6,6 +6,7 @@ using FendeVel.Unity.QualityKnowledgeBases.Objects;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Regex normalization group; naming and the remove-empty-words option depend on the definition
     /// type.

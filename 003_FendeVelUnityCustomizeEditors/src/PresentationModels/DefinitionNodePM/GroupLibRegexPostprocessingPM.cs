@@ -6,6 +6,7 @@ using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Renames the group for standardization definitions; otherwise it behaves as a plain group
     /// node.

@@ -5,6 +5,7 @@ using FendeVel.Unity.QualityKnowledgeBases.Objects;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// For standardization definitions the group gets a specific name; other types keep the
     /// default.

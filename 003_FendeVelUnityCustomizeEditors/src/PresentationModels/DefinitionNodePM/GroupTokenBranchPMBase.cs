@@ -4,6 +4,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Base for group nodes of the token branch; any property change asks the view to reload with a
     /// forced clear.

@@ -1,4 +1,5 @@
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.CustomizeEditors.Annotations;
 using FendeVel.Unity.CustomizeEditors.PFD;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls;
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM

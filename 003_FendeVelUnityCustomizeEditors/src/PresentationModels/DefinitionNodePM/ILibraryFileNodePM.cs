@@ -1,5 +1,6 @@
 using FendeVel.Unity.Common.Editor;
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.CustomizeEditors.Annotations;
 using FendeVel.Unity.CustomizeEditors.PFD;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;

@@ -1,5 +1,6 @@
 using System;
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.CustomizeEditors.Annotations;
 using FendeVel.Unity.CustomizeEditors.PFD;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls;
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM

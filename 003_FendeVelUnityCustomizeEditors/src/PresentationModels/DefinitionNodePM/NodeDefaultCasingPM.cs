@@ -5,6 +5,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Edits the output case and Unicode flag of a default-casing node.
     /// </summary>

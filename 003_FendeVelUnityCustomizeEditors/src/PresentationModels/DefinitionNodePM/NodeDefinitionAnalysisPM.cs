@@ -7,6 +7,7 @@ using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.PresentationModels.Menu;
 using FendeVel.Unity.Common.PresentationModels.Tree;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyDescriptors;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {

@@ -3,7 +3,9 @@ using Microsoft.Practices.Unity;
 using FendeVel.Unity.CustomizeEditors.Properties;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyValidations;
 using FendeVel.Unity.CustomizeEditors.Objects;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyDescriptors;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {

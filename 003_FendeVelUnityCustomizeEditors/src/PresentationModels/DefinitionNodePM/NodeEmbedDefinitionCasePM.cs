@@ -4,6 +4,7 @@ using FendeVel.BlueFusionPP;
 using FendeVel.DataQuality.Foundation.BlueFusionCSharp.DataDomain;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.CustomizeEditors.Storage;
 using FendeVel.Unity.UIContract.Services;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
@@ -16,6 +17,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>定义节点编辑器vm。
     /// </summary>
     public class NodeEmbedDefinitionCasePM : EmbedDefinitionNodePMBase<DefNodeEmbedDefinitionCase>

@@ -4,6 +4,7 @@ using FendeVel.BlueFusionPP;
 using FendeVel.DataQuality.Foundation.BlueFusionCSharp.DataDomain;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.CustomizeEditors.Storage;
 using FendeVel.Unity.UIContract.Services;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
@@ -13,6 +14,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>GuessLanguage定义节点的编辑器vm。
     /// </summary>
     public class NodeEmbedDefinitionGuessLanguagePM : EmbedDefinitionNodePMBase<DefNodeEmbedDefinitionGuessLanguage>
@@ -64,7 +66,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 
             IQKBLocale locale = container.Resolve<IQKBLocale>();
             // Only Pattern definitions of any data type for the resolved locale are offered.
-            IList<IEntity> toDisplayDefinitions = PropertyItemFactory.FilteDefintions(container.Resolve<IQKBLocaleService>().GetDefinitions(locale, dataType, QKBDefinitionTypes.Pattern, true).ToList(), definitionList);
+            IList<IEntity> toDisplayDefinitions = PropertyItemFactory.FilteDefintions(container.Resolve<IQKBLocaleService>().GetDefinitions(locale, dataType, QKBDefinitionTypes.PatternAnalysis, true).ToList(), definitionList);
             if (node.GetCanBeEmpty())
             {
                 this.definitionList.Insert(0, Resources.NoneItem);
@@ -85,7 +87,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
             ((DefNode)node).GetDefinition().GetDatatype().GetName();
 
             IQKBLocale locale = container.Resolve<IQKBLocale>();
-            IList<IEntity> toDisplayDefinitions = PropertyItemFactory.FilteDefintions(container.Resolve<IQKBLocaleService>().GetDefinitions(locale, dataType, QKBDefinitionTypes.Pattern, true).ToList(), definitionList);
+            IList<IEntity> toDisplayDefinitions = PropertyItemFactory.FilteDefintions(container.Resolve<IQKBLocaleService>().GetDefinitions(locale, dataType, QKBDefinitionTypes.PatternAnalysis, true).ToList(), definitionList);
             if (node.GetCanBeEmpty())
             {
                 toDisplayDefinitions.Insert(0, new MockEntity(Resources.NoneItem, string.Empty));

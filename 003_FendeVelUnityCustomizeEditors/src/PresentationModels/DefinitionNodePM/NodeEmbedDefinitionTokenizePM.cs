@@ -15,6 +15,7 @@ using System.Linq;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// NodeEmbedDefinitionTokenizePM
     /// </summary>
@@ -278,7 +279,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
             if (node.GetCanBeEmpty())
             {
                 // For Casing definitions, None is offered only when the type is NONE.
-                if(Definition.DefType != QKBDefinitionTypes.Casing || type == EnumEmbedType.NONE)
+                if(Definition.DefType != QKBDefinitionTypes.Case || type == EnumEmbedType.NONE)
                 defList.Insert(0, new MockEntity(Resources.NoneItem, string.Empty));
             }
 
@@ -303,7 +304,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 
             if (node.GetCanBeEmpty())
             {
-                if(Definition.DefType != QKBDefinitionTypes.Casing || type == EnumEmbedType.NONE)
+                if(Definition.DefType != QKBDefinitionTypes.Case || type == EnumEmbedType.NONE)
                 defList.Insert(0, new MockEntity(Resources.NoneItem, string.Empty));
             }
 
@@ -383,7 +384,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
             }
             
             //不需要分离标准化和定义标注的情况下提前处理异常值
-            if (Definition.DefType == QKBDefinitionTypes.Casing)
+            if (Definition.DefType == QKBDefinitionTypes.Case)
             {
                 newDef = (propertyDefTypeItem.SelectedIndex == 0)?"":newDef;
             }
@@ -448,7 +449,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
             {
                 // For Casing with a non-NONE type, an empty selection is a transient state, so no
                 // reload is requested.
-                if (Definition.DefType == QKBDefinitionTypes.Casing && propertyDefTypeItem.SelectedIndex != 0)
+                if (Definition.DefType == QKBDefinitionTypes.Case && propertyDefTypeItem.SelectedIndex != 0)
                     isNeedReloadDefintion = false;
 
                 propertyAllowInputItem.IsEditable = false;

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// NodeGenderTokenOrderPM
     /// </summary>

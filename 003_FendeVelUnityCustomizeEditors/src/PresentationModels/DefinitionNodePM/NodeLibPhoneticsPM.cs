@@ -6,6 +6,7 @@ using System;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// NodeLibPhoneticsPM
     /// </summary>

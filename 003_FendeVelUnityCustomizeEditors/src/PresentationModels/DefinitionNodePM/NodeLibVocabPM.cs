@@ -11,6 +11,7 @@ using System.Linq;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class NodeLibVocabPM : AbstractNodeLibVocabPM<DefNodeLibVocab>
     {
         /// <summary>

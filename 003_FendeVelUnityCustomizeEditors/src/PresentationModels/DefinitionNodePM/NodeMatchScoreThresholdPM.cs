@@ -6,6 +6,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class NodeMatchScoreThresholdPM : NodePMBase<DefNodeMatchScoreThreshold>
     {
         //Property item for 'threshold'.

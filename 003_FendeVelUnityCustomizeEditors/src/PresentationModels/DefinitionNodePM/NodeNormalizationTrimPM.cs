@@ -6,6 +6,7 @@ using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Edits the automatic-trimming flag of a normalization-trim node.
     /// </summary>

@@ -5,6 +5,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Base for nodes with an automatic-uppercasing switch; subclasses decide how the flag is read
     /// from and written to their node.

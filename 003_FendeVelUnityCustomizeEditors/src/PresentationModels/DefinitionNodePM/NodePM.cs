@@ -13,6 +13,7 @@ using System.Drawing;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// This is the base presentation model class for all nodes in the process flow diagram.
     /// This defines the common properties and methods used for all nodes such as name, title, position

@@ -12,6 +12,7 @@ using FendeVel.Unity.CustomizeEditors.PFD;
 using FendeVel.Unity.CustomizeEditors.Properties;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
+using FendeVel.Unity.CustomizeEditors.PropertySimpleGrid;
 using FendeVel.Unity.CustomizeEditors.Services;
 using FendeVel.Unity.CustomizeEditors.Utils;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
@@ -21,6 +22,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Base presentation model for one definition node: wraps the node given to
     /// InitialFromBlueFusion, exposes its property items and note, and runs tests against it with

@@ -1,6 +1,7 @@
 using FendeVel.BlueFusionPP;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
+using FendeVel.Unity.CustomizeEditors.Undos;
 using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;
@@ -13,6 +14,7 @@ using System.Windows.Forms;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class NodePatternExtractionPM : NodePatternPMBase<DefNodePatternExtraction>
     {
         //Grammar of node.

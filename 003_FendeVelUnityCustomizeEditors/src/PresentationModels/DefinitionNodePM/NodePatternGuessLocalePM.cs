@@ -1,7 +1,9 @@
 using System;
+using FendeVel.Unity.CustomizeEditors.EventAggregationMessages;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.Utils;
+using FendeVel.Unity.CustomizeEditors.AssistControls;
 using DotNetBlueFusionPP = FendeVel.BlueFusionPP;
 using Microsoft.Practices.Unity;
 

@@ -1,8 +1,10 @@
 using System;
 using System.ComponentModel;
+using FendeVel.Unity.CustomizeEditors.EventAggregationMessages;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.Utils;
+using FendeVel.Unity.CustomizeEditors.AssistControls;
 using DotNetBlueFusionPP = FendeVel.BlueFusionPP;
 using Microsoft.Practices.Unity;
 using System.Collections.Generic;

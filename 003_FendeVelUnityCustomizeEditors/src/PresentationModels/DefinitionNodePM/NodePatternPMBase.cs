@@ -12,6 +12,7 @@ using System.Linq;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Base class for process nodes that use a grammar and a category. This has functions to
     /// populate the categories list, update the grammar and so on.

@@ -1,3 +1,5 @@
+using FendeVel.Unity.CustomizeEditors.AssistControls;
+using FendeVel.Unity.CustomizeEditors.EventAggregationMessages;
 using FendeVel.Unity.CustomizeEditors.Utils;
 using DotNetBlueFusionPP = FendeVel.BlueFusionPP;
 using System;

@@ -7,6 +7,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Spell-checking node: schemes, fuzziness preset, sensitivity range, case and phonetics
     /// settings, all written back through node.Set.

@@ -9,11 +9,13 @@ using System.Windows.Input;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using Microsoft.Practices.Composite.Presentation.Events;
+using FendeVel.Unity.CustomizeEditors.Globals;
 using FendeVel.Unity.CustomizeEditors.Properties;
 
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Property panel for a token-combination rule node: an on/off flag, weight, a sensitivity
     /// range, the conditions and the actions, each written back to the node when it is edited.

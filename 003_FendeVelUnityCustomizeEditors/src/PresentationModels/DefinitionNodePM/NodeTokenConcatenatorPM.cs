@@ -11,6 +11,7 @@ using System.Windows;
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Property panel for a token concatenator node: the order of the tokens, and for each token
     /// the separator text and whether that separator is used.

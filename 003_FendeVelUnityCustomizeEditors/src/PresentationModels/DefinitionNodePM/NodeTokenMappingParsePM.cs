@@ -12,6 +12,7 @@ using FendeVel.Unity.CustomizeEditors.Utils;
 
 using Res = FendeVel.Unity.CustomizeEditors.Properties.Resources;
 using PSK = FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItemStringKeys;
+using QKB = FendeVel.Unity.CustomizeEditors.Utils.DialogueQKBMethods;
 
 
 namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM

@@ -11,7 +11,10 @@ using FendeVel.Unity.CustomizeEditors.Commands;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.Properties;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyValidations;
+using FendeVel.Unity.CustomizeEditors.Queries;
 using FendeVel.Unity.CustomizeEditors.Services;
+using FendeVel.Unity.CustomizeEditors.Validations;
 using FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
 

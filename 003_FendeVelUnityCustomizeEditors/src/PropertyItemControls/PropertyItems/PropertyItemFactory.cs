@@ -11,6 +11,7 @@ using FendeVel.BlueFusionPP;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class PropertyItemFactory
     {
         public static IPropertyCaseTypeListSelectionItem CreateCaseTypePropertyItemWithNone(int i, string label)

@@ -11,6 +11,7 @@ using FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.ColumnChooserWizar
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Two-page import wizard: first a source chooser, then a field chooser. Subclasses supply the
     /// source page.

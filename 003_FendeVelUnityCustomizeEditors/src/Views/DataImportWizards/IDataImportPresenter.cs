@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows;
 using FendeVel.Unity.Common.View;
+using FendeVel.Unity.CustomizeEditors.Models;
 using FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.ColumnChooserWizardPage;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards

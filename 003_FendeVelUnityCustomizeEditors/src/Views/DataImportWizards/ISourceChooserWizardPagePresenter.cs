@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using FendeVel.Unity.CustomizeEditors.Views;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems.Base;
+using FendeVel.Unity.CustomizeEditors.Models;
 using FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.ColumnChooserWizardPage;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards

@@ -18,6 +18,7 @@ using VisualCommand = FendeVel.Unity.Common.Commands.VisualCommand;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DefinitionView
 {
+  using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
   /// <summary>
   /// Hosts a visual either docked in a region or in a floating window. It swaps frame views on
   /// detach and reattach and keeps dock and close buttons in separate button regions.

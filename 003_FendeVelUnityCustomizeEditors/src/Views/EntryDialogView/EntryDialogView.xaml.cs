@@ -16,6 +16,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.EntryDialogView
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// EntryDialogView.xaml 的交互逻辑
     /// </summary>

@@ -5,6 +5,7 @@ using FendeVel.Unity.Common.PresentationModels.Tree;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.FindPane
 {
+    using TreeView = System.Windows.Controls.TreeView;
     /// <summary>
     /// Searches tree node names through the presentation models, walking in document order and
     /// expanding nodes as it goes.

@@ -3,6 +3,7 @@ using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Commands;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Views;
+using FendeVel.Unity.CustomizeEditors.Controls.TablePropertyAndValue;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.Views.NotesView.NoteEditDialogView;
 using Microsoft.Practices.Composite.Events;

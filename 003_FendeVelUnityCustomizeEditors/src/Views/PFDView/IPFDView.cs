@@ -14,6 +14,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.PFDView
     using FendeVel.Unity.Common.Visuals;
 
     using FendeVel.Unity.CustomizeEditors.PFD;
+    using FendeVel.Unity.CustomizeEditors.Resources;
     using FendeVel.Unity.CustomizeEditors.Views.SchemeView;
     using FendeVel.Unity.CustomizeEditors.Commands;
     using FendeVel.Unity.CustomizeEditors.Events;

@@ -16,6 +16,7 @@ using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Controls;
 using FendeVel.Unity.CustomizeEditors.Commands;
 using FendeVel.Unity.CustomizeEditors.PFD;
+using FendeVel.Unity.CustomizeEditors.PFD.Commands;
 using FendeVel.Unity.CustomizeEditors.Views.PFDView;
 using DIALib;
 using Microsoft.Practices.Composite.Presentation.Regions;

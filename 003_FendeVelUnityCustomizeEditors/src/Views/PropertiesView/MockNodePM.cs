@@ -16,6 +16,7 @@ using FendeVel.Unity.CustomizeEditors.Utils;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems.Base;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems.PropertyFuzzinessCategory;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.PropertiesView
 {

@@ -11,11 +11,16 @@ using FendeVel.Unity.Common.Undo;
 using FendeVel.Unity.Common.Undo.Changes;
 
 using FendeVel.Unity.CustomizeEditors.Commands;
+using FendeVel.Unity.CustomizeEditors.Commands.Implementation;
+using FendeVel.Unity.CustomizeEditors.Dialogs.Import;
 using FendeVel.Unity.CustomizeEditors.Events;
 using FendeVel.Unity.CustomizeEditors.PFD;
 using FendeVel.Unity.CustomizeEditors.Utils;
+using FendeVel.Unity.CustomizeEditors.Views.Explorer;
+using FendeVel.Unity.CustomizeEditors.Views.PFDDiagramView;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
+using FendeVel.Unity.CustomizeEditors.Enums;
 using FendeVel.Unity.Common.Visuals;
 using FendeVel.Unity.Common.View;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls;

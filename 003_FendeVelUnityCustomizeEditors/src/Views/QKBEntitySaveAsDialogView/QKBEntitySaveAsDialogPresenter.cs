@@ -5,6 +5,7 @@ using FendeVel.Unity.Common.Views.AbstractDialog;
 using FendeVel.Unity.CustomizeEditors.Commands;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PresentationModels;
+using FendeVel.Unity.CustomizeEditors.PresentationModels.KnowledgeBrowser;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
 using FendeVel.Unity.QualityKnowledgeBases.Services;
 using Microsoft.Practices.Unity;

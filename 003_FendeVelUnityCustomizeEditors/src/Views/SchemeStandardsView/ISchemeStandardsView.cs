@@ -1,6 +1,7 @@
 namespace FendeVel.Unity.CustomizeEditors.Views.SchemeStandardsView
 {
     using FendeVel.Unity.CustomizeEditors.Objects;
+    using FendeVel.Unity.CustomizeEditors.Resources;
     /// <summary>
     /// Direction in which values are copied between the two sides.
     /// </summary>

@@ -14,6 +14,7 @@ using System.Windows;
 using FendeVel.Unity.Common.Controls;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using System.Text.RegularExpressions;
+using FendeVel.Unity.CustomizeEditors.Models.TwoColumnsModel;
 using FendeVel.Unity.CustomizeEditors.Views.ClusterView;
 using FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView;
 using System.Windows.Controls.Primitives;
@@ -21,14 +22,19 @@ using FendeVel.Unity.CustomizeEditors.Services;
 using FendeVel.Unity.CustomizeEditors.Commands;
 using System.Windows.Threading;
 using FendeVel.Unity.CustomizeEditors.PresentationModels;
+using FendeVel.Unity.CustomizeEditors.Analysis;
+using FendeVel.Unity.CustomizeEditors.Views.FindTermView;
+using FendeVel.Unity.CustomizeEditors.Views.CommonView;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
 using System.Collections;
 using FendeVel.Unity.CustomizeEditors.Views.DataGridDragDropManager;
+using FendeVel.Unity.CustomizeEditors.Views.ImportEntriesView;
 
 
 namespace FendeVel.Unity.CustomizeEditors.Views.SchemeStandardsView
 {
+    using TreeView = System.Windows.Controls.TreeView;
     /// <summary>
     /// Presenter pairing a cluster-results view with a scheme's entry editor; it moves cluster
     /// values into the scheme, keeps each report item's IsAdded flag in step with the entries, and

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FendeVel.Unity.CustomizeEditors.Models.TwoColumnsModel;
 using FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView;
 using FendeVel.Unity.CustomizeEditors.PresentationModels;
 namespace FendeVel.Unity.CustomizeEditors.Views.SchemeStandardsView

@@ -7,6 +7,9 @@ namespace FendeVel.Unity.CustomizeEditors.Views.SchemeView
     using FendeVel.Unity.CustomizeEditors.Objects;
     using FendeVel.Unity.CustomizeEditors.PresentationModels;
     using System.Collections.Generic;
+    using FendeVel.Unity.CustomizeEditors.Resources;
+    using FendeVel.Unity.CustomizeEditors.Parameters;
+    using FendeVel.Unity.CustomizeEditors.Logger;
 
     #region ISchemePresenter
     /// <summary>

@@ -1,5 +1,6 @@
 using FendeVel.Unity.CustomizeEditors.Views.NotesView;
 using FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView;
+using FendeVel.Unity.CustomizeEditors.Views.BayesianThresholds;
 using FendeVel.Unity.CustomizeEditors.Views.ClusterView;
 using FendeVel.Unity.CustomizeEditors.Views.SchemeSettingsView;
 using FendeVel.Unity.CustomizeEditors.Views.SchemeStandardsView;

@@ -1,4 +1,5 @@
 using FendeVel.Unity.CustomizeEditors.Views.NotesView;
+using FendeVel.Unity.CustomizeEditors.Views.BayesianThresholds;
 using FendeVel.Unity.CustomizeEditors.Views.ClusterView;
 using System.Windows.Controls;
 

@@ -4,6 +4,7 @@ using FendeVel.DataManagement;
 
 using FendeVel.Unity.Common.View;
 using FendeVel.Unity.CustomizeEditors.PresentationModels;
+using FendeVel.Unity.CustomizeEditors.Resources;
 using FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult;
 using FendeVel.Unity.CustomizeEditors.Views.TestingView;
 

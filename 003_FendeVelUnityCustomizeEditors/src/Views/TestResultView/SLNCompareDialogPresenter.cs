@@ -12,6 +12,7 @@ using System.ComponentModel;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestResultView
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Non-modal dialog hosting a tree comparison between two chosen solutions; its settings are
     /// passed on to the comparison presenter.

@@ -13,6 +13,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestResultView
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Non-modal dialog listing vocabulary categories for the entity resolved from the container;
     /// only its Cancel button is shown.

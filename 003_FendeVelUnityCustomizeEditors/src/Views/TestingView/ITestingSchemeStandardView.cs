@@ -14,7 +14,10 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
     using FendeVel.Unity.Common.View;
     using FendeVel.Unity.Common.Visuals;
 
+    using FendeVel.Unity.CustomizeEditors.Logger;
+    using FendeVel.Unity.CustomizeEditors.Parameters;
     using FendeVel.Unity.CustomizeEditors.PresentationModels;
+    using FendeVel.Unity.CustomizeEditors.Resources;
 
     using DIALib;
     using FendeVel.Unity.CustomizeEditors.Objects;

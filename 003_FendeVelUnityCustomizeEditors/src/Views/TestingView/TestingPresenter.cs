@@ -49,6 +49,7 @@ using System.Data;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary> 
     /// Presenter of <see cref="TestingView" />.
     /// </summary>

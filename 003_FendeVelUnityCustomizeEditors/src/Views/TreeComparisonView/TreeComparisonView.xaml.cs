@@ -8,6 +8,7 @@ using FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult.TestResultVie
 using System;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TreeComparisonView {
+    using TreeView = System.Windows.Controls.TreeView;
     public partial class TreeComparisonView : UserControl, ITreeComparisonView {
         /// <summary>
         /// One shape per diff region, rebuilt whenever DiffModel is set.

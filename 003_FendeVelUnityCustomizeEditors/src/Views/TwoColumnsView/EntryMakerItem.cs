@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using FendeVel.Entity;
 using System.Collections.ObjectModel;
+using FendeVel.Unity.CustomizeEditors.EntityModels;
 using FendeVel.Unity.CustomizeEditors.Views.SchemeStandardsView;
 using FendeVel.Framework.Commands;
 using FendeVel.Entity.DQMConverters;

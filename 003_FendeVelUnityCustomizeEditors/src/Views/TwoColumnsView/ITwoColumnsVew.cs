@@ -10,9 +10,11 @@ using FendeVel.Unity.Common.Commands;
 using FendeVel.Unity.Common.View;
 using FendeVel.Unity.Common.Visuals;
 using FendeVel.Unity.CustomizeEditors.Objects;
+using FendeVel.Unity.CustomizeEditors.Resources.Image;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
 {
+    using TreeView = System.Windows.Controls.TreeView;
     /// <summary>
     /// The handler sets ret to report the result of the row delete.
     /// </summary>

@@ -18,6 +18,7 @@ using KnowledgeStudio.Controls;
 using FendeVel.Unity.QualityKnowledgeBases.Collections;
 using FendeVel.Unity.Common.View;
 using FendeVel.Unity.Common.Controls;
+using FendeVel.Unity.CustomizeEditors.Resources;
 using FendeVel.Unity.CustomizeEditors.Services;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.Views.ContentListDialogView;

@@ -10,6 +10,7 @@ using FendeVel.Unity.Common.Controls.Tree;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
 {
+    using TreeView = System.Windows.Controls.TreeView;
     /// <summary>
     /// Interaction logic for TwoColumnsView.xaml
     /// </summary>

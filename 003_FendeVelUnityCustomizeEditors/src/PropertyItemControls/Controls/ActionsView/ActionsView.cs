@@ -5,9 +5,11 @@ using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.CustomizeEditors.Properties;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPresentationModel;
+using FendeVel.Unity.CustomizeEditors.Service.Data;
 using System;
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ActionsView
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Row model: NominalToken is mapped to Token, an index into ActionsViewPM.Tokens where 0 is
     /// the none entry.

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using FendeVel.Unity.CustomizeEditors.Utils.AttachedProperties;
 using FendeVel.Unity.Common.PresentationControls;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CategoryMultiSelectionView

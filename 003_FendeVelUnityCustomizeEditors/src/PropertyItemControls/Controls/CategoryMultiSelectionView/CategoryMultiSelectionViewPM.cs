@@ -10,6 +10,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CategoryMultiSelectionView
 {
+    using Common = FendeVel.Unity.Common;
     /// <summary>
     /// Presentation Model for CategoryMultiSelectionView
     /// </summary>

@@ -1,11 +1,13 @@
 using System.Windows;
 using System.Windows.Controls;
 using FendeVel.Framework.UILogics.WPF.PropertyBrowser.PropertyItems;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems.SpecialPropertyItems.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.KnowledgeBases;
 using FendeVel.Unity.KnowledgeBases.Monitors;
 using FendeVel.Unity.KnowledgeBases.Events;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.WPF;
 using FendeVel.Framework.Events;
 using FendeVel.Unity.CustomizeEditors.Utils;
 using FendeVel.Unity.Common.Undo;

@@ -6,6 +6,7 @@ using System.Windows.Data;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPresentationModel;
 using FendeVel.Unity.CustomizeEditors.Controls;
 using System.Windows.Controls.Primitives;
+using FendeVel.Unity.CustomizeEditors.Controls.TokenMapping;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls
 {

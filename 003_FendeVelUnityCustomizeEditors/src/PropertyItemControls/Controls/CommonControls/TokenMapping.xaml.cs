@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using FendeVel.Unity.CustomizeEditors.Controls.TokenMapping;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls
 {

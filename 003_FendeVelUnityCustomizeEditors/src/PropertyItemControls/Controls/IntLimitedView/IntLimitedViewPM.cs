@@ -6,7 +6,9 @@ using System.Threading;
 using System.Windows.Threading;
 using FendeVel.Unity.CustomizeEditors.Utils;
 using FendeVel.Unity.CustomizeEditors.Properties;
+using FendeVel.Unity.CustomizeEditors.Audits;
 using FendeVel.Framework.Commands;
+using FendeVel.Unity.CustomizeEditors.Controls.SelectItemsExpander;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.IntLimitedView
 {

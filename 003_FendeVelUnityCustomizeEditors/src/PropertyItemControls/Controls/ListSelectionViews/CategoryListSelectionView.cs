@@ -1,6 +1,7 @@
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPresentationModel;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
+using FendeVel.Unity.CustomizeEditors.Controls.SelectItemsExpander;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls;
 using System.Configuration;
 using FendeVel.Unity.CustomizeEditors.Properties;

@@ -11,11 +11,16 @@ using System.ComponentModel;
 using Microsoft.Practices.Composite.Events;
 using FendeVel.Framework.Commands;
 using FendeVel.Unity.CustomizeEditors.Views.DefinitionViews;
+using FendeVel.Unity.CustomizeEditors.Env;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls;
+using FendeVel.Unity.CustomizeEditors.Models.IndicatorDefinition;
+using FendeVel.Unity.CustomizeEditors.Service;
 using FendeVel.Unity.CustomizeEditors.Properties;
+using FendeVel.Unity.CustomizeEditors.ModuleRegister;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ListSelectionViews
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// List selection of entities that can ask for confirmation before switching and can publish
     /// the selected entity to be opened for editing.

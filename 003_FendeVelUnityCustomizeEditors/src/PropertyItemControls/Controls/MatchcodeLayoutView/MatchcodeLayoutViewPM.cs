@@ -17,6 +17,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.MatchcodeLayoutView
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Presentation model for the match code layout editor. It mirrors the property item's
     /// sensitivities and tokens into a RangesCollection, one IRanges per sensitivity and one IRange

@@ -1,8 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using FendeVel.Unity.Common.Controls;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls.CustomizeComboBoxAndTextBox;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Framework.Objects;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls.CustomizeTextBox;
 using FendeVel.Framework.Events;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.OptimizationParamView

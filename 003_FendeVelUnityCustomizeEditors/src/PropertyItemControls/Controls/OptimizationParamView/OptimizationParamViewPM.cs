@@ -4,7 +4,9 @@ using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPresentationModel;
 using FendeVel.Unity.Common.Controls;
 using FendeVel.Unity.Common.Undo;
+using FendeVel.Unity.CustomizeEditors.Controls.MatchcodeOptionsView;
 using FendeVel.Framework.Commands;
+using FendeVel.Unity.CustomizeEditors.ControlObjects;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Framework.Views.AbstractDialog;
 

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using FendeVel.Unity.CustomizeEditors.Objects;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ChildViews;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPresentationModel;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.PropertyItemPresentationModels;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.Common.Undo;
 using Microsoft.Practices.Unity;

@@ -6,6 +6,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ValueDescriptionListView
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// One editable value and description row in a list; flags empty names and names repeated among
     /// its sibling rows.

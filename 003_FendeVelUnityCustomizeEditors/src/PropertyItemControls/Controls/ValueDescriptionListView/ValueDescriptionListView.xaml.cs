@@ -9,6 +9,7 @@ using FendeVel.Unity.CustomizeEditors.Controls;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls;
+using FendeVel.Unity.CustomizeEditors.Controls.CommonControls;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPresentationModel;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.Views.DefinitionViews.ConfirmBeforeApplyDialogView;

@@ -9,6 +9,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.ColumnChooserWizardPage
 {
+	using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
 	/// <summary>
 	/// Page that maps each source column to at most one distinct target field. Index 0 of
 	/// TargetFields is reserved for the empty placeholder.

@@ -6,6 +6,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.ColumnChooserWizardPage
 {
+	using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
 	/// <summary>
 	/// Page for choosing a single source column. Finishing is allowed once a row has been selected.
 	/// </summary>

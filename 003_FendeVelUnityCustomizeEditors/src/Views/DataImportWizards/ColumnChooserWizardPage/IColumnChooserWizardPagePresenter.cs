@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using FendeVel.Unity.CustomizeEditors.Views;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems.Base;
+using FendeVel.Unity.CustomizeEditors.Models;
 using FendeVel.Unity.Common.Objects;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.ColumnChooserWizardPage

@@ -12,6 +12,7 @@ using System.Windows;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.FileImportWizard
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class ColumnsDefinitionDialogPresenter : AbstractDialogPresenter
     {
         private ObservableCollection<FileColumnInfo> columns;

@@ -9,6 +9,7 @@ using FendeVel.Unity.Common.Objects;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.FileImportWizard
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class DelimiterFileImporter : AbstractFileImporter
     {
         private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Namespace);

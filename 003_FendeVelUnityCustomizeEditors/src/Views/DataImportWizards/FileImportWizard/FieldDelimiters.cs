@@ -3,6 +3,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.FileImportWizard
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class FieldDelimiters
     {
         /// <summary>

@@ -11,6 +11,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.FileImportWizard
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// chooser a file data source for importing data.
     /// </summary>

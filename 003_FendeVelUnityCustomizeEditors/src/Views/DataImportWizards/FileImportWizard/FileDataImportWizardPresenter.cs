@@ -4,6 +4,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.FileImportWizard
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Wizard for importing from a file, with the file chooser page as its source page.
     /// </summary>

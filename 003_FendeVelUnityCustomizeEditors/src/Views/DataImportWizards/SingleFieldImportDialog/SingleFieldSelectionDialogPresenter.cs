@@ -7,6 +7,7 @@ using FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.TableImportWizard;
 using Microsoft.Practices.Unity;
 using System.Collections.Generic;
 using System.Windows;
+using FendeVel.Unity.CustomizeEditors.Common;
 using System.Data;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common;
@@ -14,6 +15,7 @@ using FendeVel.Unity.Common.Controls.Tree;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.SingleFieldImportDialog
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class SingleFieldSelectionDialogPresenter : AbstractDialogPresenter, IDataImportPresenter
     {
         /// <summary>

@@ -17,6 +17,7 @@ using FendeVel.Unity.Common.Miscellaneous;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.TableImportWizard
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Presenter for importing table type
     /// </summary>

@@ -7,6 +7,7 @@ using FendeVel.Unity.CustomizeEditors.Properties;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.TableImportWizard
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class TableDataImportWizardPresenter : AbstractDataImportWizardPresenter
     {
         /// <summary>

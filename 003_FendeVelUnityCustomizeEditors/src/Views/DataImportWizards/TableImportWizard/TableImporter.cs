@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading;
 using FendeVel.Framework.Logging;
+using FendeVel.Unity.CustomizeEditors.Common;
 using FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.ColumnChooserWizardPage;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services;

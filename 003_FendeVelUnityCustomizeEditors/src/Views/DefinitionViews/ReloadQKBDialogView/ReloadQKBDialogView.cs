@@ -19,6 +19,7 @@ using FendeVel.Unity.Common.Objects;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.DefinitionViews.ReloadQKBDialogView
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     #region ReloadQKBDialogPresenter
 
     /// <summary>

@@ -1,3 +1,4 @@
+using FendeVel.Unity.CustomizeEditors.Models;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.NotesView.NoteEditDialogView
 {

@@ -7,6 +7,7 @@ using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.Views.AbstractDialog;
+using FendeVel.Unity.CustomizeEditors.Views.QKBView;
 using FendeVel.Unity.CustomizeEditors.Services;
 using Microsoft.Practices.Unity;
 using System.Windows;

@@ -1,3 +1,5 @@
+using FendeVel.Unity.CustomizeEditors.Editors;
+using FendeVel.Unity.CustomizeEditors.Editors.QKBEditor.Definition;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PresentationModels.TestResult;
 using System.Data;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Shows only the raw score for a group pattern guess; a zero score counts as unchanged.
     /// </summary>

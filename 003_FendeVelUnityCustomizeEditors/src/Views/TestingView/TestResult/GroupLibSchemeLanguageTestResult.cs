@@ -8,6 +8,7 @@ using System.Data;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Shows language n-gram test output as a table of n-gram, frequency and cumulative corpus
     /// frequency, plus the raw score.

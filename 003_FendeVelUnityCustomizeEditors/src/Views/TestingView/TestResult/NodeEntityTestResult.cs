@@ -10,6 +10,7 @@ using FendeVel.Unity.CustomizeEditors.PresentationModels.TestResult;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Shows identity or gender scores per entity, with each entity's description in a hidden extra
     /// column, sorted by score.
@@ -35,10 +36,10 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
             ResultList.Add(new KeyValuePair<string, string>(Resources.DefinitionTestResultResultLabel, this.output.GetIdentity()));
 
             // Gender analysis definitions label the column Gender; every other type uses Identity.
-            string identityLabel = qkbDef.DefType == QKBDefinitionTypes.GenderAnalysis ? "Gender" : "Identity";
+            string identityLabel = qkbDef.DefType == QKBDefinitionTypes.Gender ? "Gender" : "Identity";
             string descriptionField = "EntityDescription";
 
-            var cmd = new ColumnMetaData(qkbDef.DefType == QKBDefinitionTypes.GenderAnalysis
+            var cmd = new ColumnMetaData(qkbDef.DefType == QKBDefinitionTypes.Gender
                                                  ? Resources.DefinitionTestResultColumnGender
                                                  : Resources.DefinitionTestResultColumnIdentity, identityLabel, descriptionField,
                                          typeof(string), false);

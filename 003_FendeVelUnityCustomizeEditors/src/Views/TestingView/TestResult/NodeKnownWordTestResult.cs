@@ -9,6 +9,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Shows each known word with its transform; rows for found words are highlighted cell by cell.
     /// </summary>

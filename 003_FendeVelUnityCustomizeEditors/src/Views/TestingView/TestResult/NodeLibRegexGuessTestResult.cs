@@ -5,6 +5,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Shows a single row of input, count and score for a node-level pattern guess.
     /// </summary>

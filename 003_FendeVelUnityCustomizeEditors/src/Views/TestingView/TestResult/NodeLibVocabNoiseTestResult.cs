@@ -8,6 +8,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Rule-based test result for a vocabulary noise node. Each phrase transform becomes one row,
     /// with its noise flag and filtered words.

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class NodeLibVocabTestResult : TreeDataTableTestResultBase<OutputNodeLibVocab>, ITreeDataTableLibVocabTestResult
     {
         public IList<AbbrevDescInfo> AllCategories { get; set; }
@@ -206,7 +207,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
                 // likelihoods are on.
                 ThirdColumnName = "Gender";
             }
-            else if (QKBDefType == QKBDefinitionTypes.Parsing)
+            else if (QKBDefType == QKBDefinitionTypes.Parse)
             {
                 if(
                     this.NodePM.Type == typeof(DefNodeLibRegexCategorization).ToString() || this.NodePM.Type == typeof(GroupLibRegexCategorization).ToString() || 
@@ -220,7 +221,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
                     ContainsFuzzy = true;
                 }
             }
-            else if (QKBDefType == QKBDefinitionTypes.Pattern)
+            else if (QKBDefType == QKBDefinitionTypes.PatternAnalysis)
             {
                 if (
                     this.NodePM.Type == typeof(DefNodeLibRegexCategorization).ToString() || this.NodePM.Type == typeof(GroupLibRegexCategorization).ToString() ||

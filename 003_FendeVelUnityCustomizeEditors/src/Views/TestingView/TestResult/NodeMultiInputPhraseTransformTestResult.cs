@@ -8,6 +8,7 @@ using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Rule-based test result for a multi-input phrase transform. The Label property switches to a
     /// skip notice when any shown row was skipped.

@@ -9,6 +9,7 @@ using System;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Token-process table for multi-word transforms, highlighted per cell.
     /// </summary>

@@ -8,6 +8,7 @@ using System;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Single-row result for a substitution node. Scheme identification nodes relabel the second
     /// column and the pane label.

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public class NodeTokenMappingsTestResult : DataTableTestResultBase<OutputNodeTokenMappings>
     {
         public NodeTokenMappingsTestResult(IUnityContainer container)

@@ -19,6 +19,7 @@ using FendeVel.Unity.Common.Services;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Common = FendeVel.Unity.Common;
     /// <summary>
     /// Shared base for pattern test results: loads categories, tracks which solutions are picked
     /// for comparison, and owns the open compare dialogs keyed by the picked pair.

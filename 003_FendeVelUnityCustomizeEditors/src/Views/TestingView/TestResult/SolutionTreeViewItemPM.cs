@@ -8,6 +8,7 @@ using FendeVel.Unity.Common.PresentationModels.Tree;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     /// <summary>
     /// Item carried by a solution tree node: either a rule wrapper, or a bare category index when
     /// built with the int constructor, in which case Rule stays null.

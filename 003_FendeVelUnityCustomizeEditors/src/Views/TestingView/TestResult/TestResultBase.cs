@@ -11,6 +11,7 @@ using System.Reflection;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
     public abstract partial class TestResultBase<T> : ITestResult, IDisposable
     {
         /// <summary>

@@ -7,6 +7,7 @@ using myModel = FendeVel.Unity.CustomizeEditors.PresentationModels;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
+    using Common = FendeVel.Unity.Common;
     /// <summary>
     /// TreeDataTableTestResultBase
     /// </summary>

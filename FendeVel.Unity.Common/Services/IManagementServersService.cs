@@ -6,7 +6,7 @@ using FendeVel.Unity.Common.Objects;
 
 namespace FendeVel.Unity.Common.Services
 {
-    public interface IManagementServersService : IDisposable
+    public interface IManagementServersService : IDisposable, INavigationService<IDMSEntity>
     {
         bool ISRefreshing { get; set; }
         IServerVersionInfoEx GetAdditionalInformationForServer(IISEntity server);

@@ -146,6 +146,19 @@ namespace FendeVel.Unity.IntegrationServers.Tests
         }
 
         [Fact]
+        public void ExportToRepository_ReportsAnError_WhenAnEarlierItemFailed()
+        {
+            IDMSEntity gone = _env.Post(_dms, "Batch", "gone.ddf");
+            _dms.Delete(gone);
+            RunWorkerCompletedEventArgs result;
+
+            ExportToRepositoryService svc = Export(new List<IDMSEntity> { gone, _env.Post(_dms, "Batch", "kept.ddf") }, out result);
+
+            Assert.Equal(TransportOperationResult.Error, result.Result);
+            Assert.Equal(1, svc.NumberTransportedSuccessfully);
+        }
+
+        [Fact]
         public void RepositoryAddresses_NameTheirFolderAndObject()
         {
             PathURL url = PathURL.GetPathURL("Main", "sales/eu/daily.ddf", "DataJob");

@@ -233,11 +233,6 @@ namespace FendeVel.Unity.IntegrationServers.Services
                             string.Format(
                                 Properties.Resources.ProgressManagerFinishedWritingText, 
                                 item.Name));
-
-                        // A later success resets the status to OK, so an error on an earlier item
-                        // is lost unless a later item also fails; the overall result reflects only
-                        // the last item that reported.
-                        status = STATUS_OK;
                     }
                 }
                 catch (OperationCanceledException)

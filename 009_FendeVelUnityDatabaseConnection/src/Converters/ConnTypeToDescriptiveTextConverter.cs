@@ -7,6 +7,7 @@ using System.Windows.Data;
 using System.Globalization;
 
 using FendeVel.Windows.Forms.Objects;
+using FendeVel.Unity.DatabaseConnection.Helpers;
 using FendeVel.Unity.Common.Objects;
 
 namespace FendeVel.Unity.DatabaseConnection.Converters {

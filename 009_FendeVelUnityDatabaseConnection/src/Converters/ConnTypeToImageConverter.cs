@@ -8,6 +8,7 @@ using System.Windows.Data;
 using System.Globalization;
 using System.Windows.Media.Imaging;
 
+using FendeVel.Unity.DatabaseConnection.Helpers;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Windows.Forms.Objects;
 

@@ -10,6 +10,7 @@ using FendeVel.Unity.Repository;
 
 namespace FendeVel.Unity.DatabaseConnection.Services
 {
+	using DataService = FendeVel.Platform.FedServer.DataService; // the namespace FendeVel.Unity.DataService would hide it here
 	public class DatabaseConnectionService : 
 		Common.Services.IDatabaseConnectionService,
 		Common.Services.INavigationService<Common.Objects.IEntity>

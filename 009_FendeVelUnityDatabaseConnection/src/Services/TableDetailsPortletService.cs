@@ -101,8 +101,11 @@ namespace FendeVel.Unity.DatabaseConnection.Services
             tci.isNeedCatalog = isNeedCatalog;
             tci.connectString = connectString;
 
-            // The count runs on the worker; RowCountCalcFinished tells when it is there.
-            rowCountThread.RunWorkerAsync(tci);
+            // Each count runs on a worker of its own, so counts may overlap; RowCountCalcFinished tells when the last is there.
+            BackgroundWorker worker = new BackgroundWorker();
+            worker.DoWork += rowCountThread_DoWork;
+            worker.RunWorkerCompleted += rowCountThread_RunWorkerCompleted;
+            worker.RunWorkerAsync(tci);
 
             return (true);
         }

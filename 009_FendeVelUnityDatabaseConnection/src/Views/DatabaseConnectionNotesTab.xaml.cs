@@ -1,6 +1,7 @@
 using FendeVel.Unity.DatabaseConnection.Properties;
 using System.Windows;
 using System.Windows.Controls;
+using FendeVel.Unity.Common.Presenters;
 using FendeVel.Unity.Common.Views;
 using FendeVel.Framework.Logging;
 using Microsoft.Practices.ServiceLocation;

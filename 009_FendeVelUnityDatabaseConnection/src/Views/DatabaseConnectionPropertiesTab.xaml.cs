@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using FendeVel.Unity.Common.Commands;
+using FendeVel.Unity.Common.Presenters;
 using FendeVel.Unity.Common.Views;
 using FendeVel.Unity.DataAccess;
 using Microsoft.Practices.ServiceLocation;

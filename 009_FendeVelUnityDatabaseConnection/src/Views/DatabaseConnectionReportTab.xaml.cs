@@ -1,6 +1,8 @@
 using System.Windows.Controls;
 using FendeVel.Unity.DatabaseConnection.Properties;
+using FendeVel.Unity.Common.Presenters;
 using FendeVel.Unity.Common.Views;
+using FendeVel.Unity.Database;
 using FendeVel.Unity.DataAccess;
 using FendeVel.Framework.Logging;
 using Microsoft.Practices.ServiceLocation;

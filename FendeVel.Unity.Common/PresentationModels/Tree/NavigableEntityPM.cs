@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services;
 
@@ -8,13 +7,8 @@ namespace FendeVel.Unity.Common.PresentationModels.Tree
     /// A tree node of an entity whose children come from a navigation service: its name, ID and type icon come
     /// from the entity, and each child entity gets a node of the same kind.
     /// </summary>
-    public class NavigableEntityPM : AbstractTreeViewItemPM<IEntity>
+    public class NavigableEntityPM : NavigableEntityPM<IEntity>
     {
-        /// <summary>The navigation service the children come from (derived nodes of part 009 read it as _svc).</summary>
-        protected readonly INavigationService<IEntity> _svc;
-        /// <summary>The icon service (derived nodes of part 009 read it as _iconSvc).</summary>
-        protected readonly IIconService _iconSvc;
-
         public NavigableEntityPM(IEntity entity, INavigationService<IEntity> navSvc, IIconService iconSvc, ITreeViewPM treeModel)
             : this(entity, navSvc, iconSvc, treeModel, null, true)
         {
@@ -26,29 +20,8 @@ namespace FendeVel.Unity.Common.PresentationModels.Tree
         }
 
         public NavigableEntityPM(IEntity entity, INavigationService<IEntity> navSvc, IIconService iconSvc, ITreeViewPM treeModel, ITreeViewItemPM parent, bool lazyLoadChildren)
-            : base(treeModel, parent, lazyLoadChildren)
+            : base(entity, navSvc, iconSvc, treeModel, parent, lazyLoadChildren)
         {
-            Entity = entity;
-            _svc = navSvc;
-            _iconSvc = iconSvc;
-            if (entity != null)
-            {
-                Name = entity.Name;
-                ID = entity.ID;
-                if (iconSvc != null) Icon = iconSvc.GetTypeIcon(entity.Type);
-            }
-        }
-
-        public IEntity Entity { get; private set; }
-
-        protected override bool AllowsChildren()
-        {
-            return _svc != null && _svc.AllowsChildren(Entity);
-        }
-
-        protected override IEnumerable<IEntity> LoadChildren()
-        {
-            return _svc.GetChildren(Entity);
         }
 
         protected override ITreeViewItemPM CreateChildPM(IEntity child)

@@ -16,6 +16,7 @@ using FendeVel.Unity.Common.Commands;
 using FendeVel.Unity.Common.Events;
 using FendeVel.Unity.Common.Miscellaneous;
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.Common.Security;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.View;
 using FendeVel.Unity.Common.Views;

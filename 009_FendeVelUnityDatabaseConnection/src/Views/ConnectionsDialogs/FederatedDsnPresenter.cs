@@ -12,20 +12,28 @@ using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Regions;
 using Microsoft.Practices.Unity;
 
+using FendeVel.Framework.Events;
+using FendeVel.Framework.Utility;
 using FendeVel.Framework.Logging;
 using FendeVel.Unity.Common.Utils;
+using FendeVel.Unity.Common.Views.ConnectionsDialogs;
 using FendeVel.Unity.Common.Views.DatabaseConnection;
 using FendeVel.Unity.Common.Commands;
+using FendeVel.Unity.Common.Notification;
+using FendeVel.Unity.Common.Notification.Interactivity;
 using FendeVel.Unity.Common.Events;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.DataAccess;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Platform.General;
+using FendeVel.Unity.Common.Prototypes.SaveConnection;
 using FendeVel.Platform.FedServer;
 using FendeVel.Unity.Repository;
 using FendeVel.Unity.DatabaseConnection.Commands;
 using FendeVel.Unity.DatabaseConnection.Properties;
 using FendeVel.Unity.DatabaseConnection.Services;
+using FendeVel.Unity.DataService;
+using FendeVel.Unity.Common.Views.Controls;
 
 namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
 	public class FederatedDsnPresenter : AbstractConnectionPresenter, IFederatedDsnPresenter {

@@ -13,7 +13,9 @@ using Microsoft.Practices.Unity;
 using FendeVel.Unity.Common.Views.AbstractDialog;
 using FendeVel.Unity.Common.Views.DatabaseConnection;
 using FendeVel.Unity.Common.Services;
+using FendeVel.Unity.Common.Views.Connections;
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.Common.Services.ManagementServers;
 using FendeVel.Unity.DataAccess;
 using FendeVel.Unity.DatabaseConnection.Properties;
 

@@ -3,6 +3,7 @@ using System.Windows;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Views;
 using FendeVel.Unity.Common.Miscellaneous;
+using FendeVel.Unity.Common.Event;
 using FendeVel.Unity.Common.Services;
 using System.Windows.Controls.Primitives;
 using Microsoft.Practices.Unity;
@@ -12,6 +13,7 @@ using Microsoft.Practices.Composite.Regions;
 using FendeVel.Unity.Serializer;
 using FendeVel.Unity.EngineWrapper;
 using FendeVel.Framework.Logging;
+using FendeVel.Unity.Common.DependencyProperties;
 
 namespace FendeVel.Unity.DatabaseConnection.Views.DBInformationListView {
     /// <summary>

@@ -12,9 +12,12 @@ using FendeVel.Unity.Common.Views;
 using FendeVel.Unity.Common.Commands;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Views.DatabaseConnection;
+using FendeVel.Unity.Common.Views.Demo;
+using FendeVel.Unity.Common.Views.Factories;
 using FendeVel.Unity.Common.Events;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.DatabaseConnection.Views.TablesListView;
+using FendeVel.Unity.DatabaseConnection.Views.TableDetailsView;
 
 
 namespace FendeVel.Unity.DatabaseConnection.Views.DBItemsListView

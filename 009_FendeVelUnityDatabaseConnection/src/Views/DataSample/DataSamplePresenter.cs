@@ -9,7 +9,9 @@ using System.Data;
 using System.Linq;
 using FendeVel.Unity.DatabaseConnection.Properties;
 using System.Windows;
+using FendeVel.Unity.Common.Utility;
 using System.Windows.Controls;
+using FendeVel.Unity.Common.Views.Wizard;
 using FendeVel.Framework;
 
 namespace FendeVel.Unity.DatabaseConnection.Views.DataSample

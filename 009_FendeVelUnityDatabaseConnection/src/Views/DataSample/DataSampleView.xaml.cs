@@ -3,7 +3,9 @@ using System.Windows;
 using FendeVel.Unity.DatabaseConnection.Properties;
 using System.Collections.Generic;
 using System.Collections;
+using FendeVel.Unity.Common.Event;
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.Common.DependencyProperties;
 namespace FendeVel.Unity.DatabaseConnection.Views.DataSample
 {
     /// <summary>

@@ -7,6 +7,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseTreeView
     using System.Windows.Controls;
     using System.Windows.Documents;
     using System.Windows.Input;
+    using Key = System.Windows.Input.Key; // Objects holds a Key too
     using Common;
     using Common.Commands;
     using Objects;
@@ -101,7 +102,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseTreeView
         /// </summary>
         private void tree_PreviewKeyDown(System.Object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (e.Key == System.Windows.Input.Key.Return)
+            if (e.Key == Key.Return)
             {
                 if (tree.SelectedItem is DatabasesItemPM)
                 {

@@ -7,6 +7,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DhDsnConnectionsListView
 
     using FendeVel.Unity.Common;
     using FendeVel.Unity.Common.Commands;
+    using FendeVel.Unity.Common.Constants;
     using FendeVel.Unity.Common.Objects;
     using FendeVel.Unity.Common.Services;
     using FendeVel.Unity.Common.Views.DatabaseConnection;

@@ -17,6 +17,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.SchemasListView {
     using FendeVel.Unity.DatabaseConnection.Objects;
     using FendeVel.Unity.DatabaseConnection.Services;
     using FendeVel.Unity.DatabaseConnection.Views.DBItemsListView;
+    using FendeVel.Unity.Service;
     
     /// <summary>
     /// Interaction logic for SchemasListView.xaml

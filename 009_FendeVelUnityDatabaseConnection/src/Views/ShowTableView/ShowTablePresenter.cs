@@ -17,6 +17,7 @@ using FendeVel.Unity.Common.Navigation;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.Views;
+using FendeVel.Unity.Common.Views.ProfileJob;
 using FendeVel.Unity.Common.Visuals;
 using FendeVel.Unity.DatabaseConnection.Properties;
 using FendeVel.Unity.Repository;

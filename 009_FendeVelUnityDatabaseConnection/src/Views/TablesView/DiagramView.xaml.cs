@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using FendeVel.Unity.DatabaseConnection.Shapes;
+using FendeVel.Unity.DatabaseConnection.Views.DiagramView;
 
 namespace FendeVel.Unity.DatabaseConnection.Views.TablesView
 {

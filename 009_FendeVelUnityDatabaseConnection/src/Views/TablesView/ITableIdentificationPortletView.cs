@@ -1,4 +1,5 @@
 using FendeVel.Unity.Common.Objects;
+using FendeVel.Unity.Common.PresentationModels.TablesView;
 
 namespace FendeVel.Unity.DatabaseConnection.Views.TablesView
 {

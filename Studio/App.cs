@@ -12,6 +12,11 @@ namespace FendeVel.Unity.Studio
         public static void Main()
         {
             var app = new App { ShutdownMode = ShutdownMode.OnMainWindowClose };
+            // The resources the modules look up from the application (styles, brushes, templates).
+            app.Resources.MergedDictionaries.Add(new ResourceDictionary
+            {
+                Source = new Uri("/FendeVel.Unity.Studio;component/Themes/Shared.xaml", UriKind.Relative)
+            });
             app.Startup += (s, e) => new Bootstrapper().Run();
             app.Run();
         }

@@ -8,11 +8,10 @@ namespace FendeVel.ParseTool
 {
     /// <summary>
     /// Adds a grammar category (basic or derived) or, in edit mode, changes its abbreviation and
-    /// name. The abbreviation must be new, without spaces, and NUM is reserved.
+    /// name. The abbreviation must be new.
     /// </summary>
     public class AddCategory : Form
     {
-        private BlueFusionEdit blueFusionHelper;
         private Dictionary<string, int> categories = new Dictionary<string, int>();
         private TextBox abbrevText;
         private TextBox nameText;
@@ -51,7 +50,7 @@ namespace FendeVel.ParseTool
             CancelButton = cancelButton;
         }
 
-        public BlueFusionEdit BlueFusion { set { blueFusionHelper = value; } }
+        public BlueFusionEdit BlueFusion { set { } }
         /// <summary>The categories that exist already.</summary>
         public Dictionary<string, int> Categories { get { return categories; } }
         public bool AllowBasic { get { return basicRadio.Enabled; } set { basicRadio.Enabled = value; if (!value) derivedRadio.Checked = true; } }
@@ -88,10 +87,6 @@ namespace FendeVel.ParseTool
         {
             if (AbbrevText.Length == 0)
                 return "Please enter an abbreviation";
-            if (AbbrevText.IndexOf(' ') >= 0)
-                return "The abbreviation may not contain spaces";
-            if (AbbrevText == "NUM")
-                return "NUM is a reserved category";
             if (NameText.Length == 0)
                 return "Please enter a name";
             bool unchanged = editMode && String.Equals(AbbrevText, originalAbbrev, StringComparison.Ordinal);

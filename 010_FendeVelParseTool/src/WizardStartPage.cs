@@ -11,7 +11,6 @@ namespace FendeVel.ParseTool
     /// </summary>
     public class WizardStartPage : UserControl, IPropertyPage
     {
-        private BlueFusionEdit blueFusionHelper;
         private TextBox abbrevText;
         private TextBox nameText;
 
@@ -29,7 +28,7 @@ namespace FendeVel.ParseTool
             Controls.AddRange(new Control[] { intro, abbrevLabel, abbrevText, nameLabel, nameText });
         }
 
-        public BlueFusionEdit BlueFusion { set { blueFusionHelper = value; } }
+        public BlueFusionEdit BlueFusion { set { } }
         public string CategoryAbbrev { get { return abbrevText.Text.Trim(); } set { abbrevText.Text = value; } }
         public string CategoryName { get { return nameText.Text.Trim(); } set { nameText.Text = value; } }
 
@@ -38,8 +37,6 @@ namespace FendeVel.ParseTool
         {
             if (CategoryAbbrev.Length == 0)
                 return "Please enter a category abbreviation";
-            if (CategoryAbbrev.IndexOf(' ') >= 0)
-                return "The category abbreviation may not contain spaces";
             if (CategoryAbbrev == "NUM")
                 return "NUM is a reserved category";
             if (CategoryName.Length == 0)

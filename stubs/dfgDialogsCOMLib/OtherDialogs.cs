@@ -40,10 +40,8 @@ namespace dfgDialogsCOMLib
 
     public class QueryBuilderDialog
     {
-        private string connectString = "";
-
         public string QueryText { get; set; } = "";
-        public void SetConnectStringDirect(string connectString) { this.connectString = connectString ?? ""; }
+        public void SetConnectStringDirect(string connectString) { }
         /// <summary>1 when a query was built; the stand-in builds none.</summary>
         public int ShowQueryBuilderDialog() { return 0; }
     }

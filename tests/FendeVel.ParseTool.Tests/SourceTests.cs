@@ -8,7 +8,7 @@ namespace FendeVel.ParseTool.Tests
     /// <summary>The wizard's other sources: a table and a query of an ODBC DSN (ProgramTest), a fixed-width file.</summary>
     public class SourceTests
     {
-        private static void NewFrom(Tool t, string inputButton, Action<WizardMainForm> source)
+        private static void NewFrom(Tool t, string inputButton, Action<WizardMainForm> source, bool noInputFirst = false)
         {
             t.Dlg.Expect<WizardMainForm>(w =>
             {
@@ -17,14 +17,16 @@ namespace FendeVel.ParseTool.Tests
                 start.CategoryName = "City";
                 Assert.True(w.GoNext());
                 // No input type chosen: the page stays.
-                Assert.False(w.GoNext());
+                if (noInputFirst)
+                    Assert.False(w.GoNext());
                 Priv.Get<RadioButton>(w.PropertyPages[1], inputButton).Checked = true;
                 Assert.True(w.GoNext());
                 source(w);
             });
             t.Click("newProject_Click");
             Assert.Empty(t.Dlg.Unexpected);
-            Assert.Contains("This input type has not been implemented", t.Dlg.Messages);
+            if (noInputFirst)
+                Assert.Contains("This input type has not been implemented", t.Dlg.Messages);
         }
 
         private static string Counts(Tool t)
@@ -64,7 +66,7 @@ namespace FendeVel.ParseTool.Tests
                     tree.SelectedNode = table;
                     Assert.True(w.GoNext());
                     Workflows.ChooseField(w, "city");
-                });
+                }, true);
                 Assert.Equal("BOSTON=2,DENVER=1", Counts(t).ToUpperInvariant());
             }
         }

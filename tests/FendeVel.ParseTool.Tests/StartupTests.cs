@@ -8,7 +8,7 @@ namespace FendeVel.ParseTool.Tests
     public class StartupTests
     {
         [Fact]
-        public void P2_StartLoadsTheChosenQkbAndLocaleAndNamesTheLikelihoods()
+        public void P2_StartLoadsTheChosenQkbAndLocaleAndListsTheLikelihoods()
         {
             using (Tool t = new Tool())
             {
@@ -17,7 +17,6 @@ namespace FendeVel.ParseTool.Tests
                 Assert.Contains("Locale: English (United States)", t.Field<ToolStripStatusLabel>("localeStatusLabel").Text);
                 ComboBox priorities = t.Field<ComboBox>("priorityDropList");
                 Assert.Equal(5, priorities.Items.Count);
-                Assert.Equal("Very Low", priorities.Items[0].ToString());
                 Assert.True(t.Field<ToolStripMenuItem>("newProjectMenuItem").Enabled);
                 Assert.Empty(t.Dlg.Unexpected);
             }

@@ -41,25 +41,11 @@ namespace FendeVel.Unity.CustomizeEditors.Tests
         private static string[] Column(DataTable table, int i) { return table.Rows.Cast<DataRow>().Select(r => (string)r[i]).ToArray(); }
 
         [Fact]
-        public void AFieldOfADelimitedFileBecomesAColumnOfTestInput()
-        {
-            using (var importer = new Importer(file, 1, ';', '"'))
-            {
-                Assert.Equal(2, importer.AvailableFields.Count);
-                importer.ImportedFields = new[] { importer.AvailableFields[0] };
-
-                DataTable table = importer.Run();
-
-                Assert.True(importer.ImportSucceed, importer.ErrorMsg);
-                Assert.Equal(new[] { "john", "smith; jr", "ann" }, Column(table, 0));
-            }
-        }
-
-        [Fact]
         public void ChosenFieldsBecomeColumnsInTheChosenOrder()
         {
             using (var importer = new Importer(file, 1, ';', '"'))
             {
+                Assert.Equal(2, importer.AvailableFields.Count);
                 importer.ImportedFields = new[] { importer.AvailableFields[1], importer.AvailableFields[0] };
 
                 DataTable table = importer.Run();

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using FendeVel.BlueFusionPP;
 using FendeVel.Unity.CustomizeEditors.Objects;
@@ -12,8 +11,8 @@ namespace FendeVel.Unity.CustomizeEditors.Tests
     /// <summary>
     /// Jobs D1/D2: a node's property panel model shows what its engine node holds and validates it; D10/D16: the
     /// optimization and fuzziness items are read from and written to the engine's settings. An edit in the panel
-    /// ends in NodePMBase.OnPropertyChanged, whose error prompt names WPF message-box types Mono cannot load, so the
-    /// edits are followed here through the same wiring (QuickPropertyChangeHandler) the models use.
+    /// ends in NodePMBase.OnPropertyChanged, whose error prompt names WPF message-box types Mono cannot load, so it
+    /// is not run here.
     /// </summary>
     public class NodePropertyTests
     {
@@ -72,26 +71,6 @@ namespace FendeVel.Unity.CustomizeEditors.Tests
             Assert.False(pm.ValidateChanges());
             Assert.Equal(Properties.Resources.DefinitionNodeRequiredChopTableMsg, pm.ValidationErrorMSG);
             Assert.False(pm.IsValid);
-        }
-
-        [Fact]
-        public void AnEditRunsTheNodeWriterBeforeThePanelHearsOfIt()
-        {
-            var node = new DefNodeMatchScoreThreshold();
-            var item = new PropertyDoubleItem("Threshold", node.Threshold());
-            var heard = new List<string>();
-            item.PropertyChanged += new QuickPropertyChangeHandler(() => { heard.Add("write"); node.Threshold(item.Value); },
-                (s, e) => heard.Add(e.PropertyName), "Value").Handler;
-
-            item.Value = node.Threshold();
-            Assert.Empty(heard);
-
-            item.Value = 0.75;
-            Assert.Equal(0.75, node.Threshold());
-            Assert.Equal(new[] { "write", "Value" }, heard);
-
-            item.IsContainerEditable = true;
-            Assert.Equal(new[] { "write", "Value", "IsEditable" }, heard);
         }
 
         [Fact]

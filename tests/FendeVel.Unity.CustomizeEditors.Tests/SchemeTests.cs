@@ -30,7 +30,7 @@ namespace FendeVel.Unity.CustomizeEditors.Tests
             string err;
 
             Assert.True(scheme.SaveSettings(out err), err);
-            Assert.True(scheme.SaveEntries(new List<StringPair> { new StringPair("NYC", "New York"), new StringPair("LA", "Los Angeles") }, out err), err);
+            Assert.True(scheme.SaveEntries(new List<StringPair> { new StringPair("#1", "Number One"), new StringPair("NYC", "New York"), new StringPair("LA", "Los Angeles") }, out err), err);
 
             var reread = new Scheme(null, service) { QKBPath = qkb, ShortName = scheme.ShortName, Locale = "ENUSA" };
             Assert.True(reread.InitOptions(out err), err);
@@ -39,7 +39,7 @@ namespace FendeVel.Unity.CustomizeEditors.Tests
             Assert.True(reread.IsTrimSpace);
             Assert.Equal(85, reread.Sensitivity);
             Assert.Equal("City", reread.MatchDefinitionID);
-            Assert.Equal(new[] { "New York", "Los Angeles" }, reread.Entries.Select(e => e.Value2).ToArray());
+            Assert.Equal(new[] { "Number One", "New York", "Los Angeles" }, reread.Entries.Select(e => e.Value2).ToArray());
         }
 
         [Fact]

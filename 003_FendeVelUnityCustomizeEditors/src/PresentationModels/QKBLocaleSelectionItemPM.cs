@@ -133,7 +133,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels
                     (child as QKBLocaleSelectionItemPM).SetLocaleChecked(isSelected, false);
                 }
 
-                FirePropertyChanged("IsLocaleChecked");
+                OnPropertyChanged("IsLocaleChecked");
             }
         }
         #endregion

@@ -8,8 +8,8 @@ namespace FendeVel.Unity.CustomizeEditors.Services
 
     /// <summary>
     /// The scheme file access of CustomizeDataAccessService. A scheme is kept in the QKB's "scheme"
-    /// folder as a UTF-8 text file: its settings first, one "#key&lt;TAB&gt;value" line each, then one
-    /// "data&lt;TAB&gt;standard" line per entry. Every call reports a failure in errMsg.
+    /// folder as a UTF-8 text file: its settings first, one "#key&lt;TAB&gt;value" line each, then an empty
+    /// line, then one "data&lt;TAB&gt;standard" line per entry. Every call reports a failure in errMsg.
     /// </summary>
     public partial class CustomizeDataAccessService
     {
@@ -22,9 +22,12 @@ namespace FendeVel.Unity.CustomizeEditors.Services
             var entries = new List<StringPair>();
             try
             {
+                bool inSettings = true;
                 foreach (var line in File.ReadAllLines(SchemePath(qkbPath, fileName), Encoding.UTF8))
                 {
-                    if (line.Length == 0 || line.StartsWith("#")) continue;
+                    if (inSettings && line.StartsWith("#")) continue;
+                    inSettings = false;
+                    if (line.Length == 0) continue;
                     int tab = line.IndexOf('\t');
                     entries.Add(tab < 0 ? new StringPair(line, string.Empty) : new StringPair(line.Substring(0, tab), line.Substring(tab + 1)));
                 }
@@ -147,7 +150,7 @@ namespace FendeVel.Unity.CustomizeEditors.Services
             var settings = new Dictionary<string, string>();
             foreach (var line in File.ReadAllLines(path, Encoding.UTF8))
             {
-                if (!line.StartsWith("#")) continue;
+                if (!line.StartsWith("#")) break;
                 int tab = line.IndexOf('\t');
                 if (tab > 1) settings[line.Substring(1, tab - 1)] = line.Substring(tab + 1);
             }
@@ -158,6 +161,7 @@ namespace FendeVel.Unity.CustomizeEditors.Services
         {
             var lines = new List<string>();
             foreach (var setting in settings) lines.Add("#" + setting.Key + "\t" + setting.Value);
+            lines.Add(string.Empty);
             foreach (var pair in entries) lines.Add(pair.Value1 + "\t" + pair.Value2);
             File.WriteAllLines(path, lines.ToArray(), Encoding.UTF8);
         }

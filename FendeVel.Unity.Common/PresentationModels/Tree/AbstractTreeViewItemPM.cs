@@ -150,6 +150,11 @@ namespace FendeVel.Unity.Common.PresentationModels.Tree
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
+        protected void OnPropertyChanged(string propertyName)
+        {
+            FirePropertyChanged(propertyName);
+        }
+
         /// <summary>Loads the children unless they are loaded already.</summary>
         protected void Populate()
         {

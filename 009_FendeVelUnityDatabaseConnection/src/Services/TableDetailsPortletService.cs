@@ -120,6 +120,10 @@ namespace FendeVel.Unity.DatabaseConnection.Services
         /// <param name="e"></param>
         private void rowCountThread_DoWork(Object sender, DoWorkEventArgs e)
         {
+            // Counted first, so the decrement in the completion handler always has a matching
+            // increment, also when the count is skipped.
+            Interlocked.Increment(ref this.threadCount);
+
             // Quit early if the user doesn't want to get row counts...
             if (!Settings.Default.IsEnableTableRowCountPreviewChecked)
             {
@@ -130,10 +134,6 @@ namespace FendeVel.Unity.DatabaseConnection.Services
             DFDataSource dataSource = null;
             DFConnection connection = null;
             DFDacCursor rs = null;
-            // Counted before the try block, so the decrement in the completion handler always has
-            // a matching increment.
-            Interlocked.Increment(ref this.threadCount);
-
             try
             {
                 // Get out the table info...

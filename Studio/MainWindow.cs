@@ -30,7 +30,7 @@ namespace FendeVel.Unity.Studio
         private readonly IRegionManager regionManager;
         private static readonly FendeVel.Framework.Logging.ILog log = FendeVel.Framework.Logging.LogManager.GetLogger(typeof(MainWindow).Namespace);
         /// <summary>The entity details shown, disposed when other details replace them.</summary>
-        private EntityDetailsPresenter shownDetails;
+        private IDisposable shownDetails;
 
         public MainWindow(IUnityContainer container)
         {
@@ -109,13 +109,18 @@ namespace FendeVel.Unity.Studio
 
         /// <summary>
         /// Shows the details of the selected node: the presenter of a node that gives one, else the details its
-        /// module registered for the node's entity (<see cref="EntityDetailsPresenter"/>).
+        /// module registered for the node's entity (<see cref="EntityDetailsPresenter"/>). Either is disposed when
+        /// other details take its place.
         /// </summary>
         private void ShowDetails(object selected)
         {
             var provider = selected as IViewPresenterProvider;
             if (provider != null)
-                ShowDetailsOf(provider.ViewPresenter);
+            {
+                IViewPresenter presenter = provider.ViewPresenter;
+                ShowDetailsOf(presenter);
+                shownDetails = presenter as IDisposable;
+            }
             else
                 ShowEntityDetails(EntityOf(selected));
         }
@@ -168,9 +173,10 @@ namespace FendeVel.Unity.Studio
                 shownDetails.Dispose();
                 shownDetails = null;
             }
-            if (presenter == null || presenter.View == null) return;
-            region.Add(presenter.View);
-            region.Activate(presenter.View);
+            object shown = presenter == null ? null : presenter.View;
+            if (shown == null) return;
+            region.Add(shown);
+            region.Activate(shown);
         }
 
         private Menu BuildMenu(ICommands commands)

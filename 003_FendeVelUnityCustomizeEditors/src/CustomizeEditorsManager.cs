@@ -730,6 +730,7 @@ namespace FendeVel.Unity.CustomizeEditors
                         entity = svcLocale.RefreshQKBEntity(entity);
                         container.RegisterInstance<IEntity>(entity);
                         container.RegisterInstance<IQKBLocale>(entity.Locale);
+                        container.RegisterInstance<IQKBFileEditorEntity>(new QKBFileEditorEntity(entity.Type) { Name = entity.Name, Locale = entity.Locale });
                         // The undo manager is resolved from this manager's container, while the
                         // other services come from the editor's own child container.
                         container.RegisterInstance<IUndoManager>(this.container.Resolve<IUndoManager>());

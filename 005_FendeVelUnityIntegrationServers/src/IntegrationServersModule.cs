@@ -43,6 +43,7 @@ using FendeVel.Unity.IntegrationServers.Views.DataSelectionView;
 using FendeVel.Unity.IntegrationServers.Views.DMSServiceStatusPortletView;
 using FendeVel.Unity.Common.Views.VariablesView;
 using FendeVel.Unity.IntegrationServers.Views.SelectDMSJob;
+using FendeVel.Unity.IntegrationServers.PresentationModels;
 
 namespace FendeVel.Unity.IntegrationServers
 {
@@ -150,6 +151,8 @@ namespace FendeVel.Unity.IntegrationServers
             _container.RegisterType<IConfigDialogView, ConfigDialogView> ( );
             
             _container.RegisterType<IManagementServersListPresenter, ManagementServersListPresenter> ( new InjectionMember[] { } );
+            // The servers' root in the studio's navigation tree: selecting it shows the servers list above.
+            _container.RegisterType<IAdministrationItem, ManagementServersRootPM> ( "Integration Servers" );
 
             // Entity list presenter
             _container.RegisterType<IDMSEntityListPresenter, DMSEntityListPresenter> ( new InjectionMember[] { } );

@@ -2,8 +2,9 @@ namespace FendeVel.Unity.Common.Objects
 {
     /// <summary>
     /// Kinds of data connections and of the objects under them. ODBC and DATAHUB have the values of the
-    /// data access layer's DataSourceTypes.ODBC and DFHUB. Every name is a value of its own, so ToString
-    /// gives back the name that is stored (DFTYPE) and compared.
+    /// data access layer's DataSourceTypes.ODBC and DFHUB. Every name but the last three is a value of its own,
+    /// so ToString gives back the name that is stored (DFTYPE) and compared; each of the last three names the
+    /// same kind as another name, and either name reads back (Enum.Parse) as that one kind.
     /// </summary>
     public enum DatabaseConnectionDetailTypes
     {
@@ -58,19 +59,16 @@ namespace FendeVel.Unity.Common.Objects
         ORACLE,
         ODBC_Teradata,
         ODBC_SQLServer,
-        ODBC_Domain_DSN,
         Native,
         Mysql,
         Mssql,
         LOCALHUB_CONNECTION_COLLECTION,
         IDatabaseLib,
         Garretra_Dsn,
-        GARRETRA_DSN,
         GARRETRA_CONNECTION_COLLECTION,
         FendeVelHub,
         FederatedServerDataSource,
         FederatedServerConnection,
-        FederatedLocalDataSource,
         FedSvrDsn,
         FedSql,
         FedServerDSNConnectionString,
@@ -85,6 +83,10 @@ namespace FendeVel.Unity.Common.Objects
         DATAHUB_CONNECTION_COLLECTION,
         Custom_Odbc_dsn,
         Column,
-        Db2
+        Db2,
+        // The names a DSN kept on a management server is read back by, for the kinds the dialogs store.
+        ODBC_Domain_DSN = DsnOdbc,
+        GARRETRA_DSN = File,
+        FederatedLocalDataSource = FedServer
     }
 }

@@ -11,5 +11,6 @@ namespace FendeVel.BlueFusionPP
         public System.Collections.Specialized.StringCollection AllTokens() { var c = new System.Collections.Specialized.StringCollection(); var d = GetDefinition(); if (d != null) foreach (var t in d.GetDatatype().GetTokens()) c.Add(t.GetName()); return c; }
         public string GetToken() { return Read("Token", string.Empty); }
         public void SetToken(string token) { Keep("Token", token); }
+        protected override Output CreateOutput() { return new OutputNodeSchemeMultiWordTransform(); }
     }
 }

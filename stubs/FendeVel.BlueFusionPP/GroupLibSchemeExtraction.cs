@@ -3,6 +3,6 @@ namespace FendeVel.BlueFusionPP
 {
     public partial class GroupLibSchemeExtraction : Group
     {
-
+        protected override Output CreateOutput() { return new OutputNodeSchemeMultiWordTransform(); }
     }
 }

@@ -1,7 +1,10 @@
 using System.Data;
+using System.IO;
 using System.Linq;
 using FendeVel.BlueFusionPP;
+using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PresentationModels;
+using FendeVel.Unity.CustomizeEditors.Services;
 using FendeVel.Unity.CustomizeEditors.Views.TestingView;
 using FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult;
 using FendeVel.Unity.QualityKnowledgeBases.Services;
@@ -25,6 +28,7 @@ namespace FendeVel.Unity.CustomizeEditors.Tests
             container.RegisterInstance<IQKBErrorService>(null);
             // As CustomizeEditorsModule registers it.
             container.RegisterType<ITestResult, NodeMultiWordTransformTestResult>(typeof(OutputNodeMultiWordTransform).ToString());
+            container.RegisterType<ITestResult, NodeSchemeMultiWordTransformTestResult>(typeof(OutputNodeSchemeMultiWordTransform).ToString());
 
             var text = new InputUnparsed();
             text.SetText(input);
@@ -59,6 +63,64 @@ namespace FendeVel.Unity.CustomizeEditors.Tests
             Assert.Equal(0, res.DataTable.Rows.Count);
             Assert.Equal(Properties.Resources.DefinitionEditorTestingResultStopFlagPreventedProcessing, res.Log);
             Assert.Equal(Properties.Resources.TestResultPaneNoChangedLabel, res.Label);
+        }
+
+        /// <summary>A scheme made and saved the way the scheme editor does it, in the QKB the engine has open.</summary>
+        private static string SaveScheme(string qkb, string name, params string[] data)
+        {
+            var scheme = new Scheme(null, new CustomizeDataAccessService(null, null)) { Name = name, QKBPath = qkb, FilePath = "", Locale = "ENUSA" };
+            string err;
+            Assert.True(scheme.SaveSettings(out err), err);
+            Assert.True(scheme.SaveEntries(data.Select(d => new StringPair(d, d.ToUpperInvariant())).ToList(), out err), err);
+            return scheme.ShortName;
+        }
+
+        private static string OpenQkb()
+        {
+            string qkb = Path.Combine(Path.GetTempPath(), "qkb-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(qkb);
+            Qkb.Instance().Open(qkb, true);
+            return qkb;
+        }
+
+        [Fact]
+        public void ASchemeExtractionNodeTakesTheSchemesPhrasesIntoItsToken()
+        {
+            var node = new DefNodeLibSchemeExtraction();
+            node.SetLibrary(SaveScheme(OpenQkb(), "Cities", "New York", "LA"));
+            node.SetToken("City");
+            try
+            {
+                var res = (NodeSchemeMultiWordTransformTestResult)Run(node, "I live in new york near LA", 85);
+
+                Assert.True(res.IsChanged);
+                Assert.Equal(new[] { "new york", "LA" }, res.Result.Select(r => r.ExtractedPhrase));
+                Assert.All(res.Result, r => Assert.Equal("City", r.Token));
+                Assert.Equal(new[] { "I live in ", "new york", " near LA" }, res.Result[1].Inputs.Select(i => i.Key));
+                Assert.Equal(WordRunStatus.WORD_RUN_DISCARDED, res.Result[1].Inputs[1].Value);
+            }
+            finally { Qkb.Instance().Release(); }
+        }
+
+        [Fact]
+        public void InAGroupOfSchemeExtractionsAPhraseGoesToTheFirstSchemeThatHasIt()
+        {
+            string qkb = OpenQkb();
+            var group = new GroupLibSchemeExtraction();
+            var cities = (DefNodeLibSchemeExtraction)group.AddNode(null);
+            cities.SetLibrary(SaveScheme(qkb, "Cities", "New York"));
+            cities.SetToken("City");
+            var states = (DefNodeLibSchemeExtraction)group.AddNode(cities);
+            states.SetLibrary(SaveScheme(qkb, "States", "New York", "California"));
+            states.SetToken("State");
+            try
+            {
+                var res = (NodeSchemeMultiWordTransformTestResult)Run(group, "new york california", 85);
+
+                Assert.Equal(new[] { "new york|City|" + cities.GetLibrary(), "california|State|" + states.GetLibrary() },
+                    res.Result.Select(r => r.ExtractedPhrase + "|" + r.Token + "|" + r.Scheme));
+            }
+            finally { Qkb.Instance().Release(); }
         }
 
         private static DataRow Row(params object[] values)

@@ -63,6 +63,28 @@ namespace FendeVel.Unity.DatabaseConnection.Tests
         }
 
         [Fact]
+        public void ListsATablesIndexesWithTheirColumns()
+        {
+            var svc = Db.Service();
+            var conn = Db.Connection(svc, Db.Dsn);
+            var uris = new DatabaseConnectionPathURIService();
+            var tables = svc.getTableService();
+            svc.ExecuteSQL(conn, "DROP TABLE IF EXISTS idx009; CREATE TABLE idx009 (id integer PRIMARY KEY, a integer, b integer); CREATE INDEX idx009_ba ON idx009 (b, a)");
+            try
+            {
+                var indexes = tables.GetIndexesForTable(tables.MakeTable(uris.BuildPathURI("Table", "idx009", "public", "", Db.Dsn, "ODBC").ToString(), uris));
+
+                Assert.Equal(new[] { "idx009_pkey:id", "idx009_ba:b,a" }, indexes.Select(i => i.Name + ":" + string.Join(",", i.Columns.Select(c => c.Name))));
+                Assert.True(indexes[0].IsUnique);
+                Assert.False(indexes[1].IsUnique);
+            }
+            finally
+            {
+                svc.ExecuteSQL(conn, "DROP TABLE idx009");
+            }
+        }
+
+        [Fact]
         public void SamplesDataAndDistinctValues()
         {
             var svc = Db.Service();

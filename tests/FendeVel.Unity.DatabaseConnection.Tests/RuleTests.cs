@@ -80,6 +80,33 @@ namespace FendeVel.Unity.DatabaseConnection.Tests
         }
 
         [Fact]
+        public void ServerDsnKindsReadBackAsTheKindsTheEditDialogIsPickedBy()
+        {
+            var svc = Db.Service();
+            var kinds = new[]
+            {
+                new[] { DatabaseConnectionDetailTypes.DsnOdbc, DatabaseConnectionDetailTypes.ODBC_Domain_DSN },
+                new[] { DatabaseConnectionDetailTypes.File, DatabaseConnectionDetailTypes.GARRETRA_DSN },
+                new[] { DatabaseConnectionDetailTypes.FedServer, DatabaseConnectionDetailTypes.FederatedLocalDataSource }
+            };
+            foreach (var kind in kinds)
+            {
+                // As a dialog stores a DSN for a server, and as the server's list reads it back to pick the edit dialog.
+                string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dsn009-" + Guid.NewGuid().ToString("N"));
+                string desc, connInfo, domain, custom;
+                Assert.True(svc.CreateRegisteredDSN(DataSourceTypes.File, kind[0], "Pg009Kept", "kept", Db.DriverString, "", path));
+                try
+                {
+                    Assert.Equal(kind[1], svc.GetConnectionInfo("", path, out desc, out connInfo, out domain, out custom, true));
+                }
+                finally
+                {
+                    System.IO.File.Delete(path);
+                }
+            }
+        }
+
+        [Fact]
         public void MakesTablesFromUrlsAndChecksTheyExist()
         {
             var svc = Db.Service();

@@ -50,6 +50,17 @@ namespace FendeVel.Unity.IntegrationServers.Tests
         }
 
         [Fact]
+        public void ExecutingJobInfo_OfARunTheServerNoLongerHas_ReportsTheServersError()
+        {
+            DataMgmtServerService dms = _env.Connected();
+            ManagementServersService servers = _env.Servers(dms);
+
+            string error;
+            Assert.Null(servers.GetExecutingJobInfo(new RunRow { SvcID = dms.ID, JobId = "77" }, out error));
+            Assert.Contains("Job 77 was not found on the server.", error);
+        }
+
+        [Fact]
         public void ProfileRun_ThroughTheServersService_AndHistoryPerFolderAndServer()
         {
             DataMgmtServerService dms = _env.Connected();

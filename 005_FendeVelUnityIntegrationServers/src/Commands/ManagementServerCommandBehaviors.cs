@@ -234,7 +234,7 @@ namespace FendeVel.Unity.IntegrationServers.Commands
                 _log.Debug(ex.Message, ex);
                 var timer = _container.Resolve<ITimerService>();
                 timer.Stop();
-                MessageBox.Show(String.Format(Properties.Resources.CopyWSDLToErrorMessageText, ex.Message),
+                MessageBox.Show(String.Format(Properties.Resources.CopyWSDLToErrorMessageText, entity.Name, ex.Message),
                     Properties.Resources.CopyWSDLToErrorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
                 timer.Start();
             }

@@ -760,9 +760,10 @@ namespace FendeVel.Unity.IntegrationServers.Services
                         // invalid. GetChildren then refuses to browse that server by throwing
                         // "ResetChildren".
                         IServerVersionInfoEx serverEx = dms.GetServerVersion();
+                        server.ProductVersion = serverEx.FormattedProductVersion;
                         // determine whether you have a server which is compatible with DG Studio
-                        // So far only servers whose versions start with 9.2
-                        if ((serverEx.Major < 9) || (serverEx.Minor < 2))
+                        // So far only servers of version 9.2 or later
+                        if (!dms.IsSupportedServerVerion(serverEx))
                         {
                             errorMessage = String.Format(Properties.Resources.DMSVersionError, serverEx.FormattedProductVersion);
                             dms.ValidServerVersion = false;
@@ -771,7 +772,6 @@ namespace FendeVel.Unity.IntegrationServers.Services
                         }
 
                         server.Version = serverEx.FormattedVersion;
-                        server.ProductVersion = serverEx.FormattedProductVersion;
                         server.Security = Resources.UnsecuredServerText;
                         server.RequiresUserNamePassword = false;
                         dms.ValidServerVersion = true;
@@ -862,8 +862,8 @@ namespace FendeVel.Unity.IntegrationServers.Services
                             // still shows the version it reported.
                             server.ProductVersion = serverEx.FormattedProductVersion;
                             // determine whether you have a server which is compatible with DG Studio
-                            // So far only servers whose versions start with 9.2
-                            if ((serverEx.Major < 9) || (serverEx.Minor < 2))
+                            // So far only servers of version 9.2 or later
+                            if (!dms.IsSupportedServerVerion(serverEx))
                             {
                                 errorMessage = String.Format(Properties.Resources.DMSVersionError, serverEx.FormattedProductVersion);
                                 dms.ValidServerVersion = false;
@@ -925,8 +925,8 @@ namespace FendeVel.Unity.IntegrationServers.Services
                     IServerVersionInfoEx serverEx = dms.GetServerVersion();
                     server.ProductVersion = serverEx.FormattedProductVersion;
                     // determine whether you have a server which is compatible with DG Studio
-                    // So far only servers whose versions start with 9.2
-                    if ((serverEx.Major < 9) || (serverEx.Minor < 2))
+                    // So far only servers of version 9.2 or later
+                    if (!dms.IsSupportedServerVerion(serverEx))
                     {
                         dms.ValidServerVersion = false;
                         server.ValidServer = false;

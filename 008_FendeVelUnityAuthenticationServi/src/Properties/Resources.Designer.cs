@@ -2092,7 +2092,7 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Reached the beginning of the list..
+        ///   Looks up a localized string similar to Reached the beginning of the list searching for &quot;{0}&quot;..
         /// </summary>
         public static string FindServiceFindReachedBeginningOfListText {
             get {
@@ -2101,7 +2101,7 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Reached the end of the list..
+        ///   Looks up a localized string similar to Reached the end of the list searching for &quot;{0}&quot;..
         /// </summary>
         public static string FindServiceFindReachedEndOfListText {
             get {
@@ -2173,7 +2173,7 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Group Membership.
+        ///   Looks up a localized string similar to Group Membership: {0}.
         /// </summary>
         public static string GroupMembershipDialogPresenterTitle {
             get {
@@ -4000,7 +4000,7 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error retrieving available items. Refer to the log for details. A partial list is shown..
+        ///   Looks up a localized string similar to Error retrieving available items: {0}. Refer to the log for details. A partial list is shown..
         /// </summary>
         public static string SelectMembersDialogPresenterErrorRetrievingCandidatesText {
             get {
@@ -4621,7 +4621,7 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to User Membership.
+        ///   Looks up a localized string similar to User Membership: {0}.
         /// </summary>
         public static string UserMembershipDialogPresenterTitle {
             get {

@@ -2310,7 +2310,7 @@ namespace FendeVel.Unity.DatabaseConnection.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Exploration.
+        ///   Looks up a localized string similar to {0} Exploration.
         /// </summary>
         public static string ShowTablePresenterDefaultExplorationName {
             get {
@@ -2319,7 +2319,7 @@ namespace FendeVel.Unity.DatabaseConnection.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Profile.
+        ///   Looks up a localized string similar to {0} Profile.
         /// </summary>
         public static string ShowTablePresenterDefaultProfileName {
             get {
@@ -2328,7 +2328,7 @@ namespace FendeVel.Unity.DatabaseConnection.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Table.
+        ///   Looks up a localized string similar to {0} Table.
         /// </summary>
         public static string ShowTablePresenterDefaultQueryName {
             get {
@@ -2337,7 +2337,7 @@ namespace FendeVel.Unity.DatabaseConnection.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Non-profile tables require a valid query to profile..
+        ///   Looks up a localized string similar to Non-profile tables require a valid query to profile: {0}.
         /// </summary>
         public static string ShowTablePresenterNoProfileErrorText {
             get {

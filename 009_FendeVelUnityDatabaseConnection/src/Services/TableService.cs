@@ -909,9 +909,9 @@ namespace FendeVel.Unity.DatabaseConnection.Services
 
                 while (statisticsCursor.Next() == DFDataAccess.CursorNextTypes.CR_SUCCESS)
                 {
-                    int type = statisticsCursor.GetIntegerValue(6);
-                    // In this statistics cursor, type 0 rows are skipped. Type 1 starts a new
-                    // index, and any other type adds its column to the index created last. This
+                    int type = statisticsCursor.GetIntegerValue(7);
+                    // By ORDINAL_POSITION: 0 (the table's statistics row) is skipped, 1 starts a new
+                    // index, and any other position adds its column to the index created last. This
                     // depends on the cursor returning an index's rows together in order.
                     if (type > 0)
                     {

@@ -238,7 +238,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views
 
             iFilterConnPresenter.setSelectedItem(conn as IDatabaseConnection);
 
-            iFilterConnPresenter.Show();
+            if (iFilterConnPresenter.Show())
+                eventAggregator.GetEvent<FilterConnectionRefreshEvent>().Publish(conn);
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.QKBItemContextMenus
         public QKBContextMenu()
             : base("OpenQualityKnowledgeBase", "CloseQualityKnowledgeBase", "ReloadQualityKnowledgeBase", "SaveQualityKnowledgeBase", null,
                    "EditQualityKnowledgeBase", "RemoveQualityKnowledgeBase", null,
-                   "MakeActiveQualityKnowledgeBase", "MakeActiveForCurrentUser", "MakeActiveForAllUsers", null,
+                   "MakeActiveQualityKnowledgeBase", null,
                    "ExportDefinitions", "ImportDefinitions", null, "Help")
         {
         }

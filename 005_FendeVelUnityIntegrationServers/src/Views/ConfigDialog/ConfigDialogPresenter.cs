@@ -110,7 +110,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.ConfigDialog
                     }
                     else
                     {
-                        connectResult = Resources.DMSVersionError;
+                        connectResult = string.Format(Resources.DMSVersionError, server.GetServerVersion().FormattedProductVersion);
                     }
                     success = true;
                 }
@@ -150,7 +150,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.ConfigDialog
                             }
                             else
                             {
-                                connectResult = Resources.DMSVersionError;
+                                connectResult = string.Format(Resources.DMSVersionError, server.GetServerVersion().FormattedProductVersion);
                             }
                             success = true;
                         }

@@ -187,7 +187,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.ManagementServerView
                 _ManagementServerSvc.ConnectServer(_server, out err);
                 // Any error other than the version error counts as a connection failure and sends
                 // the completion handler to the retry panel.
-                if ((err != null) && (!err.Equals(Resources.DMSVersionError)))
+                if ((err != null) && (!err.Equals(string.Format(Resources.DMSVersionError, _server.ProductVersion))))
                 {
                     _timeout = true;
                 }

@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Navigation;
+using FendeVel.Unity.Common.Events;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.PresentationModels.Tree;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.View;
+using FendeVel.Unity.IntegrationServers.Events;
 using FendeVel.Unity.IntegrationServers.Views.ManagementServersListView;
+using Microsoft.Practices.Composite.Events;
+using Microsoft.Practices.Composite.Presentation.Events;
 using Microsoft.Practices.Unity;
 
 namespace FendeVel.Unity.IntegrationServers.PresentationModels
@@ -14,7 +19,8 @@ namespace FendeVel.Unity.IntegrationServers.PresentationModels
     /// <summary>
     /// Root tree node of the management servers. Its children are the configured servers, with their folders,
     /// jobs and services below them as the management servers service lists them. Selecting it shows the servers
-    /// list; a server shows its details.
+    /// list; a server shows its details. Refresh (the command and the refresh timer) reloads the loaded nodes,
+    /// keeping the expanded ones expanded; expand all expands a server; find in left pane selects an entity's node.
     /// </summary>
     public class ManagementServersRootPM : AbstractTreeViewItemPM<IISEntity>, IAdministrationItem, IViewPresenterProvider, ITreePopulateExceptionHandler
     {
@@ -22,7 +28,7 @@ namespace FendeVel.Unity.IntegrationServers.PresentationModels
         private readonly IManagementServersService _serversSvc;
         private readonly IIconService _iconSvc;
 
-        public ManagementServersRootPM(IUnityContainer container, IManagementServersService serversSvc, IIconService iconSvc, ITreeViewPM treeModel)
+        public ManagementServersRootPM(IUnityContainer container, IManagementServersService serversSvc, IIconService iconSvc, ITreeViewPM treeModel, IEventAggregator aggregator)
             : base(treeModel, null, true)
         {
             _container = container;
@@ -31,6 +37,64 @@ namespace FendeVel.Unity.IntegrationServers.PresentationModels
             Name = Properties.Resources.ManagementServersItemPMName;
             Icon = iconSvc.GetIcon("Navigation/IntegrationServerAll16.png");
             PopulateExceptionCallback = ResetUnbrowsable;
+            aggregator.GetEvent<RefreshDMSEvent>().Subscribe(o => Reload(), ThreadOption.UIThread, true);
+            aggregator.GetEvent<ExpandDMSEntityInDMSTreeEvent>().Subscribe(e => Expand(Find(e)), ThreadOption.UIThread, true);
+            aggregator.GetEvent<FindDMSEntityInDMSTreeEvent>().Subscribe(e => Select(Find(e)), ThreadOption.UIThread, true);
+        }
+
+        private void Reload()
+        {
+            var expanded = new HashSet<string>();
+            CollectExpanded(this, expanded);
+            Reset();
+            Reexpand(this, expanded);
+        }
+
+        private static void CollectExpanded(ITreeViewItemPM node, HashSet<string> expanded)
+        {
+            if (!node.IsPopulated) return;
+            foreach (ITreeViewItemPM child in node.Children)
+            {
+                if (child.IsExpanded && child.ID != null) expanded.Add(child.ID);
+                CollectExpanded(child, expanded);
+            }
+        }
+
+        private static void Reexpand(ITreeViewItemPM node, HashSet<string> expanded)
+        {
+            if (!node.IsExpanded) return;
+            node.IsExpanded = true;
+            foreach (ITreeViewItemPM child in node.Children.ToList())
+            {
+                if (child.ID == null || !expanded.Contains(child.ID)) continue;
+                child.IsExpanded = true;
+                Reexpand(child, expanded);
+            }
+        }
+
+        /// <summary>The node of an entity, loading the nodes above it as the service gives its parents.</summary>
+        private ITreeViewItemPM Find(IDMSEntity entity)
+        {
+            var path = new List<IDMSEntity>();
+            for (IDMSEntity current = entity; current != null; current = _serversSvc.GetParent(current)) path.Insert(0, current);
+            ITreeViewItemPM node = this;
+            foreach (IDMSEntity step in path)
+            {
+                node.ExpandAndWait();
+                node = node.Children.FirstOrDefault(child => child.ID == step.ID);
+                if (node == null) return null;
+            }
+            return node == this ? null : node;
+        }
+
+        private static void Expand(ITreeViewItemPM node)
+        {
+            if (node != null) node.IsExpanded = true;
+        }
+
+        private static void Select(ITreeViewItemPM node)
+        {
+            if (node != null) node.IsSelected = true;
         }
 
         protected override IEnumerable<IISEntity> LoadChildren()

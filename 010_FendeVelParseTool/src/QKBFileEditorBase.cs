@@ -80,7 +80,7 @@ namespace FendeVel.ParseTool
             else if (this is VocabularyEditor)
                 type = VaultItemTypes.Vocabulary;
             string ext = (type == VaultItemTypes.Vocabulary) ? ParseToolForm.EncryptExtensionVocab : ParseToolForm.EncryptExtension;
-            return Path.Combine(VaultAccess.GetFolder(type, blueFusionHelper), itemName + ext);
+            return DFHelpers.ItemNameToFileName(type, itemName, blueFusionHelper.GetQKBPath()) + ext;
         }
 
         private List<string> ExistingNames()

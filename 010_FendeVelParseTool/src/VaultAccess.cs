@@ -7,8 +7,9 @@ namespace FendeVel.ParseTool
 {
     /// <summary>
     /// Lists the library files of the loaded QKB. Each kind of library sits in the QKB's folder for its
-    /// vault item type (the folder DFHelpers.ItemNameToFileName names); an item's name is its file name
-    /// without extension, and its long description is kept in the file.
+    /// vault item type, named as DFHelpers.ItemNameToFileName names it plus the encryption extension
+    /// (item.kind.qkb); an item's name is its file name without those extensions, and its long
+    /// description is kept in the file.
     /// </summary>
     public class VaultAccess
     {
@@ -50,10 +51,10 @@ namespace FendeVel.ParseTool
             return Path.GetDirectoryName(DFHelpers.ItemNameToFileName(type, "x", bf.GetQKBPath()));
         }
 
-        /// <summary>The item name of a library file: its name without extension.</summary>
+        /// <summary>The item name of a library file: its name without the encryption and kind extensions.</summary>
         public static string ItemName(string fileName)
         {
-            return Path.GetFileNameWithoutExtension(fileName ?? "");
+            return Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(fileName ?? ""));
         }
 
         private void GetFiles(VaultItemTypes type, List<VaultFileInfo> files, BlueFusion bf, bool clear)
@@ -63,7 +64,7 @@ namespace FendeVel.ParseTool
             string dir = GetFolder(type, bf);
             if (!Directory.Exists(dir))
                 return;
-            string[] names = Directory.GetFiles(dir);
+            string[] names = Directory.GetFiles(dir, "*" + (type == VaultItemTypes.Vocabulary ? ParseToolForm.EncryptExtensionVocab : ParseToolForm.EncryptExtension));
             Array.Sort(names, StringComparer.OrdinalIgnoreCase);
             foreach (string f in names)
             {

@@ -1,7 +1,12 @@
 // Stand-in for the native engine wrapper BlueFusion: a QKB folder, its locales and parse definitions, and
 // chopping/parsing of a string with the chop table, regexlibs, vocabularies and grammar held by the editor.
-// Layout of a QKB here: <qkb>/locale/<NAME>.loc (a "DESC" record, data types and parse definitions),
-// <qkb>/chop, <qkb>/grammar, <qkb>/regexlib, <qkb>/vocab (one file each, first record "VAULT desc longdesc").
+// Layout of a QKB here, the one the studio's stand-ins read: <qkb>/locale/<ISO>.loc.qkb (description=, parent=,
+// datatype=<name>|<token,token>|<fixed>, definition=<kind>|<data type>|<name>|<owner>|<deprecated>|<replacement>|
+// <uses>|<fixed>, a parse definition being of kind 5), followed by this stand-in's own records of what only the parse
+// tool holds (see QkbText): DT (a data type's example), PD (a parse definition's chop table, grammar, sought
+// category and flags) and PDCAT, PDVOCAB, PDREGEX, PDPRE, PDCATRGX, PDMAP (its other parts). Library files are
+// <qkb>/<kind folder>/<item>.<kind extension>.qkb (.qkv for vocabularies), as DFExports names them: name=,
+// description=, owner=, locale=, then their content as this stand-in's records.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +45,10 @@ namespace FendeVel.Platform
         public string GetQKBPath() { return qkbPath; }
         public string GetLoadedPath() { return qkbPath; }
 
-        internal string LocaleFile(string name) { return Path.Combine(Path.Combine(qkbPath, "locale"), name + ".loc"); }
+        internal const string LocaleSuffix = ".loc.qkb";
+        internal const string ParseKind = "5";
+
+        internal string LocaleFile(string name) { return Path.Combine(Path.Combine(qkbPath, "locale"), name + LocaleSuffix); }
 
         /// <summary>Loads the locales named in the list ('|', ';' or ',' between names): the first is current, the rest its ancestors.</summary>
         public LocaleLoadResults LoadLocale(string localeList, bool unused1, bool unused2, bool loadingDefault, out string errMsg)
@@ -100,9 +108,10 @@ namespace FendeVel.Platform
             string dir = Path.Combine(qkbPath, "locale");
             if (qkbPath.Length == 0 || !Directory.Exists(dir))
                 return false;
-            foreach (string f in Directory.GetFiles(dir, "*.loc").OrderBy(s => s, StringComparer.Ordinal))
+            foreach (string f in Directory.GetFiles(dir, "*" + LocaleSuffix).OrderBy(s => s, StringComparer.Ordinal))
             {
-                string name = Path.GetFileNameWithoutExtension(f).ToUpperInvariant();
+                string name = Path.GetFileName(f);
+                name = name.Substring(0, name.Length - LocaleSuffix.Length).ToUpperInvariant();
                 LocaleData l = ReadLocale(name, f);
                 list.Add(new LocaleInfo { localeName = name, localeDesc = l.desc.Length > 0 ? l.desc : name });
             }
@@ -496,44 +505,84 @@ namespace FendeVel.Platform
 
         #region locale files
 
+        /// <summary>A data type's index is its place among the locale's data types; a parse definition whose data type
+        /// is not the locale's own (but a parent's) keeps its data type name and gets no index of it.</summary>
         internal static LocaleData ReadLocale(string name, string path)
         {
             var l = new LocaleData { name = name };
             var byName = new Dictionary<string, ParseDefData>();
-            foreach (string[] r in QkbText.Read(path))
+            List<string[]> recs = QkbText.Read(path);
+            foreach (string[] r in recs)
             {
+                string[] f = SharedFields(r);
+                if (r[0] == "description")
+                    l.desc = r[1].Trim();
+                else if (r[0] == "datatype")
+                {
+                    var dt = new DataTypeData { name = f[0], index = (uint)l.dataTypes.Count, fixedFlag = f[2] };
+                    dt.tokens.AddRange(f[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()));
+                    l.dataTypes.Add(dt);
+                }
+                else if (r[0] == "definition" && f[0] == ParseKind)
+                {
+                    DataTypeData dt = l.dataTypes.FirstOrDefault(d => d.name == f[1]);
+                    var pd = new ParseDefData { name = f[2], dtIndex = dt != null ? dt.index : uint.MaxValue, owner = f[3], shared = f.Take(8).ToArray() };
+                    l.parseDefs.Add(pd);
+                    byName[pd.name] = pd;
+                }
+            }
+            foreach (string[] r in recs)
+            {
+                ParseDefData pd;
+                if (r[0] == "DT")
+                    l.dataTypes.Where(d => d.name == r[1]).ToList().ForEach(d => d.example = r[2]);
+                if (r.Length < 2 || !byName.TryGetValue(r[1], out pd))
+                    continue;
                 switch (r[0])
                 {
-                    case "DESC": l.desc = r[1]; break;
-                    case "DT":
-                        var dt = new DataTypeData { name = r[1], index = uint.Parse(r[2]), example = r[3] };
-                        dt.tokens.AddRange(r.Skip(4));
-                        l.dataTypes.Add(dt);
-                        break;
-                    case "PD":
-                        var pd = new ParseDefData { name = r[1], dtIndex = uint.Parse(r[2]), chopTable = r[3], grammar = r[4], soughtCategory = r[5], owner = r[6], surface = r[7] == "1", valid = r[8] == "1" };
-                        l.parseDefs.Add(pd);
-                        byName[pd.name] = pd;
-                        break;
-                    case "PDCAT": byName[r[1]].defaultCategories.Add(new DefaultCategoryInfo { abbrev = r[2], likelihood = int.Parse(r[3]) }); break;
-                    case "PDVOCAB": byName[r[1]].vocabs.Add(new KeyValuePair<string, bool>(r[2], r[3] == "1")); break;
-                    case "PDREGEX": byName[r[1]].normalRegexlibs.Add(r[2]); break;
-                    case "PDPRE": byName[r[1]].preprocRegexlibs.Add(r[2]); break;
-                    case "PDCATRGX": byName[r[1]].catRegexlibs.Add(new KeyValuePair<string, string>(r[2], r[3])); break;
-                    case "PDMAP": byName[r[1]].tokenCategoryMappings.Add(new KeyValuePair<string, string>(r[2], r[3])); break;
+                    case "PD": pd.chopTable = r[2]; pd.grammar = r[3]; pd.soughtCategory = r[4]; pd.surface = r[5] == "1"; pd.valid = r[6] == "1"; break;
+                    case "PDCAT": pd.defaultCategories.Add(new DefaultCategoryInfo { abbrev = r[2], likelihood = int.Parse(r[3]) }); break;
+                    case "PDVOCAB": pd.vocabs.Add(new KeyValuePair<string, bool>(r[2], r[3] == "1")); break;
+                    case "PDREGEX": pd.normalRegexlibs.Add(r[2]); break;
+                    case "PDPRE": pd.preprocRegexlibs.Add(r[2]); break;
+                    case "PDCATRGX": pd.catRegexlibs.Add(new KeyValuePair<string, string>(r[2], r[3])); break;
+                    case "PDMAP": pd.tokenCategoryMappings.Add(new KeyValuePair<string, string>(r[2], r[3])); break;
                 }
             }
             return l;
         }
 
+        /// <summary>The '|' fields of a shared line, at least eight of them.</summary>
+        private static string[] SharedFields(string[] r)
+        {
+            return r[1].Split('|').Select(s => s.Trim()).Concat(Enumerable.Repeat("", 8)).ToArray();
+        }
+
+        /// <summary>Writes the locale file. The lines of the file that this stand-in doesn't hold (parent=, definitions of
+        /// other kinds, other keys) stay; a parse definition keeps the shared fields it was read with (deprecation, fixed).</summary>
         internal static void WriteLocale(LocaleData l, string path)
         {
-            var recs = new List<string[]> { new[] { "DESC", l.desc } };
-            foreach (DataTypeData dt in l.dataTypes)
-                recs.Add(new[] { "DT", dt.name, dt.index.ToString(), dt.example }.Concat(dt.tokens).ToArray());
+            var recs = new List<string[]> { new[] { "description", l.desc } };
+            if (File.Exists(path))
+                recs.AddRange(QkbText.Read(path).Where(r => QkbText.Shared(r[0]) && r[0] != "description" && r[0] != "datatype"
+                    && !(r[0] == "definition" && SharedFields(r)[0] == ParseKind)));
+            recs.AddRange(l.dataTypes.Select(dt => new[] { "datatype", dt.name + "|" + String.Join(",", dt.tokens.ToArray()) + "|" + dt.fixedFlag }));
             foreach (ParseDefData pd in l.parseDefs)
             {
-                recs.Add(new[] { "PD", pd.name, pd.dtIndex.ToString(), pd.chopTable, pd.grammar, pd.soughtCategory ?? "", pd.owner, pd.surface ? "1" : "0", pd.valid ? "1" : "0" });
+                string[] f = (pd.shared ?? new[] { ParseKind, "", "", "", "0", "", "", "" }).ToArray();
+                DataTypeData dt = l.dataTypes.FirstOrDefault(d => d.index == pd.dtIndex);
+                f[1] = dt != null ? dt.name : f[1];
+                f[2] = pd.name;
+                f[3] = pd.owner;
+                var uses = new[] { pd.chopTable, pd.grammar }.Concat(pd.vocabs.Select(v => v.Key)).Concat(pd.normalRegexlibs).Concat(pd.preprocRegexlibs)
+                    .Concat(pd.catRegexlibs.Select(c => c.Value)).Where(u => !String.IsNullOrEmpty(u)).Select(Path.GetFileNameWithoutExtension).Distinct().ToArray();
+                f[6] = uses.Length > 0 ? String.Join(",", uses) : f[6];
+                recs.Add(new[] { "definition", String.Join("|", f) });
+            }
+            recs.AddRange(l.dataTypes.Select(dt => new[] { "DT", dt.name, dt.example }));
+            foreach (ParseDefData pd in l.parseDefs)
+            {
+                recs.Add(new[] { "PD", pd.name, pd.chopTable, pd.grammar, pd.soughtCategory ?? "", pd.surface ? "1" : "0", pd.valid ? "1" : "0" });
                 recs.AddRange(pd.defaultCategories.Select(c => new[] { "PDCAT", pd.name, c.abbrev, c.likelihood.ToString() }));
                 recs.AddRange(pd.vocabs.Select(v => new[] { "PDVOCAB", pd.name, v.Key, v.Value ? "1" : "0" }));
                 recs.AddRange(pd.normalRegexlibs.Select(f => new[] { "PDREGEX", pd.name, f }));

@@ -97,7 +97,7 @@ namespace FendeVel.Platform
             ParseDefData existing = l.parseDefs.FirstOrDefault(p => String.Equals(p.name, name, StringComparison.OrdinalIgnoreCase));
             if (existing != null)
                 l.parseDefs.Remove(existing);
-            currentParseDef = new ParseDefData { name = name, dtIndex = dtIndex };
+            currentParseDef = new ParseDefData { name = name, dtIndex = dtIndex, shared = existing != null ? existing.shared : null };
             l.parseDefs.Add(currentParseDef);
             return true;
         }

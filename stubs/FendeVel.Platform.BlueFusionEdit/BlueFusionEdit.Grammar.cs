@@ -74,7 +74,7 @@ namespace FendeVel.Platform
                 return Fail("No grammar file is open", out errMsg);
             try
             {
-                var recs = new List<string[]> { new[] { "VAULT", grammar.desc, grammar.longDesc }, new[] { "LOCALE", grammar.locale } };
+                List<string[]> recs = QkbText.LibraryHeader(grammarFile, grammar.desc, grammar.longDesc, grammar.locale);
                 foreach (GrammarCategoryData c in grammar.categories)
                 {
                     recs.Add(new[] { "CAT", c.abbrev, c.desc });
@@ -100,8 +100,9 @@ namespace FendeVel.Platform
             {
                 switch (r[0])
                 {
-                    case "VAULT": g.desc = r[1]; g.longDesc = r[2]; break;
-                    case "LOCALE": g.locale = r[1]; break;
+                    case "name": g.desc = r[1].Trim(); break;
+                    case "description": g.longDesc = r[1].Trim(); break;
+                    case "locale": g.locale = r[1].Trim(); break;
                     case "CAT": g.categories.Add(new GrammarCategoryData { abbrev = r[1], desc = r[2] }); break;
                     case "RULE":
                         var rule = new GrammarRuleData { priority = int.Parse(r[2]) };

@@ -267,7 +267,7 @@ namespace FendeVel.Platform
                 return Fail("Vocabulary " + index + " has no file", out errMsg);
             try
             {
-                var recs = new List<string[]> { new[] { "VAULT", s.data.desc, s.data.longDesc } };
+                List<string[]> recs = QkbText.LibraryHeader(s.fileName, s.data.desc, s.data.longDesc, LibraryLocale(s.fileName));
                 recs.AddRange(s.data.categories.Select(c => new[] { "CAT", c.Key, c.Value }));
                 foreach (VocabWordData w in s.data.words)
                     recs.Add(new[] { "WORD", w.word }.Concat(w.categories.SelectMany(c => new[] { c.Key, c.Value.ToString() })).ToArray());
@@ -291,7 +291,8 @@ namespace FendeVel.Platform
             {
                 switch (r[0])
                 {
-                    case "VAULT": v.desc = r[1]; v.longDesc = r[2]; break;
+                    case "name": v.desc = r[1].Trim(); break;
+                    case "description": v.longDesc = r[1].Trim(); break;
                     case "CAT": v.categories.Add(new KeyValuePair<string, string>(r[1], r[2])); break;
                     case "WORD":
                         var w = new VocabWordData { word = r[1] };
@@ -309,6 +310,13 @@ namespace FendeVel.Platform
             if (vocabSlots.Count == 0)
                 return base.VocabsForParse();
             return vocabSlots.Select(s => s.data ?? (File.Exists(s.fileName) ? ReadVocab(s.fileName) : null)).Where(d => d != null).ToList();
+        }
+
+        /// <summary>The locale a vocabulary or regexlib is saved under: the one its file has, else the current one.</summary>
+        private string LibraryLocale(string fileName)
+        {
+            string locale = QkbText.Value(fileName, "locale");
+            return locale.Length > 0 ? locale : GetCurrentLocale();
         }
 
         private static void Resize<T>(List<T> list, int count, Func<T> make)
@@ -442,7 +450,7 @@ namespace FendeVel.Platform
                 return Fail("Regexlib " + index + " has no file", out errMsg);
             try
             {
-                var recs = new List<string[]> { new[] { "VAULT", s.data.desc, s.data.longDesc } };
+                List<string[]> recs = QkbText.LibraryHeader(s.fileName, s.data.desc, s.data.longDesc, LibraryLocale(s.fileName));
                 recs.AddRange(s.data.rules.Select(r => new[] { "EXPR", r.regex, r.substitution, r.notes }));
                 QkbText.Write(s.fileName, recs);
             }
@@ -459,7 +467,8 @@ namespace FendeVel.Platform
             var d = new RegexlibData();
             foreach (string[] r in QkbText.Read(path))
             {
-                if (r[0] == "VAULT") { d.desc = r[1]; d.longDesc = r[2]; }
+                if (r[0] == "name") d.desc = r[1].Trim();
+                else if (r[0] == "description") d.longDesc = r[1].Trim();
                 else if (r[0] == "EXPR") d.rules.Add(new RegexRuleData { regex = r[1], substitution = r[2], notes = r[3] });
             }
             return d;

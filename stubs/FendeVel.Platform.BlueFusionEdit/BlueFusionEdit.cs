@@ -241,8 +241,9 @@ namespace FendeVel.Platform
             {
                 switch (r[0])
                 {
-                    case "VAULT": c.desc = r[1]; c.longDesc = r[2]; break;
-                    case "LOCALE": c.locale = r[1]; break;
+                    case "name": c.desc = r[1].Trim(); break;
+                    case "description": c.longDesc = r[1].Trim(); break;
+                    case "locale": c.locale = r[1].Trim(); break;
                     case "OPTIONS": c.impSep = r[1] == "1"; c.useTable = r[2] == "1"; c.useRules = r[3] == "1"; break;
                     case "FLAGS": c.initFlags = r[1]; break;
                     case "CHAR": c.chars[uint.Parse(r[1])] = new ChopCharInfo { name = r[2], charClass = int.Parse(r[3]), charOper = int.Parse(r[4]) }; break;
@@ -256,13 +257,9 @@ namespace FendeVel.Platform
 
         private static void WriteChopTable(ChopTableData c, string path)
         {
-            var recs = new List<string[]>
-            {
-                new[] { "VAULT", c.desc, c.longDesc },
-                new[] { "LOCALE", c.locale },
-                new[] { "OPTIONS", c.impSep ? "1" : "0", c.useTable ? "1" : "0", c.useRules ? "1" : "0" },
-                new[] { "FLAGS", c.initFlags },
-            };
+            List<string[]> recs = QkbText.LibraryHeader(path, c.desc, c.longDesc, c.locale);
+            recs.Add(new[] { "OPTIONS", c.impSep ? "1" : "0", c.useTable ? "1" : "0", c.useRules ? "1" : "0" });
+            recs.Add(new[] { "FLAGS", c.initFlags });
             recs.AddRange(c.chars.Select(kv => new[] { "CHAR", kv.Key.ToString(), kv.Value.name, kv.Value.charClass.ToString(), kv.Value.charOper.ToString() }));
             recs.AddRange(c.rules.Select(r => new[] { "RULE", r.type.ToString(), r.regex, r.vocab, r.category, r.prereqs, r.flags, r.mode.ToString(), r.notes }));
             QkbText.Write(path, recs);

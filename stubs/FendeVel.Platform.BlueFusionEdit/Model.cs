@@ -84,7 +84,7 @@ namespace FendeVel.Platform
 
     internal class DataTypeData
     {
-        public string name, example = "";
+        public string name, example = "", fixedFlag = "";
         public uint index;
         public bool isNew;
         public List<string> tokens = new List<string>();
@@ -96,6 +96,8 @@ namespace FendeVel.Platform
         public uint dtIndex;
         public string chopTable = "", grammar = "", soughtCategory = "", owner = "";
         public bool surface, valid;
+        /// <summary>The fields of the definition's shared line as read (null for a new one).</summary>
+        public string[] shared;
         public List<DefaultCategoryInfo> defaultCategories = new List<DefaultCategoryInfo>();
         public List<KeyValuePair<string, bool>> vocabs = new List<KeyValuePair<string, bool>>();
         public List<string> normalRegexlibs = new List<string>();

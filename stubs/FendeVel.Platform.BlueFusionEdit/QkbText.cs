@@ -1,7 +1,12 @@
-// Part of the stand-in for the native engine wrapper: the plain text form in which it keeps QKB files.
-// A file is a list of records, one a line, fields separated by tabs (tab, newline and backslash escaped).
+// Part of the stand-in for the native engine wrapper: the plain text form in which it keeps QKB files, the
+// "key=value" lines that the studio's stand-ins read too. A key in lower case is one of theirs (name=, description=,
+// owner=, locale= in a library file; description=, parent=, datatype=, definition= in a locale file) and its value
+// is taken as it is; a key in upper case is a record of this stand-in's own, "TAG=field<TAB>field..." (tab,
+// newline and backslash escaped), which the other readers pass over.
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace FendeVel.Platform
@@ -13,12 +18,19 @@ namespace FendeVel.Platform
             var list = new List<string[]>();
             foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
             {
-                if (line.Length == 0)
+                int eq = line.IndexOf('=');
+                if (eq <= 0)
                     continue;
-                string[] parts = line.Split('\t');
+                string key = line.Substring(0, eq).Trim();
+                if (Shared(key))
+                {
+                    list.Add(new[] { key, line.Substring(eq + 1) });
+                    continue;
+                }
+                string[] parts = line.Substring(eq + 1).Split('\t');
                 for (int i = 0; i < parts.Length; i++)
                     parts[i] = Unescape(parts[i]);
-                list.Add(parts);
+                list.Add(new[] { key }.Concat(parts).ToArray());
             }
             return list;
         }
@@ -31,32 +43,45 @@ namespace FendeVel.Platform
             var sb = new StringBuilder();
             foreach (string[] rec in records)
             {
-                for (int i = 0; i < rec.Length; i++)
-                {
-                    if (i > 0)
-                        sb.Append('\t');
-                    sb.Append(Escape(rec[i]));
-                }
+                sb.Append(rec[0]).Append('=');
+                if (Shared(rec[0]))
+                    sb.Append((rec[1] ?? "").Replace("\r", " ").Replace("\n", " "));
+                else
+                    sb.Append(String.Join("\t", rec.Skip(1).Select(Escape).ToArray()));
                 sb.Append('\n');
             }
-            File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(path, sb.ToString(), new UTF8Encoding(false));
         }
 
-        /// <summary>Reads the vault record (description, long description) of a QKB file.</summary>
+        internal static bool Shared(string key)
+        {
+            return key.Length > 0 && Char.IsLower(key[0]);
+        }
+
+        /// <summary>The value of a shared key of a QKB file; empty when the file or the key isn't there.</summary>
+        public static string Value(string path, string key)
+        {
+            string[] rec = File.Exists(path) ? Read(path).FirstOrDefault(r => r[0] == key) : null;
+            return rec == null ? "" : rec[1].Trim();
+        }
+
+        /// <summary>Reads the vault information (item name, long description) of a library file.</summary>
         public static bool ReadVaultInfo(string path, out string desc, out string longDesc)
         {
-            desc = "";
-            longDesc = "";
-            if (!File.Exists(path))
-                return false;
-            foreach (string[] rec in Read(path))
-                if (rec[0] == "VAULT" && rec.Length >= 3)
-                {
-                    desc = rec[1];
-                    longDesc = rec[2];
-                    return true;
-                }
-            return false;
+            desc = Value(path, "name");
+            longDesc = Value(path, "description");
+            return File.Exists(path);
+        }
+
+        /// <summary>The shared lines a library file starts with; the owner the file has stays.</summary>
+        public static List<string[]> LibraryHeader(string path, string desc, string longDesc, string locale)
+        {
+            string owner = Value(path, "owner");
+            return new List<string[]>
+            {
+                new[] { "name", desc }, new[] { "description", longDesc },
+                new[] { "owner", owner.Length > 0 ? owner : Environment.UserName }, new[] { "locale", locale }
+            };
         }
 
         private static string Escape(string s)

@@ -15,7 +15,10 @@ namespace FendeVel.Platform
     {
         // Size of the native string object the wrappers hold (see DfbString).
         private const int DfbStringSize = 20;
-        private const string EncryptExtension = ".enc";
+        private const string EncryptExtension = ".qkb", EncryptExtensionVocab = ".qkv";
+        // The QKB's library kinds (item types 8 chop table to 13 vocabulary): their folders and kind extensions.
+        private static readonly string[] LibraryFolders = { "chopinfo", "grammar", "phonetx", "regexlib", "scheme", "vocab" };
+        private static readonly string[] LibraryExtensions = { ".chp", ".gmr", ".phx", ".rgx", ".sch", ".vcb" };
         private static readonly Dictionary<string, IntPtr> nativeStrings = new Dictionary<string, IntPtr>();
 
         public static void* @new(uint size)
@@ -190,7 +193,8 @@ namespace FendeVel.Platform
 
         // --- item names and file names -------------------------------------------------
 
-        /// <summary>The file of an item of the given type under root: type folder, then the item name.</summary>
+        /// <summary>The file of an item of the given type under root, without its encryption extension: a QKB library
+        /// is &lt;root&gt;/&lt;kind folder&gt;/&lt;name&gt;.&lt;kind extension&gt;, any other item &lt;root&gt;/&lt;type number&gt;/&lt;name&gt;.</summary>
         public static string ItemNameToFileName(int itemType, string itemName, string root)
         {
             if (string.IsNullOrEmpty(itemName))
@@ -202,7 +206,9 @@ namespace FendeVel.Platform
                 if (Array.IndexOf(invalid, name[i]) >= 0)
                     name[i] = '_';
             }
-            return Path.Combine(Path.Combine(root ?? "", itemType.ToString()), new string(name));
+            bool library = itemType >= 8 && itemType < 8 + LibraryFolders.Length;
+            return Path.Combine(Path.Combine(root ?? "", library ? LibraryFolders[itemType - 8] : itemType.ToString()),
+                new string(name) + (library ? LibraryExtensions[itemType - 8] : ""));
         }
 
         public static string FileNameToItemName(int itemType, string fileName, string root)
@@ -211,18 +217,21 @@ namespace FendeVel.Platform
                 return "";
             string name = Path.GetFileName(fileName);
             RemoveEncryptionExtension(ref name);
+            if (itemType >= 8 && itemType < 8 + LibraryFolders.Length && name.EndsWith(LibraryExtensions[itemType - 8], StringComparison.OrdinalIgnoreCase))
+                name = name.Substring(0, name.Length - LibraryExtensions[itemType - 8].Length);
             return name;
         }
 
+        /// <summary>A vocabulary's file takes its own encryption extension.</summary>
         public static void AddEncryptionExtension(ref string fileName)
         {
-            if (!fileName.EndsWith(EncryptExtension, StringComparison.OrdinalIgnoreCase))
-                fileName += EncryptExtension;
+            if (!fileName.EndsWith(EncryptExtension, StringComparison.OrdinalIgnoreCase) && !fileName.EndsWith(EncryptExtensionVocab, StringComparison.OrdinalIgnoreCase))
+                fileName += fileName.EndsWith(LibraryExtensions[5], StringComparison.OrdinalIgnoreCase) ? EncryptExtensionVocab : EncryptExtension;
         }
 
         public static void RemoveEncryptionExtension(ref string fileName)
         {
-            if (fileName.EndsWith(EncryptExtension, StringComparison.OrdinalIgnoreCase))
+            if (fileName.EndsWith(EncryptExtension, StringComparison.OrdinalIgnoreCase) || fileName.EndsWith(EncryptExtensionVocab, StringComparison.OrdinalIgnoreCase))
                 fileName = fileName.Substring(0, fileName.Length - EncryptExtension.Length);
         }
     }

@@ -359,5 +359,31 @@ namespace FendeVel.Controls.Tests
                 Assert.Equal(150, ((SplitContainer)form.Controls.Find("splitContainer1", true)[0]).SplitterDistance);
             }
         }
+
+        [Fact]
+        public void AnUnlicensedLocaleCanNeitherBeTickedNorSelectedWithAll()
+        {
+            string qkb = Path.Combine(dir, "qkb");
+            Directory.CreateDirectory(Path.Combine(qkb, "locale"));
+            File.WriteAllText(Path.Combine(qkb, "locale", "ENUSA.loc.qkb"), "description=English (United States)\n");
+            FendeVel.Unity.DotNetCurVer.DFCurVer.WriteUserSetting("QKB", "QKBLIST", "Q1");
+            FendeVel.Unity.DotNetCurVer.DFCurVer.WriteUserSetting("QKB", "Q1", "Mine;" + qkb);
+
+            using (OpenQKBForm form = new OpenQKBForm("Tool", null, qkb, "", true))
+            {
+                form.Show();
+                ListView locales = (ListView)form.Controls.Find("listViewLocales", true)[0];
+                for (DateTime end = DateTime.Now.AddSeconds(10); locales.Items.Count == 0 && DateTime.Now < end; System.Threading.Thread.Sleep(10))
+                    Application.DoEvents();
+                Assert.Equal("English (United States) [Not licensed]", locales.Items[0].Text);
+
+                // A click on the item's box sets its Checked, as this does; the licence layer refuses every locale.
+                locales.Items[0].Checked = true;
+                Assert.False(locales.Items[0].Checked);
+                ((CheckBox)form.Controls.Find("checkBoxSelect", true)[0]).Checked = true;
+                Assert.Empty(locales.CheckedItems);
+                form.Close();
+            }
+        }
     }
 }

@@ -27,8 +27,8 @@ namespace FendeVel.ParseTool.Tests
         {
             string qkb = Path.Combine(Root, "qkb" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(Path.Combine(qkb, "locale"));
-            File.WriteAllText(Path.Combine(qkb, "locale", "ENUSA.loc"), "DESC\tEnglish (United States)\n");
-            File.WriteAllText(Path.Combine(qkb, "locale", "FRFRA.loc"), "DESC\tFrench (France)\n");
+            File.WriteAllText(Path.Combine(qkb, "locale", "ENUSA.loc.qkb"), "description=English (United States)\n");
+            File.WriteAllText(Path.Combine(qkb, "locale", "FRFRA.loc.qkb"), "description=French (France)\n");
             return qkb;
         }
 

@@ -202,12 +202,13 @@ namespace FendeVel.Platform.Tests
         public void ItemNamesAndTheirFilesMapBothWays()
         {
             string file = DFHelpers.ItemNameToFileName(VaultItemTypes.Vocabulary, "My/Vocab", "qkb");
-            Assert.Equal(Path.Combine("qkb", "13", "My_Vocab"), file);
+            Assert.Equal(Path.Combine("qkb", "vocab", "My_Vocab.vcb"), file);
             DFHelpers.AddEncryptExtension(ref file);
             DFHelpers.AddEncryptExtension(ref file);
+            Assert.Equal(Path.Combine("qkb", "vocab", "My_Vocab.vcb.qkv"), file);
             Assert.Equal("My_Vocab", DFHelpers.FileNameToItemName(VaultItemTypes.Vocabulary, file, "qkb"));
             DFHelpers.RemoveEncryptExtension(ref file);
-            Assert.Equal(Path.Combine("qkb", "13", "My_Vocab"), file);
+            Assert.Equal(Path.Combine("qkb", "vocab", "My_Vocab.vcb"), file);
         }
 
         [Fact]

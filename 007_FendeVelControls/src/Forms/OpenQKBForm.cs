@@ -747,6 +747,7 @@ namespace FendeVel.Controls.Forms
                 foreach (ListViewItem item in listViewLocales.Items)
                 {
                     item.Checked = checkBoxSelect.Checked;
+                    ApplyItemCheck(item);
                 }
             }
 
@@ -780,8 +781,21 @@ namespace FendeVel.Controls.Forms
             }
         }
 
+        /// <summary>
+        /// Gives the item the check state that listViewLocales_ItemCheck makes of its own. Mono's ListView
+        /// raises ItemCheck but then sets the item as asked without reading the event's NewValue back, so
+        /// the guard is applied again once the item is set (on Windows the item already has that state).
+        /// </summary>
+        private void ApplyItemCheck(ListViewItem item)
+        {
+            ItemCheckEventArgs check = new ItemCheckEventArgs(item.Index, item.Checked ? CheckState.Checked : CheckState.Unchecked, CheckState.Unchecked);
+            listViewLocales_ItemCheck(listViewLocales, check);
+            item.Checked = check.NewValue == CheckState.Checked;
+        }
+
         private void listViewLocales_ItemChecked(object sender, ItemCheckedEventArgs e)
         {
+            ApplyItemCheck(e.Item);
             // The select-all box is kept in step: Checked when every item is checked,
             // Indeterminate for some, Unchecked for none.
             if (listViewLocales.CheckedItems.Count == listViewLocales.Items.Count)

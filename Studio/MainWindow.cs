@@ -31,6 +31,7 @@ namespace FendeVel.Unity.Studio
         private static readonly FendeVel.Framework.Logging.ILog log = FendeVel.Framework.Logging.LogManager.GetLogger(typeof(MainWindow).Namespace);
         /// <summary>The entity details shown, disposed when other details replace them.</summary>
         private IDisposable shownDetails;
+        private FendeVel.Unity.Common.Navigation.IAdministrationItem activeRoot;
 
         public MainWindow(IUnityContainer container)
         {
@@ -151,13 +152,20 @@ namespace FendeVel.Unity.Studio
 
         /// <summary>
         /// Tells the module root (an administration item) above the selected node about the selection, so its
-        /// commands follow it, and takes that root's context menu for the tree.
+        /// commands follow it, and takes that root's context menu for the tree. The root whose tree holds the
+        /// selection is the active one: its commands are those the shared menu and tool bar run.
         /// </summary>
         private void HandOnSelection(object selected)
         {
             var node = selected as ITreeViewItemPM;
             while (node != null && node.Parent != null) node = node.Parent;
             var root = node as FendeVel.Unity.Common.Navigation.IAdministrationItem;
+            if (root != activeRoot)
+            {
+                if (activeRoot != null) activeRoot.HandleActivationChanged(this, new FendeVel.Unity.Common.Services.ActivationChangedEventArgs(false));
+                activeRoot = root;
+                if (root != null) root.HandleActivationChanged(this, new FendeVel.Unity.Common.Services.ActivationChangedEventArgs(true));
+            }
             if (root != null) root.HandleSelectionChanged(this, new SelectionEventArgs(selected));
             var menus = node as FendeVel.Unity.Common.Navigation.IContextMenuProvider;
             navigation.ContextMenu = menus == null ? null : menus.ContextMenu;

@@ -8,7 +8,9 @@ using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.PresentationModels.Tree;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.View;
+using FendeVel.Unity.IntegrationServers.Commands;
 using FendeVel.Unity.IntegrationServers.Events;
+using FendeVel.Unity.IntegrationServers.Views;
 using FendeVel.Unity.IntegrationServers.Views.ManagementServersListView;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Events;
@@ -21,19 +23,22 @@ namespace FendeVel.Unity.IntegrationServers.PresentationModels
     /// jobs and services below them as the management servers service lists them. Selecting it shows the servers
     /// list; a server shows its details. Refresh (the command and the refresh timer) reloads the loaded nodes,
     /// keeping the expanded ones expanded; expand all expands a server; find in left pane selects an entity's node.
+    /// While the selection is in its tree, the server commands (run, delete, test, WSDL, ...) act on it.
     /// </summary>
     public class ManagementServersRootPM : AbstractTreeViewItemPM<IISEntity>, IAdministrationItem, IViewPresenterProvider, ITreePopulateExceptionHandler
     {
         private readonly IUnityContainer _container;
         private readonly IManagementServersService _serversSvc;
         private readonly IIconService _iconSvc;
+        private readonly IManagementServerCommands _commands;
 
-        public ManagementServersRootPM(IUnityContainer container, IManagementServersService serversSvc, IIconService iconSvc, ITreeViewPM treeModel, IEventAggregator aggregator)
+        public ManagementServersRootPM(IUnityContainer container, IManagementServersService serversSvc, IIconService iconSvc, ITreeViewPM treeModel, IEventAggregator aggregator, IManagementServerCommands commands)
             : base(treeModel, null, true)
         {
             _container = container;
             _serversSvc = serversSvc;
             _iconSvc = iconSvc;
+            _commands = commands;
             Name = Properties.Resources.ManagementServersItemPMName;
             Icon = iconSvc.GetIcon("Navigation/IntegrationServerAll16.png");
             PopulateExceptionCallback = ResetUnbrowsable;
@@ -126,10 +131,15 @@ namespace FendeVel.Unity.IntegrationServers.PresentationModels
 
         public void HandleActivationChanged(object sender, ActivationChangedEventArgs e)
         {
+            _commands.IsActive = e.IsActive;
+            _commands.RefreshActive = e.IsActive;
         }
 
         public void HandleSelectionChanged(object sender, SelectionEventArgs e)
         {
+            // The server tree's commands act on the selected server, folder, job or service.
+            var node = e.SelectedItem as NavigableDMSEntityPM;
+            _commands.SelectedItems = node == null ? new List<IDMSEntity>() : new List<IDMSEntity> { node.Entity };
         }
 
         public void HandleDefaultAction(object sender, DefaultActionEventArgs e)

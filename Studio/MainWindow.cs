@@ -18,8 +18,8 @@ using Unity;
 namespace FendeVel.Unity.Studio
 {
     /// <summary>
-    /// The studio's main window: the shared commands in a menu and tool bar; on the left the navigation tree of
-    /// the modules' roots; on the right the details of the selected item (with the details header region), and
+    /// The studio's main window: the shared commands in a menu and tool bar, then the tool bar of the tree root
+    /// that holds the selection; on the left the navigation tree of the modules' roots; on the right the details of the selected item (with the details header region), and
     /// below them the visuals (editors, viewers) as tabs. The regions are those the modules name
     /// (<see cref="RegionNames"/>).
     /// </summary>
@@ -27,6 +27,7 @@ namespace FendeVel.Unity.Studio
     {
         private readonly IUnityContainer container;
         private readonly TreeView navigation = new TreeView();
+        private readonly ContentControl rootToolBar = new ContentControl();
         private readonly IRegionManager regionManager;
         private static readonly FendeVel.Framework.Logging.ILog log = FendeVel.Framework.Logging.LogManager.GetLogger(typeof(MainWindow).Namespace);
         /// <summary>The entity details shown, disposed when other details replace them.</summary>
@@ -50,6 +51,8 @@ namespace FendeVel.Unity.Studio
             var toolBar = BuildToolBar(commands);
             DockPanel.SetDock(toolBar, Dock.Top);
             root.Children.Add(toolBar);
+            DockPanel.SetDock(rootToolBar, Dock.Top);
+            root.Children.Add(rootToolBar);
 
             var body = new Grid();
             body.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(300) });
@@ -152,7 +155,7 @@ namespace FendeVel.Unity.Studio
 
         /// <summary>
         /// Tells the module root (an administration item) above the selected node about the selection, so its
-        /// commands follow it, and takes that root's context menu for the tree. The root whose tree holds the
+        /// commands follow it, and takes that root's context menu for the tree and its tool bar. The root whose tree holds the
         /// selection is the active one: its commands are those the shared menu and tool bar run.
         /// </summary>
         private void HandOnSelection(object selected)
@@ -167,6 +170,7 @@ namespace FendeVel.Unity.Studio
                 if (root != null) root.HandleActivationChanged(this, new FendeVel.Unity.Common.Services.ActivationChangedEventArgs(true));
             }
             if (root != null) root.HandleSelectionChanged(this, new SelectionEventArgs(selected));
+            rootToolBar.Content = root == null ? null : root.ToolBar;
             var menus = node as FendeVel.Unity.Common.Navigation.IContextMenuProvider;
             navigation.ContextMenu = menus == null ? null : menus.ContextMenu;
         }

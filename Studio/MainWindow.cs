@@ -19,9 +19,9 @@ namespace FendeVel.Unity.Studio
 {
     /// <summary>
     /// The studio's main window: the shared commands in a menu and tool bar, then the tool bar of the tree root
-    /// that holds the selection; on the left the navigation tree of the modules' roots; on the right the details of the selected item (with the details header region), and
-    /// below them the visuals (editors, viewers) as tabs. The regions are those the modules name
-    /// (<see cref="RegionNames"/>).
+    /// that holds the selection; on the left the navigation tree of the modules' roots; on the right the details of
+    /// the selected item (with the details header region), and below them the visuals (editors, viewers) as tabs.
+    /// The regions are those the modules name (<see cref="RegionNames"/>).
     /// </summary>
     public class MainWindow : Window
     {
@@ -155,8 +155,8 @@ namespace FendeVel.Unity.Studio
 
         /// <summary>
         /// Tells the module root (an administration item) above the selected node about the selection, so its
-        /// commands follow it, and takes that root's context menu for the tree and its tool bar. The root whose tree holds the
-        /// selection is the active one: its commands are those the shared menu and tool bar run.
+        /// commands follow it, and takes that root's context menu for the tree and its tool bar. The root whose tree
+        /// holds the selection is the active one: its commands are those the shared menu and tool bar run.
         /// </summary>
         private void HandOnSelection(object selected)
         {

@@ -61,16 +61,23 @@ namespace FendeVel.Platform
         /// <summary>The value of a shared key of a QKB file; empty when the file or the key isn't there.</summary>
         public static string Value(string path, string key)
         {
-            string[] rec = File.Exists(path) ? Read(path).FirstOrDefault(r => r[0] == key) : null;
+            return Value(File.Exists(path) ? Read(path) : new List<string[]>(), key);
+        }
+
+        private static string Value(List<string[]> records, string key)
+        {
+            string[] rec = records.FirstOrDefault(r => r[0] == key);
             return rec == null ? "" : rec[1].Trim();
         }
 
         /// <summary>Reads the vault information (item name, long description) of a library file.</summary>
         public static bool ReadVaultInfo(string path, out string desc, out string longDesc)
         {
-            desc = Value(path, "name");
-            longDesc = Value(path, "description");
-            return File.Exists(path);
+            bool exists = File.Exists(path);
+            List<string[]> records = exists ? Read(path) : new List<string[]>();
+            desc = Value(records, "name");
+            longDesc = Value(records, "description");
+            return exists;
         }
 
         /// <summary>The shared lines a library file starts with; the owner the file has stays.</summary>

@@ -206,9 +206,9 @@ namespace FendeVel.Platform
                 if (Array.IndexOf(invalid, name[i]) >= 0)
                     name[i] = '_';
             }
-            bool library = itemType >= 8 && itemType < 8 + LibraryFolders.Length;
-            return Path.Combine(Path.Combine(root ?? "", library ? LibraryFolders[itemType - 8] : itemType.ToString()),
-                new string(name) + (library ? LibraryExtensions[itemType - 8] : ""));
+            int kind = LibraryKind(itemType);
+            return Path.Combine(Path.Combine(root ?? "", kind >= 0 ? LibraryFolders[kind] : itemType.ToString()),
+                new string(name) + (kind >= 0 ? LibraryExtensions[kind] : ""));
         }
 
         public static string FileNameToItemName(int itemType, string fileName, string root)
@@ -217,9 +217,16 @@ namespace FendeVel.Platform
                 return "";
             string name = Path.GetFileName(fileName);
             RemoveEncryptionExtension(ref name);
-            if (itemType >= 8 && itemType < 8 + LibraryFolders.Length && name.EndsWith(LibraryExtensions[itemType - 8], StringComparison.OrdinalIgnoreCase))
-                name = name.Substring(0, name.Length - LibraryExtensions[itemType - 8].Length);
+            int kind = LibraryKind(itemType);
+            if (kind >= 0 && name.EndsWith(LibraryExtensions[kind], StringComparison.OrdinalIgnoreCase))
+                name = name.Substring(0, name.Length - LibraryExtensions[kind].Length);
             return name;
+        }
+
+        /// <summary>The place of a QKB library's item type in LibraryFolders, or -1 for another type.</summary>
+        private static int LibraryKind(int itemType)
+        {
+            return itemType >= 8 && itemType < 8 + LibraryFolders.Length ? itemType - 8 : -1;
         }
 
         /// <summary>A vocabulary's file takes its own encryption extension.</summary>

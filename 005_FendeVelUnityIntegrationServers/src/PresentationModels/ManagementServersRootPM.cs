@@ -52,7 +52,7 @@ namespace FendeVel.Unity.IntegrationServers.PresentationModels
             var expanded = new HashSet<string>();
             CollectExpanded(this, expanded);
             Reset();
-            Reexpand(this, expanded);
+            if (IsExpanded) Reexpand(this, expanded);
         }
 
         private static void CollectExpanded(ITreeViewItemPM node, HashSet<string> expanded)
@@ -65,15 +65,13 @@ namespace FendeVel.Unity.IntegrationServers.PresentationModels
             }
         }
 
+        /// <summary>Expands a node, which loads its children anew, and again those of them that were expanded.</summary>
         private static void Reexpand(ITreeViewItemPM node, HashSet<string> expanded)
         {
-            if (!node.IsExpanded) return;
             node.IsExpanded = true;
             foreach (ITreeViewItemPM child in node.Children.ToList())
             {
-                if (child.ID == null || !expanded.Contains(child.ID)) continue;
-                child.IsExpanded = true;
-                Reexpand(child, expanded);
+                if (child.ID != null && expanded.Contains(child.ID)) Reexpand(child, expanded);
             }
         }
 

@@ -17,7 +17,7 @@ namespace FendeVel.Unity.CustomizeEditors.Editor.DefinitionEditor
                 var presenter = value as DefinitionEditorPresenter;
                 if (presenter == null) return;
                 var root = new MenuItem { Header = "_Definition" };
-                foreach (var command in new[] { presenter.Commands.Save, presenter.Commands.SaveAs, presenter.Commands.Refresh, presenter.Commands.ReloadQKB })
+                foreach (var command in new[] { presenter.Commands.Save, presenter.Commands.Refresh, presenter.Commands.ReloadQKB })
                 {
                     root.Items.Add(EditorCommandItems.MenuItem(command));
                 }

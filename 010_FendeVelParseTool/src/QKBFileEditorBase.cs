@@ -79,8 +79,9 @@ namespace FendeVel.ParseTool
                 type = VaultItemTypes.RegexLib;
             else if (this is VocabularyEditor)
                 type = VaultItemTypes.Vocabulary;
-            string ext = (type == VaultItemTypes.Vocabulary) ? ParseToolForm.EncryptExtensionVocab : ParseToolForm.EncryptExtension;
-            return DFHelpers.ItemNameToFileName(type, itemName, blueFusionHelper.GetQKBPath()) + ext;
+            string file = DFHelpers.ItemNameToFileName(type, itemName, blueFusionHelper.GetQKBPath());
+            DFHelpers.AddEncryptExtension(ref file);
+            return file;
         }
 
         private List<string> ExistingNames()

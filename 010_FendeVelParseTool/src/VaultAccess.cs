@@ -71,7 +71,6 @@ namespace FendeVel.ParseTool
                 VaultFileInfo info = new VaultFileInfo();
                 info.fileName = f;
                 info.fileDesc = ItemName(f);
-                info.fileLongDesc = GetQKBFileLongDesc(f, bf);
                 files.Add(info);
             }
         }

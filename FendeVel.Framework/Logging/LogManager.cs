@@ -6,21 +6,13 @@ using System.Globalization;
 namespace FendeVel.Framework.Logging
 {
     /// <summary>
-    /// Hands out one logger per name. Every message at or above <see cref="Threshold"/> is written as one line
+    /// Hands out one logger per name. Every message, at any level, is written as one line
     /// ("time level [thread] name - message") to System.Diagnostics.Trace, where the host's trace listeners
     /// (config file, debugger) pick it up.
     /// </summary>
     public static class LogManager
     {
         private static readonly Dictionary<string, ILog> loggers = new Dictionary<string, ILog>();
-
-        static LogManager()
-        {
-            Threshold = LogLevel.Debug;
-        }
-
-        /// <summary>Messages below this level are dropped.</summary>
-        public static LogLevel Threshold { get; set; }
 
         public static ILog GetLogger(string name)
         {
@@ -44,7 +36,6 @@ namespace FendeVel.Framework.Logging
 
         internal static void Write(string name, LogLevel level, object message, Exception exception)
         {
-            if (level < Threshold) return;
             string line = string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss,fff} {1,-5} [{2}] {3} - {4}",
                 DateTime.Now, level.ToString().ToUpperInvariant(), System.Threading.Thread.CurrentThread.ManagedThreadId, name, message);
             if (exception != null) line += Environment.NewLine + exception;

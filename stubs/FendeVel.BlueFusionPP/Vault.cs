@@ -14,7 +14,6 @@ namespace FendeVel.BlueFusionPP
         private static readonly Vault instance = new Vault();
         private readonly Dictionary<string, AbbrevDescDictionary> categories = new Dictionary<string, AbbrevDescDictionary>(StringComparer.OrdinalIgnoreCase);
         private readonly StringCollection definitionNames = new StringCollection();
-        private readonly List<VaultFile> files = new List<VaultFile>();
         private FileSystemWatcher watcher;
         private string path;
 
@@ -41,7 +40,6 @@ namespace FendeVel.BlueFusionPP
         public void Release()
         {
             if (watcher != null) { watcher.Dispose(); watcher = null; }
-            files.Clear();
             path = null;
         }
 
@@ -58,7 +56,6 @@ namespace FendeVel.BlueFusionPP
             {
                 foreach (var f in Directory.GetFiles(path, "*" + extension, SearchOption.AllDirectories)) result.Add(new VaultFile(f));
             }
-            files.AddRange(result);
             return result;
         }
 

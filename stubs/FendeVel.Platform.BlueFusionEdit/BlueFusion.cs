@@ -340,7 +340,13 @@ namespace FendeVel.Platform
         /// <summary>Applies each expression of the definition's regexlibs, in order, to the whole token.</summary>
         public string AllRegexlibMatchAndReplace(string token)
         {
-            foreach (RegexlibData lib in RegexlibsForParse())
+            return ApplyRegexlibs(token, RegexlibsForParse());
+        }
+
+        /// <summary>Applies each expression of the regexlibs, in order, to the whole token.</summary>
+        private static string ApplyRegexlibs(string token, IEnumerable<RegexlibData> libs)
+        {
+            foreach (RegexlibData lib in libs)
                 foreach (RegexRuleData rule in lib.rules)
                 {
                     if (String.IsNullOrEmpty(rule.regex))
@@ -369,9 +375,10 @@ namespace FendeVel.Platform
             var words = new List<ParseResultInfo>();
             var wordCats = new List<List<string>>();
             List<VocabData> vocabs = VocabsForParse().ToList();
+            List<RegexlibData> regexlibs = RegexlibsForParse().ToList();
             foreach (string tok in tokens)
             {
-                string w = AllRegexlibMatchAndReplace(GenericUppercase(tok));
+                string w = ApplyRegexlibs(GenericUppercase(tok), regexlibs);
                 if (w.Length == 0)
                     continue;
                 words.Add(new ParseResultInfo { word = w, orig_word = tok });

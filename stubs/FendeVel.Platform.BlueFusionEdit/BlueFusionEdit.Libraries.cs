@@ -267,7 +267,7 @@ namespace FendeVel.Platform
                 return Fail("Vocabulary " + index + " has no file", out errMsg);
             try
             {
-                List<string[]> recs = QkbText.LibraryHeader(s.fileName, s.data.desc, s.data.longDesc, LibraryLocale(s.fileName));
+                List<string[]> recs = QkbText.LibraryHeader(s.fileName, s.data.desc, s.data.longDesc, GetCurrentLocale(), true);
                 recs.AddRange(s.data.categories.Select(c => new[] { "CAT", c.Key, c.Value }));
                 foreach (VocabWordData w in s.data.words)
                     recs.Add(new[] { "WORD", w.word }.Concat(w.categories.SelectMany(c => new[] { c.Key, c.Value.ToString() })).ToArray());
@@ -310,13 +310,6 @@ namespace FendeVel.Platform
             if (vocabSlots.Count == 0)
                 return base.VocabsForParse();
             return vocabSlots.Select(s => s.data ?? (File.Exists(s.fileName) ? ReadVocab(s.fileName) : null)).Where(d => d != null).ToList();
-        }
-
-        /// <summary>The locale a vocabulary or regexlib is saved under: the one its file has, else the current one.</summary>
-        private string LibraryLocale(string fileName)
-        {
-            string locale = QkbText.Value(fileName, "locale");
-            return locale.Length > 0 ? locale : GetCurrentLocale();
         }
 
         private static void Resize<T>(List<T> list, int count, Func<T> make)
@@ -450,7 +443,7 @@ namespace FendeVel.Platform
                 return Fail("Regexlib " + index + " has no file", out errMsg);
             try
             {
-                List<string[]> recs = QkbText.LibraryHeader(s.fileName, s.data.desc, s.data.longDesc, LibraryLocale(s.fileName));
+                List<string[]> recs = QkbText.LibraryHeader(s.fileName, s.data.desc, s.data.longDesc, GetCurrentLocale(), true);
                 recs.AddRange(s.data.rules.Select(r => new[] { "EXPR", r.regex, r.substitution, r.notes }));
                 QkbText.Write(s.fileName, recs);
             }

@@ -58,12 +58,6 @@ namespace FendeVel.Platform
             return key.Length > 0 && Char.IsLower(key[0]);
         }
 
-        /// <summary>The value of a shared key of a QKB file; empty when the file or the key isn't there.</summary>
-        public static string Value(string path, string key)
-        {
-            return Value(File.Exists(path) ? Read(path) : new List<string[]>(), key);
-        }
-
         private static string Value(List<string[]> records, string key)
         {
             string[] rec = records.FirstOrDefault(r => r[0] == key);
@@ -80,10 +74,18 @@ namespace FendeVel.Platform
             return exists;
         }
 
-        /// <summary>The shared lines a library file starts with; the owner the file has stays.</summary>
-        public static List<string[]> LibraryHeader(string path, string desc, string longDesc, string locale)
+        /// <summary>The shared lines a library file starts with; the owner the file has stays, and so does its locale
+        /// when keepLocale is set and it has one.</summary>
+        public static List<string[]> LibraryHeader(string path, string desc, string longDesc, string locale, bool keepLocale = false)
         {
-            string owner = Value(path, "owner");
+            List<string[]> records = File.Exists(path) ? Read(path) : new List<string[]>();
+            string owner = Value(records, "owner");
+            if (keepLocale)
+            {
+                string fileLocale = Value(records, "locale");
+                if (fileLocale.Length > 0)
+                    locale = fileLocale;
+            }
             return new List<string[]>
             {
                 new[] { "name", desc }, new[] { "description", longDesc },

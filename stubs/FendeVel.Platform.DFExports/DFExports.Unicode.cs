@@ -51,12 +51,32 @@ namespace FendeVel.Platform
             return count;
         }
 
+        // The last count of dfUDGetCharPosInBlock: the existing characters from charPosStart to charPosValue.
+        private static readonly object charPosLock = new object();
+        private static bool charPosKnown;
+        private static uint charPosStart;
+        private static uint charPosValue;
+        private static int charPosCount;
+
         /// <summary>The position of value among the existing characters from start to end, or -1.</summary>
+        /// <remarks>Callers ask for each character of a block in turn: the count goes on from the last call's.</remarks>
         public static int dfUDGetCharPosInBlock(uint start, uint end, uint value)
         {
             if (value < start || value > end || dfUDCharExists(value) == 0)
                 return -1;
-            return dfUDNumCharsInBlock(start, value) - 1;
+            lock (charPosLock)
+            {
+                int count;
+                if (charPosKnown && start == charPosStart && value >= charPosValue)
+                    count = charPosCount + dfUDNumCharsInBlock(charPosValue + 1, value);
+                else
+                    count = dfUDNumCharsInBlock(start, value);
+                charPosKnown = true;
+                charPosStart = start;
+                charPosValue = value;
+                charPosCount = count;
+                return count - 1;
+            }
         }
 
         /// <summary>The name of an existing character as its code point, or null.</summary>

@@ -47,9 +47,13 @@ namespace FendeVel.QKB
 
         public void Lock()
         {
-            if (File.Exists(LockFile) && File.ReadAllText(LockFile).Trim() != Environment.UserName)
+            if (File.Exists(LockFile))
             {
-                throw new IOException(string.Format("The library '{0}' is locked by {1}.", FriendlyName, File.ReadAllText(LockFile).Trim()));
+                string holder = File.ReadAllText(LockFile).Trim();
+                if (holder != Environment.UserName)
+                {
+                    throw new IOException(string.Format("The library '{0}' is locked by {1}.", FriendlyName, holder));
+                }
             }
             File.WriteAllText(LockFile, Environment.UserName);
         }

@@ -47,15 +47,19 @@ namespace FendeVel.QKB
             return Path.Combine(FolderOf(type), shortName + FileExtension(type));
         }
 
-        private IEnumerable<Library> All(LibraryType type)
+        private IEnumerable<string> Files(LibraryType type)
         {
             string folder = FolderOf(type);
             if (!Directory.Exists(folder))
             {
-                return Enumerable.Empty<Library>();
+                return Enumerable.Empty<string>();
             }
-            return Directory.GetFiles(folder, "*" + FileExtension(type)).OrderBy(f => f, StringComparer.OrdinalIgnoreCase)
-                .Select(f => new Library(this, f));
+            return Directory.GetFiles(folder, "*" + FileExtension(type)).OrderBy(f => f, StringComparer.OrdinalIgnoreCase);
+        }
+
+        private IEnumerable<Library> All(LibraryType type)
+        {
+            return Files(type).Select(f => new Library(this, f));
         }
 
         internal string ParentOf(string isoName)
@@ -95,7 +99,8 @@ namespace FendeVel.QKB
 
         public ILibraryInfo GetAvailableLibraryInfoFor(string fileName, LibraryType type)
         {
-            return All(type).FirstOrDefault(l => string.Equals(Path.GetFileName(l.Path), fileName, StringComparison.OrdinalIgnoreCase));
+            string file = Files(type).FirstOrDefault(f => string.Equals(Path.GetFileName(f), fileName, StringComparison.OrdinalIgnoreCase));
+            return file == null ? null : new Library(this, file);
         }
 
         public IQKB.CheckNameResult CheckLibraryName(string name, LibraryType type)

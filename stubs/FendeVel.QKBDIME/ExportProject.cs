@@ -79,10 +79,10 @@ namespace FendeVel.QKBDIME
                 {
                     List<string> source = QkbContent.Lines(qkbPath, group.Key);
                     var lines = source.Where(l => l.StartsWith("description=") || l.StartsWith("parent=")).ToList();
+                    List<string> visible = QkbContent.Chain(qkbPath, group.Key).SelectMany(i => QkbContent.Lines(qkbPath, i)).ToList();
                     foreach (var item in group)
                     {
-                        string datatypeLine = QkbContent.Chain(qkbPath, group.Key).SelectMany(i => QkbContent.Lines(qkbPath, i))
-                            .FirstOrDefault(l => l.StartsWith("datatype=") && l.Substring(9).Split('|')[0].Trim() == item.Key.Datatype);
+                        string datatypeLine = visible.FirstOrDefault(l => QkbContent.IsDatatype(l, item.Key.Datatype));
                         if (datatypeLine != null && !lines.Contains(datatypeLine))
                         {
                             lines.Add(datatypeLine);

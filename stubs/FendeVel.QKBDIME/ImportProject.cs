@@ -22,6 +22,7 @@ namespace FendeVel.QKBDIME
         private readonly FileLogger logger;
         private string tempQkb;
         private List<string> manifest = new List<string>();
+        private List<KeyValuePair<QkbDefinition, bool>> items;
         private bool replace;
         private bool force;
         private bool simulate;
@@ -53,6 +54,7 @@ namespace FendeVel.QKBDIME
                     throw new InvalidDataException("The package holds no package.txt.");
                 }
                 manifest = File.ReadAllLines(manifestFile).ToList();
+                items = null;
                 tempQkb = temp;
                 return temp;
             }
@@ -72,8 +74,14 @@ namespace FendeVel.QKBDIME
             return QkbContent.Value(manifest, "description");
         }
 
-        private IEnumerable<KeyValuePair<QkbDefinition, bool>> Items()
+        /// <summary>The package's items, read from the temporary QKB on the first call after it was expanded.</summary>
+        private List<KeyValuePair<QkbDefinition, bool>> Items()
         {
+            if (items != null)
+            {
+                return items;
+            }
+            var result = new List<KeyValuePair<QkbDefinition, bool>>();
             foreach (string line in manifest.Where(l => l.StartsWith("item=")))
             {
                 string[] f = line.Substring(5).Split('|');
@@ -84,9 +92,11 @@ namespace FendeVel.QKBDIME
                 QkbDefinition definition = QkbContent.Definitions(tempQkb, f[1]).FirstOrDefault(d => d.Key == f[0] + "|" + f[1] + "|" + f[2]);
                 if (definition != null)
                 {
-                    yield return new KeyValuePair<QkbDefinition, bool>(definition, f[3] == "explicit");
+                    result.Add(new KeyValuePair<QkbDefinition, bool>(definition, f[3] == "explicit"));
                 }
             }
+            items = result;
+            return items;
         }
 
         private ItemSpec Spec(QkbDefinition d)
@@ -141,10 +151,14 @@ namespace FendeVel.QKBDIME
                     continue;
                 }
                 List<string> lines = File.ReadAllLines(targetFile).ToList();
-                List<QkbDefinition> existing = QkbContent.Definitions(targetQkb, group.Key);
+                List<QkbDefinition> existing = QkbContent.Definitions(group.Key, lines);
+                // Only this group's target file is written, after the loop: what the parents and the package hold is
+                // read once for the group.
+                List<string> parentLines = QkbContent.Chain(targetQkb, group.Key).Skip(1).SelectMany(i => QkbContent.Lines(targetQkb, i)).ToList();
+                List<string> packageLines = QkbContent.Lines(tempQkb, group.Key);
                 foreach (QkbDefinition definition in group)
                 {
-                    AddDatatype(lines, definition);
+                    AddDatatype(lines, parentLines, packageLines, definition);
                     QkbDefinition there = existing.FirstOrDefault(d => d.Type == definition.Type && string.Equals(d.Name, definition.Name, StringComparison.OrdinalIgnoreCase));
                     if (there == null)
                     {
@@ -195,11 +209,10 @@ namespace FendeVel.QKBDIME
             }
         }
 
-        private void AddDatatype(List<string> lines, QkbDefinition definition)
+        private static void AddDatatype(List<string> lines, List<string> parentLines, List<string> packageLines, QkbDefinition definition)
         {
-            bool there = QkbContent.Chain(targetQkb, definition.Iso).Skip(1).SelectMany(i => QkbContent.Lines(targetQkb, i)).Concat(lines)
-                .Any(l => l.StartsWith("datatype=") && l.Substring(9).Split('|')[0].Trim() == definition.Datatype);
-            string line = QkbContent.Lines(tempQkb, definition.Iso).FirstOrDefault(l => l.StartsWith("datatype=") && l.Substring(9).Split('|')[0].Trim() == definition.Datatype);
+            bool there = parentLines.Concat(lines).Any(l => QkbContent.IsDatatype(l, definition.Datatype));
+            string line = packageLines.FirstOrDefault(l => QkbContent.IsDatatype(l, definition.Datatype));
             if (!there && line != null)
             {
                 lines.Add(line);
@@ -237,6 +250,7 @@ namespace FendeVel.QKBDIME
                 Directory.Delete(tempQkb, true);
             }
             tempQkb = null;
+            items = null;
         }
     }
 }

@@ -54,10 +54,22 @@ namespace FendeVel.QKBDIME
             return chain;
         }
 
+        /// <summary>Whether the line is the datatype= line of the data type of that name.</summary>
+        internal static bool IsDatatype(string line, string name)
+        {
+            return line.StartsWith("datatype=") && line.Substring(9).Split('|')[0].Trim() == name;
+        }
+
         internal static List<QkbDefinition> Definitions(string qkb, string iso)
         {
+            return Definitions(iso, Lines(qkb, iso));
+        }
+
+        /// <summary>The definitions of the locale's lines.</summary>
+        internal static List<QkbDefinition> Definitions(string iso, List<string> lines)
+        {
             var result = new List<QkbDefinition>();
-            foreach (string line in Lines(qkb, iso).Where(l => l.StartsWith("definition=")))
+            foreach (string line in lines.Where(l => l.StartsWith("definition=")))
             {
                 string[] f = line.Substring(11).Split('|');
                 int kind;

@@ -97,6 +97,13 @@ namespace FendeVel.Unity.DataAccess
             return Build(list);
         }
 
+        /// <summary>A user and password added on top of a string: UID and PWD already there are replaced.</summary>
+        internal static string MergeCredentials(string text, string userId, string password)
+        {
+            return Merge(text, Build(new[] {
+                new KeyValuePair<string, string>("UID", userId), new KeyValuePair<string, string>("PWD", password) }));
+        }
+
         internal static readonly string[] CredentialKeys = { "UID", "PWD", "USER", "USERNAME", "PASSWORD" };
 
         /// <summary>What goes to the ODBC driver manager: the layer's own DF* elements are left out.</summary>

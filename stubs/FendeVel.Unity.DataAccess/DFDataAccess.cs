@@ -11,9 +11,7 @@ namespace FendeVel.Unity.DataAccess
             using (var ds = new DFDataSource())
             {
                 string cs = ds.GetConnectString(dsnName, type);
-                cs = ConnectString.Merge(cs, ConnectString.Build(new[] {
-                    new System.Collections.Generic.KeyValuePair<string, string>("UID", userId),
-                    new System.Collections.Generic.KeyValuePair<string, string>("PWD", password) }));
+                cs = ConnectString.MergeCredentials(cs, userId, password);
                 ds.UpdateCache(dsnName, type, cs);
             }
         }

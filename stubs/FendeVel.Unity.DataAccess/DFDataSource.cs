@@ -231,8 +231,7 @@ namespace FendeVel.Unity.DataAccess
                     {
                         string uid = ConnectString.Get(known, "UID"), pwd = ConnectString.Get(known, "PWD");
                         if (uid.Length > 0)
-                            resolved = ConnectString.Merge(resolved, ConnectString.Build(new[] {
-                                new KeyValuePair<string, string>("UID", uid), new KeyValuePair<string, string>("PWD", pwd) }));
+                            resolved = ConnectString.MergeCredentials(resolved, uid, pwd);
                     }
                 }
             }

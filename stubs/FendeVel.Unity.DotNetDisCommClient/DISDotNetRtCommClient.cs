@@ -47,8 +47,7 @@ namespace FendeVel.Unity.DotNetDisCommClient
             DISServerStandIn server = Server();
             lock (server.Lock)
             {
-                if (!server.Files.ContainsKey(DISServerStandIn.Key(DISJobType.RealTimeDataSvcType, m_job)))
-                    throw new DISClientException(string.Format("{0} was not found on the server.", m_job));
+                server.RequireFile(DISJobType.RealTimeDataSvcType, m_job);
                 string file = DISServerStandIn.NormalizePath(m_job);
                 if (!server.LoadedServices.Exists(s => string.Equals(s.File, file, StringComparison.OrdinalIgnoreCase)))
                 {
@@ -99,12 +98,7 @@ namespace FendeVel.Unity.DotNetDisCommClient
 
         public DISRunWorkflowServiceRsp RunWorkflowService(string path, IList<DISArchVarValue> variables)
         {
-            DISServerStandIn server = Server();
-            lock (server.Lock)
-            {
-                if (!server.Files.ContainsKey(DISServerStandIn.Key(DISJobType.RealTimeProcessSvcType, path)))
-                    throw new DISClientException(string.Format("{0} was not found on the server.", path));
-            }
+            Server().RequireFile(DISJobType.RealTimeProcessSvcType, path);
             return new DISRunWorkflowServiceRsp { Outputs = new List<DISArchVarValue>() };
         }
     }

@@ -89,6 +89,16 @@ namespace FendeVel.Unity.DotNetDisCommClient
             return (path ?? string.Empty).Replace('\\', '/');
         }
 
+        /// <summary>Throws when no file of the type is kept at the path.</summary>
+        internal void RequireFile(DISJobType type, string path)
+        {
+            lock (Lock)
+            {
+                if (!Files.ContainsKey(Key(type, path)))
+                    throw new DISClientException(string.Format("{0} was not found on the server.", path));
+            }
+        }
+
         internal void Check(string userName)
         {
             if (Offline)

@@ -112,7 +112,7 @@ namespace FendeVel.Unity.DotNetDisCommClient
         /// <summary>The stand-in does not read job files, so it knows of no job variables.</summary>
         public void GetWorkflowJobParams(string path, DISJobType type, out IList<string> inputs, out IList<string> outputs)
         {
-            RequireFile(Server(), type, path);
+            Server().RequireFile(type, path);
             inputs = new List<string>();
             outputs = new List<string>();
         }
@@ -136,7 +136,7 @@ namespace FendeVel.Unity.DotNetDisCommClient
             DISServerStandIn server = Server();
             lock (server.Lock)
             {
-                RequireFile(server, type, path);
+                server.RequireFile(type, path);
                 DISServerStandIn.JobRun run = new DISServerStandIn.JobRun();
                 run.Status = new DISGetJobStatusItemRsp
                 {
@@ -400,15 +400,6 @@ namespace FendeVel.Unity.DotNetDisCommClient
         #endregion
 
         #region helpers
-
-        private static void RequireFile(DISServerStandIn server, DISJobType type, string path)
-        {
-            lock (server.Lock)
-            {
-                if (!server.Files.ContainsKey(DISServerStandIn.Key(type, path)))
-                    throw new DISClientException(string.Format("{0} was not found on the server.", path));
-            }
-        }
 
         private static DISServerStandIn.JobRun FindRun(DISServerStandIn server, string jobId)
         {

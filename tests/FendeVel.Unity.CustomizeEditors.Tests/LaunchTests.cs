@@ -48,21 +48,14 @@ namespace FendeVel.Unity.CustomizeEditors.Tests
             return File.ReadAllLines(Path.Combine(dir, "ran.txt"));
         }
 
-        [Fact]
-        public void ALibraryFileOpensInItsEditorWithTheFileAndTheQkb()
-        {
-            string[] ran = Open("/qkb dir/grammars/name.gmr.1.dat", "/qkb dir", "ENUSA");
-
-            Assert.Equal(new[] { "GmrEdit.exe", "-A", "OPEN", "-F", "/qkb dir/grammars/name.gmr.1.dat", "-Q", "/qkb dir" }, ran);
-        }
-
         [Theory]
-        [InlineData("/q/s.sch.2.dat", "SchBld.exe|-A|OPEN|-T|SCHEME|-F|/q/s.sch.2.dat|-Q|/q")]
-        [InlineData("/q/v.vcb.1.dat", "VcbEdit.exe|-A|OPEN|-F|/q/v.vcb.1.dat|-Q|/q")]
-        [InlineData("/q/readme.txt", "Unknown|/q/readme.txt")]
-        public void TheExtensionPicksTheToolAndItsCommandLine(string file, string expected)
+        [InlineData("/qkb dir/grammars/name.gmr.1.dat", "/qkb dir", "GmrEdit.exe|-A|OPEN|-F|/qkb dir/grammars/name.gmr.1.dat|-Q|/qkb dir")]
+        [InlineData("/q/s.sch.2.dat", "/q", "SchBld.exe|-A|OPEN|-T|SCHEME|-F|/q/s.sch.2.dat|-Q|/q")]
+        [InlineData("/q/v.vcb.1.dat", "/q", "VcbEdit.exe|-A|OPEN|-F|/q/v.vcb.1.dat|-Q|/q")]
+        [InlineData("/q/readme.txt", "/q", "Unknown|/q/readme.txt")]
+        public void TheExtensionPicksTheToolAndItsCommandLine(string file, string qkb, string expected)
         {
-            Assert.Equal(expected.Split('|'), Open(file, "/q", "ENUSA"));
+            Assert.Equal(expected.Split('|'), Open(file, qkb, "ENUSA"));
         }
     }
 }

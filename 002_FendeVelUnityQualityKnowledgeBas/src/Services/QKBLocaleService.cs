@@ -207,9 +207,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
                     return new List<IQKBEntity>();
                 }
 
-                return (from visual in visuals
-                        where (visual as FendeVel.Unity.Common.Editor.IEditorPresenter)?.Entity is IQKBEntity
-                        select (IQKBEntity)(visual as FendeVel.Unity.Common.Editor.IEditorPresenter)?.Entity).ToList();
+                return visuals.OfType<FendeVel.Unity.Common.Editor.IEditorPresenter>().Select(e => e.Entity).OfType<IQKBEntity>().ToList();
             }
         }
 

@@ -19,25 +19,15 @@ namespace FendeVel.Unity.CustomizeEditors.Services
         public IList<StringPair> LoadSchemeEntries(string qkbPath, string handleLocale, string fileName, out string errMsg)
         {
             errMsg = string.Empty;
-            var entries = new List<StringPair>();
             try
             {
-                bool inSettings = true;
-                foreach (var line in File.ReadAllLines(SchemePath(qkbPath, fileName), Encoding.UTF8))
-                {
-                    if (inSettings && line.StartsWith("#")) continue;
-                    inSettings = false;
-                    if (line.Length == 0) continue;
-                    int tab = line.IndexOf('\t');
-                    entries.Add(tab < 0 ? new StringPair(line, string.Empty) : new StringPair(line.Substring(0, tab), line.Substring(tab + 1)));
-                }
+                return ReadEntries(File.ReadAllLines(SchemePath(qkbPath, fileName), Encoding.UTF8));
             }
             catch (Exception ex)
             {
                 errMsg = ex.Message;
                 return null;
             }
-            return entries;
         }
 
         public bool SaveScheme(string qkbPath, string handleLocale, string fileName, IList<StringPair> currentList, out string errMsg)
@@ -119,16 +109,15 @@ namespace FendeVel.Unity.CustomizeEditors.Services
             try
             {
                 string path = SchemePath(qkbPath, fileName);
-                var settings = ReadSettings(path);
+                string[] lines = File.ReadAllLines(path, Encoding.UTF8);
+                var settings = ReadSettings(lines);
                 settings["name"] = name ?? string.Empty;
                 settings["description"] = (description ?? string.Empty).Replace("\r", " ").Replace("\n", " ");
                 settings["locale"] = newLocale ?? string.Empty;
                 settings["options"] = schemeOption.ToString();
                 settings["match"] = matchDefinitionID ?? string.Empty;
                 settings["sensitivity"] = sensitivity.ToString();
-                string entriesError;
-                var entries = LoadSchemeEntries(qkbPath, handleLocale, fileName, out entriesError) ?? new List<StringPair>();
-                WriteSettings(path, settings, entries);
+                WriteSettings(path, settings, ReadEntries(lines));
                 return true;
             }
             catch (Exception ex)
@@ -147,14 +136,34 @@ namespace FendeVel.Unity.CustomizeEditors.Services
 
         private static Dictionary<string, string> ReadSettings(string path)
         {
+            return ReadSettings(File.ReadAllLines(path, Encoding.UTF8));
+        }
+
+        private static Dictionary<string, string> ReadSettings(string[] lines)
+        {
             var settings = new Dictionary<string, string>();
-            foreach (var line in File.ReadAllLines(path, Encoding.UTF8))
+            foreach (var line in lines)
             {
                 if (!line.StartsWith("#")) break;
                 int tab = line.IndexOf('\t');
                 if (tab > 1) settings[line.Substring(1, tab - 1)] = line.Substring(tab + 1);
             }
             return settings;
+        }
+
+        private static List<StringPair> ReadEntries(string[] lines)
+        {
+            var entries = new List<StringPair>();
+            bool inSettings = true;
+            foreach (var line in lines)
+            {
+                if (inSettings && line.StartsWith("#")) continue;
+                inSettings = false;
+                if (line.Length == 0) continue;
+                int tab = line.IndexOf('\t');
+                entries.Add(tab < 0 ? new StringPair(line, string.Empty) : new StringPair(line.Substring(0, tab), line.Substring(tab + 1)));
+            }
+            return entries;
         }
 
         private static void WriteSettings(string path, Dictionary<string, string> settings, IList<StringPair> entries)

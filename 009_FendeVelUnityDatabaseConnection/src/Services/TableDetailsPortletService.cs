@@ -105,6 +105,10 @@ namespace FendeVel.Unity.DatabaseConnection.Services
             BackgroundWorker worker = new BackgroundWorker();
             worker.DoWork += rowCountThread_DoWork;
             worker.RunWorkerCompleted += rowCountThread_RunWorkerCompleted;
+            // Counted before the worker starts, so an earlier count can't finish the last one
+            // before this one is counted, and the completion handler's decrement always has a
+            // matching increment, also when the count is skipped.
+            Interlocked.Increment(ref this.threadCount);
             worker.RunWorkerAsync(tci);
 
             return (true);
@@ -120,10 +124,6 @@ namespace FendeVel.Unity.DatabaseConnection.Services
         /// <param name="e"></param>
         private void rowCountThread_DoWork(Object sender, DoWorkEventArgs e)
         {
-            // Counted first, so the decrement in the completion handler always has a matching
-            // increment, also when the count is skipped.
-            Interlocked.Increment(ref this.threadCount);
-
             // Quit early if the user doesn't want to get row counts...
             if (!Settings.Default.IsEnableTableRowCountPreviewChecked)
             {

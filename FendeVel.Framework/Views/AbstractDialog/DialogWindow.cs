@@ -87,13 +87,19 @@ namespace FendeVel.Framework.Views.AbstractDialog
             buttonRow.Children.Clear();
             foreach (FendeVel.Framework.Commands.ButtonCommand command in commands)
             {
-                var button = new Button { Command = command, MinWidth = 75, Margin = new Thickness(6, 0, 0, 0) };
-                button.SetBinding(ContentControl.ContentProperty, new Binding("Text") { Source = command });
-                button.SetBinding(UIElement.VisibilityProperty, new Binding("Visibility") { Source = command });
-                button.SetBinding(Button.IsDefaultProperty, new Binding("IsDefault") { Source = command });
-                button.SetBinding(Button.IsCancelProperty, new Binding("IsCancel") { Source = command });
-                buttonRow.Children.Add(button);
+                buttonRow.Children.Add(CreateButton(command));
             }
+        }
+
+        /// <summary>A button bound to the command: its text, visibility, default and cancel come from the command.</summary>
+        internal static Button CreateButton(FendeVel.Framework.Commands.ButtonCommand command)
+        {
+            var button = new Button { Command = command, MinWidth = 75, Margin = new Thickness(6, 0, 0, 0) };
+            button.SetBinding(ContentControl.ContentProperty, new Binding("Text") { Source = command });
+            button.SetBinding(UIElement.VisibilityProperty, new Binding("Visibility") { Source = command });
+            button.SetBinding(Button.IsDefaultProperty, new Binding("IsDefault") { Source = command });
+            button.SetBinding(Button.IsCancelProperty, new Binding("IsCancel") { Source = command });
+            return button;
         }
 
         private void UpdateResizeMode()

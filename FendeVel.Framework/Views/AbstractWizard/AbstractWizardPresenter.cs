@@ -89,6 +89,7 @@ namespace FendeVel.Framework.Views.AbstractWizard
                 foreach (IWizardPagePresenter page in pages) page.Initialize();
                 currentIndex = pages.Count > 0 ? 0 : -1;
                 ShowCurrentPage();
+                updateWizard();
             }
         }
 
@@ -170,7 +171,6 @@ namespace FendeVel.Framework.Views.AbstractWizard
             _view.PageDescription = page == null ? string.Empty : page.Description;
             _view.PageContent = page == null ? null : page.View;
             _view.StepLabelText = page == null ? string.Empty : string.Format("Step {0} of {1}", currentIndex + 1, pages.Count);
-            updateWizard();
         }
 
         private void CloseWindow(bool result)

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
 using FendeVel.Framework.Commands;
+using FendeVel.Framework.Views.AbstractDialog;
 
 namespace FendeVel.Framework.Views.AbstractWizard
 {
@@ -62,12 +62,7 @@ namespace FendeVel.Framework.Views.AbstractWizard
             buttons.Children.Clear();
             foreach (ButtonCommand command in commands)
             {
-                var button = new Button { Command = command, MinWidth = 75, Margin = new Thickness(6, 0, 0, 0) };
-                button.SetBinding(ContentControl.ContentProperty, new Binding("Text") { Source = command });
-                button.SetBinding(UIElement.VisibilityProperty, new Binding("Visibility") { Source = command });
-                button.SetBinding(Button.IsDefaultProperty, new Binding("IsDefault") { Source = command });
-                button.SetBinding(Button.IsCancelProperty, new Binding("IsCancel") { Source = command });
-                buttons.Children.Add(button);
+                buttons.Children.Add(DialogWindow.CreateButton(command));
             }
         }
     }

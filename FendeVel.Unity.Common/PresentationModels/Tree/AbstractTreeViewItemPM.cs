@@ -120,7 +120,6 @@ namespace FendeVel.Unity.Common.PresentationModels.Tree
 
         public void ExpandAndWait()
         {
-            Populate();
             IsExpanded = true;
         }
 

@@ -19,6 +19,7 @@ namespace FendeVel.Unity.Common.Views
     {
         private readonly IRepositoryService _repositories;
         private readonly IFoldersService _folders;
+        private readonly List<RepositoryEntity> _all = new List<RepositoryEntity>();
         private IRepositoryEntity _folder;
         private Func<PathURL, bool> _filter;
 
@@ -32,6 +33,8 @@ namespace FendeVel.Unity.Common.Views
             Content = view;
             Width = 420;
             Height = 420;
+            foreach (IRepository repository in _repositories.Repositories)
+                Add(_folders.GetRootFolder(repository.GetName()));
             Load();
         }
 
@@ -69,8 +72,9 @@ namespace FendeVel.Unity.Common.Views
         private void Load()
         {
             Folders.Clear();
-            foreach (IRepository repository in _repositories.Repositories)
-                Add(_folders.GetRootFolder(repository.GetName()));
+            foreach (RepositoryEntity entity in _all)
+                if (_filter == null || _filter(entity.PathURL))
+                    Folders.Add(entity);
             Folder = Folders.FirstOrDefault();
         }
 
@@ -79,8 +83,7 @@ namespace FendeVel.Unity.Common.Views
             RepositoryEntity entity = folder as RepositoryEntity;
             if (entity == null)
                 return;
-            if (_filter == null || _filter(entity.PathURL))
-                Folders.Add(entity);
+            _all.Add(entity);
             foreach (IRepositoryEntity child in _folders.GetChildren(folder).Where(c => _folders.AllowsChildren(c)))
                 Add(child);
         }

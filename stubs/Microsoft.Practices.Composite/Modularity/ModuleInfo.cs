@@ -11,7 +11,5 @@ namespace Microsoft.Practices.Composite.Modularity
         }
 
         public Type ModuleType { get; private set; }
-
-        public bool IsInitialized { get; set; }
     }
 }

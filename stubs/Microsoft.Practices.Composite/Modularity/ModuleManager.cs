@@ -20,10 +20,8 @@ namespace Microsoft.Practices.Composite.Modularity
         {
             foreach (ModuleInfo info in catalog.Modules)
             {
-                if (info.IsInitialized) continue;
                 var module = (IModule)container.Resolve(info.ModuleType);
                 module.Initialize();
-                info.IsInitialized = true;
             }
         }
     }

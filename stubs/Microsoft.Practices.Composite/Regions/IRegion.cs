@@ -13,16 +13,10 @@ namespace Microsoft.Practices.Composite.Regions
 
         IRegionManager Add(object view);
 
-        IRegionManager Add(object view, string viewName);
-
-        IRegionManager Add(object view, string viewName, bool createRegionManagerScope);
-
         void Remove(object view);
 
         void Activate(object view);
 
         void Deactivate(object view);
-
-        object GetView(string viewName);
     }
 }

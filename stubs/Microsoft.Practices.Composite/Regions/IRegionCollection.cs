@@ -7,10 +7,6 @@ namespace Microsoft.Practices.Composite.Regions
     {
         IRegion this[string regionName] { get; }
 
-        void Add(IRegion region);
-
-        bool Remove(string regionName);
-
         bool ContainsRegionWithName(string regionName);
     }
 }

@@ -4,7 +4,5 @@ namespace Microsoft.Practices.Composite.Regions
     public interface IRegionManager
     {
         IRegionCollection Regions { get; }
-
-        IRegionManager CreateRegionManager();
     }
 }

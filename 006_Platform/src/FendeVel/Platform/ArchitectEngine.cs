@@ -61,7 +61,7 @@ namespace FendeVel.Platform
             errMessage = "";
             if (mConnectStrings.TryGetValue(dsnName, out connectString))
                 return true;
-            connectString = "DSN=" + dsnName + ";";
+            connectString = ConnectStringFor(dsnName, null);
             if (!DFExports.TestConnect(connectString, out errMessage))
             {
                 connectString = "";

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Linq;
 using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services;
 
@@ -38,12 +39,13 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ShowTableView
                 var data = new DataTable(table.Name);
                 foreach (IColumn column in table.Columns)
                     data.Columns.Add(column.Name, typeof(object));
-                int count = table.Columns.Count == 0 ? 0 : fetcher[table.Columns[0]].Count;
+                var values = table.Columns.Select(col => fetcher[col]).ToList();
+                int count = values.Count == 0 ? 0 : values[0].Count;
                 for (int r = 0; r < count; r++)
                 {
                     DataRow row = data.NewRow();
-                    for (int c = 0; c < table.Columns.Count; c++)
-                        row[c] = fetcher[table.Columns[c]][r];
+                    for (int c = 0; c < values.Count; c++)
+                        row[c] = values[c][r];
                     data.Rows.Add(row);
                 }
                 Rows = data;

@@ -67,30 +67,6 @@ namespace Microsoft.Practices.Composite.Presentation.Events
             }
         }
 
-        public virtual void Unsubscribe(SubscriptionToken token)
-        {
-            lock (subscriptions)
-            {
-                subscriptions.RemoveAll(s => s.Token.Equals(token));
-            }
-        }
-
-        public virtual bool Contains(Action<TPayload> subscriber)
-        {
-            lock (subscriptions)
-            {
-                return subscriptions.Exists(s => s.Refers(subscriber));
-            }
-        }
-
-        public virtual bool Contains(SubscriptionToken token)
-        {
-            lock (subscriptions)
-            {
-                return subscriptions.Exists(s => s.Token.Equals(token));
-            }
-        }
-
         /// <summary>One subscriber: its action (held strongly or weakly), filter and thread option.</summary>
         private sealed class Subscription
         {
@@ -149,9 +125,6 @@ namespace Microsoft.Practices.Composite.Presentation.Events
                 {
                     case ThreadOption.UIThread when context != null:
                         context.Post(state => action((TPayload)state), payload);
-                        break;
-                    case ThreadOption.BackgroundThread:
-                        ThreadPool.QueueUserWorkItem(state => action((TPayload)state), payload);
                         break;
                     default:
                         action(payload);

@@ -6,8 +6,6 @@ namespace Microsoft.Practices.Composite.Presentation.Events
         /// <summary>On the thread that publishes, at once.</summary>
         PublisherThread,
         /// <summary>On the UI thread (the synchronization context of the subscribing thread), queued.</summary>
-        UIThread,
-        /// <summary>On a thread-pool thread.</summary>
-        BackgroundThread
+        UIThread
     }
 }

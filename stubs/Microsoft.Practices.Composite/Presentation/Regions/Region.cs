@@ -1,7 +1,6 @@
 // Stand-in for Prism 2's Region: holds the views added to it and which of them are active. A region
 // that shows one view at a time (a content control's) keeps only the last activated view active.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.Composite.Regions;
 
@@ -11,7 +10,6 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
     {
         private readonly ViewsCollection views = new ViewsCollection();
         private readonly ViewsCollection activeViews = new ViewsCollection();
-        private readonly Dictionary<object, string> viewNames = new Dictionary<object, string>();
 
         public Region()
         {
@@ -41,29 +39,10 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
 
         public IRegionManager Add(object view)
         {
-            return Add(view, null, false);
-        }
-
-        public IRegionManager Add(object view, string viewName)
-        {
-            return Add(view, viewName, false);
-        }
-
-        public virtual IRegionManager Add(object view, string viewName, bool createRegionManagerScope)
-        {
             if (view == null) throw new ArgumentNullException("view");
             if (views.Contains(view)) throw new InvalidOperationException("The view is already in the region " + Name + ".");
-            if (viewName != null)
-            {
-                if (GetView(viewName) != null)
-                    throw new InvalidOperationException("A view named " + viewName + " is already in the region " + Name + ".");
-                viewNames[view] = viewName;
-            }
-            IRegionManager manager = createRegionManagerScope && RegionManager != null
-                ? RegionManager.CreateRegionManager()
-                : RegionManager;
             views.Add(view);
-            return manager;
+            return RegionManager;
         }
 
         public virtual void Remove(object view)
@@ -71,7 +50,6 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
             if (!views.Contains(view)) throw new ArgumentException("The view is not in the region " + Name + ".");
             activeViews.Remove(view);
             views.Remove(view);
-            viewNames.Remove(view);
         }
 
         public virtual void Activate(object view)
@@ -89,11 +67,6 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
         {
             if (!views.Contains(view)) throw new ArgumentException("The view is not in the region " + Name + ".");
             activeViews.Remove(view);
-        }
-
-        public object GetView(string viewName)
-        {
-            return viewNames.Where(p => p.Value == viewName).Select(p => p.Key).FirstOrDefault();
         }
     }
 }

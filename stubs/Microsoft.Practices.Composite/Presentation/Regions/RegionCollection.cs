@@ -32,25 +32,6 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
             }
         }
 
-        public void Add(IRegion region)
-        {
-            if (region == null) throw new ArgumentNullException("region");
-            if (region.Name == null) throw new InvalidOperationException("A region needs a name.");
-            if (regions.ContainsKey(region.Name))
-                throw new ArgumentException("A region named " + region.Name + " is already registered.");
-            regions.Add(region.Name, region);
-            region.RegionManager = owner;
-        }
-
-        public bool Remove(string regionName)
-        {
-            IRegion region;
-            if (!regions.TryGetValue(regionName, out region)) return false;
-            regions.Remove(regionName);
-            region.RegionManager = null;
-            return true;
-        }
-
         public bool ContainsRegionWithName(string regionName)
         {
             return regions.ContainsKey(regionName);

@@ -26,11 +26,6 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
             get { return regions; }
         }
 
-        public IRegionManager CreateRegionManager()
-        {
-            return new RegionManager();
-        }
-
         public static void SetRegionName(DependencyObject regionTarget, string regionName)
         {
             regionTarget.SetValue(RegionNameProperty, regionName);

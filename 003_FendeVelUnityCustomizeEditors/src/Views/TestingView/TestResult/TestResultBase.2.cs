@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using FendeVel.BlueFusionPP;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 
 namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
 {
@@ -29,21 +30,13 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
         /// <summary>The identities an identification node can give; none for other nodes.</summary>
         protected IList<AbbrevDescInfo> GetAllEntities(NodePM nodePM)
         {
-            var result = new List<AbbrevDescInfo>();
-            if (nodePM == null) return result;
+            if (nodePM == null) return new List<AbbrevDescInfo>();
             AbbrevDescDictionary identities = null;
             var pattern = nodePM.BFPPNode as DefNodePatternIdentification;
             if (pattern != null) identities = pattern.AllIdentities();
             var scheme = nodePM.BFPPNode as DefNodeLibSchemeIdentification;
             if (scheme != null) identities = scheme.AllIdentities();
-            if (identities != null)
-            {
-                foreach (AbbrevDesc item in identities.GetArray())
-                {
-                    result.Add(new AbbrevDescInfo(item.Abbreviation, item.Description, item.LongFormat));
-                }
-            }
-            return result;
+            return PropertyItemFactory.GetAbbrevDescInfoListFromAbbrevDescDictionaryPP(identities, null);
         }
 
         private static void AddCategories(DefNode node, List<AbbrevDescInfo> result)
@@ -60,7 +53,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
                 {
                     if (!result.Exists(c => c.Abbreviation == item.Abbreviation))
                     {
-                        result.Add(new AbbrevDescInfo(item.Abbreviation, item.Description, item.LongFormat));
+                        result.Add(PropertyItemFactory.CreateAbbrevDescInfoFormPP(item));
                     }
                 }
             }

@@ -53,9 +53,9 @@ namespace FendeVel.Platform.General
       mCategory    = specProperty.Category;
       mReadOnly    = specProperty.ReadOnly;
       mPropertyType= specProperty.DataType;
-      // mValue holds the raw default, while the initial and default copies are passed through
-      // VerifyValue, so Changed compares the raw value with the verified one.
-      mValue       = specProperty.DefaultValue;
+      // mValue, the initial and the default copies are all passed through VerifyValue, so Changed
+      // compares values of the same form.
+      mValue       = DataHelper.VerifyValue(PropertyType, specProperty.DefaultValue);
       // Initial and default start equal, so a fresh property is both unchanged and at default.
       mInitialValue= DataHelper.VerifyValue(PropertyType, specProperty.DefaultValue);
       mDefaultValue= DataHelper.VerifyValue(PropertyType, specProperty.DefaultValue);

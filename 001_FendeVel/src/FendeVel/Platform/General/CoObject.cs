@@ -36,9 +36,10 @@ namespace FendeVel.Platform.General
     }
     public CoObject(Type t, object obj)
     {
-      // The Type argument t is not used; DataType comes from obj, so a null obj throws.
-      DataType = obj.GetType();
+      // DataType comes from t; obj is verified against it.
+      DataType = t;
       Value = obj;
+      InitialValue = obj;
     }
 
 
@@ -144,6 +145,9 @@ namespace FendeVel.Platform.General
     public static int Compare(CoObject i1, CoObject i2)
     {
       // Compares current values only; DataType and InitialValue play no part.
+      if (ReferenceEquals(i1, i2)) return 0;
+      if (ReferenceEquals(i1, null)) return -1;
+      if (ReferenceEquals(i2, null)) return 1;
       int result = DataHelper.Compare(i1.Value, i2.Value);
       return result;
     }

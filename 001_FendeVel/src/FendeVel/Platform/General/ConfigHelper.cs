@@ -96,9 +96,9 @@ namespace FendeVel.Platform.General
         string value;
         foreach (var prop in config.Elements)
         {
-          // Throws when an element has a null Key or Value.
-          key = prop.Key.Trim();
-          value = prop.Value.Trim();
+          // A null Key or Value counts as empty.
+          key = (prop.Key ?? string.Empty).Trim();
+          value = (prop.Value ?? string.Empty).Trim();
           if (string.IsNullOrEmpty(key) || string.IsNullOrEmpty(value))
           {
             removeList.Add(prop);
@@ -361,8 +361,8 @@ namespace FendeVel.Platform.General
     internal static string ExtractValueOf(string key, string express, int offset)
     {
       express = express.Substring(offset);
-      // Plain substring match, so the key "a" also matches inside "ba=1".
-      int indexBegin = express.IndexOf(key);
+      // The key must stand on its own and be followed by '=', so "a" does not match inside "ba=1".
+      int indexBegin = IndexOfKey(express, key);
       if (indexBegin >= 0)
       {
         int indexEq = express.IndexOf('=', indexBegin + 1);
@@ -375,6 +375,31 @@ namespace FendeVel.Platform.General
     }
 
     //------------------------------------------------------------------------------
+    private static int IndexOfKey(string express, string key)
+    {
+      int index = express.IndexOf(key);
+      while (index >= 0)
+      {
+        bool startOk = index == 0 || char.IsWhiteSpace(express[index - 1]) || ";(,{".IndexOf(express[index - 1]) >= 0;
+        int after = index + key.Length;
+        while (after < express.Length && char.IsWhiteSpace(express[after]))
+        {
+          after++;
+        }
+        if (startOk && after < express.Length && express[after] == '=')
+        {
+          return index;
+        }
+        if (index >= express.Length)
+        {
+          break;
+        }
+        index = express.IndexOf(key, index + 1);
+      }
+      return -1;
+    }
+
+    //------------------------------------------------------------------------------
     internal static string CommaDelimitedList(List<string> source)
     {
       var builder = new StringBuilder();
@@ -383,7 +408,11 @@ namespace FendeVel.Platform.General
         builder.Append(val);
         builder.Append(',');
       }
-      // Leaves a trailing comma, for example "a,b,".
+      // The comma after the last item is dropped, for example "a,b".
+      if (builder.Length > 0)
+      {
+        builder.Length -= 1;
+      }
       return builder.ToString();
     }
 
@@ -411,6 +440,7 @@ namespace FendeVel.Platform.General
           keys.Append(chamProperty.Key);
           keys.Append(",");
         }
+        keys.Length -= 1;
       }
       else
       { 

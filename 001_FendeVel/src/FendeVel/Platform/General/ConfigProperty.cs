@@ -964,15 +964,20 @@ namespace FendeVel.Platform.General {
             if (HasElements) {
 
                 // A multi-choice key removes every element that matches, or every one that does
-                // not when matching is false. A plain key removes only the first match. The
-                // matching flag is ignored for plain keys, so RemoveNot with a single key still
-                // removes the match.
+                // not when matching is false. A plain key removes only the first match, or the
+                // first element that does not match when matching is false.
                 if (ConfigHelper.IsMultiChoiceKey(key)) {
                     RemoveMultiple(key, startIndex, matching);
                     return;
                 }
 
-                int index = IndexOf(key, startIndex);
+                int index = matching ? IndexOf(key, startIndex) : -1;
+                for (int i = startIndex; !matching && i < Elements.Count; i++) {
+                    if (!Elements[i].Equals(key)) {
+                        index = i;
+                        break;
+                    }
+                }
                 if (index >= 0) {
                     // Remove(T) also goes through Equals, so it deletes the first element that
                     // compares equal to the found one. That may be an earlier element with the
@@ -1387,16 +1392,20 @@ namespace FendeVel.Platform.General {
                         }
 
                         if (!configprop.IsDrop || punct) {
+                            string leafValue = expandValue(configprop.m_key, configprop.m_value);
+                            if (clearPassword && leafValue != null && string.Compare("PWD", configprop.m_key) == 0) {
+                                leafValue = new string('*', leafValue.Length);
+                            }
                             if (configprop.UseBraces) {
                                 // The doubled braces in the format string are escapes, so this
                                 // writes key={value}; with literal braces.
-                                properties.Append(String.Format("{0}={{{1}}}; ", configprop.m_key, expandValue(configprop.m_key, configprop.m_value)));
+                                properties.Append(String.Format("{0}={{{1}}}; ", configprop.m_key, leafValue));
                             }
                             else if (configprop.UseQuotes) {
-                                properties.Append(String.Format("{0}=\"{1}\"; ", configprop.m_key, expandValue(configprop.m_key, configprop.m_value)));
+                                properties.Append(String.Format("{0}=\"{1}\"; ", configprop.m_key, leafValue));
                             }
                             else {
-                                properties.Append(String.Format("{0}={1}; ", configprop.m_key, expandValue(configprop.m_key, configprop.m_value)));
+                                properties.Append(String.Format("{0}={1}; ", configprop.m_key, leafValue));
                             }
                         }
                     }
@@ -1426,9 +1435,8 @@ namespace FendeVel.Platform.General {
                     value = expandValue();
                 }
                 // Only a key of exactly "PWD" is masked, case-sensitive. Each character becomes
-                // '*', so a 6-character password prints as ******. Masking is applied to the child
-                // leaves only through the recursive call, since leaves handled inline above are
-                // not masked.
+                // '*', so a 6-character password prints as ******. Leaves handled inline above are
+                // masked the same way.
                 if (clearPassword && string.Compare("PWD", m_key) == 0) {
                     value = new string('*', value.Length);
                 }

@@ -105,7 +105,7 @@ namespace FendeVel.Platform.General
             int checkLength = interfaceName.Length;
             foreach (Type interfacetype in types)
             {
-                if (String.Compare(interfacetype.FullName.Substring(0, checkLength), interfaceName) == 0)
+                if (interfacetype.FullName.Length >= checkLength && String.Compare(interfacetype.FullName.Substring(0, checkLength), interfaceName) == 0)
                 {
                     if (String.IsNullOrEmpty(genericParam) || interfacetype.FullName.Contains(genericParam))
                     {

@@ -172,6 +172,10 @@ namespace FendeVel.Platform.General
                 imported.Append(s);
                 imported.Append(delimiter);
             }
+            if (imported.Length > 0)
+            {
+                imported.Length -= 1;
+            }
             return imported.ToString();
         }
         #endregion
@@ -203,7 +207,10 @@ namespace FendeVel.Platform.General
                 isInter = !isLetDig ? (intervening.IndexOf(c) >= 0) : false;
                 if (!isLetDig && !isInter)
                 {
-                    secure = String.Compare(whichWord, keyToClear, ignoreCase) == 0;
+                    if (whichWord.Length > 0)
+                    {
+                        secure = String.Compare(whichWord, keyToClear, ignoreCase) == 0;
+                    }
                     whichWord = String.Empty;
                 }
                 else

@@ -426,7 +426,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Commands
 			// The locale is opened only if the run was not cancelled, the result is a locale, and
 			// its QKB is still the opened one. This drops results that arrive after the QKB was
 			// closed or another QKB was opened.
-			if (!e.Cancelled && e.Result is IQKBLocale
+			if (!e.Cancelled && e.Error == null && e.Result is IQKBLocale
 					&& svcLocale.IsOpened((e.Result as IQKBLocale).QKB))
 			{
 				// BeginInvoke on the current dispatcher defers opening to a later dispatcher pass

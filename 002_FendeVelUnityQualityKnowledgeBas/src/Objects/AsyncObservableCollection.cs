@@ -14,7 +14,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Objects
     {
         /// <summary>
         /// Captured when the collection is constructed; if that happens where no context is set,
-        /// this is null and Post below would throw.
+        /// this is null and events are raised on the calling thread.
         /// </summary>
         private SynchronizationContext _synchronizationContext = SynchronizationContext.Current;
 
@@ -29,16 +29,16 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Objects
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
             // Compares against the creator's context: a match raises the event inline, otherwise
-            // it is queued asynchronously, so handlers may run after the change has returned.
-            if (SynchronizationContext.Current == _synchronizationContext)
+            // it is sent synchronously, so handlers run before the change has returned.
+            if (_synchronizationContext == null || SynchronizationContext.Current == _synchronizationContext)
             {
                 // Execute the CollectionChanged event on the current thread
                 RaiseCollectionChanged(e);
             }
             else
             {
-                // Post the CollectionChanged event on the creator thread
-                _synchronizationContext.Post(new SendOrPostCallback(RaiseCollectionChanged), e);
+                // Send the CollectionChanged event to the creator thread
+                _synchronizationContext.Send(new SendOrPostCallback(RaiseCollectionChanged), e);
             }
         }
 
@@ -50,7 +50,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Objects
 
         protected override void OnPropertyChanged(System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (SynchronizationContext.Current == _synchronizationContext)
+            if (_synchronizationContext == null || SynchronizationContext.Current == _synchronizationContext)
             {
                 // Execute the PropertyChanged event on the current thread
                 RaisePropertyChanged(e);

@@ -284,9 +284,19 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Objects
         /// <returns></returns>
         public override bool Equals(object obj)
         {
-            // Equality goes by ID only; GetHashCode is not overridden, so hashed collections may
-            // still treat equal datatypes as different keys.
+            // Equality goes by ID only; GetHashCode uses the same ID, so hashed collections
+            // treat equal datatypes as the same key.
             return (obj is IQKBDataType) && this.ID == (obj as IQKBDataType).ID;
+        }
+
+        /// <summary>
+        /// Hash code of this datatype, based on its ID.
+        /// </summary>
+        /// <returns></returns>
+        public override int GetHashCode()
+        {
+            string id = this.ID;
+            return id == null ? 0 : id.GetHashCode();
         }
     }
 }

@@ -80,6 +80,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Objects
             // Stays false unless a "name=" line starting with "QKB" is found, so a folder with no
             // meta file is invalid.
             this.IsValidate = false;
+            this.Name = null;
+            this.Version = null;
+            this.Product = null;
             //load the meta information
             string metaFileName = this.Location + MetaFile;
             FileInfo fi = new FileInfo(metaFileName);

@@ -87,8 +87,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
             this.svcIcon = svcIcon;
             Model = qdt;
             this.children = children;
-            // Expandability is fixed at construction. Adding the first definition later does not
-            // make the item expandable.
+            // Expandability is set at construction and updated when a definition is added.
             IsExpandable = this.children.Count != 0;
         }
 
@@ -109,6 +108,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
         public void AddDefinition(IQKBDefinition newDef)
         {
             children.Add(newDef);
+            IsExpandable = true;
             if (IsPopulated)
             {
                 ChildPMs.Add(CreateChildPM(newDef));

@@ -340,10 +340,10 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
 		/// <returns></returns>
 		protected override bool ShouldHandle(IQKBEntity entity)
 		{
-			// An entity is handled only if it is a definition that matches both filters.
+			// A data type is handled, and a definition is handled only if it matches both filters.
 			// AllDataType and AllDefinitions each let every value through.
-			var should = base.ShouldHandle(entity) && (entity as IQKBDefinition != null);
-			if (should)
+			var should = base.ShouldHandle(entity) && (entity as IQKBDefinition != null || entity as IQKBDataType != null);
+			if (should && entity as IQKBDefinition != null)
 			{
 				var def = entity as IQKBDefinition;
 				should = (CurrentDataType.ID == QKBDataType.AllDataType.ID || def.DataType.ID == CurrentDataType.ID) &&

@@ -59,9 +59,8 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
         public override bool Equals(object obj)
         {
             bool isEqual = false;
-            // A hard cast, so a non-ImportDefPM argument throws InvalidCastException rather than
-            // returning false.
-            ImportDefPM other = (ImportDefPM)obj;
+            // A safe cast, so a non-ImportDefPM argument yields null rather than throwing.
+            ImportDefPM other = obj as ImportDefPM;
             if (other != null)
             {
                 if (other.DefType == this.DefType
@@ -73,7 +72,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
             }
             else
             {
-                // Reached only for a null argument.
+                // Reached for a null argument or an argument of another type.
                 isEqual = base.Equals(obj);
             }
 

@@ -112,19 +112,19 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
                 return;
             }
 
-            this.allDefinitions.Clear();
+            IList<ImportDefPM> definitions = new List<ImportDefPM>();
             // We know these are explicitly selected
             foreach (ItemSpec item in Project.ListExplicit())
             {
                 if (this.runJobThread.CancellationPending)
                 {
-                    this.allDefinitions.Clear();
+                    this.allDefinitions = new List<ImportDefPM>();
                     return;
                 }
 
                 // Explicit items are added first without a duplicate check; dependencies are added
                 // afterwards, only if not yet present.
-                allDefinitions.Add(CreatePM(item, true));
+                definitions.Add(CreatePM(item, true));
             }
 
             // Iterate over all of the explicitly selected items, get their implicit dependencies
@@ -132,7 +132,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
             {
                 if (this.runJobThread.CancellationPending)
                 {
-                    this.allDefinitions.Clear();
+                    this.allDefinitions = new List<ImportDefPM>();
                     return;
                 }
                 // implicit dependencies are dependencies that aren't explicitly selected
@@ -141,12 +141,14 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
                     ImportDefPM dependencyPM = CreatePM(dependency, false);
                     // Contains relies on ImportDefPM.Equals, which compares type, name and locale,
                     // so a dependency shared by several explicit items is listed once.
-                    if (!allDefinitions.Contains(dependencyPM))
+                    if (!definitions.Contains(dependencyPM))
                     {
-                        allDefinitions.Add(dependencyPM);
+                        definitions.Add(dependencyPM);
                     }
                 }
             }
+
+            this.allDefinitions = definitions;
 
             // Iterate all definitions to create the locale list
             IList<string> possibleLocales = (from item in this.allDefinitions

@@ -24,10 +24,10 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
     {
         #region Fields
         /// <summary>
-        /// Static, so one signal is shared by every list instance. Set after each background load
+        /// One signal per list instance. Set after each background load
         /// and waited on by Cancel.
         /// </summary>
-        static AutoResetEvent autoEvent = new AutoResetEvent(false);
+        AutoResetEvent autoEvent = new AutoResetEvent(false);
         /// <summary>
         /// Static lock object shared by all instances, so loading, view updates and event handlers
         /// of every list run one at a time.
@@ -112,13 +112,14 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
             {
                 IsLoading = true;
                 isCanceld = false;
+                autoEvent.Reset();
                 runJobThread.RunWorkerAsync();
             }
         }
 
         /// <summary>
         /// Requests cancellation and blocks the caller, under a wait cursor, until the running load
-        /// signals the shared event.
+        /// signals this list's event.
         /// </summary>
         public void Cancel()
         {

@@ -90,9 +90,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.PresentationModels
             Model = model;
             Name = model.Name;
             FilePath = model.FilePath;
-            // Sets the field directly, so IsReadOnly is not synced to the initial lock state until
-            // IsLocked changes.
+            // Sets the field directly, and syncs IsReadOnly to the initial lock state.
             isLocked = model.IsLocked;
+            IsReadOnly = isLocked;
         }
         #endregion
 

@@ -721,9 +721,10 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
             int index = 0;
             while (value == null)
             {
+                FileInfo file = null;
                 try
                 {
-                    FileInfo file = this.GetFileInfo(folder, index, false);
+                    file = this.GetFileInfo(folder, index, false);
                     //Dir is emupty
                     if (file == null)
                     {
@@ -739,9 +740,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
                 }
                 catch (System.Exception getFileError)
                 {
-                    // Errors other than denied access move on to the next index; denied access
-                    // ends the check as not readable.
-                    if (getFileError is System.UnauthorizedAccessException)
+                    // Errors opening a file, other than denied access, move on to the next index;
+                    // denied access or a failed listing ends the check as not readable.
+                    if (getFileError is System.UnauthorizedAccessException || file == null)
                     {
                         value = false;
                         break;
@@ -801,9 +802,10 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
             int index = 0;
             while (value == null)
             {
+                FileInfo file = null;
                 try
                 {
-                    FileInfo file = this.GetFileInfo(folder, index, true);
+                    file = this.GetFileInfo(folder, index, true);
                     //Dir is emupty
                     if (file == null)
                     {
@@ -819,7 +821,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
                 }
                 catch (System.Exception getFileError)
                 {
-                    if (getFileError is System.UnauthorizedAccessException)
+                    if (getFileError is System.UnauthorizedAccessException || file == null)
                     {
                         value = false;
                         break;

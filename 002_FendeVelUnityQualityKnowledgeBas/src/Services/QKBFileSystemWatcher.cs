@@ -76,16 +76,12 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
 
 			set
 			{
-				// Watchers are only cleared when the QKB changes; setting the same ID again keeps
-				// the old watchers and LoadWatcher then adds a second set, so events may be raised
-				// twice.
+				// Watchers are cleared whenever a QKB was set, so LoadWatcher never adds a second
+				// set.
 				if (this.qkb != null)
 				{
-					if (value == null || this.qkb.ID != value.ID)
-					{
-						// ClearWatchers also sets qkb to null, which the next line overwrites.
-						this.ClearWatchers();
-					}
+					// ClearWatchers also sets qkb to null, which the next line overwrites.
+					this.ClearWatchers();
 				}
 
 				this.qkb = value;
@@ -190,8 +186,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
         private void OnQKBFolderDeleted(object sender, FileSystemEventArgs e)
         {
             // FileSystemWatcher events come on a thread-pool thread; QKB may already be null after
-            // ClearWatchers, and this access then throws.
-            if (e.FullPath == this.QKB.Path)
+            // ClearWatchers, so it is read once and checked.
+            IDMSQKB current = this.QKB;
+            if (current != null && e.FullPath == current.Path)
             {
                 this.OnQKBFolderDamaged();
             }
@@ -207,7 +204,8 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
         /// <param name="e">The <see cref="System.IO.RenamedEventArgs"/> instance containing the event data.</param>
         private void OnQKBFolderRenamed(object sender, RenamedEventArgs e)
         {
-            if (e.OldFullPath == this.QKB.Path)
+            IDMSQKB current = this.QKB;
+            if (current != null && e.OldFullPath == current.Path)
             {
                 this.OnQKBFolderDamaged();
             }
@@ -335,7 +333,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
 
         /// <summary>
 		/// Clears the file watchers.
-		/// I guess, there is no need to dispose them for GC will do all the stuffs.
+		/// The watchers are stopped and disposed.
 		/// </summary>
 		public void ClearWatchers()
 		{
@@ -347,20 +345,23 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
 			// qkb is cleared before the handlers are detached, so events already in flight see a
 			// null QKB.
 			this.qkb = null;
-            // The handlers are detached but the watchers are neither stopped nor disposed, and
-            // they stay live until collected.
+            // The handlers are detached and the watchers are stopped and disposed.
             foreach (FileSystemWatcher watcher in this.fileWatchers)
             {
+                watcher.EnableRaisingEvents = false;
                 watcher.Deleted -= this.OnDeleted;
                 watcher.Created -= this.OnCreated;
                 watcher.Renamed -= this.OnRenamed;
+                watcher.Dispose();
             }
             this.fileWatchers.Clear();
 
             if (this.folderWatchers != null)
             {
+                this.folderWatchers.EnableRaisingEvents = false;
                 this.folderWatchers.Deleted -= OnQKBFolderDeleted;
                 this.folderWatchers.Renamed -= OnQKBFolderRenamed;
+                this.folderWatchers.Dispose();
             }
             this.folderWatchers = null;
         }

@@ -372,7 +372,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
             if (IsAvailable)
             {
                 QKBDataType appDatatype = datatype as QKBDataType;
-                Definition ppDefinition = ppLocale.AddDefinition(appDatatype.ppDatatype, QKBLocaleService.GetPPDefType(type), newName);
+                Definition ppDefinition = PPLocale.AddDefinition(appDatatype.ppDatatype, QKBLocaleService.GetPPDefType(type), newName);
                 // New and copied definitions are owned by the current Windows user.
                 ppDefinition.SetOwner(Environment.UserName);
                 definition = PopulateDefinition(ppDefinition, PopulateDataType(ppDefinition.GetDatatype()), type);
@@ -389,7 +389,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
                 Datatype appDatatype = (dataType as QKBDataType).ppDatatype;
                 if (appDatatype != null)
                 {
-                    Datatype ppDatatype = ppLocale.CopyDatatypeDeep(appDatatype, string.Empty, new DateTime().Ticks.ToString());
+                    Datatype ppDatatype = PPLocale.CopyDatatypeDeep(appDatatype, string.Empty, new DateTime().Ticks.ToString());
                     returnDataType = PopulateDataType(ppDatatype);
                     (returnDataType as QKBDataType).ppDatatype.SetName(name);
                 }
@@ -411,7 +411,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Services
                 // to the engine. For example, with a 5-character name and a 12-character default
                 // copy name, Substring(5) gives the last 7 characters. The copy is then renamed to
                 // the requested name.
-                Definition newDefinition = ppLocale.CopyDefinition(oldDefinition.ppDef, string.Empty, copySuffix.Substring(definitionNameLength));
+                Definition newDefinition = PPLocale.CopyDefinition(oldDefinition.ppDef, string.Empty, copySuffix.Substring(definitionNameLength));
                 newDefinition.SetName(name);
                 newDefinition.SetOwner(Environment.UserName);
 

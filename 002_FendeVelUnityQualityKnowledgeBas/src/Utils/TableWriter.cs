@@ -87,9 +87,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Utils
                 // Embedded quotes are doubled before wrapping, e.g. a"b becomes "a""b".
                 sb.Append(str.Replace("\"", "\"\""));
 
-                // Only string columns are quoted; other types are written bare, so a non-string
-                // value holding a comma would split the field.
-                if (type == typeof(string))
+                // String columns are quoted; other types are written bare unless the value
+                // holds the delimiter, in which case it is quoted too.
+                if (type == typeof(string) || str.Contains(Delimiter))
                 {
                     sb.Insert(0, "\"");
                     sb.Append("\"");

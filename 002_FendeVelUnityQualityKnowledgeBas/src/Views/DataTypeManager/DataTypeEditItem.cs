@@ -589,16 +589,16 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.DataTypeManager
           {
             if ( string.IsNullOrEmpty( names[i] ) == false )
             {
-              sbPattern.Append( names[i] );
+              sbPattern.Append( Regex.Escape( names[i] ) );
               // The separator follows every non-empty part except the last. A trailing space
               // therefore still leaves a trailing \s+ on the last word.
               if ( i != ( names.Length - 1 ) )
                 sbPattern.Append( @"\s+" );
             }
           }
-          // The parts are not escaped, so regex characters in a name act as pattern syntax. The
-          // pattern is unanchored, so it also matches inside longer names.
-          Regex reg = new Regex( sbPattern.ToString() );
+          // The parts are escaped, so regex characters in a name match literally. The pattern is
+          // anchored, so it matches only whole names.
+          Regex reg = new Regex( "^" + sbPattern.ToString() + "$" );
           int dupCount = ExistDataTypes.Count( pm => reg.IsMatch( pm.Name.Trim() ) );
           if ( dupCount > 1 )
           {

@@ -552,6 +552,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.DataTypeManager
             }
 
             this.ignoreItemsChanged = false;
+            this.UpdateOverriddenBy();
 
             if (this.Items.Count > 0)
             {

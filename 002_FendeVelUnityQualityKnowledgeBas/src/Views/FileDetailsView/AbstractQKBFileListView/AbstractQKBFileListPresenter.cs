@@ -319,8 +319,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView.AbstractQKB
             bool singleOpened = view.SelectedItems.Count > 0;
 
             ((VisualCommand)Open).IsEnabled = singleOpened;
-            // With nothing selected, Delete, Duplicate, Rename and SearchUsage keep their previous
-            // enabled state.
+            // With nothing selected, Delete, Duplicate and Rename stay disabled by the base call,
+            // and SearchUsage is disabled here.
+            ((VisualCommand)SearchUsage).IsEnabled = false;
             if (singleOpened)
             {
                 var single = view.SelectedItems.Count == 1;

@@ -1196,7 +1196,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView.Definitions
 
             // The current data type can be absent from the dictionary, for example after
             // ClearDataType or when it is null. In that case nothing is checked.
-            if (DataTypeCommands.ContainsKey(listPM.CurrentDataType))
+            if (listPM.CurrentDataType != null && DataTypeCommands.ContainsKey(listPM.CurrentDataType))
             {
                 (DataTypeCommands[listPM.CurrentDataType] as GroupDataTypeCommand).IsChecked = true;
             }

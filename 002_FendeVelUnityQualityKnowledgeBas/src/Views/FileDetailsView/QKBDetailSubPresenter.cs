@@ -418,7 +418,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
 
             string deleteMsg = null; 
             // Only a count above one uses the plural message. With nothing deletable,
-            // removedList[0] throws.
+            // nothing is done.
+            if (removedList.Count == 0)
+                return;
             if (removedList.Count > 1) // Multiple entries will be deleted
             {
                 deleteMsg = string.Format(Properties.Resources.DeleteMultipleEntitiesPromptTextFmt, removedList.Count, TypeNamePlural);

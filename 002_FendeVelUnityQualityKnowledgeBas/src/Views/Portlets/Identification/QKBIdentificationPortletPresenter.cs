@@ -46,9 +46,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.Portlets.Identification
         #region "ISubscriber
         private void HandleQKBClosedEvent(IDMSQKB qkbPM)
         {
-            // Only the base shown here triggers a refresh; this dereferences _qkb, so an event
-            // arriving before QKBEntity is set would throw.
-            if (qkbPM.ID == _qkb.ID)
+            // Only the base shown here triggers a refresh; an event arriving before QKBEntity is
+            // set is ignored.
+            if (_qkb != null && qkbPM.ID == _qkb.ID)
             {
                 _cmdQKB.Refresh();
             }
@@ -58,7 +58,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.Portlets.Identification
         private void OnQKBDirtyChanged(IDMSQKB qkb)
         {
             // refresh toolbar
-            if (_qkb.ID == qkb.ID)
+            if (_qkb != null && _qkb.ID == qkb.ID)
             {
                 _cmdQKB.Refresh();
             }
@@ -73,6 +73,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.Portlets.Identification
             {
                 // A locale selects its owning base for display, but the commands act on the locale
                 // itself. Any other entity is ignored and leaves the view unbound.
+                IDMSQKB previous = _qkb;
                 if (value is IDMSQKB)
                 {
                     _qkb = (IDMSQKB)value;
@@ -91,10 +92,12 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.Portlets.Identification
                                                 };
                 }
                 else return;
-                // Reached only for a base or a locale. Each assignment adds another
-                // PropertyChanged handler, and Dispose removes only one.
+                // Reached only for a base or a locale. The handler moves from the previous
+                // base to the current one, so Dispose has only one to remove.
                 _view.Model = this;
                 _view.Commands = _cmdQKB;
+                if (previous != null)
+                    ((DMSQKB) previous).PropertyChanged -= OnQKBPropertyChanged;
                 ((DMSQKB) _qkb).PropertyChanged += OnQKBPropertyChanged;
             }
         }

@@ -71,10 +71,10 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.QKBDialog
 
         private bool ValidateDialog()
         {
-            // Without public write rights, a new base must be private, and an existing public base
+            // Without public write rights, a new or existing base must be private, and an existing public base
             // cannot be edited at all, whatever flag is picked now.
             if ((pm.IsNew && !pm.IsPublicQKBEditable && !pm.IsPrivate) ||
-                ((!pm.IsNew && !pm.IsPublicQKBEditable && !qkbModel.IsPrivate)))
+                ((!pm.IsNew && !pm.IsPublicQKBEditable && (!qkbModel.IsPrivate || !pm.IsPrivate))))
             {
                 ShowValidateErrorMsgBox(Resources.AccessDeniedDialogTitle, string.Format(Resources.EditQKBNoPermissionWarningMessage, string.Empty));
                 return false;

@@ -72,7 +72,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.QKBLocaleDetailsView
             this.svcMessage = svcMessage;
 
             // For non-locale entities Locale stays null, yet the event subscriptions below still
-            // happen, and their handlers read Locale.QKB.
+            // happen, so their handlers check Locale before reading Locale.QKB.
             if (entity is IQKBLocale)
             {
                 IQKBLocale locale = entity as IQKBLocale;
@@ -150,7 +150,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.QKBLocaleDetailsView
 
         private void HandleQKBLockChanged(IDMSQKB qkbPM)
         {
-            if (qkbPM.ID == Locale.QKB.ID)
+            if (Locale != null && qkbPM.ID == Locale.QKB.ID)
             {
                 // Nothing happens unless the lock state differs from what this panel was built
                 // with.
@@ -179,7 +179,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.QKBLocaleDetailsView
 
         private void OnQKBReloaded(IDMSQKB qkb)
         {
-            if (Locale.QKB.ID == qkb.ID && Tabs != null)
+            if (Locale != null && Locale.QKB.ID == qkb.ID && Tabs != null)
             {
                 foreach (var tab in Tabs)
                 {

@@ -145,9 +145,9 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.QKBPortletsView
         /// </summary>
         private void OnQKBModified(IDMSQKB qkb)
         {
-            // Only the shown base is matched by ID. This dereferences qkb, so a modified event
-            // before QKBEntity is set throws.
-            if (this.qkb.ID == qkb.ID)
+            // Only the shown base is matched by ID. A modified event before QKBEntity is set is
+            // ignored.
+            if (this.qkb != null && this.qkb.ID == qkb.ID)
             {
                 Title = this.qkb.Name;
                 Icon = svcIcon.GetQKBIcon(this.qkb,true);
@@ -167,7 +167,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.QKBPortletsView
 
         private void OnQKBLockChanged(IDMSQKB qkb)
         {
-            if (this.qkb.ID == qkb.ID)
+            if (this.qkb != null && this.qkb.ID == qkb.ID)
             {
                 // On a lock change a fresh presenter replaces this one, so lock state is rebuilt
                 // rather than patched in place.

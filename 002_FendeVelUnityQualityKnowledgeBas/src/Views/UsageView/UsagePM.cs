@@ -282,6 +282,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.UsageView
 			catch (Exception ex)
 			{
 				SendLoadingCompletedEvent(ex);
+				return;
 			}
 
 			SendLoadingCompletedEvent(null);
@@ -393,6 +394,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.UsageView
 				catch (Exception ex)
 				{
 					SendLoadingCompletedEvent(ex);
+					return;
 				}
 
 				SendLoadingCompletedEvent(null);

@@ -175,6 +175,9 @@ namespace FendeVel.Unity.CustomizeEditors.Controls {
         /// cancelled first and Delete runs again. Cancelling a new item discards it.
         /// </summary>
         public void Delete() {
+            if (EditableView == null) {
+                return;
+            }
             if (SelectedIndex != -1 && EditableView.CanRemove) {
                 var index = SelectedIndex;
                 EditableView.RemoveAt(index);

@@ -20,10 +20,10 @@ namespace FendeVel.Unity.CustomizeEditors.Controls {
         /// Restored to the text box when the typed text cannot be used. It follows every change of
         /// Value.
         /// </summary>
-        private double lastValidValue;
+        private double lastValidValue = DefaultValue;
 
         public static readonly DependencyProperty AutoCoerceValueProperty =
-            DependencyProperty.Register("AutoCoerceValueProperty",
+            DependencyProperty.Register("AutoCoerceValue",
                                         typeof(bool),
                                         typeof(NumericSpinner),
                                         new FrameworkPropertyMetadata(true));
@@ -57,7 +57,7 @@ namespace FendeVel.Unity.CustomizeEditors.Controls {
                                         ValidateChange);
 
         public static readonly DependencyProperty DecimalPlacesProperty =
-            DependencyProperty.Register("doublePlaces",
+            DependencyProperty.Register("DecimalPlaces",
                                         typeof(int),
                                         typeof(NumericSpinner),
                                         new FrameworkPropertyMetadata(DefaultDecimalPlaces, OnDecimalPlacesChanged),

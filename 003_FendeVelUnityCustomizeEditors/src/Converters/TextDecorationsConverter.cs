@@ -67,7 +67,7 @@ namespace FendeVel.Unity.CustomizeEditors.Converters
                 IList<KeyValuePair<string, WordRunStatus>> pairs = values[1] as IList<KeyValuePair<string, WordRunStatus>>;
 
                 // Layout is "label (runs )"; with runs a and b it reads "label (a b )".
-                TextBlock tbl = new TextBlock() { Text = values[0].ToString() + " (" };
+                TextBlock tbl = new TextBlock() { Text = values[0] + " (" };
                 sp.Children.Add(tbl);
                 foreach (KeyValuePair<string, WordRunStatus> pair in pairs)
                 {

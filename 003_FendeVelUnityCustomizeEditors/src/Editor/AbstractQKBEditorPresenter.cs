@@ -566,6 +566,7 @@ namespace FendeVel.Unity.CustomizeEditors.Editor
             commands.Redo.UnregisterCommand(UndoManager.RedoCommand);
             commands.Refresh.UnregisterCommand(cmdRefresh);
             commands.ReloadQKB.UnregisterCommand(cmdReloadQKB);
+            commands.Dock.UnregisterCommand(cmdDock);
 
             aggregator.GetEvent<QKBEntityRenamedEvent>().Unsubscribe(OnTitleChanged);
 

@@ -180,8 +180,8 @@ namespace FendeVel.Unity.CustomizeEditors.Objects
             UInt32 options = 0;
             if (ApplyType == ApplyTypes.Element)
                 options |= DF_SCHEME_OPT_ELEMENT;
-            // A null MatchDefinitionID is not "(None)", so it still sets the match-definition bit.
-            if (this.MatchDefinitionID != "(None)")
+            // A null MatchDefinitionID, like "(None)", leaves the match-definition bit clear.
+            if (this.MatchDefinitionID != null && this.MatchDefinitionID != "(None)")
                 options |= DF_SCHEME_OPT_MATCH_DEF;
             if (!IsCaseSensitive) options |= DF_SCHEME_OPT_CASE_INS;
             if (!IsTrimSpace) options |= DF_SCHEME_OPT_NO_TRIM;

@@ -42,9 +42,9 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels
 
             foreach (var item in innerQuery)
             {
-                // Dictionary.Add throws ArgumentException on a duplicate key, so two items tied
-                // for the highest Count in one group make this fail.
-                standardDictionary.Add(item.Key, item.Data);
+                // When two items tie for the highest Count in one group, the first one is kept.
+                if (!standardDictionary.ContainsKey(item.Key))
+                    standardDictionary.Add(item.Key, item.Data);
             }
 
             return standardDictionary;

@@ -138,9 +138,8 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
             if (ValidateChanges())
             {
                 node.SetOutputCase((CaseType)propertyCaseTypeItem.SelectedIndexInBF);
-                // Index 0 is skipped, so it is treated as None or no selection; with no None
-                // entry, the first real definition at index 0 is also saved as empty.
-                IQKBDefinition selectedDef = propertyDefinitionItem.SelectedIndex > 0 ? propertyDefinitionItem.Items[propertyDefinitionItem.SelectedIndex] as IQKBDefinition : null;
+                // A negative index means no selection; index 0 is read like any other entry.
+                IQKBDefinition selectedDef = propertyDefinitionItem.SelectedIndex >= 0 ? propertyDefinitionItem.Items[propertyDefinitionItem.SelectedIndex] as IQKBDefinition : null;
                 // The None entry and any item that is not an IQKBDefinition both store an empty
                 // definition on the node.
                 definition = selectedDef == null || selectedDef.Name == Unity.CustomizeEditors.Properties.Resources.NoneItem ? string.Empty : selectedDef.Name;

@@ -46,11 +46,11 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
             if (ret)
             {
                 var errorMsg = string.Empty;
-                // A failed node check only sets the message; the result stays whatever the base
-                // returned.
+                // A failed node check sets the message and marks the changes as invalid.
                 if (!BFPPNode.GetValid(ref errorMsg))
                 {
                     ValidationErrorMSG = errorMsg;
+                    ret = false;
                 }
             }
             return ret;

@@ -43,6 +43,9 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
 
         private bool isValid;
 
+        // The message IsValid itself last wrote to MissingInformation.
+        private string ownMissingInformation;
+
         private string subText;
 
         public virtual void InitialFromBlueFusion(DefNode ppNode)
@@ -246,11 +249,18 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
                     string b = string.Empty;
                     result = BFPPNode.GetValid(ref b);
 
+                    // A message left by an earlier run of this check is dropped before checking again.
+                    if (MissingInformation == ownMissingInformation)
+                    {
+                        MissingInformation = "";
+                    }
+
                     // Text set earlier, for example by a subclass, takes priority over the node's
                     // own message. It is only filled when empty.
                     if (string.IsNullOrEmpty(MissingInformation))
                     {
                         MissingInformation = b;
+                        ownMissingInformation = b;
                     }
 
                     // The subtext check runs only when no other message exists. Any non-zero code
@@ -273,6 +283,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
                         {
                             result = false;
                             MissingInformation = tNodeMissingInfor;
+                            ownMissingInformation = tNodeMissingInfor;
                         }
                     }
                     isValid = result && IsValidFromControl;

@@ -262,7 +262,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM
                 {
                     // Dictionary.Add throws if two actions share a token, so each token can appear
                     // only once in the editor's items.
-                    actionDic.Add(actionInfo.Key, actionInfo.Value);
+                    actionDic.Add(actionInfo.Key, actionInfo.Value == Resources.NoneItem ? string.Empty : actionInfo.Value);
                 }
                 node.Actions(actionDic);
             }

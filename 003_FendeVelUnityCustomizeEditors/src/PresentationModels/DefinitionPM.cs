@@ -1900,6 +1900,7 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels
                 else
                 {
                     tempNote.ReloadToBlueFusion(node);
+                    AddToSearchQueue(tempNote);
                 }
 
                 oldLoadedNotes.Add(node, tempNote);

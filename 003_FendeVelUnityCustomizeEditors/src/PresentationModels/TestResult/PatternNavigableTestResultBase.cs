@@ -59,8 +59,8 @@ namespace FendeVel.Unity.CustomizeEditors.PresentationModels.TestResult
                 this.slnPMs.Clear();
 
                 // Only PatternSLNsContent supplies solutions; other content leaves the list empty,
-                // which disables comparing. A null value throws here.
-                if (this.selectedPatternPM.Content is PatternSLNsContent)
+                // which disables comparing. A null value also leaves the list empty.
+                if (this.selectedPatternPM != null && this.selectedPatternPM.Content is PatternSLNsContent)
                 {
                     foreach (SolutionPM slnPM in (this.selectedPatternPM.Content as PatternSLNsContent).SLNPMs)
                     {

@@ -104,8 +104,8 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ActionsV
 
         protected override KeyValuePair<string, string> CreateItem(ActionItemPM pm)
         {
-            // pm.Token must be a valid index; -1 from an unknown replacement throws here.
-            return new KeyValuePair<string, string>(pm.NominalToken, Tokens[pm.Token]);
+            // pm.Token must be a valid index; -1 from an unknown replacement is written as the none entry.
+            return new KeyValuePair<string, string>(pm.NominalToken, Tokens[Math.Max(0, pm.Token)]);
         }
 
         protected override void UpdateItemPM(ActionItemPM pm, KeyValuePair<string, string> itemModel)

@@ -28,6 +28,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Category
         /// </summary>
         private bool enableFilter;
         private bool ignoreIsSelectedChanges;
+        private List<int> itemIndexes = new List<int>();
 
         public ObservableCollection<SelectionItemPM> Items { get; private set; }
         public VisualCommand EnableFilter { get; private set; }
@@ -97,6 +98,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Category
         private void UpdateItemsFromItem()
         {
             Items.Clear();
+            itemIndexes.Clear();
 
             int limit = item.Items.Count;
             IList<int> value = item.SelectedIndexs;
@@ -108,6 +110,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Category
                 if (selectionItem.IsSelected || !enableFilter)
                 {
                     Items.Add(selectionItem);
+                    itemIndexes.Add(i);
                 }
             }
 
@@ -141,9 +144,9 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Category
                 try
                 {
                     ignoreIsSelectedChanges = true;
-                    for (int i = 0; i < item.Items.Count; i++)
+                    for (int i = 0; i < Items.Count; i++)
                     {
-                        Items[i].IsSelected = item.SelectedIndexs.Contains(i);
+                        Items[i].IsSelected = item.SelectedIndexs.Contains(itemIndexes[i]);
                     }
                 }
                 finally
@@ -174,7 +177,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Category
             {
                 if (Items[i].IsSelected)
                 {
-                    value.Add(i);
+                    value.Add(itemIndexes[i]);
                 }
             }
 
@@ -191,7 +194,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Category
             IList<int> value = new List<int>();
             for (int i = 0, limit = Items.Count; i < limit; i++)
             {
-                value.Add(i);
+                value.Add(itemIndexes[i]);
             }
 
             PushUndoAndApply(new PropertyChainUndoable(item, "SelectedIndexs", value, item.SelectedIndexs));

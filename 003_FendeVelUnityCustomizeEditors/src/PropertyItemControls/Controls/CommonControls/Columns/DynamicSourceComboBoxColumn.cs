@@ -104,6 +104,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonCo
 
                 for (int i = 0; i < DataGridOwner.Items.Count; i++)
                 {
+                    if (DataGridOwner.Items[i] == CollectionView.NewItemPlaceholder) continue;
                     int index = GetValue(DataGridOwner.Items[i]);
                     // -1 means no choice; such rows reserve nothing.
                     if (index != -1 && index != value)

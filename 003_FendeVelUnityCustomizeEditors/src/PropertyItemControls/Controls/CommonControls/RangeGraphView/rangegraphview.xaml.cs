@@ -97,6 +97,15 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonCo
             get { return rangesCollection; }
             set
             {
+                if (rangesCollection != null)
+                {
+                    rangesCollection.PropertyChanged -= OnRangesCollectionPropertyChanged;
+                    grid.Children.Clear();
+                    grid.RowDefinitions.Clear();
+                    grid.ColumnDefinitions.Clear();
+                    graph.Children.Remove(yAxis);
+                    graph.Children.Remove(xAxis);
+                }
                 rangesCollection = value;
                 rangesCollection.PropertyChanged += OnRangesCollectionPropertyChanged;
 

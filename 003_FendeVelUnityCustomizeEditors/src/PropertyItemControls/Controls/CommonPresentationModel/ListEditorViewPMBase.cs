@@ -375,15 +375,15 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
         }
 
         /// <summary>
-        /// Matches by hash code only. Two stored items with equal hashes, such as pairs with equal
-        /// content, resolve to whichever row the dictionary lists first.
+        /// Matches by Equals: the same instance for class items, equal content for pair items, so
+        /// stored items whose hash codes merely collide still resolve to their own rows.
         /// </summary>
         private ItemPMT FindItemPM(ItemT model)
         {
             foreach (var kv in models)
             {
                 ItemT m = kv.Value;
-                if (m.GetHashCode() == model.GetHashCode())
+                if (object.Equals(m, model))
                 {
                     return kv.Key;
                 }

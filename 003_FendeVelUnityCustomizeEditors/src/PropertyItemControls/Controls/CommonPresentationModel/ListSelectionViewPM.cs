@@ -23,10 +23,16 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
         {
             // Sharing the model's observable list keeps the view in step without copying;
             // LoadItems then leaves it alone.
+            bool wasReusingItems = isReuseItems;
             isReuseItems = item.Items is ObservableCollection<ItemT>;
             if (isReuseItems)
             {
                 Items = item.Items as ObservableCollection<ItemT>;
+                FirePropertyChanged("Items");
+            }
+            else if (wasReusingItems)
+            {
+                Items = new ObservableCollection<ItemT>();
                 FirePropertyChanged("Items");
             }
 

@@ -37,6 +37,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
         /// model to remove and the view model for a changed model.
         /// </summary>
         private Dictionary<string, Dictionary<ItemPMT, MappingItemT>> cache = new Dictionary<string, Dictionary<ItemPMT, MappingItemT>>();
+        private List<INotifyCollectionChanged> subscribedChildren = new List<INotifyCollectionChanged>();
         private string selectdToken;
         private int selectedIndex = 0;
 
@@ -97,8 +98,8 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
             set
             {
                 // Clamps to the last row, e.g. 7 with 3 items gives 2; an empty list gives -1.
-                // Items must not be null here.
-                selectedIndex = Math.Min(value, Items.Count() - 1);
+                // A null Items gives -1.
+                selectedIndex = Items == null ? -1 : Math.Min(value, Items.Count() - 1);
                 OnSelectionChanged();
                 FirePropertyChanged("SelectedIndex");
             }
@@ -164,6 +165,9 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
         /// </summary>
         private void SyncItemsFromPropertyItem()
         {
+            foreach (var children in subscribedChildren)
+                children.CollectionChanged -= OnMappingItemsCollectionChanged;
+            subscribedChildren.Clear();
             cache.Clear();
             Tokens.Clear();
 
@@ -178,6 +182,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
                 if (mapping.ChildrenItems != null)
                 {
                     mapping.ChildrenItems.CollectionChanged += OnMappingItemsCollectionChanged;
+                    subscribedChildren.Add(mapping.ChildrenItems);
                     foreach (var childModel in mapping.ChildrenItems)
                     {
                         ItemPMT pm = CreateItemPM(childModel);
@@ -196,8 +201,8 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
             FirePropertyChanged("Items");
 
             // Keeps the current token across rebuilds and only defaults to the first token when
-            // none was chosen yet.
-            SelectedToken = selectdToken == null && Tokens.Count > 0 ? Tokens[0] : SelectedToken;
+            // none was chosen yet or it is no longer present.
+            SelectedToken = selectdToken != null && Tokens.Contains(selectdToken) ? selectdToken : (Tokens.Count > 0 ? Tokens[0] : null);
             SelectedIndex = 0;
         }
 

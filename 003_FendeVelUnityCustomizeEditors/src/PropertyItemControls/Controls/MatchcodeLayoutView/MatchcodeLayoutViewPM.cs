@@ -378,11 +378,14 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Matchcod
         private void UpdateSelectedRanges()
         {
             IList<RangeItemPM> pms = new List<RangeItemPM>();
-            // SelectedIndex has to be a valid index into Children. An empty item makes index 0 go
-            // out of range.
-            foreach (var range in RangeModel.Children[RangeModel.SelectedIndex].Children)
+            // SelectedIndex is used only when it is a valid index into Children. An empty item
+            // leaves SelectedRanges empty.
+            if (RangeModel.SelectedIndex >= 0 && RangeModel.SelectedIndex < RangeModel.Children.Count)
             {
-                pms.Add(new RangeItemPM(range));
+                foreach (var range in RangeModel.Children[RangeModel.SelectedIndex].Children)
+                {
+                    pms.Add(new RangeItemPM(range));
+                }
             }
             SelectedRanges = pms;
             FirePropertyChanged("SelectedRanges");

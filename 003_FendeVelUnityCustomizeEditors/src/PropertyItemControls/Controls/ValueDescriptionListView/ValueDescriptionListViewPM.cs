@@ -257,11 +257,11 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ValueDes
                 // Removal is recorded as an undo step; models maps each row to its model entity.
                 PushUndoAndApply(new CollectionAddRemvoeUndoable<IPropertyValueDescriptionListItem, IParameterEntity>(item, models[itemPM], false, index));
                 UpdateValidItems();
-                // Deleting the default moves it to the row at the old default index, clamped to
-                // the last row, or clears it when few rows remain.
+                // Deleting the default moves it to the first row, as the node does when its
+                // default entry is removed, or clears it when no rows remain.
                 if (itemPM == SelectedItem)
                 {
-                    SelectedItem = Items.Count > 1 ? Items[Math.Min(DefaultSelectedIndex, Items.Count - 1)] : null;
+                    SelectedItem = Items.Count > 0 ? Items[0] : null;
                 }
                 FirePropertyChanged("DefaultSelectedIndex");
             }

@@ -200,6 +200,9 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ValutFil
             worker.DoWork -= OnBeginThreadedLibraryLoad;
             worker.RunWorkerCompleted -= OnCompletedThreadedLibraryLoad;
 
+            if (e.Error != null)
+                return;
+
             // Filled in the completion handler, which BackgroundWorker raises on the thread that
             // started it, here the UI thread.
             Items.Clear();

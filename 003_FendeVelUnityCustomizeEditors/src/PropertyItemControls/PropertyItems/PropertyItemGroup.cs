@@ -118,7 +118,21 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems
                                 new PropertyChangedEventHandler(OnInnerPropertyChanged);
                     }
                     break;
-                // Reset and Replace change no subscriptions, so after Clear the old children still
+                case NotifyCollectionChangedAction.Replace:
+                    foreach (IPropertyItem item in e.OldItems)
+                    {
+                        if (item != null)
+                            item.PropertyChanged -=
+                                new PropertyChangedEventHandler(OnInnerPropertyChanged);
+                    }
+                    foreach (IPropertyItem item in e.NewItems)
+                    {
+                        if (item != null)
+                            item.PropertyChanged +=
+                                new PropertyChangedEventHandler(OnInnerPropertyChanged);
+                    }
+                    break;
+                // Reset changes no subscriptions, so after Clear the old children still
                 // notify this group.
                 default:
                     break;

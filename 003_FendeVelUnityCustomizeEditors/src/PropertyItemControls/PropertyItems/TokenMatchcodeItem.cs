@@ -46,8 +46,8 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems
         public int Upper { get { return upper; } }
 
         /// <summary>
-        /// Writes the new bounds to the stored pair, then reads them back, so the item shows
-        /// whatever the pair accepted.
+        /// Writes the new bounds to the stored pair, if there is one, then reads them back, so the
+        /// item shows whatever the pair accepted.
         /// </summary>
         public void Update(int lower, int upper) 
         {
@@ -57,10 +57,18 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems
 
             // Negative bounds become very large uint values here; for example, -1 becomes
             // 4294967295.
-            se.Set((uint)lower, (uint)upper);
+            if (se != null)
+            {
+                se.Set((uint)lower, (uint)upper);
 
-            this.lower  = (int)se.GetStart();
-            this.upper  = (int)se.GetEnd();
+                this.lower  = (int)se.GetStart();
+                this.upper  = (int)se.GetEnd();
+            }
+            else
+            {
+                this.lower  = lower;
+                this.upper  = upper;
+            }
 
             // Only "Value" is announced, not Lower or Upper, so views must bind through that name.
             FirePropertyChanged("Value");
@@ -72,8 +80,11 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems
         /// </summary>
         public void Refresh() 
         {
-            this.lower      = (int)se.GetStart();
-            this.upper      = (int)se.GetEnd();
+            if (se != null)
+            {
+                this.lower      = (int)se.GetStart();
+                this.upper      = (int)se.GetEnd();
+            }
 
             FirePropertyChanged("Value");
         }

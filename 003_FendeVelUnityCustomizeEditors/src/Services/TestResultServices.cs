@@ -67,9 +67,10 @@ namespace FendeVel.Unity.CustomizeEditors.Services
             DefEditorTestDataSet.Tables[TestTableName.TABLEUNPARSED].Columns.Add(
                 "Ghost", typeof(string));
 
-            // LoadTestValueFile adds both tables when they are missing, so this lookup finds a
-            // table even when the file is absent, unless loading threw before that point.
-            int parsedColumns = dsConfig.Tables[TestTableName.TABLEPARSED].Columns.Count;
+            // LoadTestValueFile adds both tables when they are missing, unless loading threw
+            // before that point; the Parsed table then gets no columns.
+            int parsedColumns = dsConfig.Tables.Contains(TestTableName.TABLEPARSED)
+                ? dsConfig.Tables[TestTableName.TABLEPARSED].Columns.Count : 0;
 
             for (int i = 0; i < parsedColumns; ++i)
             {

@@ -214,9 +214,9 @@ namespace FendeVel.Unity.CustomizeEditors.Utils {
                         if (string.IsNullOrEmpty(filepath)) {
                             args = string.Format("-A OPEN -Q \"{0}\" -LOCALE \"{1}\"", qkbpath, locale);
                         } else {
-                            // The file path is appended without quotes here, so a path with spaces
-                            // splits into several arguments.
-                            args = string.Format("-A OPEN -Q \"{0}\" -LOCALE \"{1}\" {2}", qkbpath, locale, filepath);
+                            // The file path is quoted here, so a path with spaces stays a single
+                            // argument.
+                            args = string.Format("-A OPEN -Q \"{0}\" -LOCALE \"{1}\" \"{2}\"", qkbpath, locale, filepath);
                         }
                         break;
                     }

@@ -5,8 +5,8 @@ using System.IO;
 
 namespace FendeVel.Unity.CustomizeEditors.Utils {
     /// <summary>
-    /// Prints a text file line by line. The reader is opened in the constructor and is closed only
-    /// after a confirmed print.
+    /// Prints a text file line by line. The reader is opened in the constructor and is closed once
+    /// the print dialog is cancelled or printing ends.
     /// </summary>
     public class FilePrinter {
         StreamReader fileToPrint;
@@ -24,11 +24,14 @@ namespace FendeVel.Unity.CustomizeEditors.Utils {
         public void PrintAsCSVFile() {
             PrintDialog printDialog = new PrintDialog();
             printDialog.Document = printDocument;
-            DialogResult result = printDialog.ShowDialog();
-            // If the dialog is cancelled, the reader stays open.
-            if (result == DialogResult.OK) {
-                // This will fire OnPrintPage function.
-                printDocument.Print();
+            try {
+                DialogResult result = printDialog.ShowDialog();
+                // The reader is closed whether or not the dialog is confirmed.
+                if (result == DialogResult.OK) {
+                    // This will fire OnPrintPage function.
+                    printDocument.Print();
+                }
+            } finally {
                 fileToPrint.Close();
             }
         }

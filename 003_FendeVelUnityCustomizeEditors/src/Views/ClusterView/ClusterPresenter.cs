@@ -117,7 +117,9 @@ namespace FendeVel.Unity.CustomizeEditors.Views.ClusterView {
         /// the reverse otherwise, which is how Undo runs. A row changes only when both its Data and
         /// its current standard match the "from" side. For example, with Key (Data "A", Standard
         /// "X") and Value (Data "A", Standard "Y"), forward turns "A"/"X" into "Y" and reverse
-        /// turns "A"/"Y" back to "X". Rows sharing Data and standard all change together.
+        /// turns "A"/"Y" back to "X". Rows sharing Data and standard all change together. Each row
+        /// takes only the first mapping that matches it, and the reverse changes only the rows the
+        /// forward pass changed through that mapping.
         /// </summary>
         public bool UpdateClustersReal(Hashtable updateList, bool isLeft2Right) {
             bool isShowResetNeeded = false;
@@ -128,8 +130,15 @@ namespace FendeVel.Unity.CustomizeEditors.Views.ClusterView {
                     ClusterChangeItem fromItem = isLeft2Right ? (ClusterChangeItem)kvp.Key : (ClusterChangeItem)kvp.Value;
                     ClusterChangeItem toItem = isLeft2Right ? (ClusterChangeItem)kvp.Value : (ClusterChangeItem)kvp.Key;
 
-                    if (item.Data == fromItem.Data && item.SuggestedStandard == fromItem.Standard) {
+                    ClusterChangeItem keyItem = (ClusterChangeItem)kvp.Key;
+
+                    if (item.Data == fromItem.Data && item.SuggestedStandard == fromItem.Standard
+                        && (isLeft2Right || keyItem.Rows.Contains(item))) {
                         item.SuggestedStandard = toItem.Standard;
+                        if (isLeft2Right) {
+                            keyItem.Rows.Add(item);
+                        }
+                        break;
                     }
                 }
 
@@ -507,6 +516,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.ClusterView {
         }
         public string Data;
         public string Standard;
+        public HashSet<IReportItem> Rows = new HashSet<IReportItem>();
     }
 
     public class UpdateClusterUndoable : AbstractUndoable {

@@ -46,10 +46,13 @@ namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.ColumnChooserW
 				OnPropertyChanged("SelectedField");
 				
 				// SelectedSourceFields always holds just the current selection. A null selection
-				// is stored as a single null entry, and canFinish is still set to true.
+				// leaves it empty, and canFinish is then set to false.
 				SelectedSourceFields.Clear();
-				SelectedSourceFields.Add(selectedField);
-				canFinish = true;
+				if (selectedField != null)
+				{
+					SelectedSourceFields.Add(selectedField);
+				}
+				canFinish = selectedField != null;
 				OnPropertyChanged("SelectedSourceFields");
 			}
 		}

@@ -285,6 +285,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.DefinitionView
           CUSTOM_SETTINGS.Default.ShellVisualFrameViewLeft = window.Left;
           CUSTOM_SETTINGS.Default.ShellVisualFrameViewTop =window.Top;
         }
+        frameView.Closed -= OnFrameViewClosed;
         frameView.Close();
         isShow = false;
 

@@ -337,7 +337,10 @@ namespace FendeVel.Unity.CustomizeEditors.Views.EntryDialogView
         {
             if (e.Key == Key.Tab)
             {
-                this.FocusFirstStandard();
+                if (this.txtStandard.SelectionLength > 0)
+                    this.entryMakerItem.Standard = this.txtStandard.Text;
+                else
+                    this.FocusFirstStandard();
             }
         }
 

@@ -21,6 +21,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.FindPane
    
         private void RealFind(bool isNext)
         {
+            if (treeView.Items.Count == 0) return;
             ITreeViewItemPM currentNode = treeView.SelectedItem as ITreeViewItemPM;            
             ITreeViewItemPM firstNode = FirstTreeNode(treeView);
             ITreeViewItemPM lastNode = LastTreeNode(treeView);
@@ -32,7 +33,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.FindPane
             }
 
             ITreeViewItemPM pm = currentNode;    
-            ITreeViewItemPM matchedPm = currentNode;
+            ITreeViewItemPM matchedPm = null;
             do
             {
                 /*no need to select again. it is currently selected.*/
@@ -49,8 +50,8 @@ namespace FendeVel.Unity.CustomizeEditors.Views.FindPane
             } while (pm != null);
 
             //there was not match found.
-            if(pm == null)
-                throw new Exception();
+            if(matchedPm == null)
+                return;
             if (matchedPm != null)
                 matchedPm.IsSelected = true;
         }

@@ -202,16 +202,17 @@ namespace FendeVel.Unity.CustomizeEditors.Views.NewQKBFileWizardViews
 
                     if (subContainer != null)
                     {
+                        bool wasExpanded = subContainer.IsExpanded;
                         // Search the next level for the object.
                         TreeViewItem resultContainer = GetTreeViewItem(subContainer, item);
                         if (resultContainer != null)
                         {
                             return resultContainer;
                         }
-                        else
+                        else if (!wasExpanded)
                         {
                             // The object is not under this TreeViewItem
-                            // so collapse it.
+                            // so collapse it unless it was already open.
                             subContainer.IsExpanded = false;
                         }
                     }

@@ -57,8 +57,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.NotesView.NoteEditDialogView
             {
                 this.note = value;
 
-                // The view is bound lazily on the first assignment, so the edit text shows up once
-                // Note is set after construction.
+                // The view is bound in the constructor; it is bound again here if no model is set.
                 if (this.view.Model == null)
                 {
                     this.view.Model = this;
@@ -93,6 +92,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.NotesView.NoteEditDialogView
 
             // The dialog shows the injected view as its content.
             this.Content = this.view;
+            this.view.Model = this;
             
             this.Title = "New Note";
             // The backing field is set directly so the setter's binding and OK logic do not run

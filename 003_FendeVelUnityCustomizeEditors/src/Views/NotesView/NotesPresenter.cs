@@ -142,9 +142,10 @@ namespace FendeVel.Unity.CustomizeEditors.Views.NotesView
         /// </summary>
         public void Refresh()
         {
-            // Throws if ActiveItem was set to null. Nothing clears ListPM first, so every call
-            // appends two more notes, e.g. two refreshes leave four rows.
+            // Throws if ActiveItem was set to null. ListPM is cleared first, so each call
+            // leaves only the two notes of the current item.
             string name = activeItem.Name;
+            ListPM.Clear();
             ListPM.Add( new NoteEntity(Environment.UserName, DateTime.Now, name + ":Note1"));
             ListPM.Add( new NoteEntity(Environment.UserName, DateTime.Now, name + ":Note2"));
 

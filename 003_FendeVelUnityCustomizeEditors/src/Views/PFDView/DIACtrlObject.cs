@@ -124,17 +124,20 @@ namespace FendeVel.Unity.CustomizeEditors.Views.PFDView
         /// </summary>
         public void Remove(bool transferlinks)
         {
+            System.Collections.Generic.List<DIANode> heads = new System.Collections.Generic.List<DIANode>();
+            foreach (DIALink link2 in dianode.GetLinks(OUTLINK))
+            {
+                heads.Add(link2.GetHeadNode());
+            }
             foreach (DIALink link in dianode.GetLinks(INLINK))
             {
                 DIANode tmpnode = link.GetTailNode();
                 diactrl.DeleteLink(link);
 
-                // The outgoing links are deleted on the first incoming pass, so with two incoming
-                // links only the first is joined onward.
-                foreach (DIALink link2 in dianode.GetLinks(OUTLINK))
+                // Every incoming tail is joined to each outgoing head gathered above; the outgoing
+                // links go away with the shape.
+                foreach (DIANode tmpnode2 in heads)
                 {
-                    DIANode tmpnode2 = link2.GetHeadNode();
-                    diactrl.DeleteLink(link2);
                     diactrl.CreateLink(tmpnode, tmpnode2);
                 }
             }

@@ -249,9 +249,9 @@ namespace FendeVel.Unity.CustomizeEditors.Views.PFDView {
 
 				if (parent != null) break;
 
-				// Throws if currentNode has no group, because IsSingleStartGroup reads Children
-				// without a null check.
-				if (this.IsSingleStartGroup(currentNode.Group)) {
+				// IsSingleStartGroup reads Children without a null check, so a node with no group
+				// stops the search here.
+				if (currentNode.Group != null && this.IsSingleStartGroup(currentNode.Group)) {
 					//如果父节点为空，则需要转turn到Group,
 					var group = currentNode.Group;
 					currentNode = group; if (group == null) break; continue;

@@ -160,12 +160,20 @@ namespace FendeVel.Unity.CustomizeEditors.Views.PFDView
 
         private void ExecuteStepToNext()
         {
+            if (view.SelectedItems == null || view.SelectedItems.Count == 0)
+            {
+                return;
+            }
             PFD.IPFDNode nextNode = (view.SelectedItems[0] as PFD.IPFDNode).NextStepNode;
             view.SelectedItems = new List<PFD.IPFDNode>(){nextNode};
         }
 
         private void ExecuteStepToPrevious()
         {
+            if (view.SelectedItems == null || view.SelectedItems.Count == 0)
+            {
+                return;
+            }
             PFD.IPFDNode previousNode = (view.SelectedItems[0] as PFD.IPFDNode).PreviousStepNode;
             view.SelectedItems = new List<PFD.IPFDNode>(){previousNode};
         }
@@ -474,6 +482,10 @@ namespace FendeVel.Unity.CustomizeEditors.Views.PFDView
             uiDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
                 (System.Threading.ThreadStart)(() =>
                 {
+                    if (model == null || view == null)
+                    {
+                        return;
+                    }
                     // The positions captured now are the "new" state. Redo re-applies positions
                     // that are already in place, then refreshes the view and marks the layout as
                     // user-modified.
@@ -728,6 +740,10 @@ namespace FendeVel.Unity.CustomizeEditors.Views.PFDView
         /// </summary>
         public void Dispose()
         {
+            if (objTimer != null)
+            {
+                objTimer.Dispose();
+            }
             this.defCommands.StepToNext.UnregisterCommand(stepToNextCommand);
             this.defCommands.StepToPrevious.UnregisterCommand(stepToPreviousCommand);
             this.defCommands.GridOption.UnregisterCommand(gridOptionCmd);

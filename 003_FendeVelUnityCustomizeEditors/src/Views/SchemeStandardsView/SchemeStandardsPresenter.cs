@@ -263,7 +263,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.SchemeStandardsView
 
             entriesPresenter.OpenCluster = OpenCluster;
 
-            clusterPresenter.FilePath = "this.entriesPresenter.AttacheARPFile";
+            clusterPresenter.FilePath = string.Empty;
             this.view.HideCluster(false);
 
             mgrDropToGrid = new DataGridDragDropManager<EntriesPM>((DataGrid)entriesPresenter.DGSchemeEntriesView, this, false);

@@ -103,9 +103,11 @@ namespace FendeVel.Unity.CustomizeEditors.Views.SchemeView
                 private void HandleUndoManagerPropertyChanges(object src, PropertyChangedEventArgs e)
                 {
                     bool bCanUndo = mgrUndos.Values.Any(item => item.CanUndo);
-                    // Raises with the bool as the sender; the event throws if no handler is
+                    // Raises with the bool as the sender; nothing is raised if no handler is
                     // attached.
-                    DirtyChanged(bCanUndo, null);
+                    EventHandler handler = DirtyChanged;
+                    if (handler != null)
+                        handler(bCanUndo, null);
                 }
                 /// <summary>
                 /// Only the active sub-view's undo and redo take part in the shared commands; the

@@ -53,7 +53,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestResultView
                         {
                             // Each new row goes in before the last row definition, so the last row
                             // stays at the bottom. With 1 row the insert is at index 0, making 2,
-                            // and the new controls go on row 0.
+                            // and the new controls go on row 1.
                             this.Wrapper.RowDefinitions.Insert(Math.Max(0, this.Wrapper.RowDefinitions.Count - 1), new
                                 RowDefinition()
                                 {
@@ -70,12 +70,12 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestResultView
                                     MinWidth = 60
                                 };
 
-                            // Count - 2 is the row just inserted, since the old last row has moved
-                            // down by one.
-                            label.SetValue(Grid.RowProperty, Math.Max(0, this.Wrapper.RowDefinitions.Count - 2));
+                            // Count - 1 gives each pair its own row, one per pair added so far;
+                            // every row is Auto height, so the rows are interchangeable.
+                            label.SetValue(Grid.RowProperty, Math.Max(0, this.Wrapper.RowDefinitions.Count - 1));
                             label.SetValue(Grid.ColumnProperty, 0);
 
-                            textBox.SetValue(Grid.RowProperty, Math.Max(0, this.Wrapper.RowDefinitions.Count - 2));
+                            textBox.SetValue(Grid.RowProperty, Math.Max(0, this.Wrapper.RowDefinitions.Count - 1));
                             textBox.SetValue(Grid.ColumnProperty, 1);
 
                             // Both controls go in at the same index, so the text box ends up

@@ -228,7 +228,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
         }
 
         /// <summary>
-        /// Returns false for a null or empty list, and as soon as a compared item differs in input
+        /// Returns false for a null or empty list, and when every compared item differs in input
         /// count, in any input pair, or in phrase, scheme or token.
         /// </summary>
         private bool NotExitsInResult(SchemeMultiWordTransform newItem, IList<SchemeMultiWordTransform> result)
@@ -238,6 +238,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
             {
                 foreach (SchemeMultiWordTransform item in result)
                 {
+                    retVal = true;
                     if (item.Inputs.Count == newItem.Inputs.Count)
                     {
                         for (int i = 0; i < item.Inputs.Count; i++)
@@ -252,12 +253,16 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult
                     else
                     {
                         retVal = false;
-                        break;
+                        continue;
                     }
                     if (retVal && (item.ExtractedPhrase != newItem.ExtractedPhrase || item.Scheme != newItem.Scheme 
                             || item.Token != newItem.Token))
                     {
                         retVal = false;
+                        continue;
+                    }
+                    if (retVal)
+                    {
                         break;
                     }
                 }

@@ -159,7 +159,8 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView.TestResult.TestResul
                         // into view to create one.
                         if (presenter == null)
                         {
-                            grid.ScrollIntoView(currentRow, grid.Columns[0]);
+                            grid.ScrollIntoView(currentRow.Item, grid.Columns[0]);
+                            grid.UpdateLayout();
                             presenter = GetVisualChild<DataGridCellsPresenter>(currentRow);
                         }
                         

@@ -801,10 +801,13 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
 
                 // Every earlier worker is asked to cancel and flagged false. A late result from
                 // one of them is then dropped even if it has already finished its work.
-                foreach (BackgroundWorker unstartedWorker in new List<BackgroundWorker>(previousWorkersStatus.Keys))
+                lock (previousWorkersStatus)
                 {
-                    unstartedWorker.CancelAsync();
-                    previousWorkersStatus[unstartedWorker] = false;
+                    foreach (BackgroundWorker unstartedWorker in new List<BackgroundWorker>(previousWorkersStatus.Keys))
+                    {
+                        unstartedWorker.CancelAsync();
+                        previousWorkersStatus[unstartedWorker] = false;
+                    }
                 }
 
                 // An invalid definition or an unused group shows a message instead of starting a
@@ -830,7 +833,10 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
 
                 // Only the newest worker keeps the flag true, and only a worker still flagged true
                 // updates the UI on completion.
-                previousWorkersStatus.Add(worker, true);
+                lock (previousWorkersStatus)
+                {
+                    previousWorkersStatus.Add(worker, true);
+                }
 
                 worker.RunWorkerAsync();
             }
@@ -845,14 +851,25 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
             BackgroundWorker worker = sender as BackgroundWorker;
             // The result is published only if this worker was neither cancelled nor superseded.
             // Otherwise the worker's entry is removed here.
-            if (!(worker.CancellationPending || !previousWorkersStatus[worker]))
+            lock (previousWorkersStatus)
             {
-                e.Result = result;
+                if (!(worker.CancellationPending || !previousWorkersStatus[worker]))
+                {
+                    e.Result = result;
+                }
+                else
+                {
+                    if (previousWorkersStatus.Keys.Contains(worker))
+                        previousWorkersStatus.Remove(worker);
+                }
             }
-            else
+        }
+
+        private bool IsWorkerCurrent(BackgroundWorker worker)
+        {
+            lock (previousWorkersStatus)
             {
-                if (previousWorkersStatus.Keys.Contains(worker))
-                    previousWorkersStatus.Remove(worker);
+                return previousWorkersStatus[worker];
             }
         }
 
@@ -1000,11 +1017,16 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
             worker.RunWorkerCompleted -= OnCompletedTestingResultGenerate;
             // Only the current worker updates the UI. Both event handlers are detached first so
             // the worker can be collected.
-            if (!worker.CancellationPending && previousWorkersStatus.Keys.Contains(worker) && previousWorkersStatus[worker])
+            bool isCurrent;
+            lock (previousWorkersStatus)
+            {
+                isCurrent = !worker.CancellationPending && previousWorkersStatus.Keys.Contains(worker) && previousWorkersStatus[worker];
+                previousWorkersStatus.Remove(worker);
+            }
+            if (isCurrent)
             {
                 UpdateTestingUI(result);
             }
-            previousWorkersStatus.Remove(worker);
         }
 
         /// <summary>
@@ -1305,10 +1327,13 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
             // This value is not used here; the background walk reads NextStepNode itself.
             var temp = (Node as IPFDNode).NextStepNode;
 
-            foreach (BackgroundWorker unstartedWorker in new List<BackgroundWorker>(previousWorkersStatus.Keys))
+            lock (previousWorkersStatus)
             {
-                unstartedWorker.CancelAsync();
-                previousWorkersStatus[unstartedWorker] = false;
+                foreach (BackgroundWorker unstartedWorker in new List<BackgroundWorker>(previousWorkersStatus.Keys))
+                {
+                    unstartedWorker.CancelAsync();
+                    previousWorkersStatus[unstartedWorker] = false;
+                }
             }
 
             BackgroundWorker worker = new BackgroundWorker();
@@ -1316,7 +1341,10 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
             worker.RunWorkerCompleted += OnCompletedFindNextChangedTestingResult;
             worker.WorkerSupportsCancellation = true;
 
-            previousWorkersStatus.Add(worker, true);
+            lock (previousWorkersStatus)
+            {
+                previousWorkersStatus.Add(worker, true);
+            }
 
             worker.RunWorkerAsync();
         }
@@ -1330,7 +1358,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
                 var temp = (Node as IPFDNode).NextStepNode;
                 // The walk follows NextStepNode from the current node and stops at the first
                 // result marked changed, at the end of the chain, or on cancel/supersede.
-                while (!worker.CancellationPending && previousWorkersStatus[worker])
+                while (!worker.CancellationPending && IsWorkerCurrent(worker))
                 {
                     if (temp == null) break;
                     result = GeneratingTestResult(temp as INodeTestPM);
@@ -1339,14 +1367,17 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
                     temp = temp.NextStepNode;
                 }
             }
-            if (!(worker.CancellationPending || !previousWorkersStatus[worker]))
+            lock (previousWorkersStatus)
             {
-                e.Result = result;
-            }
-            else
-            {
-                if (previousWorkersStatus.Keys.Contains(worker))
-                    previousWorkersStatus.Remove(worker);
+                if (!(worker.CancellationPending || !previousWorkersStatus[worker]))
+                {
+                    e.Result = result;
+                }
+                else
+                {
+                    if (previousWorkersStatus.Keys.Contains(worker))
+                        previousWorkersStatus.Remove(worker);
+                }
             }
         }
 
@@ -1358,13 +1389,18 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
             worker.DoWork -= OnBeginFindNextChangedTestingResult;
             worker.RunWorkerCompleted -= OnCompletedFindNextChangedTestingResult;
 
-            if (!worker.CancellationPending && previousWorkersStatus.Keys.Contains(worker) && previousWorkersStatus[worker])
+            bool isCurrent;
+            lock (previousWorkersStatus)
+            {
+                isCurrent = !worker.CancellationPending && previousWorkersStatus.Keys.Contains(worker) && previousWorkersStatus[worker];
+                previousWorkersStatus.Remove(worker);
+            }
+            if (isCurrent)
             {
                 // The node whose result changed becomes the selected node in the definition.
                 DefinitionPM.SelectedNode = result.NodePM as IPFDNode;
                 UpdateTestingUI(result);
             }
-            previousWorkersStatus.Remove(worker);
         }
 
         private void UpdateTestingUI(ITestResult result)

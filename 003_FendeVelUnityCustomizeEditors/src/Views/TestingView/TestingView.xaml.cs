@@ -151,8 +151,9 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
                 DataGridCellsPresenter presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
                 if (presenter == null)
                 {
-                    dg.ScrollIntoView(rowContainer, dg.Columns[
+                    dg.ScrollIntoView(rowContainer.Item, dg.Columns[
                      columnIndex]);
+                    dg.UpdateLayout();
                     presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
                 }
 
@@ -221,16 +222,17 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
 
         public void BeginEdit(int row)
         {
-            // The rowIndex parameter is ignored and the captured row is used instead. The result
-            // of GetCell is dereferenced without a null check.
+            // The rowIndex parameter is ignored and the captured row is used instead. A cell that
+            // is not realized is not focused.
             BeginEditDelegate editDelegate = delegate(int rowIndex)
             {
                 DataGrid dg = GetCurrentDataGrid();
                 dg.ScrollIntoView(dg.SelectedItem);
                 DataGridCell cell = GetCell(dg, row, 0);
 
-                cell.Focus();
-                if (cell.Content != null && cell.Content is TextBox)
+                if (cell != null)
+                    cell.Focus();
+                if (cell != null && cell.Content != null && cell.Content is TextBox)
                 {
                     (cell.Content as TextBox).Focus();
                 }
@@ -595,7 +597,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
             if (row != -1)
             {
                 var column = dg.Columns.IndexOf(dg.CurrentColumn);
-                var cell = GetCell(dg, row, column);
+                var cell = column >= 0 ? GetCell(dg, row, column) : null;
                 if (cell != null)
                 {
                     cell.Focus();
@@ -612,7 +614,11 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
             if (row != -1 && row != 0)
             {
                 var column = dg.Columns.IndexOf(dg.CurrentColumn);
-                GetCell(dg, row - 1, column).Focus();
+                var cell = column >= 0 ? GetCell(dg, row - 1, column) : null;
+                if (cell != null)
+                {
+                    cell.Focus();
+                }
                 dg.SelectedItem = dg.Items[row - 1];
             }
         }
@@ -625,7 +631,11 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TestingView
             if (row != -1 && row != dg.Items.Count - 1)
             {
                 var column = dg.Columns.IndexOf(dg.CurrentColumn);
-                GetCell(dg, row + 1, column).Focus();
+                var cell = column >= 0 ? GetCell(dg, row + 1, column) : null;
+                if (cell != null)
+                {
+                    cell.Focus();
+                }
                 dg.SelectedItem = dg.Items[row + 1];
             }
         }

@@ -146,10 +146,12 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TreeComparisonView {
                 double itemHeight = itemResult.Item.ActualHeight;
                 // An expanded item's height includes its children, so only the header is measured,
                 // from its top to its first child's top.
-                if (itemResult.IsParent && itemResult.Item.IsExpanded) {
+                if (itemResult.Item.IsExpanded) {
                     TreeViewItem subItem = (TreeViewItem)itemResult.Item.ItemContainerGenerator.ContainerFromIndex(0);
-                    Rect r = GetNodeSize(tree, subItem);
-                    itemHeight = r.Top - rect.Top;
+                    if (subItem != null) {
+                        Rect r = GetNodeSize(tree, subItem);
+                        itemHeight = r.Top - rect.Top;
+                    }
                 }
                 if (itemResult.IsParent) {
                     // For a collapsed ancestor the edge goes 15% or 85% into the header rather

@@ -85,8 +85,8 @@ using FendeVel.Unity.CustomizeEditors.Services;
             }
             UpdateStandards();
             TreePM.ListPM = ListPM;
-            // Each set attaches the handler again, so assigning Entries more than once makes every
-            // later change reach the tree several times.
+            // The handler is detached before being attached, so it stays attached only once.
+            ListPM.CollectionChanged -= new NotifyCollectionChangedEventHandler(OnCollectionChanged);
             ListPM.CollectionChanged += new NotifyCollectionChangedEventHandler(OnCollectionChanged);
             FirePropertyChanged("TreePM");
             FirePropertyChanged("ListPM");
@@ -186,8 +186,9 @@ using FendeVel.Unity.CustomizeEditors.Services;
             if (!UpdateEntryReal(currentEntry, entryToBeUpdated))
             {
                 listDuplicate.Add(entryToBeUpdated.Data);
+                continue;
             }
-            // Entries rejected as duplicates are still passed on in the content change notice.
+            // Only pairs that were applied are passed on in the content change notice.
             spareUpdateList.Add(currentEntry, entryToBeUpdated);
         }
 
@@ -423,8 +424,7 @@ using FendeVel.Unity.CustomizeEditors.Services;
 
     public void Dispose()
     {
-        // Removes one attached handler; if Entries was set more than once, the other attachments
-        // remain.
+        // Removes the attached handler; Entries keeps at most one attachment.
         this.ListPM.CollectionChanged -= new NotifyCollectionChangedEventHandler(OnCollectionChanged);
     }
 }

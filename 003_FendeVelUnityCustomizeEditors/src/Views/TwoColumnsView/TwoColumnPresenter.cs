@@ -371,6 +371,8 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
             if (Group.IsChecked)
             {
                 treeItemSelected = (SchemeEntryTreeViewItemPM)view.SelectedItemOfTree;
+                if (null == treeItemSelected)
+                    return;
                 // A root node has no parent, and editing one counts as a multi-edit.
                 isMultiEdit = (treeItemSelected.Parent == null);
                 if (null == treeItemSelected.Parent)
@@ -505,6 +507,8 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
             {
                 // Records where the first selected row was, so the selection can be restored near
                 // it after the delete.
+                if (0 >= view.DGSchemeEntriesView.SelectedItems.Count)
+                    return false;
                 int nIndex = view.DGSchemeEntriesView.Items.IndexOf(view.DGSchemeEntriesView.SelectedItems[0]);
                 int count = view.SelectedItemsOfEntry.Count;
                 // The selection is copied first, because deleting rows changes the grid's
@@ -531,6 +535,8 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
                 // In tree mode the selected node is passed on whole. The model decides what a root
                 // or a child node removes.
                 SchemeEntryTreeViewItemPM treeItemDeleted = (SchemeEntryTreeViewItemPM)view.SelectedItemOfTree;
+                if (null == treeItemDeleted)
+                    return false;
                 isDeleteSuccessed = pm.DeleteEntriesByTreeOperate(treeItemDeleted);
             }
             return isDeleteSuccessed;

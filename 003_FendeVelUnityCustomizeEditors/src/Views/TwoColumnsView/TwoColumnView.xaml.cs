@@ -22,6 +22,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
         /// </summary>
         private bool isRemoveControl;
         private MenuItem NewMI;
+        private ItemsControl NewMIOwner;
         /// <summary>
         /// Time of the last popup, set from outside through Lastpop; edits ending within 100 ms of
         /// it are not passed on.
@@ -210,9 +211,10 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
         private void HandlePreviewKeyDown(object sender, KeyEventArgs e)
         {
             DataGrid dg=sender as DataGrid;
-            // Casts the container of the selected row; with no selection or an unrealised row this
-            // is null and throws.
-            if (dg != null && !((DataGridRow)dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex)).IsEditing)
+            // The container of the selected row is null with no selection or an unrealised row;
+            // such a row is not in edit mode.
+            DataGridRow selectedRow = dg == null ? null : dg.ItemContainerGenerator.ContainerFromIndex(dg.SelectedIndex) as DataGridRow;
+            if (dg != null && (selectedRow == null || !selectedRow.IsEditing))
             {
                 if (e.Key == Key.Delete)
                 {
@@ -222,9 +224,11 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
                     this.RowDeleting(out isContinue);
                     e.Handled = isContinue;
                 }
-                else
+                else if (e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Left && e.Key != Key.Right
+                    && e.Key != Key.Tab && e.Key != Key.Apps && e.Key != Key.System)
                 {
-                    // Every other key is swallowed while the row is not in edit mode.
+                    // Other keys, apart from navigation and menu keys, are swallowed while the row
+                    // is not in edit mode.
                     e.Handled = true;
                 }
             }
@@ -243,7 +247,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
                 {
                     // Restores the item removed on an empty-area click first, so indices 1 and 2
                     // refer to the expected items.
-                    CTXMenuOfList.Items.Insert(2, NewMI);
+                    NewMIOwner.Items.Insert(2, NewMI);
                     isRemoveControl = false;
                 }
                 foreach (Control item in CTXMenuOfList.Items)
@@ -279,7 +283,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
                 {
                     // Puts the held item back before any index is used, so menu positions stay
                     // consistent between clicks.
-                    this.CTXMenuOfTree.Items.Insert(2, this.NewMI);
+                    this.NewMIOwner.Items.Insert(2, this.NewMI);
                     this.isRemoveControl = false;
                 }
                 if (obj == null)
@@ -293,6 +297,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
                     // show; the copy is reinserted at index 2 on the next right click or menu key.
                     MenuItem temp=(MenuItem)this.CTXMenuOfTree.Items[2];
                     this.CTXMenuOfTree.Items.RemoveAt(2);
+                    this.NewMIOwner = this.CTXMenuOfTree;
                     this.NewMI = new MenuItem();
                     this.NewMI.Icon = temp.Icon;
                     this.NewMI.DataContext = temp.DataContext;
@@ -326,7 +331,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
                 // isRemoveControl.
                 if (this.isRemoveControl)
                 {
-                    this.CTXMenuOfList.Items.Insert(2, this.NewMI);
+                    this.NewMIOwner.Items.Insert(2, this.NewMI);
                     this.isRemoveControl = false;
                 }
                 if (obj == null)
@@ -338,6 +343,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
                     ((Control)this.CTXMenuOfList.Items[1]).Visibility = Visibility.Collapsed;
                     MenuItem temp = (MenuItem)this.CTXMenuOfList.Items[2];
                     this.CTXMenuOfList.Items.RemoveAt(2);
+                    this.NewMIOwner = this.CTXMenuOfList;
                     this.NewMI = new MenuItem();
                     this.NewMI.Icon = temp.Icon;
                     this.NewMI.DataContext = temp.DataContext;

@@ -53,9 +53,9 @@ namespace FendeVel.Unity.CustomizeEditors.Views.TwoColumnsView
             {
                 return true;
             }
-            // Casts without a type check, so passing an object of another type throws instead of
-            // returning false.
-            return Text.Equals(((VisibleText)obj).Text);
+            // An object of another type is never equal to this item.
+            VisibleText other = obj as VisibleText;
+            return other != null && Text.Equals(other.Text);
         }
         public event PropertyChangedEventHandler PropertyChanged;
         private void FirePropertyChanged(string name)

@@ -80,7 +80,7 @@ namespace FendeVel.Unity.IntegrationServers.Objects {
         }
 
         /// <summary>
-        /// Any zero or negative product major or minor gives the not-applicable label, so version
+        /// Any zero or negative product major, or a negative minor, gives the not-applicable label, so version
         /// "0.5.2" is never shown.
         /// </summary>
         public string FormattedProductVersion {
@@ -88,7 +88,7 @@ namespace FendeVel.Unity.IntegrationServers.Objects {
                 string productVersion = Resx.NotApplicableLabel;
                 if (!string.IsNullOrEmpty(FullProductVersion)
                     && ProductMajor > 0
-                    && ProductMinor > 0) {
+                    && ProductMinor >= 0) {
                     productVersion = string.Format(@"{0}.{1}.{2}", ProductMajor, ProductMinor, ProductRevision);
                 }
                 return productVersion;

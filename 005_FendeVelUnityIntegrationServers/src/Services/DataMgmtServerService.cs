@@ -1856,13 +1856,18 @@ namespace FendeVel.Unity.IntegrationServers.Services
             lock (m_lock)
             {
                 // One temp file name is reused for every history. Each fetch is copied into memory
-                // before the next, and only the final file is deleted.
+                // before the next, and any file left from an earlier fetch is deleted first.
                 string dstFileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()+".jfl");
 
                 try
                 {
                     foreach (IDMSRunHistory history in histories)
                     {
+                        if (File.Exists(dstFileName))
+                        {
+                            File.Delete(dstFileName);
+                        }
+
                         resetCredentialsIf();
 
                         GetJobLogCallbackDelegate MyCallback = new GetJobLogCallbackDelegate(GetJobLogCallback);
@@ -2681,10 +2686,10 @@ namespace FendeVel.Unity.IntegrationServers.Services
             else if (type == DISJobType.DIS_JOB_TYPE_ENT_DSN_CONNECT)
             {
                 string strSavedConnName = null;
-                // The path list is fetched a second time for the same type, so each DSN connection
-                // is matched against the list it came from.
-                IList<DMSJobFileInfo> savedConnectionList = GetConvertedPathsObjectList(type);
-                foreach (DMSJobFileInfo entry in savedConnectionList)
+                // The saved connection list is fetched so each DSN connection can be matched
+                // against it.
+                IList<DMSJobFileInfo> savedConnectionList = GetConvertedPathsObjectList(DISJobType.DIS_JOB_TYPE_ENT_DSN_SAVECONNNECT);
+                foreach (DMSJobFileInfo entry in convertedPaths)
                 {
                     string strDsnConnect = entry.Path;
                     strSavedConnName = GetMatchingSavedConnection(strDsnConnect, savedConnectionList);
@@ -3415,12 +3420,12 @@ namespace FendeVel.Unity.IntegrationServers.Services
 
                         if (children.Count() == 0)
                         {
-                            // jobData is overwritten by TryPop here, so on failure the log line
-                            // reads the ParentPath of whatever TryPop left in it, not the path
-                            // that was missing.
-                            if (!DMSCommon.TryPop(m_JobDataColl, jobData.ParentPath, out jobData))
+                            // jobData is overwritten by TryPop here, so the parent path is kept
+                            // first for the log line.
+                            string strMissingPath = jobData.ParentPath;
+                            if (!DMSCommon.TryPop(m_JobDataColl, strMissingPath, out jobData))
                             {
-                                log.Debug("Path=" + jobData.ParentPath + " not in cache");
+                                log.Debug("Path=" + strMissingPath + " not in cache");
                                 break;
                             }
                         }

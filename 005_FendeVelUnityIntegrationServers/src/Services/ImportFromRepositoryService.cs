@@ -290,10 +290,11 @@ namespace FendeVel.Unity.IntegrationServers.Services
                             dmsObjectPath = ro.GetPath();
                             string entityName = ro.GetName();
                             string repoPathName = Path.GetFileName(repositoryPath);
-                            // This cuts at the first place the name appears, so an earlier folder
-                            // that contains the name also cuts the path there. If ro is null,
-                            // dmsObjectPath stays null and the code below needs a non-null value.
-                            dmsObjectPath = dmsObjectPath.Substring(0,dmsObjectPath.IndexOf(entityName));
+                            // This cuts at the last place the name and its extension appear, so
+                            // neither an earlier folder that contains the name nor the extension
+                            // cuts the path. If ro is null, dmsObjectPath stays null and the code
+                            // below needs a non-null value.
+                            dmsObjectPath = dmsObjectPath.Substring(0,dmsObjectPath.LastIndexOf(entityName + Path.GetExtension(dmsObjectPath)));
                             dmsObjectPath += repoPathName;
                             ro.Dispose();
                         }
@@ -537,8 +538,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
                 out errorMsg,
                 out forceTransportAsFolder, out replaceExistingContainer);
 
-            // An error without the clash flag ends the loop, newItem may be null, and nothing
-            // reports a failure.
+            // An error without the clash flag ends the loop and is reported as a failure below.
             while (replaceExistingContainer == "1")
             {
                 // Create a new name
@@ -558,6 +558,11 @@ namespace FendeVel.Unity.IntegrationServers.Services
                     false,
                     out errorMsg,
                     out forceTransportAsFolder, out replaceExistingContainer);
+            }
+
+            if (!String.IsNullOrEmpty(errorMsg))
+            {
+                throw new InvalidOperationException(errorMsg);
             }
 
             if (newItem != null)

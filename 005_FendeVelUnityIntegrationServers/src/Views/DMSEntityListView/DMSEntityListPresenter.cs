@@ -153,6 +153,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.DMSEntityListView
             _commands.TestService.RegisterCommand(TestServiceCmd);
             _commands.CreateJobWSDL.RegisterCommand(CreateJobWSDLCmd);
             _commands.CopyWSDLTo.RegisterCommand(CopyWSDLToCmd);
+            _commands.Permissions.RegisterCommand(PermissionsCmd);
 
             View = view;
 

@@ -260,7 +260,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.DMSEntityRunHistoryView
 			// accepts one or more.
 			int selectedCount = _view.SelectedItems.Count;
 
-			bool isEntitySelected = _view.SelectedItems.Count == 1;
+			bool isEntitySelected = _view.SelectedItems.Count == 1 && SelectedEntities.Count == 1;
 			bool isAtLeastOneEntitySelcted = _view.SelectedItems.Count >= 1;
 
 			// View Status

@@ -166,9 +166,9 @@ namespace FendeVel.Unity.IntegrationServers.Views.DataVariablesDialog
         }
         
         /// <summary>
-        /// Runs off the UI thread. The exception is kept in a field instead of rethrown, so the
-        /// completion handler can report it. Any other container type leaves Result null, so
-        /// nothing is shown.
+        /// Runs off the UI thread. The exception is passed on as this run's result instead of
+        /// rethrown, so the completion handler can report it. Any other container type leaves
+        /// Result null, so nothing is shown.
         /// </summary>
         private void Test_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -187,7 +187,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.DataVariablesDialog
             }
             catch (Exception ex)
             {
-                backgroundException = ex;
+                e.Result = ex;
             }
         }
         /// <summary>
@@ -196,6 +196,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.DataVariablesDialog
         /// </summary>
         private void HandleTestCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            backgroundException = e.Result as Exception;
             if (backgroundException != null)
             {
                 _log.Debug(backgroundException.Message, backgroundException);

@@ -122,11 +122,11 @@ namespace FendeVel.Unity.IntegrationServers.Views.DataVariablesDialog
             }
             set
             {
-                // Setting true twice adds the same TabItem twice, because AddTab does not check
-                // first.
+                // AddTab does not check first, so the tab is added only while it is absent.
                 if (value)
                 {
-                    _view.AddTab(_variablesTab);
+                    if (!_view.ContainsTab(_variablesTab))
+                        _view.AddTab(_variablesTab);
                 }
                 else
                 {
@@ -144,7 +144,8 @@ namespace FendeVel.Unity.IntegrationServers.Views.DataVariablesDialog
             {
                 if (value)
                 {
-                    _view.AddTab(_dataTab);
+                    if (!_view.ContainsTab(_dataTab))
+                        _view.AddTab(_dataTab);
                 }
                 else
                 {

@@ -167,6 +167,11 @@ namespace FendeVel.Unity.IntegrationServers.Views.ManagementServerView
                         BuildDetailsView();
                     }
                 }
+                else if (!_server.ValidServer) // Check if server version is correct
+                {
+                    _retryView.Title = string.Format(Resources.DMSVersionError, _server.ProductVersion);
+                    DetailsPanel = _retryView;
+                }
                 else
                 {
                     BuildDetailsView();

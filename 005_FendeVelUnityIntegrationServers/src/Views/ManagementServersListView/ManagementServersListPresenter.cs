@@ -190,6 +190,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.ManagementServersListView
         private void ExecuteRefresh(string blah)
         {
             _behaviors.Refresh();
+            HandleRefresh();
         }
 
 

@@ -92,10 +92,12 @@ namespace FendeVel.Unity.IntegrationServers.Views.RunJobVariablesView
 			}
 			set
 			{
-				// Replacing the collection notifies listeners, but command state is not refreshed
-				// until the next selection change or editability change.
+				// Replacing the collection notifies listeners and refreshes command state once the
+				// commands exist.
 				_variables = value;
 				OnPropertyChanged("Variables");
+				if (this.ClearAllVariables != null)
+					updateActions();
 			}
 		}
 
@@ -239,6 +241,7 @@ namespace FendeVel.Unity.IntegrationServers.Views.RunJobVariablesView
 				// New variables start with a null value and are deletable.
 				IDmsVariableNameValuePair variable = new DmsVariableNameStringValuePair(dialog.Text, null, true);
 				this.Variables.Add(variable);
+				updateActions();
 			}
 
 			timerSvc.Start();
@@ -308,11 +311,11 @@ namespace FendeVel.Unity.IntegrationServers.Views.RunJobVariablesView
 				for (int i = 0; i < numVars; i++)
 				{
 					// Swaps the entry out and back in at the same index, so the list shows the new
-					// name and keeps its position. The name is trimmed only here, after the dialog
-					// validated the untrimmed text.
+					// name and keeps its position. The name is stored exactly as the dialog
+					// validated it.
 					if (Variables[i].Name == oldName)
 					{
-						editedVar.Name = dialog.Text.Trim();
+						editedVar.Name = dialog.Text;
 						Variables.RemoveAt(i);
 						Variables.Insert(i, editedVar);
 						SelectAndFocusVariable(editedVar);

@@ -140,9 +140,9 @@ namespace FendeVel.Unity.IntegrationServers.Views.SelectDMSJob
                 return;
             }
 
-            // With a selection, Type comes from the first selected item. Without one, the Type set
-            // by the caller is kept.
-            if (_selectedEntities.Count > 0)
+            // With a selection, Type comes from the first selected item, unless that item is a
+            // folder while jobs are being picked. Otherwise the Type set by the caller is kept.
+            if (_selectedEntities.Count > 0 && !(Type != "Folder" && _selectedEntities[0].Type == "Folder"))
             {
                 Type = _selectedEntities[0].Type;
             }

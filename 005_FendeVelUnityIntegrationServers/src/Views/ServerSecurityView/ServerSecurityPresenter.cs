@@ -802,17 +802,28 @@ namespace FendeVel.Unity.IntegrationServers.Views.ServerSecurityView
         }
         private void MergeWithPermissionsView(IList<IDMSCmdPermissionElement> permissions)
         {
+            List<IServerPermissionPM> matched = new List<IServerPermissionPM> ();
+
             foreach (IDMSCmdPermissionElement permission in permissions)
             {
                 IServerPermissionPM permissionPM = FindPermissionPM (permission.PermissionBit);
 
                 if (permissionPM != null)
                 {
+                    matched.Add (permissionPM);
+
                     // Once a row is Indeterminate, any later account also differs from it, so the
                     // row stays Indeterminate.
                     if (permissionPM.Setting != permission.AccessValue)
                         permissionPM.Setting = DMSSecurityAccessValue.Indeterminate;
                 }
+            }
+
+            // A bit missing from this account's list counts as Unspecified.
+            foreach (IServerPermissionPM permissionPM in Permissions)
+            {
+                if (!matched.Contains (permissionPM) && permissionPM.Setting != DMSSecurityAccessValue.Unspecified)
+                    permissionPM.Setting = DMSSecurityAccessValue.Indeterminate;
             }
         }
 

@@ -1391,7 +1391,7 @@ internal partial class Module1 {
                         {
                             // If the doubling allocation fails, a second, much smaller
                             // reallocation is tried instead.
-                            IntPtr newTable = Marshal.ReAllocHGlobal(new IntPtr(tableBegin), new IntPtr((int)(*__pexit_list_size * 4 + 8)));
+                            IntPtr newTable = Marshal.ReAllocHGlobal(new IntPtr(tableBegin), new IntPtr((int)(*__pexit_list_size * 4 + 16)));
                             // Here the end is rebased by its byte offset from the old begin
                             // pointer, for the same reason: the block may have moved.
                             tableEnd = (delegate*<void>*)((nint)newTable.ToPointer() - (nint)tableBegin + (nint)tableEnd);

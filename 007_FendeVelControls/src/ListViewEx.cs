@@ -70,7 +70,7 @@ namespace FendeVel.Controls
 		/// The header control is reached through the list view's own window handle, and its item
 		/// format bits carry the sort image.
 		/// </summary>
-		public const int LVM_GETHEADER = 0x100F + 31;
+		public const int LVM_GETHEADER = 0x1000 + 31;
 		public const int HDM_GETITEM = 0x1200+11;
 		public const int HDM_SETITEM = 0x1200+12;
 		public const int HDF_BITMAP_ON_RIGHT = 0x1000;

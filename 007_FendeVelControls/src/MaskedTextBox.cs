@@ -98,7 +98,7 @@ namespace FendeVel.Controls
 		private bool ValidMaskedString(string strString)
 		{
 			// Empty text is always valid.
-			if (strString.Length < 1)
+			if (string.IsNullOrEmpty(strString))
 			{
 				return true;
 			}				

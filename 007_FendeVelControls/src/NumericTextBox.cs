@@ -179,8 +179,8 @@ namespace FendeVel.Controls
 			bool bIsReturn = kKey == Keys.Return;				
 			bool bIsDelete = kKey == Keys.Delete;
 			bool bIsSpace = kKey == Keys.Space;
-			bool bIsDecimal = kKey == Keys.OemPeriod;
-			bool bIsNegative = kKey == Keys.OemMinus;
+			bool bIsDecimal = kKey == Keys.OemPeriod && (Control.ModifierKeys != Keys.Shift);
+			bool bIsNegative = kKey == Keys.OemMinus && (Control.ModifierKeys != Keys.Shift);
 			bool bIsBackspace = kKey == Keys.Back;
 			bool bIsArrow = kKey == Keys.Up || kKey == Keys.Down ||
 				kKey == Keys.Left || kKey == Keys.Right;
@@ -260,7 +260,7 @@ namespace FendeVel.Controls
 			}
 			set
 			{
-				if(ValidNumberString(value))
+				if(value == null || ValidNumberString(value))
 					base.Text = value;
 			}
 		}

@@ -190,6 +190,7 @@ namespace FendeVel.Controls.Wizard
 
 			// Clear the Treeview control
 			dataSetTree.Nodes.Clear();
+			SetButtonState();
 
 			// Add the main GARRETRA Data Sets node
 			TreeNode garretraTreeNode = dataSetTree.Nodes.Add("GARRETRA Data Sets", "GARRETRA Data Sets", 0, 0);
@@ -213,7 +214,7 @@ namespace FendeVel.Controls.Wizard
 
 				garretraTreeNode.Expand();
 
-				// Only this early return updates the Properties button, because the tree was just
+				// This early return also updates the Properties button, because the tree was just
 				// cleared and nothing is selected.
 				SetButtonState();
 				this.ParentForm.Cursor = Cursors.Default;

@@ -48,7 +48,7 @@ namespace FendeVel.Controls.Wizard
 		{
 			// make sure they selected something, and that it's the right thing
 			TreeNode node = dataSourceTree.SelectedNode;
-			if (node == null) 
+			if (node == null || !(node.Tag is NodeInfo)) 
 			{
 
 				MessageBox.Show("Please select a table", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -56,8 +56,8 @@ namespace FendeVel.Controls.Wizard
 				return 0;
 			}
 
-			// Every node this page adds carries a NodeInfo in Tag, so this cast holds for any node
-			// created in LoadTree or on expansion.
+			// Every node this page adds, except placeholders, carries a NodeInfo in Tag, and
+			// untagged nodes are turned away above, so this cast holds here.
 			NodeInfo selNodeInfo = (NodeInfo) node.Tag;
 			
 			if (selNodeInfo.NodeType != ConnType.Table)
@@ -162,6 +162,7 @@ namespace FendeVel.Controls.Wizard
 			// clear the tree view
 
 			dataSourceTree.Nodes.Clear();
+			SetButtonState();
 
 			// get the dynamic DSN list
 
@@ -231,7 +232,7 @@ namespace FendeVel.Controls.Wizard
 			{
 				fEnableButton = false;
 			}
-			else if (((NodeInfo) node.Tag).NodeType != ConnType.Table)
+			else if (!(node.Tag is NodeInfo) || ((NodeInfo) node.Tag).NodeType != ConnType.Table)
 			{
 				fEnableButton = false;
 			}

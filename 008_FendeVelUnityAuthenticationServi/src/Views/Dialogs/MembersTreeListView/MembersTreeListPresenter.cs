@@ -34,8 +34,8 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Views.Dialogs.Member
         private IAuthenticationServerService _service = null;
         private IIconService _svcIcons = null;
         /// <summary>
-        /// Set once the grid rows are built. The Entity setter never clears it, so the rows stay
-        /// those of the first entity loaded into the grid.
+        /// Set once the grid rows are built. The Entity setter clears it and the rows, so the grid
+        /// is rebuilt for the new entity on next use.
         /// </summary>
         private bool _gridPopulated = false;
 
@@ -116,6 +116,8 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Views.Dialogs.Member
                 }
 
                 _entity = value;
+                _gridPopulated = false;
+                _rows.Clear();
 
                 if (value is IAuthServerGroup)
                 {

@@ -131,14 +131,16 @@ namespace FendeVel.Unity.AuthenticationServiceClientManager.Views.Dialogs.Select
 		}
 
 		/// <summary>
-		/// Raised from each row's double-click, so the first selected item is the row that was just
+		/// Raised from each row's double-click, so the sender is the row that was just
 		/// clicked.
 		/// </summary>
 		private void _members_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			if (DefaultAction != null)
+			DataGridRow row = sender as DataGridRow;
+			object item = row != null ? row.Item : SelectedItem;
+			if (DefaultAction != null && item != null)
 			{
-				DefaultAction(this, new DefaultActionEventArgs(SelectedItems[0]));
+				DefaultAction(this, new DefaultActionEventArgs(item));
 			}
 		}
 

@@ -635,10 +635,8 @@ namespace FendeVel.Unity.DatabaseConnection.Commands
                 {
                     if (_dbService.IsFederationTable(item))
                     {
-                        // The enhanced result is discarded here and the original table is added.
-                        // LaunchNewProfile, by contrast, adds the returned object.
-                        _dbService.EnhanceFederationDsnTable(item);
-                        items.Add(item);
+                        // The enhanced result is added here, as in LaunchNewProfile.
+                        items.Add(_dbService.EnhanceFederationDsnTable(item));
                     }
                     else
                     {

@@ -12,14 +12,14 @@ namespace FendeVel.Unity.DatabaseConnection.Converters {
 		/// Convert
 		/// </summary>
 		public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
-			// A null array gives false, but fewer than two values, or values that are not bool,
-			// throw at the casts below.
+			// A null array, or values that are not bool, give false, but fewer than two values
+			// throw at the indexing below.
 			if (values == null) {
 				return false;
 			}
 
-			bool ab = (bool)values[0];
-			bool gm = (bool)values[1];
+			bool ab = (values[0] as bool?) == true;
+			bool gm = (values[1] as bool?) == true;
 
 			// Only the first two values count; any further bindings are ignored.
 			if (ab & gm) {

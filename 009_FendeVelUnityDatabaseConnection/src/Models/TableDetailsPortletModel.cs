@@ -11,7 +11,7 @@ namespace FendeVel.Unity.DatabaseConnection.Models
     /// <summary>
     /// The design time/runtime model for the Table Details portlet
     /// </summary>
-    public class TableDetailsPortletModel : ITableDetailsPortletModel
+    public class TableDetailsPortletModel : ITableDetailsPortletModel, INotifyPropertyChanged
     {
         private ITableDetailsPortletService service = null;
 

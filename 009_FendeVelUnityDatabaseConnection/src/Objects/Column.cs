@@ -24,7 +24,13 @@ namespace FendeVel.Unity.DatabaseConnection.Objects
         public Column(IColumn column)
             : this(column.Table, column.Name, column.Description, column.DataType,
                    column.DataTypeName, column.Length, column.DecimalDigits, column.Nullable)
-            {}
+            {
+                _primaryKey = column.PrimaryKey;
+                _foreignKey = column.ForeignKey;
+                _indexed = column.Indexed;
+                _indexes = column.Indexes != null ? new List<IIndex>(column.Indexes) : new List<IIndex>();
+                _keys = column.Keys != null ? new List<IKey>(column.Keys) : new List<IKey>();
+            }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Column"/> class.

@@ -148,7 +148,7 @@ namespace FendeVel.Unity.DatabaseConnection.PresentationModels
                 }
 
                 // Search for a match.
-                if (itemURI.ToString() == uri.ToString())
+                if (itemURI != null && itemURI.ToString() == uri.ToString())
                 {
                     yield return item;
                 }

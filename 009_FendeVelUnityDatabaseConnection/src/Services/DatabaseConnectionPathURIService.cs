@@ -99,9 +99,9 @@ namespace FendeVel.Unity.DatabaseConnection.Services
         return pathURI;
       }
 
-      // Here a non-empty hub name, not the DSN name, is what gives the DSN level; with all parts
+      // Here a non-empty DSN name is what gives the DSN level; with all parts
       // empty ObjType stays at its default.
-      if (pathURI.HubName.Length > 0)
+      if (!String.IsNullOrEmpty(pathURI.DsnName))
       {
         pathURI.ObjType = DbObjectType.DSN;
         return pathURI;
@@ -201,9 +201,13 @@ namespace FendeVel.Unity.DatabaseConnection.Services
         return (false);
       }
 
-      // For hub addresses the same-level check is skipped.
+      // For hub addresses a target at the same level is not a parent.
       if (sourceUri.IsDataHubURI)
       {
+        if (this.GetDataURIType(targetUri).Equals(this.GetDataURIType(sourceUri)))
+        {
+          return (false);
+        }
         return (this.IsTargetParent(targetUri, sourceUri));
       }
       else

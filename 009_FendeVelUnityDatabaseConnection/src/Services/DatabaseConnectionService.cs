@@ -721,6 +721,7 @@ namespace FendeVel.Unity.DatabaseConnection.Services
 					}
 				}
 
+				ExpandFedDsnConnections = false;
 				lTypes.Remove(Common.Objects.DatabaseConnectionDetailTypes.FEDSVR);
 
 				foreach (Common.Objects.IDatabaseConnection conn in GetDatabaseConnectionsByType(lTypes))
@@ -1043,6 +1044,12 @@ namespace FendeVel.Unity.DatabaseConnection.Services
 				dac.Dispose();
 				dds.Dispose();
 				
+				if (null != cnn)
+				{
+					cnn.Dispose();
+					cnn = null;
+				}
+
 				if (catalogs != null && catalogs.Count > 0)
 				{
 					BuildConnectionDictionary(dbase.ID, key, catalogs);
@@ -1060,6 +1067,12 @@ namespace FendeVel.Unity.DatabaseConnection.Services
 				if (null != dds)
 				{
 					dds.Dispose();
+				}
+
+				if (null != cnn)
+				{
+					cnn.Dispose();
+					cnn = null;
 				}
 
 				log.Debug("NOTE:  No catalog found for " + db.Name);
@@ -2264,7 +2277,7 @@ namespace FendeVel.Unity.DatabaseConnection.Services
 						}
 					}
 
-					i = i + k + 1;
+					i = k + 1;
 				}
 			}
 
@@ -2288,13 +2301,13 @@ namespace FendeVel.Unity.DatabaseConnection.Services
 
 					if (targetString.Length >= parts.Length)
 					{
-						if (targetString.IndexOf(parts, 0) > 0)
+						if (targetString.IndexOf(parts, 0) >= 0)
 						{
 							return true;
 						}
 					}
 
-					i = i + k + 1;
+					i = k + 1;
 				}
 			}
 
@@ -2329,7 +2342,7 @@ namespace FendeVel.Unity.DatabaseConnection.Services
 						}
 					}
 
-					i = i + k + 1;
+					i = k + 1;
 				}
 			}
 

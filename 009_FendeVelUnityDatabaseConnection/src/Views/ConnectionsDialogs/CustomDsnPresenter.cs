@@ -290,17 +290,17 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
           // Exactly one notification is sent: a rename takes priority over add and update.
           if (this.isRenameEvent)
           {
-            FireRenameEvent(_dOriginalName, this.DConnectionString, this.DName, "", false, checkURI, this.DDescription, DatabaseConnectionDetailTypes.DsnJdbc);
+            FireRenameEvent(_dOriginalName, this.DConnectionString, this.DName, "", false, checkURI, this.DDescription, DatabaseConnectionDetailTypes.Custom);
           }
           else
           {
             if (this._isNewConnection)
             {
-              FireAddEvent(this.DName, this.DConnectionString, "", false, checkURI, this.DDescription, DatabaseConnectionDetailTypes.DsnJdbc);
+              FireAddEvent(this.DName, this.DConnectionString, "", false, checkURI, this.DDescription, DatabaseConnectionDetailTypes.Custom);
             }
             else
             {
-              FireUpdateEvent(this.DName, this.DConnectionString, "", false, checkURI, this.DDescription, DatabaseConnectionDetailTypes.DsnJdbc);
+              FireUpdateEvent(this.DName, this.DConnectionString, "", false, checkURI, this.DDescription, DatabaseConnectionDetailTypes.Custom);
             }
           }
 

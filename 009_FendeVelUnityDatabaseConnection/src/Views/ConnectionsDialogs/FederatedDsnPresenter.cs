@@ -340,6 +340,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
                 _DmsServerSvc.UploadConnectionToDMS(_DmsServer, _DmsConnectionEntity, _fileOverridePath, serverFileName);
                 CleanupLocalFile(_fileOverridePath);
             } catch (Exception ex) {
+                System.Windows.MessageBox.Show(ex.Message, Resources.DataHubConnectionPresenterErrorFedConnection, MessageBoxButton.OK, MessageBoxImage.Error);
                 ab.Debug("exception submitting dsn for DMS : " + ex.Message);
                 return false;
             }
@@ -357,6 +358,14 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
 			try {
 				if (!_isNewConnection) {
 					ClearCachedConnection(_dOriginalName);
+				}
+
+				string strippedConnectString = null;
+				if (TestConnection(true, GetTestString(), out strippedConnectString) == false) {
+					return false;
+				}
+
+				if (!_isNewConnection) {
 					if (DName != _dOriginalName) {
 						isRenameEvent = true;
 						svcDatabase.DeleteRegisteredDSN("DFTK", _dOriginalName);
@@ -403,11 +412,6 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
 				}
 
 				string connInfo = admin.GetConnectionAttr().ToString();
-
-				string strippedConnectString = connInfo;
-				if (TestConnection(true, GetTestString(), out strippedConnectString) == false) {
-					return false;
-				}
 
 
 				connInfo = admin.GetConnectionAttr().ToString();

@@ -464,11 +464,11 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
 
             // The DEFAULT access type writes no ACCESS option. Only READONLY and TEMP appear in
             // the string.
-            if (SelectedAccessType.Type == ACCESSREADONLY)
+            if (SelectedAccessType != null && SelectedAccessType.Type == ACCESSREADONLY)
             { 
                 sbAddOptions.Append("ACCESS=READONLY;"); 
             }
-            if (SelectedAccessType.Type == ACCESSTEMP)
+            if (SelectedAccessType != null && SelectedAccessType.Type == ACCESSTEMP)
             { 
                 sbAddOptions.Append("ACCESS=TEMP;");
             }

@@ -203,8 +203,9 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
             }
             catch (Exception ex)
             {
-                // Any failure is logged and reported as false. Steps that already ran, such as the
-                // registration or an upload, are not undone.
+                // Any failure is shown, logged and reported as false. Steps that already ran, such
+                // as the registration or an upload, are not undone.
+                MessageBox.Show(ex.Message, Properties.Resources.ErrorCreatingDsn, MessageBoxButton.OK, MessageBoxImage.Hand);
                 log.Debug("exception submitting dsn for DMS : " + ex.Message);
                 return false;
             }
@@ -230,15 +231,10 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
                     //Clear any cached connections
                     ClearCachedConnection(_dOriginalName);
 
-                    //If the federated dsn name has been changed, delete registered wDSN and saved connection
+                    //If the federated dsn name has been changed, mark it as a rename
                     if (DName != _dOriginalName)
                     {
                         isRenameEvent = true;
-                        svcDatabase.DeleteRegisteredDSN("DFTK", _dOriginalName);
-                        if (DSaveCredentials)
-                        {
-                            DeleteCredentialsSavedConnection(_dOriginalName);
-                        }
                     }
 
                     if (!bCredFile)
@@ -276,6 +272,16 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
                 // through SaveConnectionWithoutValidConnectString.
                 if (TestConnection(true, tString, out connectedConnectString))
                 {
+                    //If renamed, delete registered wDSN and saved connection under the original name
+                    if (isRenameEvent)
+                    {
+                        svcDatabase.DeleteRegisteredDSN("DFTK", _dOriginalName);
+                        if (DSaveCredentials)
+                        {
+                            DeleteCredentialsSavedConnection(_dOriginalName);
+                        }
+                    }
+
                     //Create registry key
                     bool bCreate = svcDatabase.CreateRegisteredDSN(DataSourceTypes.File,
                                                     DatabaseConnectionDetailTypes.FedServer, DName.Trim(),

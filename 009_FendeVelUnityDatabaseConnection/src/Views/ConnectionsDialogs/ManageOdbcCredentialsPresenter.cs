@@ -145,13 +145,10 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
 			set
 			{
 				_selectedItem = value;
-				// Edit and Delete are enabled on a non-null selection but never disabled here, so
-				// they stay enabled once anything has been selected, even after a reload.
-				if (_selectedItem != null)
-				{
-					CmdChange.IsEnabled = true;
-					CmdDelete.IsEnabled = true;
-				}
+				// Edit and Delete are enabled only while the selection is non-null, so a reload
+				// that clears the selection disables them again.
+				CmdChange.IsEnabled = _selectedItem != null;
+				CmdDelete.IsEnabled = _selectedItem != null;
 			}
 		}
 

@@ -96,30 +96,30 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
         }
 
         /// <summary>
-        /// Order: delete the old entry, write the local file, upload it, then delete the local
-        /// copy. A failed delete is only logged and the save still runs.
+        /// Order: write the local file, delete the old entry if that write succeeded, upload it,
+        /// then delete the local copy. A failed delete is only logged and the save still runs.
         /// </summary>
         private Boolean SubmitSavedCredential()
         {
             Boolean result;
-            try
-            {
-                if (!_isNewSavedCredential)
-                {
-                    _managementServerSvc.DeleteEntity(this._entity); //remove the old one for replacement
-                }
-            }
-            catch (Exception e)
-            {
-                log.Error("Unable to delete ODBC saved credential " + this.DName + " on DMS Server " + e.Message);
-            }
-
             result = false;
             try
             {
                 // The result comes from the local save, and any exception later in this block
                 // resets it to false.
                 result = this._svcDatabase.SaveDmsSavedCredentialsConnection(this.ConnStr, this.FileName, this.DName);
+
+                try
+                {
+                    if (result && !_isNewSavedCredential)
+                    {
+                        _managementServerSvc.DeleteEntity(this._entity); //remove the old one for replacement
+                    }
+                }
+                catch (Exception e)
+                {
+                    log.Error("Unable to delete ODBC saved credential " + this.DName + " on DMS Server " + e.Message);
+                }
 
                 // The remote name is the trimmed name plus ".cfg", e.g. " Sales " gives
                 // "Sales.cfg".

@@ -57,6 +57,7 @@ public class DBItemsListViewSubPresenter : IEntityDetailsPresenter, FendeVel.Uni
   private DBInformationListView.DBInformationListView _retryView;
   private DBItemsListPM pm;
   private BackgroundWorker bw;
+  private bool _reloadPending;
   private ISchemasListView _schemaView;
   private IMessageBoxService _svcMessageBox;
   private Label _countValue;
@@ -382,19 +383,31 @@ public class DBItemsListViewSubPresenter : IEntityDetailsPresenter, FendeVel.Uni
   /// </summary>
   private void SetupAndRunBackgroundWorker(object sender, System.Windows.RoutedEventArgs eventArgs) {
     view.Content = _progress.View;
-    SetupBackgroundWorker();
-    bw.RunWorkerAsync();
+    RunBackgroundWorker();
   }
 
   /// <summary>
-  /// Creates a fresh BackgroundWorker each time, because a BackgroundWorker cannot be restarted
-  /// while it is busy. The previous instance is only dropped, not cancelled, so its completed
-  /// handler can still fire later.
+  /// Creates a fresh BackgroundWorker when none is busy, because a BackgroundWorker cannot be
+  /// restarted while it is busy. A busy instance is kept, so only one load runs at a time.
   /// </summary>
   private void SetupBackgroundWorker() {
+    if (bw != null && bw.IsBusy) return;
     bw = new BackgroundWorker();
     bw.DoWork += bw_DoWork;
     bw.RunWorkerCompleted += bw_RunWorkerCompleted;
+  }
+
+  /// <summary>
+  /// Starts a load, or marks one as pending while a load is still running. The completed handler
+  /// then starts the pending load.
+  /// </summary>
+  private void RunBackgroundWorker() {
+    if (bw != null && bw.IsBusy) {
+      _reloadPending = true;
+      return;
+    }
+    SetupBackgroundWorker();
+    bw.RunWorkerAsync();
   }
 
   /// <summary>
@@ -442,6 +455,11 @@ public class DBItemsListViewSubPresenter : IEntityDetailsPresenter, FendeVel.Uni
     if (this._retryView == null) {
       return;
     }
+    if (_reloadPending) {
+      _reloadPending = false;
+      RunBackgroundWorker();
+      return;
+    }
     // Result is only ever set to the caught Exception in bw_DoWork, so the cast below holds
     // whenever Result is non-null.
     if (error.Result != null) {
@@ -473,9 +491,8 @@ public class DBItemsListViewSubPresenter : IEntityDetailsPresenter, FendeVel.Uni
       }
       
     }
-    // A failure in LoadItems can leave pm non-null. In that case execution continues below and
-    // tries to read its entity list.
-    if (pm == null) {
+    // A failed load stops here, even when it leaves pm non-null, so the retry view stays shown.
+    if (error.Result != null || pm == null) {
       return;
     }
     IList<IEntity> list = this.pm.GetEntityList();
@@ -640,11 +657,11 @@ public class DBItemsListViewSubPresenter : IEntityDetailsPresenter, FendeVel.Uni
   /// <summary>
   /// Parents the ODBC Data Source Administrator dialog to the window hosting the visible list, or
   /// to the main window if none is found. The databases tree is refreshed only when the dialog call
-  /// reports success. pm is dereferenced, so this must run after a load has created pm.
+  /// reports success. Without a loaded pm, the schema list's window is used.
   /// </summary>
   private void LaunchOdbc() {
     Window window = null;
-    if (pm.HasTables == true) {
+    if (pm != null && pm.HasTables == true) {
       window = tablesView.GetParentWindow;
     }
     else {
@@ -982,14 +999,12 @@ public class DBItemsListViewSubPresenter : IEntityDetailsPresenter, FendeVel.Uni
   public void DatabaseConnectionRefreshEvent(IEntity entity) {
     selectedEntity = (entity as IDatabaseConnection);
     DataFilter = "";
-    SetupBackgroundWorker();
-    bw.RunWorkerAsync();
+    RunBackgroundWorker();
   }
   public void FilterRefreshEvent(IEntity entity) {
     selectedEntity = (entity as IDatabaseConnection);
     DataFilter = "";
-    SetupBackgroundWorker();
-    bw.RunWorkerAsync();
+    RunBackgroundWorker();
   }
   public Visibility DataFilterVisible {
     get {

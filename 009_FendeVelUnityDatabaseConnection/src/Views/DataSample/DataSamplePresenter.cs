@@ -174,10 +174,10 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DataSample
             // Disabled first so repeated clicks cannot start overlapping fetches;
             // OnSampleDataFetched enables it again.
             SeeMoreData.IsEnabled = false;
-            // Moves to the next window only if the current one came back full. Null or empty
-            // values that were skipped make it shorter, so the button then does nothing.
+            // Moves to the next window whenever rows exist past the current one, even if skipped
+            // null or empty values made the current window shorter.
             if (dsFetcher != null && currentColumn != null &&
-                dsFetcher[currentColumn].Count >= SampleSize)
+                dsFetcher.HasMoreData)
             {                
                 WindowCount++;
                 startFetchSample();

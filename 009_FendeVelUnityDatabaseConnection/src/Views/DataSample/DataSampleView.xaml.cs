@@ -149,7 +149,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DataSample
 
         public object SampleView
         {
-            get { return ProBarPanel; }
+            get { return this; }
         }
 
         public object Command {

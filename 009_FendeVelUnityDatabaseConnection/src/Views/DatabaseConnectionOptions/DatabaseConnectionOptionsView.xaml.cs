@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -10,12 +11,22 @@ using FendeVel.Unity.Common.Controls;
 
 namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseConnectionOptions
 {
-    public partial class DatabaseConnectionOptionsView : UserControl, IDatabaseConnectionOptionsView, IOptionsPanelView
+    public partial class DatabaseConnectionOptionsView : UserControl, IDatabaseConnectionOptionsView, IOptionsPanelView, INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = this.PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
 
         /// <summary>
-        /// These fields hold the values the XAML bindings read and write, and they never raise
-        /// change notification, so code that sets them later does not refresh the controls.
+        /// These fields hold the values the XAML bindings read and write, and their properties raise
+        /// change notification, so code that sets them later refreshes the controls.
         /// </summary>
         private Int32       _defaultFilterSize = 0;
         private string      _tablePrefixFilter = null;
@@ -38,7 +49,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseConnectionOptions
         public Int32 DefaultFilterSize
         {
             get { return this._defaultFilterSize; }
-            set { this._defaultFilterSize = value; }
+            set { this._defaultFilterSize = value; this.OnPropertyChanged("DefaultFilterSize"); }
         }
 
         /// <summary>
@@ -70,7 +81,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseConnectionOptions
         public string TablePrefixFilter
         {
             get { return this._tablePrefixFilter; }
-            set { this._tablePrefixFilter = value; }
+            set { this._tablePrefixFilter = value; this.OnPropertyChanged("TablePrefixFilter"); }
         }
 
         /// <summary>
@@ -79,7 +90,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseConnectionOptions
         public bool ExpandFedDSNs
         {
             get { return this._expandFedDSNs; }
-            set { this._expandFedDSNs = value; }
+            set { this._expandFedDSNs = value; this.OnPropertyChanged("ExpandFedDSNs"); }
         }
 
         /// <summary>
@@ -106,6 +117,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseConnectionOptions
 
             // save the settings
             Settings.Default.Save();
+            global::FendeVel.Unity.Common.Properties.Settings.Default.Save();
         }
 
         /// <summary>

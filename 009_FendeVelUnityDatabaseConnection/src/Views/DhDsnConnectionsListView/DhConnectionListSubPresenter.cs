@@ -342,6 +342,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DhDsnConnectionsListView
                         }
                     }
                 }
+
+                return;
             }
 
             // pm stays null when nothing was selected or the constructor failed; after a LoadItems

@@ -218,11 +218,12 @@ namespace FendeVel.Unity.DatabaseConnection.Views.SchemasListView {
         {
             // SelectedItem is set only after an earlier selection, so a double-click before any
             // selection does nothing. With a selection and no ConnectionClicked handler attached,
-            // this call throws.
+            // nothing is raised.
             if (this.SelectedItem != null)
             {
                 // do work
-                ConnectionClicked(this, new DefaultActionEventArgs(this.outputFields.SelectedItems));
+                if (ConnectionClicked != null)
+                    ConnectionClicked(this, new DefaultActionEventArgs(this.outputFields.SelectedItems));
             }
         }
 
@@ -261,8 +262,9 @@ namespace FendeVel.Unity.DatabaseConnection.Views.SchemasListView {
 
                     lst.Add(SelectedItem);
 
-                    // Raised without a null check, so this throws when no handler is attached.
-                    SelectionChanged(this, new FendeVel.Unity.Common.SelectionEventArgs(lst));
+                    // Raised only when a handler is attached.
+                    if (SelectionChanged != null)
+                        SelectionChanged(this, new FendeVel.Unity.Common.SelectionEventArgs(lst));
                     this.outputFields.Focus();
                 }
             }

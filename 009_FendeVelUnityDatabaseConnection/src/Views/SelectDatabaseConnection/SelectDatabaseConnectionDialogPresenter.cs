@@ -55,14 +55,14 @@ namespace FendeVel.Unity.DatabaseConnection.Views.SelectDatabaseConnection
 		// ------------------------------------------
 		private void HandleSelectionChanged(object source, SelectionEventArgs e)
 			{
-			// The cast assumes every tree item is a NavigableEntityPM. A node that is not a
-			// connection, such as a gateway child, leaves DatabaseConnection null.
-			DatabaseConnection = (e.SelectedItem as NavigableEntityPM).Entity as IDatabaseConnection;
+			// A cleared selection, or a node that is not a connection, such as a gateway child,
+			// leaves DatabaseConnection null.
+			DatabaseConnection = (e.SelectedItem as NavigableEntityPM) != null ? (e.SelectedItem as NavigableEntityPM).Entity as IDatabaseConnection : null;
 			}
 
 		private void HandleDefaultAction(object source, DefaultActionEventArgs e)
 			{
-			DatabaseConnection = (e.Item as NavigableEntityPM).Entity as IDatabaseConnection;
+			DatabaseConnection = (e.Item as NavigableEntityPM) != null ? (e.Item as NavigableEntityPM).Entity as IDatabaseConnection : null;
 			// A double-click counts as OK, so the same null check applies when a node that is not
 			// a connection is double-clicked.
 			ExecuteOK();

@@ -245,9 +245,18 @@ namespace FendeVel.Unity.DatabaseConnection.Views.SelectFields
                                     }
                                 }
                             }
+                            else
+                            {
+                                colName = uri.Column;
+                                int pos2 = tableName.LastIndexOf(colName);
+                                if (pos2 != -1)
+                                {
+                                    tableName = tableName.Substring(0, pos2);
+                                }
+                            }
 
-                            // URIs that already carry a column part leave colName empty and so add
-                            // nothing here.
+                            // URIs from which no column name can be taken leave colName empty and
+                            // so add nothing here.
                             if (!string.IsNullOrEmpty(colName))
                             {
                                 ITable table = tables.MakeTable(tableName, uriService);
@@ -255,9 +264,10 @@ namespace FendeVel.Unity.DatabaseConnection.Views.SelectFields
                                 if (cols != null)
                                 {
                                     // Name match is exact and case-sensitive; when nothing
-                                    // matches, a null is added to the list.
+                                    // matches, nothing is added to the list.
                                     IColumn col = cols.FirstOrDefault((IColumn c) => c.Name.Equals(colName));
-                                    fields.Add(col);
+                                    if (col != null)
+                                        fields.Add(col);
                                 }
                             }
                         }

@@ -214,10 +214,9 @@ namespace FendeVel.Unity.DatabaseConnection.Views.TablesListView
         /// </summary>
         private void outputFields_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            if (this.SelectedItem != null)
+            if (this.SelectedItem != null && this.ConnectionClicked != null)
             {
-                // This throws if no ConnectionClicked handler is attached, because it is raised
-                // without a null check.
+                // Raised only when a ConnectionClicked handler is attached.
                 this.ConnectionClicked(this, new DefaultActionEventArgs(this.outputFields.SelectedItems));
             }
         }

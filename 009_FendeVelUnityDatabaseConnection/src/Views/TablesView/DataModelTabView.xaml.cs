@@ -235,8 +235,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.TablesView
                             }
 
 
-                            if (index1 >= 0 && index1 <= mainNode.Columns.Count && index2 >= 0 &&
-                                index2 <= linkedNode.Columns.Count)
+                            if (index1 >= 0 && index1 < mainNode.Columns.Count && index2 >= 0 &&
+                                index2 < linkedNode.Columns.Count)
                             {
                                 var parentColumn = (TableColumnInfo) mainNode.Columns[index1];
                                 var childColumn = (TableColumnInfo) linkedNode.Columns[index2];

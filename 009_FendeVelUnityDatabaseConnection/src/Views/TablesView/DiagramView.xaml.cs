@@ -70,10 +70,13 @@ namespace FendeVel.Unity.DatabaseConnection.Views.TablesView
 						if (diagramNodeView.ActualWidth <= 0)
 							return;
 						//寻找最大的Width
-						maxWidth = Math.Max(Canvas.GetLeft(ele) + diagramNodeView.ActualWidth + 20, maxWidth);
-						// The canvas is grown to the furthest right and bottom edge plus a 20
-						// margin, covering kept nodes as well as newly placed ones.
-						maxHeightWidth = Math.Max(Canvas.GetTop(ele) + diagramNodeView.ActualHeight + 20, maxHeightWidth);
+						if (!double.IsNaN(Canvas.GetLeft(ele)) && !double.IsNaN(Canvas.GetTop(ele)))
+						{
+							maxWidth = Math.Max(Canvas.GetLeft(ele) + diagramNodeView.ActualWidth + 20, maxWidth);
+							// The canvas is grown to the furthest right and bottom edge plus a 20
+							// margin, covering kept nodes as well as newly placed ones.
+							maxHeightWidth = Math.Max(Canvas.GetTop(ele) + diagramNodeView.ActualHeight + 20, maxHeightWidth);
+						}
 						INodePM pm = diagramNodeView.DataContext as INodePM;
 
 						//有保存记录的进行跳过重新寻找下一个空位添加
@@ -95,6 +98,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.TablesView
 						this.diagramCanvas.RefreshNode(diagramNodeView);
 						startX = startX + diagramNodeView.ActualWidth + 20;
 						maxHeight = Math.Max(diagramNodeView.ActualHeight, maxHeight);
+						maxWidth = Math.Max(Canvas.GetLeft(ele) + diagramNodeView.ActualWidth + 20, maxWidth);
+						maxHeightWidth = Math.Max(Canvas.GetTop(ele) + diagramNodeView.ActualHeight + 20, maxHeightWidth);
 						diagramNodeView.UpdateConnectionPoints();
 					}
 				}
@@ -390,6 +395,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.TablesView
 					bmpBitmapEncoder.Save(ms);
 					break;
 			}
+			ms.Position = 0;
 			return ms;
 		}
 	}

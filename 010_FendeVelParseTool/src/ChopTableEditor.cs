@@ -670,6 +670,8 @@ namespace FendeVel.ParseTool
                         SaveChopper();
                     else
                         SaveData(true);
+                    if(!dataWritten)
+                        return;
                 }
             }
 
@@ -1701,6 +1703,7 @@ namespace FendeVel.ParseTool
             // Loading fills the grids without marking them dirty, so a freshly opened table counts
             // as saved.
             dataWritten = true;
+            newChop = false;
             return true;
         }
 

@@ -430,6 +430,12 @@ namespace FendeVel.ParseTool
 
 			FolderInfo folder = (FolderInfo) folderComboBox.SelectedItem;
 
+			if (folder == null)
+			{
+				DialogResult = DialogResult.None;
+				return;
+			}
+
 			// For example, a folder whose FullPath is "Sales" and the name "Q1" give "Sales/Q1".
 			reportName = folder.FullPath + "/" + nameTextBox.Text;
 		}

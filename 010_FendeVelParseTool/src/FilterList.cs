@@ -49,23 +49,23 @@ namespace FendeVel.ParseTool
         private void FilterList_Load(object sender, EventArgs e)
         {
             // populate the selection list with basic token types
-            int index2Select = -1;
+            object item2Select = null;
             // okButton_Click treats index 0 as this entry, so it must still come first once the
             // sorted list orders the items.
             filterDropList.Items.Add("(None)");
             foreach (string cat in grammarEdit.BasicCategories)
             {
                  int pos = filterDropList.Items.Add(grammarEdit.BuildCategoryAndDescription(cat));
-                // look for this item in the list and record its position.
+                // look for this item in the list and record it.
                 if (cat == filterText)
                 {
-                    index2Select = pos;
+                    item2Select = filterDropList.Items[pos];
                 }
             }
-            if (index2Select != -1)
+            if (item2Select != null)
             {
                 // highlight the item in the list.
-                filterDropList.SelectedIndex = index2Select;
+                filterDropList.SelectedItem = item2Select;
             }
 
             // set the state of the ok button

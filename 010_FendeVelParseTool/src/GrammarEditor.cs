@@ -463,7 +463,14 @@ namespace FendeVel.ParseTool
 				if (res == DialogResult.Cancel)
 					return;
 				else if (res == DialogResult.Yes)
-					SaveData();
+				{
+					if (newGrammar)
+						SaveGrammar();
+					else
+						FileSave();
+					if (!dataWritten)
+						return;
+				}
 			}
 
 			// Open the dialog.
@@ -1430,7 +1437,7 @@ namespace FendeVel.ParseTool
 				}
 
 				// Remove the category from any macros that use it.
-				bool removeAll = false;
+				bool removeAll = false, keepRest = false, removedAny = false;
 				foreach (KeyValuePair<string, CategoryInfo> kvPair in categories)
 				{
 					CategoryInfo cat = kvPair.Value;
@@ -1461,7 +1468,7 @@ namespace FendeVel.ParseTool
 							while (j < cat.Rules[i].Categories.Count)
 							{
 								// See if this rule needs to change.
-								if (cat.Rules[i].Categories[j] == abbrev)
+								if (!keepRest && cat.Rules[i].Categories[j] == abbrev)
 								{
 									if (!removeAll)
 									{
@@ -1476,12 +1483,14 @@ namespace FendeVel.ParseTool
 										}
 										else if (dlgRes == DialogResult.No)
 										{
-											return;
+											keepRest = true;
+											continue;
 										}
 									}
 									cat.Rules[i].Categories.RemoveAt(j);
 									ruleChanged = true;
 									changed = true;
+									removedAny = true;
 								}
 								else
 								{
@@ -1513,6 +1522,13 @@ namespace FendeVel.ParseTool
 							sorter.SortChildNodes(catNode);
 						}
 					}
+				}
+
+				if (keepRest)
+				{
+					if (removedAny)
+						SetDataChanged();
+					return;
 				}
 
 				// Remove the category.

@@ -206,6 +206,7 @@ namespace FendeVel.ParseTool
 			if (!blueFusionHelper.GetParseDefinitionChopTable(ref filename, ref errMsg))
 			{
 				MessageBox.Show(errMsg, ParseTool.Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				CloseProject(false);
 				return false;
 			}
 
@@ -218,12 +219,14 @@ namespace FendeVel.ParseTool
 				if (!chopEdit.FileNew())
 				{
 					MessageBox.Show(chopEdit.LastError, ParseTool.Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					CloseProject(false);
 					return false;
 				}
 			}
 			else if (!chopEdit.FileOpen(filename, ""))
 			{
 				MessageBox.Show(chopEdit.LastError, ParseTool.Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				CloseProject(false);
 				return false;
 			}
 
@@ -232,6 +235,7 @@ namespace FendeVel.ParseTool
 			if (!blueFusionHelper.GetParseDefinitionGrammar(ref filename, ref errMsg))
 			{
 				MessageBox.Show(errMsg, ParseTool.Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				CloseProject(false);
 				return false;
 			}
 
@@ -242,12 +246,14 @@ namespace FendeVel.ParseTool
 				if (!grammarEdit.FileNew())
 				{
 					MessageBox.Show(grammarEdit.LastError, ParseTool.Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					CloseProject(false);
 					return false;
 				}
 			}
 			else if (!grammarEdit.FileOpen(filename, ""))
 			{
 				MessageBox.Show(grammarEdit.LastError, ParseTool.Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				CloseProject(false);
 				return false;
 			}
 
@@ -257,6 +263,7 @@ namespace FendeVel.ParseTool
 			if (!blueFusionHelper.GetParseDefinitionSoughtCategory(ref category, ref errMsg))
 			{
 				MessageBox.Show(errMsg, ParseTool.Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				CloseProject(false);
 				return false;
 			}
 
@@ -272,6 +279,7 @@ namespace FendeVel.ParseTool
 			if (!blueFusionHelper.GetParseDefinitionDefaultCategories(defaultCategories, ref errMsg))
 			{
 				MessageBox.Show(errMsg, ParseTool.Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				CloseProject(false);
 				return false;
 			}
 
@@ -442,6 +450,7 @@ namespace FendeVel.ParseTool
 			defaultCategories.Clear();
 
 			newParseDef = false;
+			incompleteParseDef = false;
 			fileSaveError = false;
 
 			return true;
@@ -745,6 +754,8 @@ namespace FendeVel.ParseTool
 			// After a successful save the definition counts as stored, so the next Save writes it
 			// directly.
 			newParseDef = false;
+			incompleteParseDef = false;
+			DTAddDelayed = false;
 
 			return true;
 		}

@@ -836,7 +836,7 @@ namespace FendeVel.ParseTool {
                 // Only selected cells go into the rule; neighbouring cells that share one
                 // CategoryInfo count once, so the rule lists each covered category one time in
                 // column order.
-                if (cell.Selected) {
+                if (cell.Selected && cell.Tag != null) {
                     CategoryInfo catInfo = (CategoryInfo)cell.Tag;
                     if (catInfo != lastCatInfo) {
                         svList.Add(catInfo.Abbrev);

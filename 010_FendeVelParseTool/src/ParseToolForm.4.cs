@@ -196,11 +196,12 @@ namespace FendeVel.ParseTool
       if (elementList[idx].Category.Length == 0 && parseProj.ChopTable.StringIsChopperNumber(elementList[idx].Word))
         elementList[idx].Category = "NUM";
 
+      string word = elementList[idx].Word;
       SortElementList(true);
       ApplyElementFilter();
       // The data values are updated after the element list is rebuilt, and before the data filter
       // is applied, so filtering uses the new categorization.
-      UpdateWordCategorization(elementList[idx].Word, menuItem.Text, true);
+      UpdateWordCategorization(word, menuItem.Text, true);
       ApplyDataFilter();
       DrawCategoryGrid();
       this.Cursor = Cursors.Default;

@@ -131,7 +131,7 @@ namespace FendeVel.ParseTool
 			for (uint i = 0; i < count; ++i)
 			{
 				filename = "";
-				this.blueFusionHelper.GetParseDefinitionNormalRegexlib(i, true, ref filename, ref lastError);
+				success = this.blueFusionHelper.GetParseDefinitionNormalRegexlib(i, true, ref filename, ref lastError);
 				if (!success)
 				{
 					MessageBox.Show("An error occurred while getting the " + "Parse Definition's normalization regexlibs:" + "\n\n" + lastError, Properties.Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -265,6 +265,9 @@ namespace FendeVel.ParseTool
 						MessageBoxIcon.Warning);
 					if(dlgResult == DialogResult.OK)
 					{
+						fileName = "";
+						fileDesc = "";
+						fileLongDesc = "";
 						if (!FileSaveAs(changedRegexlibs[i], ref fileName, ref fileDesc, ref fileLongDesc))
 							return false;
 					}

@@ -380,6 +380,9 @@ namespace FendeVel.ParseTool {
                     DialogResult result = MessageBox.Show("This vocab has changes that must be saved now.", Properties.Resources.AppTitle,
                         MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
                     if (DialogResult.OK == result) {
+                        fileName = "";
+                        fileDesc = "";
+                        fileLongDesc = "";
                         if (!FileSaveAs(indices[i], ref fileName, ref fileDesc, ref fileLongDesc)) {
                             return false;
                         }
@@ -716,7 +719,11 @@ namespace FendeVel.ParseTool {
             string toDel = "";
             if (File.Exists(fileName)) { // exists on disk
                 mainForm.Cursor = Cursors.WaitCursor;
-                if (!HandleFormatChange(ref fileName, fileDesc, fileLongDesc, out changed, out toDel)) {
+                int fmtIndex = this.index;
+                this.index = index;
+                bool handled = HandleFormatChange(ref fileName, fileDesc, fileLongDesc, out changed, out toDel);
+                this.index = fmtIndex;
+                if (!handled) {
                     mainForm.Cursor = Cursors.Default;
                     return false; // user cancel
                 }
@@ -735,7 +742,10 @@ namespace FendeVel.ParseTool {
             }
 
             mainForm.Cursor = Cursors.WaitCursor;
+            int savedIndex = this.index;
+            this.index = index;
             bool rc = SaveData(out errMsg);
+            this.index = savedIndex;
             mainForm.Cursor = Cursors.Default;
             if (!rc) {
                 MessageBox.Show("An error occurred while saving the Vocab:\n\n" + errMsg, Properties.Resources.AppTitle,
@@ -940,10 +950,10 @@ namespace FendeVel.ParseTool {
             for (int theIndex = 0; theIndex < vocabs.Count; theIndex++) {
                 VocabInfo vi = vocabs[theIndex];
                 int wordIndex = GetWordIndex(theIndex, word);
-                // When a vocab lacks the word, the method returns at once and skips both the later
-                // vocabs and the refresh at the end.
+                // When a vocab lacks the word, that vocab is skipped and the later vocabs are still
+                // checked.
                 if (-1 == wordIndex) {
-                    return;
+                    continue;
                 }
                 WordInfo wi = vi.vocabWords[wordIndex];
                 for (int i = 0; i < wi.Categories.Count; i++) {
@@ -993,6 +1003,9 @@ namespace FendeVel.ParseTool {
             // selected row. FindNext always starts after the selection.
             if (!vi.searchFromTop && mainForm.WordList.SelectedIndices.Count > 0) {
                 start = mainForm.WordList.SelectedIndices[0]+1;
+                if (vi.filtered) {
+                    start = vi.filteredIndices[mainForm.WordList.SelectedIndices[0]] + 1;
+                }
             }
             FindWord(start, vi.findString);
         }
@@ -1008,6 +1021,9 @@ namespace FendeVel.ParseTool {
             int start = 0;
             if (mainForm.WordList.SelectedIndices.Count > 0) {
                 start = mainForm.WordList.SelectedIndices[0]+1;
+                if (vi.filtered) {
+                    start = vi.filteredIndices[mainForm.WordList.SelectedIndices[0]] + 1;
+                }
             }
             FindWord(start, vi.findString);
         }
@@ -1311,6 +1327,9 @@ namespace FendeVel.ParseTool {
                 selOrigCount++;
             }
             newSel -= newSelAdj;
+            if (newSel < 0) {
+                newSel = 0;
+            }
 
             mainForm.WordText.Text = "";
             mainForm.WordCatList.Items.Clear();
@@ -1576,6 +1595,9 @@ namespace FendeVel.ParseTool {
                 }
             }
             mainForm.Cursor = Cursors.Default;
+            vi.dirty = true;
+            SetDataChanged();
+            mainForm.SetVocabsListButtonState(vi.dirty);
             if (needApply || vi.filtered) {
                 ApplyFilter();
             } else {

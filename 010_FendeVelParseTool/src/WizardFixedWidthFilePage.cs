@@ -519,9 +519,9 @@ namespace FendeVel.ParseTool
                 int.TryParse(myRow.Cells[2].Value.ToString(), out startPos);
                 int testLength;
                 int.TryParse(myRow.Cells[3].Value.ToString(), out testLength);
-                // The derived length is one past the last field's end: start 71 with length 10
-                // gives 81, before any end-of-line adjustment.
-                recLength = startPos + testLength;
+                // The derived length is the last field's last position: start 71 with length 10
+                // gives 80, before any end-of-line adjustment.
+                recLength = startPos + testLength - 1;
 
                 AdjustRecLenForEOL(ref recLength);
             }

@@ -198,7 +198,7 @@ namespace FendeVel.ParseTool
 				vaultDialog.HelpFileName = "dfU_Cstm_PDQE_13000.html";
 				if (fileTextBox.Text.Length > 0) 
 					vaultDialog.ItemName = fileTextBox.Text;
-				if (!vaultDialog.ShowOpenDialog(dfgDialogsCOMLib.VaultItemTypes.VLT_FILE))
+				if (!vaultDialog.ShowOpenDialog(dfgDialogsCOMLib.VaultItemTypes.vaultProfileReport))
 					return;
 
 				// Setting Text fires fileTextBox_TextChanged, which clears reportName, so

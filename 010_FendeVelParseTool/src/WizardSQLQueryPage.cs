@@ -83,8 +83,15 @@ namespace FendeVel.ParseTool
 				return (int)WizardForm.FailedPageAction.FORCE_NO_CHANGE;
 			}
 
-			// connectString may still be empty here if the last GetConnectString call failed; only
-			// the selection and the query text are checked.
+			if (connectString.Length == 0)
+			{
+                MessageBox.Show("Unable to connect to the selected data source", Resources.AppTitle,
+                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				dataSourceList.Focus();
+				return (int)WizardForm.FailedPageAction.FORCE_NO_CHANGE;
+			}
+
+			// The selection, the query text and the connect string are checked above.
 			wizInfo.DSNName = dsnName;
 			wizInfo.ConnectString = connectString;
 			wizInfo.SQLQuery = queryText.Text;

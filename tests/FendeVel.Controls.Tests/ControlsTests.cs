@@ -214,6 +214,21 @@ namespace FendeVel.Controls.Tests
         }
 
         [Fact]
+        public void SettingNullTextClearsTheBox()
+        {
+            using (NumericTextBox numeric = new NumericTextBox())
+            using (MaskedTextBox masked = new MaskedTextBox())
+            {
+                numeric.Text = "42";
+                masked.Text = "ab";
+                numeric.Text = null;
+                masked.Text = null;
+                Assert.Equal("", numeric.Text);
+                Assert.Equal("", masked.Text);
+            }
+        }
+
+        [Fact]
         public void SmallControlsKeepTheirValuesInRange()
         {
             using (NumericUpDownEx upDown = new NumericUpDownEx())

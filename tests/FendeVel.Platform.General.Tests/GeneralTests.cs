@@ -58,6 +58,17 @@ namespace FendeVel.Platform.General.Tests
         }
 
         [Fact]
+        public void RemoveNotDropsTheOtherElementAndPasswordsAreMasked()
+        {
+            var config = new ConfigProperty();
+            config.Add("UID=ann");
+            config.Add("PWD=secret");
+            Assert.Equal("UID=ann; PWD=******; ", config.ToPropertyString(false, true));
+            config.RemoveNot("UID");
+            Assert.Equal("UID=ann; ", config.ToPropertyString());
+        }
+
+        [Fact]
         public void PropertyFromStringWithoutEqualsKeepsWholeKey()
         {
             var prop = ConfigHelper.PropertyFromString("JUSTKEY");
@@ -209,7 +220,7 @@ namespace FendeVel.Platform.General.Tests
             Assert.Equal("Hello World", StringUtil.FormatString("hELLO wORLD", TextFormat.ProperCase));
             Assert.Equal("John McDonald", StringUtil.ProperCase("john mcdonald"));
             Assert.Equal(3, StringUtil.CountOf("a,b,c,", ','));
-            Assert.Equal("a,b,", StringUtil.ListToDelimited(new List<string> { "a", "b" }));
+            Assert.Equal("a,b", StringUtil.ListToDelimited(new List<string> { "a", "b" }));
             Assert.Equal(Color.Green, StringUtil.FromString("green", Color.Red));
             Assert.Equal(Color.Red, StringUtil.FromString("blue", Color.Red));
         }
@@ -218,6 +229,7 @@ namespace FendeVel.Platform.General.Tests
         public void ObscuresTheValueAfterTheKey()
         {
             Assert.Equal("UID=ann;PWD=******;", StringUtil.ObscureValue("UID=ann;PWD=secret;", "pwd"));
+            Assert.Equal("UID=ann; PWD = ******;", StringUtil.ObscureValue("UID=ann; PWD = secret;", "pwd"));
             Assert.Equal("UID=ann;PWD=secret;", StringUtil.ObscureValue("UID=ann;PWD=secret;", "pwd", false));
         }
     }

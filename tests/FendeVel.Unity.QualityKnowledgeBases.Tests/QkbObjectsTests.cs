@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using FendeVel.Unity.QualityKnowledgeBases.Objects;
+using FendeVel.Unity.QualityKnowledgeBases.PresentationModels;
 using FendeVel.Unity.QualityKnowledgeBases.Properties;
 using FendeVel.Unity.QualityKnowledgeBases.Utils;
 using Xunit;
@@ -48,6 +49,21 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Tests
                 info.Location = other.Path;
                 Assert.True(info.IsValidate);
                 Assert.Equal("QKB-XY-Z", info.Product);
+            }
+        }
+
+        [Fact]
+        public void QKBInfo_NewLocationWithoutMeta_DropsTheOldValues()
+        {
+            using (var meta = new QkbFolder())
+            using (var bare = new QkbFolder(withMeta: false))
+            {
+                var info = new QKBInfo(meta.Path);
+                info.Location = bare.Path;
+                Assert.False(info.IsValidate);
+                Assert.Null(info.Name);
+                Assert.Null(info.Version);
+                Assert.Null(info.Product);
             }
         }
 
@@ -122,6 +138,20 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Tests
             };
             Assert.Equal(3, list.Distinct(new DataTypeComparer()).Count());
             Assert.True(new DataTypeComparer().Equals(null, null));
+        }
+
+        [Fact]
+        public void EqualDataTypes_AreOneKeyInHashedCollections()
+        {
+            var en = Tree(new DMSQKB("K", "Q", "/q"))[1];
+            var list = new List<IQKBDataType> { new QKBDataType(en, NewDatatype("Name")), new QKBDataType(en, NewDatatype("Name")) };
+            Assert.Single(list.Distinct());
+        }
+
+        [Fact]
+        public void ImportDefPM_IsUnequalToAnotherType()
+        {
+            Assert.False(new ImportDefPM { Name = "Name Match" }.Equals("Name Match"));
         }
 
         private static FendeVel.BlueFusionPP.Datatype NewDatatype(string name)

@@ -53,6 +53,17 @@ namespace FendeVel.Unity.IntegrationServers.Tests
         }
 
         [Fact]
+        public void ProductVersion_WithMinorZero_IsShown()
+        {
+            _env.Server.Version.FullProductVersion = "2.0.1.0";
+            _env.Server.Version.ProductMajor = 2;
+            _env.Server.Version.ProductMinor = 0;
+            _env.Server.Version.ProductRevision = 1;
+
+            Assert.Equal("2.0.1", _env.Connected().GetServerVersion().FormattedProductVersion);
+        }
+
+        [Fact]
         public void OlderServer_ConnectsButIsReportedUnsupported()
         {
             _env.Server.Version.Major = 9;

@@ -75,6 +75,31 @@ namespace FendeVel.Unity.IntegrationServers.Tests
             Assert.Equal("daily job v2", File.ReadAllText(back));
         }
 
+        [Theory]
+        [InlineData("daily", "daily")]
+        [InlineData("eu", "d")]
+        public void ImportKeepingFolders_PutsTheItemInItsFolder(string folder, string name)
+        {
+            Directory.CreateDirectory(Path.Combine(_repoRoot, folder));
+            File.WriteAllText(Path.Combine(_repoRoot, folder, name + ".ddf"), "job");
+            IRepositoryEntity repoFolder = _folders.GetChildren(_folders.GetRootFolder("Main")).Single(e => e.Name == folder);
+            var svc = _env.Container.Resolve<ImportFromRepositoryService>();
+            svc.ManagementServersService = _servers;
+            svc.Entities = _folders.GetChildren(repoFolder);
+            svc.TargetFolder = BatchFolder;
+            svc.FolderStructure = true;
+            RunWorkerCompletedEventArgs result = null;
+            var finished = new ManualResetEvent(false);
+            svc.ImportFromRepositoryComplete += (s, e) => { result = e; finished.Set(); };
+            svc.ImportFromRepository();
+            Assert.True(finished.WaitOne(10000));
+
+            Assert.Equal(TransportOperationResult.Success, result.Result);
+            IDMSEntity serverFolder = _dms.GetJobInfoEntityListContainer(BatchFolder).FolderEntities.Single();
+            Assert.Equal(folder, serverFolder.Name);
+            Assert.Equal(name, _dms.GetJobInfoEntityListContainer(serverFolder).FileEntities.Single().Name);
+        }
+
         [Fact]
         public void ServerItem_IsDownloadedIntoARepositoryFolder()
         {

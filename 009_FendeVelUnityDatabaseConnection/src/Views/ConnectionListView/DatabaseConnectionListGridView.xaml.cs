@@ -109,8 +109,9 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionListView
             // Double-clicking with nothing selected raises no event.
             if (this.outputFields.SelectedItem == null)
                 return;
-            // No null check on ConnectionClicked, so this throws if no handler is attached.
-            this.ConnectionClicked(this, new DefaultActionEventArgs(this.outputFields.SelectedItems));
+            // Raised only when a ConnectionClicked handler is attached.
+            if (this.ConnectionClicked != null)
+                this.ConnectionClicked(this, new DefaultActionEventArgs(this.outputFields.SelectedItems));
         }
     }
 }

@@ -55,7 +55,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
 		    {
 				// The presenter is told before SelectedItem is updated, and the first row must be
 				// a credentials entry for anything to happen.
-				SelectionChanged(this, new SelectionEventArgs(SelectedItems));
+				if (SelectionChanged != null)
+					SelectionChanged(this, new SelectionEventArgs(SelectedItems));
 			    SelectedItem = okConn;
 		    }
 	    }
@@ -68,7 +69,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
 		    // once, since SelectedItem is set only by a selection change.
 		    if (SelectedItem != null)
 		    {
-			    ConnectionClicked(this, new DefaultActionEventArgs(outputFields.SelectedItems));
+			    if (ConnectionClicked != null)
+				    ConnectionClicked(this, new DefaultActionEventArgs(outputFields.SelectedItems));
 		    }
 	    }
 

@@ -121,11 +121,12 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DataHubConnectionListView
                 return;
             }
 
-            // Only the first added row decides whether the event fires; SelectionChanged is raised
-            // without a null check, so a listener must be attached before the user can select.
+            // Only the first added row decides whether the event fires, and SelectionChanged is
+            // raised only when a listener is attached.
             if (SelectedItems[0] is Windows.Forms.Objects.DatabaseConnectionObject dataSource)
             {
-                SelectionChanged(this, new SelectionEventArgs(SelectedItems));
+                if (SelectionChanged != null)
+                    SelectionChanged(this, new SelectionEventArgs(SelectedItems));
                 SelectedItem = dataSource;
             }
         }
@@ -139,12 +140,12 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DataHubConnectionListView
         }
 
         /// <summary>
-        /// Double-click acts only after a selection has set SelectedItem; ConnectionClicked is
-        /// raised unchecked, so it needs a subscriber.
+        /// Double-click acts only after a selection has set SelectedItem, and ConnectionClicked is
+        /// raised only when it has a subscriber.
         /// </summary>
         private void outputFields_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            if (SelectedItem != null)
+            if (SelectedItem != null && ConnectionClicked != null)
             {
                 ConnectionClicked(this, new DefaultActionEventArgs(outputFields.SelectedItems));
             }

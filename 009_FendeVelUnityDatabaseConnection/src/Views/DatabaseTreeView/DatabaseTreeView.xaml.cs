@@ -84,12 +84,12 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseTreeView
         public event DefaultActionEventHandler DefaultAction;
 
         /// <summary>
-        /// Double-click and Return do the same thing. DefaultAction is called without a null check,
-        /// so these throw when nothing is subscribed.
+        /// Double-click and Return do the same thing. DefaultAction is raised only when something
+        /// is subscribed.
         /// </summary>
         private void tree_MouseDoubleClick(System.Object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (tree.SelectedItem is DatabasesItemPM)
+            if (tree.SelectedItem is DatabasesItemPM && DefaultAction != null)
             {
                 DatabasesItemPM node = tree.SelectedItem as DatabasesItemPM;
                 DefaultAction(this, new DefaultActionEventArgs(node.Entity));
@@ -104,7 +104,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseTreeView
         {
             if (e.Key == Key.Return)
             {
-                if (tree.SelectedItem is DatabasesItemPM)
+                if (tree.SelectedItem is DatabasesItemPM && DefaultAction != null)
                 {
                     DatabasesItemPM node = tree.SelectedItem as DatabasesItemPM;
                     DefaultAction(this, new DefaultActionEventArgs(node.Entity));

@@ -133,9 +133,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DhDsnConnectionsListView
         #endregion
 
         /// <summary>
-        /// Unlike the schemas view there is no null check on SelectionChanged, so a selection of an
-        /// IDatabaseConnection with no subscriber throws. Changes that only remove items return
-        /// before anything else happens.
+        /// SelectionChanged is raised only when it has a subscriber. Changes that only remove items
+        /// return before anything else happens.
         /// </summary>
         private void _connectionsTable_SelectionChanged(System.Object sender,
                                                         System.Windows.Controls.SelectionChangedEventArgs e)
@@ -151,7 +150,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DhDsnConnectionsListView
             {
                 // Raised before SelectedItem is updated, so handlers still see the previous
                 // connection.
-                SelectionChanged(this, new SelectionEventArgs(this.SelectedItems));
+                if (SelectionChanged != null)
+                    SelectionChanged(this, new SelectionEventArgs(this.SelectedItems));
                 this.SelectedItem = val;
                 IList selectedItemCol = new List<IDatabaseConnection>();
                 selectedItemCol.Add(this.SelectedItem);
@@ -197,15 +197,16 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DhDsnConnectionsListView
         }
 
         /// <summary>
-        /// Also fires with no ConnectionClicked subscriber and then throws. It passes the grid's
-        /// own selection, not SelectedItem.
+        /// Raises ConnectionClicked only when it has a subscriber. It passes the grid's own
+        /// selection, not SelectedItem.
         /// </summary>
         private void outputFields_MouseDoubleClick(System.Object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             if (this.SelectedItem != null)
             {
                 // do work
-                ConnectionClicked(this, new DefaultActionEventArgs(this.outputFields.SelectedItems));
+                if (ConnectionClicked != null)
+                    ConnectionClicked(this, new DefaultActionEventArgs(this.outputFields.SelectedItems));
             }
         }
 
@@ -232,7 +233,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DhDsnConnectionsListView
 
                     lst.Add(SelectedItem);
 
-                    SelectionChanged(this, new SelectionEventArgs(lst));
+                    if (SelectionChanged != null)
+                        SelectionChanged(this, new SelectionEventArgs(lst));
                     outputFields.Focus();
                 }
             }

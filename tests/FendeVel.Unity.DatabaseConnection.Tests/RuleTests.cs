@@ -36,9 +36,26 @@ namespace FendeVel.Unity.DatabaseConnection.Tests
 
             Assert.Equal(new[] { "customers" }, TablesWith(filters, new DatabaseFilterObject { IsTableFilterChecked = true, TablePrefix = "cust" }));
             Assert.Equal(new[] { "orders" }, TablesWith(filters, new DatabaseFilterObject { IsTableFilterChecked = true, TableFilter = 1, TablePrefix = "cust" }));
+            // A substring at the start of the name excludes the table too.
+            Assert.Equal(new[] { "orders" }, TablesWith(filters, new DatabaseFilterObject { IsTableFilterChecked = true, TableFilter = 1, TableSubstring = "cust" }));
             Assert.Single(TablesWith(filters, new DatabaseFilterObject { IsMaxObsFilterChecked = true, MaxObs = 1 }));
             // A schema filter that keeps no schema leaves the connection empty instead of listing tables.
             Assert.Null(TablesWith(filters, new DatabaseFilterObject { IsSchemaFilterChecked = true, SchemaName = "nomatch" }));
+        }
+
+        [Fact]
+        public void DsnLevelAddressesAndSameLevelHubAddresses()
+        {
+            var uris = new DatabaseConnectionPathURIService();
+            var dsn = uris.BuildPathURI("Dsn", "", "", "", Db.Dsn, "ODBC");
+            var hubTable = uris.BuildHubPathURI("Table", "orders", "public", "", "sales", "TKTS", "HUB1");
+
+            // A standard address has no hub name, null as built or empty as read.
+            Assert.Equal(DbObjectType.DSN, uris.PopulatePathURI(dsn).ObjType);
+            Assert.Equal(DbObjectType.DSN, uris.PopulatePathURI(dsn.ToString()).ObjType);
+            // A hub table is not the parent of a table of the same name in another schema.
+            Assert.False(uris.IsParentUri(hubTable, uris.BuildHubPathURI("Table", "orders", "other", "", "sales", "TKTS", "HUB1")));
+            Assert.True(uris.IsParentUri(hubTable, uris.BuildHubPathURI("Schema", "", "public", "", "sales", "TKTS", "HUB1")));
         }
 
         [Fact]

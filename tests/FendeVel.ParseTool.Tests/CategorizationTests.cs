@@ -76,5 +76,19 @@ namespace FendeVel.ParseTool.Tests
                 Assert.Equal("", Priv.Get<string>(Workflows.Row(t, "JOHN SMITH"), "RootCatRule"));
             }
         }
+
+        [Fact]
+        public void ARuleFromASelectionWithAnUncategorizedCellIsBuiltFromTheCategorizedCells()
+        {
+            using (Tool t = Started())
+            {
+                Grid.Select(t, "JOHN SMITH");
+                Grid.Assign(t, 0, "GIVEN", "Given name");
+                Grid.SelectCells(t, 1, 0, 1);
+                t.Dlg.Expect<AddCategory>(d => { d.AbbrevText = "FIRST"; d.NameText = "First"; });
+                Priv.Call(t.Form, "addDerivedCatMenuItem_Click", new ToolStripMenuItem { Tag = 0 }, System.EventArgs.Empty);
+                Assert.True(t.Project.Grammar.RuleExistsForCategory("FIRST", new List<string> { "GIVEN" }));
+            }
+        }
     }
 }

@@ -84,6 +84,29 @@ namespace FendeVel.ParseTool.Tests
             }
         }
 
+        [Fact]
+        public void UnassigningAWordWhileSortedByCategoryUpdatesThatWordsRows()
+        {
+            using (Tool t = Started())
+            {
+                Grid.Select(t, "JOHN SMITH");
+                Grid.Assign(t, 0, "GIVEN", "Given name");
+                Grid.Select(t, "MARY ANN JONES");
+                Grid.Assign(t, 0, "GIVEN");
+                t.Field<TabControl>("parseToolTab").SelectedIndex = 1;
+                Priv.Call(t.Form, "elementListView_ColumnClick", null, new ColumnClickEventArgs(2));
+                ListView list = t.Field<ListView>("elementListView");
+                IList elements = t.Field<IList>("elementList");
+                list.SelectedIndices.Clear();
+                for (int i = 0; i < elements.Count; i++)
+                    if (Priv.Get<string>(elements[i], "Word") == "JOHN")
+                        list.SelectedIndices.Add(i);
+                Priv.Call(t.Form, "elementCatMenuItem_Click", new ToolStripMenuItem("GIVEN"), System.EventArgs.Empty);
+                Assert.Equal("JOHN SMITH", Workflows.Words(Workflows.Row(t, "JOHN SMITH")));
+                Assert.Equal("MARY/GIVEN ANN JONES", Workflows.Words(Workflows.Row(t, "MARY ANN JONES")));
+            }
+        }
+
         private static void AddCondition(FilterDlg d, int column, int comparison, string value)
         {
             Priv.Get<ComboBox>(d, "columnDropList").SelectedIndex = column;

@@ -26,7 +26,7 @@ namespace FendeVel.ParseTool
 
 	public partial class ParseToolForm : System.Windows.Forms.Form
 	{
-#if UNUSED_SECOND_COPY // WordFreqInfo and DataInfo stand twice: the code uses the copies in ParseToolForm.7.cs (Word/Count/Category, OrigData/Words, ...); these stay out of the build.
+#if UNUSED_SECOND_COPY // WordFreqInfo and DataInfo stand twice: the code uses the copies in ParseToolForm.Types.cs (Word/Count/Category, OrigData/Words, ...); these stay out of the build.
 		class WordFreqInfo
 		{
 			public int ID;

@@ -2,17 +2,17 @@ using System.Windows;
 
 namespace FendeVel.Unity.DatabaseConnection.Views.DBItemsListView
 {
+    /// <summary>
+    /// Base contract for lists of database items.
+    /// </summary>
     public interface IDBItemsListView
     {
+        object Content { get; set; }
+        FrameworkElement VisualToPrint { get; }
         /// <summary>
-        ///     Sets and retrieves the control's visibility.
+        /// The window that owns the view.
         /// </summary>
-        Visibility Visibility { get; set; }
-
-        /// <summary>
-        /// Raised when the rendered visibility changes, which can differ from the Visibility
-        /// property.
-        /// </summary>
+        Window GetParentWindow { get; }
         event DependencyPropertyChangedEventHandler IsVisibleChanged;
     }
 }

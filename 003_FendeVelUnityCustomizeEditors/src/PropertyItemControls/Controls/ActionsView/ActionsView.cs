@@ -1,117 +1,57 @@
-using System.Collections.Generic;
-using System.Linq;
-using FendeVel.Unity.CustomizeEditors.Objects;
-using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
-using Microsoft.Practices.Unity;
+using System.Windows.Controls;
+using System.Windows.Data;
 using FendeVel.Unity.CustomizeEditors.Properties;
-using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPresentationModel;
-using FendeVel.Unity.CustomizeEditors.Service.Data;
-using System;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonControls.Columns;
+
 namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ActionsView
 {
-    using Resources = FendeVel.Unity.CustomizeEditors.Properties.Resources;
-    /// <summary>
-    /// Row model: NominalToken is mapped to Token, an index into ActionsViewPM.Tokens where 0 is
-    /// the none entry.
-    /// </summary>
-    public class ActionItemPM : AbstractEditRowItemPM
+    public class ActionsView : GridEditorView
     {
-        #region NominalToken : string
+        #region Methods
 
-        private string nominalToken;
-        public string NominalToken
+        public ActionsView(ActionsViewPM pm)
+            : base(pm)
         {
-            get { return nominalToken; }
-            set
-            {
-                if (nominalToken == value) { return; }
-                nominalToken = value;
-
-                FirePropertyChanged("NominalToken");
-            }
+            // Clearing first makes WPF raise a DataContext change even if the same instance was
+            // already set, so bindings are re-evaluated against this.pm.
+            DataContext = null;
+            DataContext = this.pm;
         }
 
-        #endregion
-
-        #region Token : int
-
-        private int token;
-
-        public int Token
-        {
-            get { return token; }
-            set
-            {
-                if (token != value)
-                {
-                    token = value;
-
-                    FirePropertyChanged("Token");
-                }
-            }
-        }
-
-        #endregion
-        
-        public ActionItemPM(string nominalToken, int replacement)
-        {
-            this.nominalToken = nominalToken;
-            this.token = replacement;
-        }
-    }
-
-    /// <summary>
-    /// Edits nominal-to-replacement string pairs as rows that hold a replacement index.
-    /// </summary>
-    public class ActionsViewPM : ListEditorViewPMBase<IPropertyActionsItem, KeyValuePair<string, string>, ActionItemPM>
-    {
-        #region Tokens : IList<string>
+        #region Column Initialize
 
         /// <summary>
-        /// namemap的mapping的替代字典标记列表
+        /// Initializing table columns
         /// </summary>
-        public IList<string> Tokens
+        protected override void InitPM()
         {
-            get
+            base.InitPM();
+            // Assumes the view model is an ActionsViewPM; otherwise Tokens access throws.
+            var propertyViewPm = this.pm as ActionsViewPM;
+            // Both columns take 0.5 star, so they split the grid width equally.
+            var nominalTokenColumn = new DataGridTextColumn
             {
-                if (item == null)
-                {
-                    return null;
-                }
-                else
-                {
-                    var list = new List<string>().Concat(item.TokenList).ToList();
-                    // None is put at index 0, so real tokens start at 1; a value not in the list
-                    // gets IndexOf -1.
-                    list.Insert(0, Resources.NoneItem);
-                    return list;
-                }
-            }
+                Header = Properties.Resources.DefinitionPropertyViewControlColumnNorminalToken,
+                Binding = new Binding("NominalToken"),
+                Width = new DataGridLength(0.5, DataGridLengthUnitType.Star),
+                IsReadOnly = true
+            };
+            AddColumn(nominalTokenColumn);
+
+            // The replacement column's read-only state is fixed once here from pm.IsEditable; a
+            // later change to IsEditable does not update it.
+            var tokenColumn = new TokenColumn(propertyViewPm.Tokens)
+            {
+                Header = Properties.Resources.DefinitionPropertyViewControlColumnReplacement,
+                IsReadOnly = !pm.IsEditable,
+                Width = new DataGridLength(0.5, DataGridLengthUnitType.Star)
+            };
+            AddColumn(tokenColumn);
         }
 
         #endregion
 
-        public ActionsViewPM(IUnityContainer container)
-            : base(container)
-        {
-        }
-
-        protected override ActionItemPM CreateItemPM(KeyValuePair<string, string> itemModel)
-        {
-            // Tokens is rebuilt on every read, and throws if item is null.
-            return new ActionItemPM(itemModel.Key, Tokens.IndexOf(itemModel.Value));
-        }
-
-        protected override KeyValuePair<string, string> CreateItem(ActionItemPM pm)
-        {
-            // pm.Token must be a valid index; -1 from an unknown replacement is written as the none entry.
-            return new KeyValuePair<string, string>(pm.NominalToken, Tokens[Math.Max(0, pm.Token)]);
-        }
-
-        protected override void UpdateItemPM(ActionItemPM pm, KeyValuePair<string, string> itemModel)
-        {
-            pm.NominalToken = itemModel.Key;
-            pm.Token = this.Tokens.IndexOf(itemModel.Value);
-        }
+        #endregion
     }
 }

@@ -125,7 +125,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DataSample
             // Both branches run the fetch on the dispatcher thread, so SampleCompleted is always
             // raised there too.
             if (dispatcher != null && !dispatcher.CheckAccess()) {
-                rd d = DispatcherCall;
+                Action d = DispatcherCall;
                 log.Debug("dispatcher.BeginInvoke");
                 dispatcher.BeginInvoke(DispatcherPriority.Normal, d);
             } else {
@@ -148,7 +148,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DataSample
 
             FetchData();
 
-            rd d = () => {
+            Action d = () => {
                 if (SampleCompleted != null && !Disposed)
                     SampleCompleted(this, null);
             };
@@ -345,6 +345,5 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DataSample
         #endregion
 
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType.Namespace);
-        private delegate void rd();
     }
 }

@@ -118,7 +118,6 @@ namespace FendeVel.Unity.CustomizeEditors.Editor.DefinitionEditor
             aggregator.GetEvent<DefinitionExistNonUndoableChangedEvent>()
                 .Subscribe(OnDefinitionExistNonUndoableChanged);
 
-            //#698
             //必须新建完字典之后再保存
             if (svcLocale.ExistsOnDisk(Entity as IQKBDefinition) == false)
             {
@@ -379,7 +378,7 @@ namespace FendeVel.Unity.CustomizeEditors.Editor.DefinitionEditor
 
         public bool ReloadDefinition(IQKBDefinition definition)
         {
-            //add for the position of the analysis rule on the parse tree #794
+            //add for the position of the analysis rule on the parse tree
             QKBEntity = definition;
             // Reset here so a later full undo restores the reloaded definition's owner instead of
             // the previous one.

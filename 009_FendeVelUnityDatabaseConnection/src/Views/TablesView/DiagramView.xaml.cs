@@ -244,7 +244,6 @@ namespace FendeVel.Unity.DatabaseConnection.Views.TablesView
 			PrintDialog pd = new PrintDialog();
 			if (pd.ShowDialog() == true)
 			{
-				//FixBug #291 【安装包】【详细视图】【详细视图关系图界面】【中等】打印关系图 打印出的图显示不完整
 				int marginLeft = 20;
 				int marginTop = 20;
 				// The printable area less a 20 margin on each side; for example, 816 wide gives a

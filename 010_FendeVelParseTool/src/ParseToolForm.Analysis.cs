@@ -84,7 +84,7 @@ namespace FendeVel.ParseTool
         ToolStripItem catMenuItem = this.assignElementCatMenuItem.DropDownItems.Add(catAndDesc);
         // Tag 1 marks an existing basic category; elementContextMenu_ItemClick treats Tag 0 as a
         // request to create a new category first.
-        catMenuItem.Tag = (int)1;
+        catMenuItem.Tag = 1;
         catMenuItem.Click += new EventHandler(elementContextMenu_ItemClick);
       }
 

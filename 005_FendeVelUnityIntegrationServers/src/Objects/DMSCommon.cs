@@ -704,8 +704,7 @@ namespace FendeVel.Unity.IntegrationServers.Objects
                 return list;
             }
 
-            IEnumerable<TItem> emptyList = DMSCommon.EmptyList<TItem>();
-            return emptyList;
+            return DMSCommon.EmptyList<TItem>();
         }
 
         /// <summary>

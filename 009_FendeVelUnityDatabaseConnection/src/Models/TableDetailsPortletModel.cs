@@ -44,9 +44,9 @@ namespace FendeVel.Unity.DatabaseConnection.Models
 
             // Negative values are status codes: -1 unknown, -2 calculating. Here -3 falls through
             // and is shown as "-3", unlike in Refresh.
-            if (rows == -1)
+            if (rows == TableDetailsPortletService.TDPS_ERROR_VAL)
                 this.RowCount = Resource.TableDetailsPortletModelUnknown;
-            else if (rows == -2)
+            else if (rows == TableDetailsPortletService.TDPS_PENDING_VAL)
                 this.RowCount = Resource.TableDetailsPortletModelCalculating ;
             else 
                 this.RowCount = rows.ToString();
@@ -146,11 +146,11 @@ namespace FendeVel.Unity.DatabaseConnection.Models
 
             // Here -3 maps to "not calculated", in addition to the codes handled by the event
             // handler.
-            if (rows == -1)
+            if (rows == TableDetailsPortletService.TDPS_ERROR_VAL)
                 this.RowCount = Resource.TableDetailsPortletModelUnknown;
-            else if (rows == -2)
+            else if (rows == TableDetailsPortletService.TDPS_PENDING_VAL)
                 this.RowCount = Resource.TableDetailsPortletModelCalculating;
-            else if (rows == -3)
+            else if (rows == TableDetailsPortletService.TDPS_NOCALC_VAL)
                 this.RowCount = Resource.TableDetailsPortletModelNotCalculated;
             else
                 this.RowCount = rows.ToString();

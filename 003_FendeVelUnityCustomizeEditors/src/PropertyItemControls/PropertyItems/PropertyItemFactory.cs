@@ -364,8 +364,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems
         {
             // There are six entries, for indexes 0 to 5. Their order must match ResourceLimit
             // because the index is cast directly to that enum.
-            IList<string> result = new List<string>() { "Very low", "Low", "Medium", "High", "Very high", "Intensive" };
-            return result;
+            return new List<string>() { "Very low", "Low", "Medium", "High", "Very high", "Intensive" };
         }
         public static IList<string> GetInputLengthesNames()
         {

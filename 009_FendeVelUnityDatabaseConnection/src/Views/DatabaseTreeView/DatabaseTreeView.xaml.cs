@@ -46,8 +46,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.DatabaseTreeView
             {
                 // Always a one-element list; with nothing selected that element is null, so Count
                 // is never 0.
-                var res = new List<object> {this.tree.SelectedItem};
-                return res;
+                return new List<object> {this.tree.SelectedItem};
             }
             // Assignments are ignored; the selection always comes from the tree.
             set

@@ -148,8 +148,7 @@ namespace FendeVel.Platform.General
       if (ReferenceEquals(i1, i2)) return 0;
       if (ReferenceEquals(i1, null)) return -1;
       if (ReferenceEquals(i2, null)) return 1;
-      int result = DataHelper.Compare(i1.Value, i2.Value);
-      return result;
+      return DataHelper.Compare(i1.Value, i2.Value);
     }
     #endregion
   }//CoObject

@@ -10,11 +10,11 @@ namespace FendeVel.Platform.General
     public enum TextFormat
     {
         None = 0,
-        UpperCase = (int)1 << 0,
-        LowerCase = (int)1 << 1,
-        ProperCase = (int)1 << 2,
-        RemoveWhiteSpace = (int)1 << 3,
-        RemoveUnderScore = (int)1 << 4,
-        AddWhiteSpace = (int)1 << 5
+        UpperCase = 1 << 0,
+        LowerCase = 1 << 1,
+        ProperCase = 1 << 2,
+        RemoveWhiteSpace = 1 << 3,
+        RemoveUnderScore = 1 << 4,
+        AddWhiteSpace = 1 << 5
     }
 }

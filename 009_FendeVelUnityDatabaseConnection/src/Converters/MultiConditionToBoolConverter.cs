@@ -18,11 +18,11 @@ namespace FendeVel.Unity.DatabaseConnection.Converters {
 				return false;
 			}
 
-			bool ab = (values[0] as bool?) == true;
-			bool gm = (values[1] as bool?) == true;
+			bool first = (values[0] as bool?) == true;
+			bool second = (values[1] as bool?) == true;
 
 			// Only the first two values count; any further bindings are ignored.
-			if (ab & gm) {
+			if (first & second) {
 				return true;
 			}
 

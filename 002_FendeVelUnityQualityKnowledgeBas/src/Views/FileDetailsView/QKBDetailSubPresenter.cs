@@ -54,7 +54,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
         protected IQKBErrorService svcQKBError;
         protected IDialogManager mgrDialog;
         protected ICommands commands;
-        protected IQKBDetailSubView cn;
+        protected IQKBDetailSubView subView;
         protected IQKBLocale locale;
         protected IQKBLocaleService svcLocale;
         protected IProgressIndicatorPresenter indicPresenter;
@@ -81,7 +81,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
             IIconService svcIcons, IQKBIconService svcQKBIcons, IMessageBoxService svcMsg, 
             IQKBDetailSubView view, ListPM listPM)
         {
-            this.cn = view;
+            this.subView = view;
             this.container = container;
             this.aggregator = aggregator;
             this.svcIcons = svcIcons;
@@ -107,19 +107,19 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
 
             // Initialize the find pane visibility
             findPresenter.PropertyChanged += OnFindPresenterPropertyChanged;
-            cn.FindPane = findPresenter.View;
+            subView.FindPane = findPresenter.View;
 
             InitCommands();
 
             // Set the view's model properties
-            cn.ProgressBarView = indicPresenter.View;
-            cn.Model = listPM;
-            cn.Commands = this;
+            subView.ProgressBarView = indicPresenter.View;
+            subView.Model = listPM;
+            subView.Commands = this;
 
             // Initialize events
-            cn.SelectionChanged += OnSelectionChanged;
-            cn.DoubleClickOnRow += OnDoubleClickOnRow;
-            cn.Loaded += OnLoaded;
+            subView.SelectionChanged += OnSelectionChanged;
+            subView.DoubleClickOnRow += OnDoubleClickOnRow;
+            subView.Loaded += OnLoaded;
 
             // Initialize the ui messaging dispatcher
             uiDispatcher = Messaging.Dispatcher.CurrentDispatcher;
@@ -129,7 +129,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
             // 
             // Subclasses are responsible for registering there LoadCommand from the view to the
             // associated data object.
-            ActivationManager.SetActivationChangedListener(cn,
+            ActivationManager.SetActivationChangedListener(subView,
                 HandleActivationChanged);
         }
 
@@ -150,7 +150,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
 
         protected virtual IFindPanePresenter InitFindPresenter()
         {
-            return container.Resolve<IFindViewsManager>().BuildForDataGrid(cn.Grid);
+            return container.Resolve<IFindViewsManager>().BuildForDataGrid(subView.Grid);
         }
 
         /// <summary>
@@ -198,11 +198,11 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
             cmdRefresh.IsEnabled = true;
             commands.Refresh.RegisterCommand(cmdRefresh);
 
-            commands.AddKeyBinding(cn, Open);
-            commands.AddKeyBinding(cn, Rename);
-            commands.AddKeyBinding(cn, Duplicate);
-            commands.AddKeyBinding(cn, Find);
-            commands.AddKeyBinding(cn, Delete);
+            commands.AddKeyBinding(subView, Open);
+            commands.AddKeyBinding(subView, Rename);
+            commands.AddKeyBinding(subView, Duplicate);
+            commands.AddKeyBinding(subView, Find);
+            commands.AddKeyBinding(subView, Delete);
         }
 
         #endregion Constructors
@@ -252,7 +252,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
         /// </summary>
         public object View
         {
-            get { return cn; }
+            get { return subView; }
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
             IList<IEntity> itemsToOpen = new List<IEntity>();
 
             // Open all the selected items which can be opened
-            foreach (object obj in cn.SelectedItems)
+            foreach (object obj in subView.SelectedItems)
             {
                 // Each item is refreshed before CanOpen so the check sees its current state.
                 Refresh(obj);
@@ -325,7 +325,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
         {
             // Rename acts only on the first selected item; the command is expected to be enabled
             // only when something is selected.
-            IListItemPM<T> entityPM = cn.SelectedItems[0] as IListItemPM<T>;
+            IListItemPM<T> entityPM = subView.SelectedItems[0] as IListItemPM<T>;
             IRenameQKBEntityDialogPresenter presenter = CreateRenamePresenter(entityPM);
 
             // Execute the rename if the name is changed and the user doesn't cancel.
@@ -372,7 +372,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
         /// </summary>
         private void ExecuteDuplicate()
         {
-            IListItemPM<T> entityPM = cn.SelectedItems[0] as IListItemPM<T>;
+            IListItemPM<T> entityPM = subView.SelectedItems[0] as IListItemPM<T>;
             
             // Create a dialog and present it.
             IRenameQKBEntityDialogPresenter presenter = container.Resolve<IRenameQKBEntityDialogPresenter>(entityPM.Model.Type);
@@ -410,7 +410,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
         {            
             IList<T> removedList = new List<T>();
 
-            foreach (object obj in cn.SelectedItems)
+            foreach (object obj in subView.SelectedItems)
             {
                 if (CanDelete(obj))
                     removedList.Add((obj as IListItemPM<T>).Model);
@@ -442,7 +442,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
 
             // The index is read before any deletion event is handled so selection can return to
             // about the same row.
-            int indexAfterDeleting = cn.Grid.SelectedIndex;
+            int indexAfterDeleting = subView.Grid.SelectedIndex;
             foreach (IQKBEntity e in deleted)
             {
                 // Only QKB Definition need to publish a delete event.
@@ -460,7 +460,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
                         // becomes 2, and an empty list gives -1, which leaves nothing selected.
                         indexAfterDeleting = Math.Min(indexAfterDeleting, listPM.Items.Count - 1);
                         if (indexAfterDeleting != -1)
-                            cn.Grid.SelectedIndex = indexAfterDeleting;
+                            subView.Grid.SelectedIndex = indexAfterDeleting;
                     }
                     )
                 );
@@ -594,7 +594,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
                             }
                             if (SelectedItem != null)
                             {
-                                cn.SelectedItems = new List<object>() { SelectedItem as object };
+                                subView.SelectedItems = new List<object>() { SelectedItem as object };
                             }
 
                         }
@@ -690,26 +690,26 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView
             listPM.PropertyChanged -= OnPMPropertyChanged;
             listPM.Dispose();
 
-            commands.RemoveKeyBinding(cn, Open);
-            commands.RemoveKeyBinding(cn, Rename);
-            commands.RemoveKeyBinding(cn, Duplicate);
-            commands.RemoveKeyBinding(cn, Find);
-            commands.RemoveKeyBinding(cn, Delete);
+            commands.RemoveKeyBinding(subView, Open);
+            commands.RemoveKeyBinding(subView, Rename);
+            commands.RemoveKeyBinding(subView, Duplicate);
+            commands.RemoveKeyBinding(subView, Find);
+            commands.RemoveKeyBinding(subView, Delete);
             commands.Refresh.UnregisterCommand(cmdRefresh);
 
-            cn.FindPane = null;
-            cn.ProgressBarView = null;
-            cn.Model = null;
-            cn.Commands = null;
+            subView.FindPane = null;
+            subView.ProgressBarView = null;
+            subView.Model = null;
+            subView.Commands = null;
 
-            cn.SelectionChanged -= OnSelectionChanged;
-            cn.DoubleClickOnRow -= OnDoubleClickOnRow;
-            cn.Loaded -= OnLoaded;
+            subView.SelectionChanged -= OnSelectionChanged;
+            subView.DoubleClickOnRow -= OnDoubleClickOnRow;
+            subView.Loaded -= OnLoaded;
 
-            ActivationManager.ClearActivationChangedListener(cn);
+            ActivationManager.ClearActivationChangedListener(subView);
             // Any event raised through this instance after Dispose would dereference the null
             // view.
-            cn = null;
+            subView = null;
 
             if (findPresenter != null)
             {

@@ -36,7 +36,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
     /// <summary>
     /// View associated with this presenter
     /// </summary>
-    protected ICustomDsnView aa;
+    protected ICustomDsnView customView;
     /// <summary>
     /// Command handler for copying the connection string
     /// </summary>
@@ -45,7 +45,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
     /// <summary>
     /// Wrapper for the log manager
     /// </summary>
-    protected ILog z = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType.Namespace);
+    protected ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType.Namespace);
     #endregion Protected Members
 
     #region Private Members
@@ -70,9 +70,9 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
       ICommands commands, IRegionManager mgrRegion) : base(container) {
       // The cast gives null if the injected view is not an ICustomDsnView, and the next line would
       // then throw.
-      aa = customDsnView as ICustomDsnView;
-      this.aa.Model = this;
-      this.aa.TestButtonSelected += new EventHandler(TestButton_Selected);
+      customView = customDsnView as ICustomDsnView;
+      this.customView.Model = this;
+      this.customView.TestButtonSelected += new EventHandler(TestButton_Selected);
       this._commands = commands;
 
       // Both help settings are assigned before Content, so the dialog opens with its help
@@ -83,7 +83,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
       // The copy command is registered with the shared Copy command here; Dispose unregisters it,
       // so a presenter that is never disposed keeps receiving Copy.
       commands.Copy.RegisterCommand(cmdCopy);
-      base.Content = aa;
+      base.Content = customView;
 
       this._commands = commands;
       this.Commands = _commands;
@@ -101,7 +101,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
     /// </summary>
     public CustomDsnPresenter(IUnityContainer container, IEventAggregator eventAggregator, IDatabaseConnectionService svcDatabase,
       ICommands commands, IRegionManager mgrRegion) : base(container) {
-      // This constructor is used by subclasses that supply their own view. It leaves aa null, so
+      // This constructor is used by subclasses that supply their own view. It leaves customView null, so
       // SetViewEnablement and SetConnection with isFileOverride false must be overridden or they
       // fail on the null view.
       cmdCopy = new AgentCommand2(this.CopyConnectionString, true);
@@ -171,7 +171,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
     }
 
     public override void SetViewEnablement() {
-      this.aa.SetNameReadOnly(true);
+      this.customView.SetNameReadOnly(true);
     }
 
     #endregion Public Members
@@ -286,7 +286,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
         if (isSuccessful)
         {
 
-          this.z.Debug("Custom Create connection");
+          this.logger.Debug("Custom Create connection");
           // Exactly one notification is sent: a rename takes priority over add and update.
           if (this.isRenameEvent)
           {
@@ -487,8 +487,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
     public virtual void Dispose() {
       // Detaching the test handler and unregistering the copy command keeps the view and the
       // shared commands from calling into a disposed presenter.
-      if (aa != null) {
-        this.aa.TestButtonSelected -= new EventHandler(this.TestButton_Selected);
+      if (customView != null) {
+        this.customView.TestButtonSelected -= new EventHandler(this.TestButton_Selected);
       }
 
       if (this.Commands != null) {
@@ -501,7 +501,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
       _svcUri = null;
       _originalURI = null;
 
-      aa = null;
+      customView = null;
       InfoContent = null;
     }
     #endregion Disposing

@@ -61,7 +61,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
     public DomainOdbcDsnPresenter(IUnityContainer container, IDomainOdbcDsnView domainOdbcDsnView, IEventAggregator eventAggregator,
       IDatabaseConnectionService svcDatabase, ICommands commands, IRegionManager mgrRegion)
       : base(container, eventAggregator, svcDatabase, commands, mgrRegion) {
-      // It uses the constructor without a view, so aa stays null. That is why SetConnection and
+      // It uses the constructor without a view, so customView stays null. That is why SetConnection and
       // SetViewEnablement are overridden here to use _view.
       _view = domainOdbcDsnView;
       this._view.Model = this;

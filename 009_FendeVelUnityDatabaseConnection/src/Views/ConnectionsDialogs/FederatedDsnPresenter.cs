@@ -37,7 +37,7 @@ using FendeVel.Unity.Common.Views.Controls;
 
 namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
 	public class FederatedDsnPresenter : AbstractConnectionPresenter, IFederatedDsnPresenter {
-        protected ILog ab = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType.Namespace);
+        protected ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType.Namespace);
 
         protected string _dServer;
         protected int _dPort = 21032;
@@ -272,7 +272,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
         /// <returns>True if the connection string was successfully egistered</returns>
         /// <remarks><para>This function registers the connection string with the UDM Manager service.</para></remarks>
         protected override bool SubmitDmsDsn() {
-            ab.Debug("Create FS DSN Refresh Event");
+            logger.Debug("Create FS DSN Refresh Event");
             try {
                 string serverFileName = DName.Trim() + ".dftk";
                 if (_isNewConnection) {
@@ -341,7 +341,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
                 CleanupLocalFile(_fileOverridePath);
             } catch (Exception ex) {
                 System.Windows.MessageBox.Show(ex.Message, Resources.DataHubConnectionPresenterErrorFedConnection, MessageBoxButton.OK, MessageBoxImage.Error);
-                ab.Debug("exception submitting dsn for DMS : " + ex.Message);
+                logger.Debug("exception submitting dsn for DMS : " + ex.Message);
                 return false;
             }
             return true;
@@ -425,7 +425,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
 				}
 
 				if (rc) {
-					ab.Debug("Federation Server Create connection");
+					logger.Debug("Federation Server Create connection");
 					DatabaseConnectionPathURIService tmpURIsvc = new DatabaseConnectionPathURIService();
 					IDataURI uri = tmpURIsvc.BuildHubPathURI(DbObjectType.Unknown.ToString(), "", "", "", "", "TKTS", _dName);
 
@@ -444,7 +444,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
 				return rc;
 			} catch (Exception ex) {
 				System.Windows.MessageBox.Show(ex.Message, Resources.DataHubConnectionPresenterErrorFedConnection, MessageBoxButton.OK, MessageBoxImage.Error);
-				ab.Debug(ex.Message);
+				logger.Debug(ex.Message);
 				return false;
 			}
         }
@@ -895,7 +895,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
 				}
 
 				if (bCredDomain && _dOriginalSaveCredentials) { //OVERRIDE and ERROR
-					ab.Error("There are saved credentials and a domain set for this dsn, resetting domain value");
+					logger.Error("There are saved credentials and a domain set for this dsn, resetting domain value");
 					DDomain = "";
 				}
 

@@ -506,7 +506,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView.Definitions
 
         protected override IFindPanePresenter InitFindPresenter()
         {
-            return container.Resolve<IFindViewsManager>().BuildForDataGrid(cn.Grid);
+            return container.Resolve<IFindViewsManager>().BuildForDataGrid(subView.Grid);
         }
         #endregion
 
@@ -750,11 +750,11 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Views.FileDetailsView.Definitions
             ISearchable srch;
             if (!listPM.IsGrouped)
             {
-                srch = new DataGridSearchableAdapter(cn.Grid);
+                srch = new DataGridSearchableAdapter(subView.Grid);
             }
             else
             {
-                srch = new TreeGridSearchableAdapter(cn.Grid);
+                srch = new TreeGridSearchableAdapter(subView.Grid);
             }
             pst.Searchable = srch;
             view.FindPane = findPresenter.View;

@@ -43,7 +43,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.BooleanG
                             // push the modified value back to the item
                             bool oldValue = Value;
 
-                            AbstractDialogPresenter pXxCtlCustomization = ds.Resolve<ConfirmBeforeApplyDialogPresenter>();
+                            AbstractDialogPresenter pXxCtlCustomization = unityContainer.Resolve<ConfirmBeforeApplyDialogPresenter>();
                             // If the user cancels, the change is thrown away and Value is raised
                             // again later, so the checkbox shows the item's value once more.
                             if (!pXxCtlCustomization.Show())

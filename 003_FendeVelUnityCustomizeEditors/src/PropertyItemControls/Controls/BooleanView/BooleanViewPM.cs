@@ -53,7 +53,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.BooleanV
                             // push the modified value back to the item
                             bool oldValue = Value;
 
-                            AbstractDialogPresenter pXxCtlCustomization = ds.Resolve<ConfirmBeforeApplyDialogPresenter>();
+                            AbstractDialogPresenter pXxCtlCustomization = unityContainer.Resolve<ConfirmBeforeApplyDialogPresenter>();
                             // On cancel the item is left as it was. The checkbox has already
                             // toggled, so a deferred Value change makes the binding read the old
                             // value back again. It runs at ContextIdle so it comes after the

@@ -39,7 +39,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
                         // otherwise only the listed indexes do.
                         if (item.TargetSelectIndexes == null || item.TargetSelectIndexes.Contains(value))
                         {
-                            ConfirmBeforeApplyDialogPresenter dlgConfirm = ds.Resolve<ConfirmBeforeApplyDialogPresenter>();
+                            ConfirmBeforeApplyDialogPresenter dlgConfirm = unityContainer.Resolve<ConfirmBeforeApplyDialogPresenter>();
                             dlgConfirm.Title = ConfirmationCaption;
                             if (!string.IsNullOrEmpty(item.ConfirmationText))
                                 dlgConfirm.Text = item.ConfirmationText;

@@ -264,7 +264,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
                     else
                     {
                         ItemT newModel = this.CreateItem(itemPM);
-                        this.PushUndoAndApply(new CollectionAddRemvoeUndoable<T, ItemT>(this.item, newModel, true, -1));
+                        this.PushUndoAndApply(new CollectionAddRemoveUndoable<T, ItemT>(this.item, newModel, true, -1));
                         this.models.Add(itemPM, newModel);
                     }
                 }
@@ -460,7 +460,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
             if (itemPM != null && this.models.ContainsKey(itemPM))
             {
                 // Saves the index so an undo puts the item back at its old position.
-                this.PushUndoAndApply(new CollectionAddRemvoeUndoable<T, ItemT>(this.item, this.models[itemPM], false, index));
+                this.PushUndoAndApply(new CollectionAddRemoveUndoable<T, ItemT>(this.item, this.models[itemPM], false, index));
                 this.models.Remove(itemPM);
             }
         }
@@ -477,14 +477,14 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
         /// One undoable step for adding or removing a stored item. With isAdd true, Redo inserts
         /// and Undo removes; with isAdd false it is the reverse.
         /// </summary>
-        protected class CollectionAddRemvoeUndoable<T3, T4> : AbstractUndoable where T3 : IPropertyListItem<T4>
+        protected class CollectionAddRemoveUndoable<T3, T4> : AbstractUndoable where T3 : IPropertyListItem<T4>
         {
             protected T3 property;
             protected T4 model;
             protected bool isAdd;
             protected int index;
 
-            public CollectionAddRemvoeUndoable(T3 property, T4 model, bool isAdd, int index)
+            public CollectionAddRemoveUndoable(T3 property, T4 model, bool isAdd, int index)
             {
                 this.property = property;
                 this.model = model;

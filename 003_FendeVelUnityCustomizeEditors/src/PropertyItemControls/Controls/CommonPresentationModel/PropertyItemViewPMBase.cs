@@ -15,7 +15,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
         private static readonly FendeVel.Framework.Logging.ILog log = FendeVel.Framework.Logging.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Namespace);
 
         private IQKBErrorService svcError;
-        protected IUnityContainer ds;
+        protected IUnityContainer unityContainer;
         protected IUndoManager mgrUndo;
         protected T item;
         protected Dispatcher uiDispatcher;
@@ -29,10 +29,10 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
 
         public PropertyItemViewPMBase(IUnityContainer container)
         {
-            this.ds = container;
+            this.unityContainer = container;
             this.mgrUndo = container.Resolve<IUndoManager>();
             this.uiDispatcher = Dispatcher.CurrentDispatcher;
-            this.svcError = ds.Resolve<IQKBErrorService>();
+            this.svcError = unityContainer.Resolve<IQKBErrorService>();
         }
 
         #region IPropertyItemViewPM Members

@@ -39,7 +39,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
                 }
                 else
                 {
-                    PushUndoAndApply(new CollectionAddRemvoeUndoable<PropertyItemT, MappingT, MappingItemT>(token, item, newModel, true, index));
+                    PushUndoAndApply(new CollectionAddRemoveUndoable<PropertyItemT, MappingT, MappingItemT>(token, item, newModel, true, index));
                 }
                 cache[token][pm] = newModel;
             }

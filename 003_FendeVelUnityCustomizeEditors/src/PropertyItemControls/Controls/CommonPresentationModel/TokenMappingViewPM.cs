@@ -380,7 +380,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
             if (itemPM != null && cache[token].ContainsKey(itemPM))
             {
                 // Passing false makes Redo delete and Undo reinsert at the same index.
-                PushUndoAndApply(new CollectionAddRemvoeUndoable<PropertyItemT, MappingT, MappingItemT>(token, item, cache[token][itemPM], false, index));
+                PushUndoAndApply(new CollectionAddRemoveUndoable<PropertyItemT, MappingT, MappingItemT>(token, item, cache[token][itemPM], false, index));
                 itemPM.CommitEditEvent -= OnItemCommitEdit;
                 cache[token].Remove(itemPM);
             }
@@ -407,7 +407,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
         /// Undo record for adding or removing one model item under a token; isAdd picks which
         /// direction inserts.
         /// </summary>
-        private class CollectionAddRemvoeUndoable<T4, T5, T6> : AbstractUndoable
+        private class CollectionAddRemoveUndoable<T4, T5, T6> : AbstractUndoable
             where T4 : IPropertyTokenMappingItem<T5, T6>
             where T5 : TokenMappingItem<T6>
         {
@@ -418,7 +418,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonPr
             private bool isAdd;
             private int index;
 
-            public CollectionAddRemvoeUndoable(string token, T4 property, T6 model, bool isAdd, int index)
+            public CollectionAddRemoveUndoable(string token, T4 property, T6 model, bool isAdd, int index)
             {
                 this.token = token;
                 this.property = property;

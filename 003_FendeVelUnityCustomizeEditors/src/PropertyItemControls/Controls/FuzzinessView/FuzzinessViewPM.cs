@@ -262,7 +262,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Fuzzines
             CustomModel.IsSuggestionCaseSensitive = item.IsSuggestionCaseSensitive;
             // When a custom value already exists, OK is enabled only on the Custom tab, so viewing
             // a preset cannot overwrite it.
-            return new FuzzinessDialogPresenter(this, ds) { SelectedTab = selectedTab, IsCustomTabEnable = selectedTab == 3, IsOKEnable = selectedTab != 3 || item.CustomValue == null }.Show();
+            return new FuzzinessDialogPresenter(this, unityContainer) { SelectedTab = selectedTab, IsCustomTabEnable = selectedTab == 3, IsOKEnable = selectedTab != 3 || item.CustomValue == null }.Show();
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.IntegerV
                     if (this.item != null && item.Value.CompareTo(value) != 0)
                     {
                         var oriValue = this.Value;
-                        var dlgPM = this.ds.Resolve<Views.DefinitionViews.ConfirmBeforeApplyDialogView.ConfirmBeforeApplyDialogPresenter>();
+                        var dlgPM = this.unityContainer.Resolve<Views.DefinitionViews.ConfirmBeforeApplyDialogView.ConfirmBeforeApplyDialogPresenter>();
                         if (dlgPM.Show() == false)
                         {
                             // A declined change is not stored; raising Value later makes the

@@ -65,7 +65,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ListSele
                     bool isSelectIndexNone = (Items[value].Name == Resources.NoneItem || string.IsNullOrEmpty(Items[value].Name));
                     if (isSelectNotEqual && IsNeedConfirmBeforeApply && (item.IsDefinitionEmpty | isSelectIndexNone))
                     {
-                        var dialog = this.ds.Resolve<Views.DefinitionViews.ConfirmBeforeApplyDialogView.ConfirmBeforeApplyDialogPresenter>();
+                        var dialog = this.unityContainer.Resolve<Views.DefinitionViews.ConfirmBeforeApplyDialogView.ConfirmBeforeApplyDialogPresenter>();
                         dialog.Title = ConfirmationCaption;
                         dialog.Text = Resources.WarningForLosingTokenConfig;
                         if (dialog.Show() == false)

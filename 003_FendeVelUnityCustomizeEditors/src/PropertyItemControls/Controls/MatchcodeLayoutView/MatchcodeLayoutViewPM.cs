@@ -86,7 +86,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Matchcod
         public MatchcodeLayoutViewPM(IUnityContainer container)
             : base(container)
         {
-            svcMsgBox = ds.Resolve<IMessageBoxService>();
+            svcMsgBox = unityContainer.Resolve<IMessageBoxService>();
             SetToDefaultsCommand = new VisualCommand(ExecuteSetToDefaults);
             SetToDefaultsCommand.IsEnabled = true;
         }

@@ -54,7 +54,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Optimiza
             SelectedInputLengthIndex = item.Value.SelectedInputLengthIndex;
             SelectedResourceLimitIndex = item.Value.SelectedResourceLimitIndex;
             SelectedTreeDepthIndex = item.Value.SelectedTreeDepthIndex;
-            ((AbstractDialogPresenter)new OptimizationParaDialogPresenter(this, this.ds)).Show();
+            ((AbstractDialogPresenter)new OptimizationParaDialogPresenter(this, this.unityContainer)).Show();
         }
 
         public void SaveValue()

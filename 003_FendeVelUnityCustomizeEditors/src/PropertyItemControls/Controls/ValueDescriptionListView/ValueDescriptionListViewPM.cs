@@ -237,7 +237,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ValueDes
                 // delete.
                 if (this.IsNeedConfirmBeforeApply)
                 {
-                    var confirm = this.ds.Resolve<ConfirmBeforeApplyDialogPresenter>();
+                    var confirm = this.unityContainer.Resolve<ConfirmBeforeApplyDialogPresenter>();
                     confirm.Title = this.ConfirmationCaption;
                     confirm.Text = this.item.ConfirmationText;
                     var res = confirm.Show();
@@ -255,7 +255,7 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.ValueDes
                 }
 
                 // Removal is recorded as an undo step; models maps each row to its model entity.
-                PushUndoAndApply(new CollectionAddRemvoeUndoable<IPropertyValueDescriptionListItem, IParameterEntity>(item, models[itemPM], false, index));
+                PushUndoAndApply(new CollectionAddRemoveUndoable<IPropertyValueDescriptionListItem, IParameterEntity>(item, models[itemPM], false, index));
                 UpdateValidItems();
                 // Deleting the default moves it to the first row, as the node does when its
                 // default entry is removed, or clears it when no rows remain.

@@ -67,7 +67,7 @@ namespace FendeVel.Unity.Studio
             container.RegisterSingleton<IRepositoryService, RepositoryService>(new InjectionConstructor());
             container.RegisterSingleton<IOMRServerDefinitionsService, OMRServerDefinitionsService>(new InjectionConstructor());
 
-            // Integration servers (005): the repository folders, file names, value prompts, progress log and
+            // Integration servers: the repository folders, file names, value prompts, progress log and
             // the sign-in, overwrite, repository browser and metadata sign-in dialogs its services and views resolve.
             container.RegisterSingleton<IFoldersService, FoldersService>();
             container.RegisterSingleton<IFileService, FileService>();
@@ -92,7 +92,7 @@ namespace FendeVel.Unity.Studio
             container.RegisterSingleton<IDataGridPrintService, DataGridPrintService>();
             container.RegisterType<FendeVel.Unity.Common.Views.PortletsContainerView.IPortletsContainerPresenter, FendeVel.Unity.Common.Views.PortletsContainerView.PortletsContainerPresenter>();
             // An entity's summary tab (the portlets its module lists), the collection menu of lists, and the data
-            // viewers' commands (the table windows of 009).
+            // viewers' commands (the database connections' table windows).
             container.RegisterType<FendeVel.Unity.Common.Views.IEntitySummaryPresenter, FendeVel.Unity.Common.Views.EntitySummaryPresenter>();
             container.RegisterType<FendeVel.Unity.Common.Views.ICollectionContextMenuPresenter, FendeVel.Unity.Common.Views.CollectionContextMenuPresenter>();
             container.RegisterSingleton<IDataViewerCommands, DataViewerCommands>();

@@ -1,4 +1,4 @@
-// Stand-in for the native definition engine wrapper: Qkb, lock state of a locale of a QKB folder (part 007's
+// Stand-in for the native definition engine wrapper: Qkb, lock state of a locale of a QKB folder (FendeVel.Controls's
 // open-QKB dialog asks it per locale). Locks are held for the whole folder here, so the locale's is the folder's.
 namespace FendeVel.BlueFusionPP
 {

@@ -1,4 +1,4 @@
-// Stand-in for the native platform layer: the native objects that part 006's wrappers hold by pointer.
+// Stand-in for the native platform layer: the native objects that FendeVel.Platform's wrappers hold by pointer.
 // Opaque here as in the native layer; the stand-in allocates them as blocks of native memory.
 
 public struct CCBMain { }

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace FendeVel.Unity.DatabaseConnection.Tests
 {
-    /// <summary>One test a job of part 009 that runs without WPF, against PostgreSQL through ODBC.</summary>
+    /// <summary>One test a job of FendeVel.Unity.DatabaseConnection that runs without WPF, against PostgreSQL through ODBC.</summary>
     public class JobTests
     {
         [Fact]

@@ -19,7 +19,7 @@ namespace FendeVel.Unity.IntegrationServers.Tests
 {
     /// <summary>
     /// A container wired the way IntegrationServersModule and the studio wire the part's non-view
-    /// types, a fresh server stand-in per test, and part 008's sign-in service over its directory.
+    /// types, a fresh server stand-in per test, and FendeVel.Unity.AuthenticationServiceClientManager's sign-in service over its directory.
     /// </summary>
     internal class Env
     {

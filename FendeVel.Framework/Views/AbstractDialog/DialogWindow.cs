@@ -47,7 +47,7 @@ namespace FendeVel.Framework.Views.AbstractDialog
             set { contentHost.Content = value; }
         }
 
-        /// <summary>What the dialog shows left of its buttons (part 009's connection dialogs put their Test button there).</summary>
+        /// <summary>What the dialog shows left of its buttons (FendeVel.Unity.DatabaseConnection's connection dialogs put their Test button there).</summary>
         public object InfoContent
         {
             get { return infoHost.Content; }

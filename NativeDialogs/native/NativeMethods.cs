@@ -1,5 +1,5 @@
-// Native functions that part 004's Module1 calls and declares nowhere (MFC, Win32, the C runtime and the
-// dialogs' own native code), declared the way 006's Module1 declares its native entry points. They compile
+// Native functions that NativeDialogs' Module1 calls and declares nowhere (MFC, Win32, the C runtime and the
+// dialogs' own native code), declared the way FendeVel.Platform's Module1 declares its native entry points. They compile
 // and can't run here.
 using System.Runtime.CompilerServices;
 using System.Security;

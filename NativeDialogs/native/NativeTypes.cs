@@ -1,4 +1,4 @@
-// Native types of part 004 (MFC, ATL, the C++ standard library and the dialogs' own classes), which the
+// Native types of NativeDialogs (MFC, ATL, the C++ standard library and the dialogs' own classes), which the
 // decompiled code uses only through pointers: declared opaque, as in the native half they stand for.
 
 internal struct AFX_CMDHANDLERINFO { }

@@ -1,3 +1,3 @@
-// The customize editors (part 003) read and save this part's user settings in their options panel
+// The customize editors (FendeVel.Unity.CustomizeEditors) read and save this part's user settings in their options panel
 // (Settings.ShowLogWhenLoading), and Settings is internal.
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Unity.CustomizeEditors")]

@@ -1,4 +1,4 @@
-// Native types of part 006 (MFC, ATL, the C runtime and the platform layer's own classes), which the
+// Native types of FendeVel.Platform (MFC, ATL, the C runtime and the platform layer's own classes), which the
 // decompiled code uses only through pointers: declared opaque, as in the native half they stand for.
 // CCBMain, CEncoding, PrViewer and StepEngine come from the platform layer stand-in (stubs/FendeVel.Platform.DFExports).
 

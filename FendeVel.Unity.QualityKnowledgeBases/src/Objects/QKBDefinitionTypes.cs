@@ -19,7 +19,7 @@ namespace FendeVel.Unity.QualityKnowledgeBases.Objects {
         LanguageGuess,
         LocaleGuess,
 
-        // Definition kinds the customize editors (part 003) also name; added after the others so
+        // Definition kinds the customize editors (FendeVel.Unity.CustomizeEditors) also name; added after the others so
         // the values above keep their numbers.
         DynamicCategorization,
         EmbeddedRules,

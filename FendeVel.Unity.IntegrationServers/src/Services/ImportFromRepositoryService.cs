@@ -288,13 +288,12 @@ namespace FendeVel.Unity.IntegrationServers.Services
                         if (ro != null)
                         {
                             dmsObjectPath = ro.GetPath();
-                            string entityName = ro.GetName();
                             string repoPathName = Path.GetFileName(repositoryPath);
-                            // This cuts at the last place the name and its extension appear, so
-                            // neither an earlier folder that contains the name nor the extension
-                            // cuts the path. If ro is null, dmsObjectPath stays null and the code
-                            // below needs a non-null value.
-                            dmsObjectPath = dmsObjectPath.Substring(0,dmsObjectPath.LastIndexOf(entityName + Path.GetExtension(dmsObjectPath)));
+                            // This cuts off the path's last part, the object's own name and
+                            // extension (a folder's name may itself hold a dot), so an earlier
+                            // folder that contains the name does not cut the path. If ro is null,
+                            // dmsObjectPath stays null and the code below needs a non-null value.
+                            dmsObjectPath = dmsObjectPath.Substring(0,dmsObjectPath.Length - Path.GetFileName(dmsObjectPath).Length);
                             dmsObjectPath += repoPathName;
                             ro.Dispose();
                         }

@@ -52,8 +52,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.FindPane
             //there was not match found.
             if(matchedPm == null)
                 return;
-            if (matchedPm != null)
-                matchedPm.IsSelected = true;
+            matchedPm.IsSelected = true;
         }
 
         /// <summary>

@@ -172,8 +172,6 @@ namespace FendeVel.Unity.IntegrationServers.Views.DataVariablesDialog
         /// </summary>
         private void Test_DoWork(object sender, DoWorkEventArgs e)
         {
-            backgroundException = null;
-
             try
             {
                 if ("RealTimeDataService".Equals(Job.ContainerType))

@@ -69,6 +69,16 @@ namespace FendeVel.Platform.General.Tests
         }
 
         [Fact]
+        public void XmlStringEscapesMarkupInValues()
+        {
+            var config = new ConfigProperty("ROOT", "");
+            config.Elements.Add(new ConfigProperty("PWD", "a<b&c"));
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml(config.ToXMLString());
+            Assert.Equal("a<b&c", doc.DocumentElement["PWD"].InnerText);
+        }
+
+        [Fact]
         public void PropertyFromStringWithoutEqualsKeepsWholeKey()
         {
             var prop = ConfigHelper.PropertyFromString("JUSTKEY");
@@ -125,6 +135,21 @@ namespace FendeVel.Platform.General.Tests
             Assert.Equal(string.Empty, Encrypt.EncryptString(null));
             Assert.Equal(string.Empty, Encrypt.DecryptString(string.Empty));
             Assert.Equal(string.Empty, Encrypt.DecryptString("not base64!"));
+        }
+    }
+
+    public class FlagStateTests
+    {
+        [Fact]
+        public void EqualStatesCompareEqualAndTopBitReadsBack()
+        {
+            object state = new FlagState(5);
+            Assert.True(state.Equals(new FlagState(5)));
+            Assert.True(state.Equals(5u));
+            var all = new FlagState();
+            all.SetAll();
+            var back = new FlagState { State = all.State };
+            Assert.Equal(uint.MaxValue, back.Value);
         }
     }
 

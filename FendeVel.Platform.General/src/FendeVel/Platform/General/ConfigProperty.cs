@@ -1601,8 +1601,8 @@ namespace FendeVel.Platform.General {
             level++;
 
             StringBuilder xml = new StringBuilder();
-            // Keys and values are written without escaping, so keys must be valid XML names and
-            // values must not contain markup characters for the output to parse.
+            // Values are escaped, so an XML reader reads them back unchanged. Keys are written as
+            // they are and must be valid XML names for the output to parse.
             xml.Append(String.Format("<{0}>", m_key));
             if (HasElements) {
                 long i = 0;
@@ -1611,13 +1611,13 @@ namespace FendeVel.Platform.General {
                         xml.Append(property.ToXMLString(level));
                     }
                     else {
-                        xml.Append(String.Format("<{0}>{1}</{0}>", property.m_key, property.m_value));
+                        xml.Append(String.Format("<{0}>{1}</{0}>", property.m_key, System.Security.SecurityElement.Escape(property.m_value)));
                     }
                     i++;
                 }
             }
             else {
-                xml.Append(m_value);
+                xml.Append(System.Security.SecurityElement.Escape(m_value));
             }
             xml.Append(String.Format("</{0}>", m_key));
 

@@ -19,14 +19,11 @@ namespace FendeVel.Platform.General {
         public string State {
             get { return Value.ToString(); }
             set {
-                int stateValue;
-                // Text is parsed as a signed int and cast to uint. Values above int.MaxValue fail
-                // to parse and leave the state unchanged, while negative text maps to its
-                // two's-complement bits, for example "-1" becomes 0xFFFFFFFF. The getter writes
-                // unsigned text, so a state with the top bit set does not read back through this
-                // setter.
-                if (int.TryParse(value, out stateValue)) {
-                    Value = (uint)stateValue;
+                uint stateValue;
+                // Text is parsed as the unsigned text the getter writes, so every state reads
+                // back. Text that does not parse as a uint leaves the state unchanged.
+                if (uint.TryParse(value, out stateValue)) {
+                    Value = stateValue;
                 }
             }
         }
@@ -109,10 +106,10 @@ namespace FendeVel.Platform.General {
             bool ret = false;
             if (obj != null) {
                 try {
-                    // Any object that Convert can turn into a uint compares by number, so a
-                    // FlagState equals a boxed uint or int with the same value. Conversions that
-                    // fail or overflow are caught and give false.
-                    ret = (Value == Convert.ToUInt32(obj));
+                    // Another FlagState compares by Value. Any other object that Convert can turn
+                    // into a uint compares by number, so a FlagState equals a boxed uint or int
+                    // with the same value. Conversions that fail or overflow are caught and give false.
+                    ret = (obj is FlagState state) ? Equals(state) : (Value == Convert.ToUInt32(obj));
                 }
                 catch (Exception) {
                 }

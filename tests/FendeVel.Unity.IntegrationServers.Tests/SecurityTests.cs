@@ -63,6 +63,23 @@ namespace FendeVel.Unity.IntegrationServers.Tests
         }
 
         [Fact]
+        public void OnAnUnsecuredServer_AccountsAndAccessListEntries_ShowTheirIds()
+        {
+            var env = new Env();
+            DataMgmtServerService dms = env.Connected();
+            IDMSEntity job = env.Post(dms, "Batch", "open.ddf");
+            dms.SetPermissions(Account("u2", DMSSecurityAccountType.User), Permission(DMSCmdPermBit.CP_ExecuteBatchJob, DMSSecurityAccessValue.Grant));
+            IDMSSecurityACList acl = dms.GetACL(job);
+            acl.ACElements.Add(new DMSSecurityACElement { AccountDescriptor = Account("g1", DMSSecurityAccountType.Group), Permission = DMSSecurityAccessValue.Grant });
+            dms.SetACL(acl);
+            IDmsSecurityAdminService security = env.Container.Resolve<IDmsSecurityAdminService>();
+            security.Initialize(dms);
+
+            Assert.Equal("u2", security.GetAccountDetails().Single().AccountDescriptor.AccountName);
+            Assert.Equal("g1", security.GetACL(job).ACElements.Single().AccountDescriptor.AccountName);
+        }
+
+        [Fact]
         public void AddingAnExistingAccount_OrRemovingAMissingOne_IsRefusedWithAReason()
         {
             DMSSecurityAdminSvcErrorDetails error;

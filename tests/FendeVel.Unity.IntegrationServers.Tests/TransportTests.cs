@@ -75,6 +75,34 @@ namespace FendeVel.Unity.IntegrationServers.Tests
             Assert.Equal("daily job v2", File.ReadAllText(back));
         }
 
+        /// <summary>A server service whose server refuses every upload with the given detail.</summary>
+        private class RefusedUpload : DataMgmtServerService, IDataMgmtServerJobService
+        {
+            private readonly string _detail;
+
+            public RefusedUpload(Env env, string detail) : base(env.Container, env.Events) { _detail = detail; }
+
+            public new IDMSEntity Upload(string containerType, string path, string localFile, bool copyAndReplace)
+            {
+                throw new DISClientException("refused", 5, _detail);
+            }
+        }
+
+        [Theory]
+        [InlineData("refused|Detail=quota reached|", "quota reached")]
+        [InlineData("refused|Detail=", "")]
+        public void RefusedUpload_GivesTheServersWholeDetail(string detail, string expected)
+        {
+            var dms = new RefusedUpload(_env, detail);
+            string error, found;
+            int code;
+
+            _env.Servers(dms).TransportRepositoryEntityToDMS(Path.Combine(_repoRoot, "sales", "daily.ddf"), dms.ID, "Batch", "daily.ddf", false, out error, out code, out found);
+
+            Assert.Equal(5, code);
+            Assert.Equal(expected, found);
+        }
+
         [Theory]
         [InlineData("daily", "daily")]
         [InlineData("eu", "d")]

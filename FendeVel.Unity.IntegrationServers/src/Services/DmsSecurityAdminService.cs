@@ -509,14 +509,15 @@ namespace FendeVel.Unity.IntegrationServers.Services
         {
             string dmsAssignedAcctName = Properties.Resources.UnknownASAccountName;
             string authError = null;
-            // Defaults for an id the authentication server does not resolve: the name shows the
-            // raw id and the description shows the unknown-account text.
+            // Defaults for an id the authentication server does not resolve, or for an unsecured
+            // server, which has none: the name shows the raw id and the description shows the
+            // unknown-account text.
             acctDescriptor.AccountName = acctDescriptor.AccountId;
             acctDescriptor.AccountDescription = Properties.Resources.UnknownASAccountName;
             if (acctDescriptor.Type == DMSSecurityAccountType.User)
             {
                 log.Debug("Before _authService.GetUserByID");
-                string userName = _authService.GetUserByID(acctDescriptor.AccountId, out authError);
+                string userName = _authService?.GetUserByID(acctDescriptor.AccountId, out authError);
                 log.Debug("After _authService.GetUserByID");
                 // Only a found name replaces the defaults. The description then comes from the
                 // full user list, so a user missing from that list gets an empty description, not
@@ -535,7 +536,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
             else if (acctDescriptor.Type == DMSSecurityAccountType.Group)
             {
                 log.Debug("Before _authService.GetGroupByID");
-                string groupName = _authService.GetGroupByID(acctDescriptor.AccountId, out authError);
+                string groupName = _authService?.GetGroupByID(acctDescriptor.AccountId, out authError);
                 log.Debug("After _authService.GetGroupByID");
                 if (groupName != null)
                 {
@@ -568,7 +569,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
             acctDescriptor.AccountDescription = Properties.Resources.UnknownASAccountName;            
 
             log.Debug("Before _authService.GetUserByID");
-            string userName = _authService.GetUserByID(acctDescriptor.AccountId, out authError);
+            string userName = _authService?.GetUserByID(acctDescriptor.AccountId, out authError);
             log.Debug("After _authService.GetUserByID");
             if (userName != null)
             {
@@ -582,7 +583,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
             else
             {
                 log.Debug("Before _authService.GetGroupByID");
-                string groupName = _authService.GetGroupByID(acctDescriptor.AccountId, out authError);
+                string groupName = _authService?.GetGroupByID(acctDescriptor.AccountId, out authError);
                 log.Debug("After _authService.GetGroupByID");
                 if (groupName != null)
                 {

@@ -368,16 +368,12 @@ namespace FendeVel.Unity.IntegrationServers.Services
                 if ((ex.Detail != null) && (ex.Detail.Length > 0))
                 {
                     // The detail is expected to contain a "|Detail=" marker. The offset of 8 skips
-                    // exactly the length of that marker. A single "|" right after the marker means
-                    // the detail is empty.
+                    // exactly the length of that marker; the detail runs from there to the next "|"
+                    // or the end, so a "|" right after the marker means the detail is empty.
                     int idx = ex.Detail.IndexOf("|Detail=");
                     if (idx != -1)
                     {
-                        errorDetail = ex.Detail.Substring(idx + 8, 1);
-                        if (errorDetail == "|")
-                        {
-                            errorDetail = "";
-                        }
+                        errorDetail = ex.Detail.Substring(idx + 8).Split('|')[0];
                     }
                 }
                 error = string.Format(FendeVel.Unity.IntegrationServers.Properties.Resources.ManagementServersServiceErrorTransportingItemToDMS, repositoryFullPath, ex.Message);

@@ -244,11 +244,10 @@ namespace FendeVel.Unity.IntegrationServers.Views.DataInputsOutputsView
 
             if (selectedRows != null && selectedRows.Count > 0)
             {
-                for (int i = 0; i < selectedRows.Count; i++)
+                foreach (int selectedRow in selectedRows.OrderByDescending(r => r))
                 {
-                    // Removes by index in selection order; each removal shifts later rows up, so
-                    // indices after the first refer to shifted rows.
-                    TableValues.RemoveAt(selectedRows[i]);
+                    // Removes from the last row up, so no removal shifts a row still to remove.
+                    TableValues.RemoveAt(selectedRow);
                 }
             }
 

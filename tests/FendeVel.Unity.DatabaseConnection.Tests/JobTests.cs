@@ -85,6 +85,27 @@ namespace FendeVel.Unity.DatabaseConnection.Tests
         }
 
         [Fact]
+        public void ReadsAPrimaryKeyOfTwoColumnsAsOneKey()
+        {
+            var svc = Db.Service();
+            var conn = Db.Connection(svc, Db.Dsn);
+            var uris = new DatabaseConnectionPathURIService();
+            var tables = svc.getTableService();
+            svc.ExecuteSQL(conn, "DROP TABLE IF EXISTS pk009; CREATE TABLE pk009 (a integer, b integer, c integer, PRIMARY KEY (a, b))");
+            try
+            {
+                var table = tables.MakeTable(uris.BuildPathURI("Table", "pk009", "public", "", Db.Dsn, "ODBC").ToString(), uris);
+
+                Assert.Equal(new[] { "a", "b" }, tables.GetPrimaryKey(table).PrimaryTableColumns.Select(c => c.Name));
+                Assert.Single(table.UniqueKeys);
+            }
+            finally
+            {
+                svc.ExecuteSQL(conn, "DROP TABLE pk009");
+            }
+        }
+
+        [Fact]
         public void SamplesDataAndDistinctValues()
         {
             var svc = Db.Service();

@@ -157,6 +157,16 @@ namespace FendeVel.Unity.DatabaseConnection.Tests
         }
 
         [Fact]
+        public void ATableWhoseDsnCannotBeReachedHasNoChildren()
+        {
+            var uris = new DatabaseConnectionPathURIService();
+            var tables = Db.Service().getTableService();
+            var table = tables.MakeTable(uris.BuildPathURI("Table", "orders", "public", "", "NoSuchDsn009", "ODBC").ToString(), uris);
+
+            Assert.Empty(tables.GetChildren(table));
+        }
+
+        [Fact]
         public void SqlErrorsAndChangedTablesStopTheSample()
         {
             var svc = Db.Service();

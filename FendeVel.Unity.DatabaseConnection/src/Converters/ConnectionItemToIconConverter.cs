@@ -34,11 +34,10 @@ namespace FendeVel.Unity.DatabaseConnection.Converters
                 return null;
             }
 
-            var converter = new ColTypeToImageConverter();
+            var converter = new ConnTypeToImageConverter();
 
-            // Passes DbConnectionDetailColType on. Since that is not a DataType value,
-            // ColTypeToImageConverter returns null for it.
-            return converter.Convert(dbConnObj.DbConnectionDetailColType, targetType, parameter, culture);
+            // The connection's icon comes from its detail type.
+            return converter.Convert(dbConnObj, targetType, parameter, culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

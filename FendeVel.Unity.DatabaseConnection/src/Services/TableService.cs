@@ -181,15 +181,13 @@ namespace FendeVel.Unity.DatabaseConnection.Services
             DFConnection oConnection = null;
             try
             {
-                // If the data source cannot be obtained, oSource stays null. The Connect calls
-                // below then throw a NullReferenceException, which the DFDataAccessException
-                // handler does not catch.
+                // If the data source cannot be obtained, there is no connection.
                 oSource = (DFDataAccess.DFDataSource)DFDataAccess.DFDataAccess.GetDataSource();
             }
             catch (DFDataAccessException exp)
             {
                 log.Error("Error trying to get data source from DAC", exp);
-                oSource = null;
+                return null;
             }
 
             if (table.Database == null)
@@ -541,9 +539,9 @@ namespace FendeVel.Unity.DatabaseConnection.Services
             }
 
             // Now we populate our primary key
+            IKey key = null;
             foreach (IColumn column in table.Columns)
             {
-                IKey key = null;
                 foreach (string colName in uniqueKeyColNames)
                 {
                     if (column.Name == colName)
@@ -565,6 +563,7 @@ namespace FendeVel.Unity.DatabaseConnection.Services
                         }
                         else
                         {
+                            column.Keys.Add(key);
                             key.PrimaryTableColumns.Add(column);
                         }
                     }
@@ -1068,8 +1067,10 @@ namespace FendeVel.Unity.DatabaseConnection.Services
             {
                 ITable table = (ITable)parent;
                 IList<IColumn> columns = this.GetColumns(table);
-                // GetColumns returns null when no connection can be made, and this loop would then
-                // throw.
+                // GetColumns returns null when no connection can be made; the table then has no
+                // children.
+                if (columns == null)
+                    return entities;
                 foreach (IColumn column in columns)
                 {
                     entities.Add(column);

@@ -583,6 +583,8 @@ namespace FendeVel.Unity.IntegrationServers.Services
         public void UploadConnectionToDMS(IISEntity server, IDMSEntity connEntity, string strLocalFileName, string baseFileName)
         {
             IDataMgmtServerJobService dms = _serverMgmtDictionary[server.SvcID];
+            // A given entity is an edited connection, whose server copy the upload replaces.
+            bool replace = connEntity != null;
 
             // will be null for debug version of export DSN to DMS when a DSN exists on Data Management Server
             // as a result the DSN Entity will be null when calling export
@@ -597,7 +599,7 @@ namespace FendeVel.Unity.IntegrationServers.Services
             }
             try
             {
-                dms.Upload(connEntity, strLocalFileName, false);
+                dms.Upload(connEntity, strLocalFileName, replace);
             }
             catch (Exception ex)
             {

@@ -270,14 +270,9 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
             try
             {
                 svcDatabase.CreateRegisteredDSN(connType, type, DName, DDescription, DConnectionString, DDomain, _sLocalFileName);
-                // An existing connection's old entity is deleted from the server before the new
-                // file is uploaded, so a failed upload after this point can leave the server
-                // without that entry.
-                if (!_isNewConnection)
-                {
-                    _DmsServerSvc.DeleteEntity(_DmsConnectionEntity as IDMSEntity);
-                }
-                else
+                // An existing connection's entity is replaced on the server by the upload, so a
+                // failed upload leaves the old entry in place.
+                if (_isNewConnection)
                 {
                     // keep name changed as _filePath
                     _filePath = _filePath.Trim() + DName.Trim() + ".dftk";

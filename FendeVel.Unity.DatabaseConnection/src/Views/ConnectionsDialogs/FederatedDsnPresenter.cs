@@ -333,10 +333,7 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs {
                     String confgFileName = DName.Trim() + ".tcfg";
                     _DmsServerSvc.DeleteSaveCredentialOnDMS(_DmsServer, confgFileName);
                 }
-				//If its not a new connection. Make sure to delete the old one first. Because the file is genrated based on a time stamp.
-                if (!_isNewConnection) {
-                    _DmsServerSvc.DeleteEntity(_DmsConnectionEntity);
-                }
+				//If its not a new connection, the upload replaces the old one.
                 _DmsServerSvc.UploadConnectionToDMS(_DmsServer, _DmsConnectionEntity, _fileOverridePath, serverFileName);
                 CleanupLocalFile(_fileOverridePath);
             } catch (Exception ex) {

@@ -190,12 +190,8 @@ namespace FendeVel.Unity.DatabaseConnection.Views.ConnectionsDialogs
                     _DmsServerSvc.DeleteSaveCredentialOnDMS(_DmsServer, credentialsFileName);
                 }
 
-                // For an existing connection the old entity is deleted before the upload, so the
-                // server does not end up holding two copies.
-                if (!_isNewConnection)
-                {
-                    _DmsServerSvc.DeleteEntity(_DmsConnectionEntity);
-                }
+                // For an existing connection the upload replaces the old entity, so the server
+                // does not end up holding two copies.
                 _DmsServerSvc.UploadConnectionToDMS(_DmsServer, _DmsConnectionEntity, _fileName, dsnName);
                 CleanupLocalFile(_fileName);
                 

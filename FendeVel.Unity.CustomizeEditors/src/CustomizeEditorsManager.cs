@@ -397,25 +397,33 @@ namespace FendeVel.Unity.CustomizeEditors
 
                 if (Settings.Default.WarnReloadQKB && vf != null)
                 {
-                    // The handler is detached here and always reattached in finally. This keeps
-                    // the callback from being entered again while it is running.
+                    // The handler is detached here and reattached only once the queued prompt
+                    // has run. This keeps the callback from being entered again, and from queuing
+                    // more prompts, until then.
                     RemoveVaultHandler();
 
                     uiDispatcher.BeginInvoke(DispatcherPriority.Render, new ThreadStart(() =>
                     {
-                        // Files that are not loaded, and new files, never prompt a reload. New
-                        // files with a .lck suffix are ignored entirely.
-                        if (wct != System.IO.WatcherChangeTypes.Created && svcLocale.IsLibraryLoaded(vf.ShortFile))
+                        try
                         {
-                            // Definition editors are covered while the reload dialog is up, then
-                            // uncovered whatever the answer.
-                            CoverOpenedDefinitionEditor(true);
-                            RequestReloadQKB(vf, wct);
-                            CoverOpenedDefinitionEditor(false);
+                            // Files that are not loaded, and new files, never prompt a reload. New
+                            // files with a .lck suffix are ignored entirely.
+                            if (wct != System.IO.WatcherChangeTypes.Created && svcLocale.IsLibraryLoaded(vf.ShortFile))
+                            {
+                                // Definition editors are covered while the reload dialog is up, then
+                                // uncovered whatever the answer.
+                                CoverOpenedDefinitionEditor(true);
+                                RequestReloadQKB(vf, wct);
+                                CoverOpenedDefinitionEditor(false);
+                            }
+                            else if(wct == System.IO.WatcherChangeTypes.Created && !vf.ShortFile.EndsWith(".lck"))
+                            {
+                                _aggregator.GetEvent<ValutFileCreatedFromVaultListenerChangedEvent>().Publish("");
+                            }
                         }
-                        else if(wct == System.IO.WatcherChangeTypes.Created && !vf.ShortFile.EndsWith(".lck"))
+                        finally
                         {
-                            _aggregator.GetEvent<ValutFileCreatedFromVaultListenerChangedEvent>().Publish("");
+                            AddVaultHandler();
                         }
                     }));
                 }
@@ -424,10 +432,6 @@ namespace FendeVel.Unity.CustomizeEditors
             {
                 svcError.PromptException("Error", "Failed when OnVaultFileChanged: Error - {0}.", ex, MessageBoxButton.OK);
                 log.Error(ex);
-            }
-            finally
-            {
-                AddVaultHandler();
             }
         }
 

@@ -1,16 +1,20 @@
 using System.Linq;
 using FendeVel.BlueFusionPP;
+using FendeVel.Unity.Common.Undo;
 using FendeVel.Unity.CustomizeEditors.Objects;
 using FendeVel.Unity.CustomizeEditors.PresentationModels.DefinitionNodePM;
+using FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.FuzzinessView;
 using FendeVel.Unity.CustomizeEditors.PropertyItemControls.PropertyItems;
 using FendeVel.Unity.CustomizeEditors.Utils;
+using Microsoft.Practices.Unity;
 using Xunit;
 
 namespace FendeVel.Unity.CustomizeEditors.Tests
 {
     /// <summary>
     /// Jobs D1/D2: a node's property panel model shows what its engine node holds and validates it; D10/D16: the
-    /// optimization and fuzziness items are read from and written to the engine's settings. An edit in the panel
+    /// optimization and fuzziness items are read from and written to the engine's settings, and the fuzziness
+    /// dialog's suggestion limits keep per-word at or below total. An edit in the panel
     /// ends in NodePMBase.OnPropertyChanged, whose error prompt names WPF message-box types Mono cannot load, so it
     /// is not run here.
     /// </summary>
@@ -95,6 +99,35 @@ namespace FendeVel.Unity.CustomizeEditors.Tests
             Assert.True(read.allowTransposition);
             Assert.Equal(1.5, read.costThreshold.Value);
             Assert.NotEqual(7u, PropertyItemFactory.CreateFuzzinessArray(speller)[(int)SpellerPreset.Moderate].maxNumSuggPerWord.Value);
+        }
+
+        [Fact]
+        public void ALimitSetBetweenALoadedTotalAndALargerPerWordMakesBothThatLimit()
+        {
+            var container = new UnityContainer();
+            container.RegisterInstance<IUndoManager>(null);
+            Fuzziness f = PropertyItemFactory.CreateFuzzinessArray(new DefNodeSpeller())[(int)SpellerPreset.SPELLER_PRESET_CUSTOM];
+            f.maxNumSuggPerWord.Value = 10;
+            f.maxNumSuggTotal.Value = 5;
+            System.Func<FuzzinessItemPM> load = () =>
+            {
+                var pm = new FuzzinessItemPM(container);
+                pm.LoadValue(f.maxNumSuggPerWord, f.maxNumSuggTotal, f.minLengthToSugg, f.maxDiscardScore, f.unknownScore,
+                    f.weightInScoring, f.isCorrectDigitsWords, f.allowPhonetic, f.allowInsertion, f.allowDeletion,
+                    f.allowReplacement, f.allowTransposition, f.allowSpaceInsertion, f.allowCompounSpaceInsertion,
+                    f.identityCost, f.phoneticEquivalenceCost, f.phoneticConflictCost, f.insertionCost, f.deletionCost,
+                    f.replacementCost, f.transpostionCost, f.spaceInsertionCost, f.compoundSpaceInsertonCost,
+                    f.firstLetterUppercaingCost, f.lowercasingCost, f.maxNumberOfStates, f.costThreshold);
+                return pm;
+            };
+
+            FuzzinessItemPM perWord = load();
+            perWord.MaxNumSuggPerWord = 7;
+            FuzzinessItemPM total = load();
+            total.MaxNumSuggTotal = 7;
+
+            Assert.Equal(new uint[] { 7, 7, 7, 7 },
+                new[] { perWord.MaxNumSuggPerWord, perWord.MaxNumSuggTotal, total.MaxNumSuggPerWord, total.MaxNumSuggTotal });
         }
 
         [Fact]

@@ -100,7 +100,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards
         }
         protected override IEnumerable<IEntity> LoadChildren()
         {
-            return tableSvc.GetColumns(Entity as ITable).Select(entity => (IEntity)entity).ToList();
+            return (tableSvc.GetColumns(Entity as ITable) ?? new List<IColumn>()).Select(entity => (IEntity)entity).ToList();
         }
 
         public bool IncludeFields { get; set; }

@@ -705,6 +705,19 @@ namespace FendeVel.Unity.CustomizeEditors.Views.DefinitionView
 
                     if ((usages != null) && (usages.Count > 0))
                     {
+                        // The definitions that use this one, for the opened-entity check below.
+                        foreach (Usage usage in usages)
+                        {
+                            if (usage.DefinitionType.HasValue)
+                            {
+                                IQKBDefinition by = svcLocale.GetDefinitions(usage.Locale, usage.DefinitionType.Value, false)
+                                    .FirstOrDefault(def => def.Name == usage.DefinitionName);
+                                if (by != null)
+                                {
+                                    dependcyList.Add(by);
+                                }
+                            }
+                        }
                         IDefinitionListDialogPresenter dialog = container.Resolve<IDefinitionListDialogPresenter>();
                         dialog.Title = FendeVel.Unity.QualityKnowledgeBases.Properties.Resources.DeleteDefinitionConfirmDialogTitle;
                         dialog.OKText = FendeVel.Unity.QualityKnowledgeBases.Properties.Resources.DeleteDefinitionConfirmDialogOKText;

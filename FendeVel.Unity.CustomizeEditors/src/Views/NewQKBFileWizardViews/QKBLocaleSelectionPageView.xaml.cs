@@ -8,13 +8,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.NewQKBFileWizardViews
     /// </summary>
     public partial class QKBLocaleSelectionView : UserControl
     {
-        /// <summary>
-        /// Initializes a new instance of QKBLocaleSelectionView
-        /// </summary>
-        public QKBLocaleSelectionView()
-        {
-            // The page takes its model through DataContext, which the presenter sets.
-            InitializeComponent();
-        }
+        // The constructor stands in QKBLocaleSelectionView.xaml.cs. The page takes its model
+        // through DataContext, which the presenter sets.
     }
 }

@@ -411,15 +411,15 @@ namespace FendeVel.Unity.CustomizeEditors.Views.SchemeStandardsView
         }
 
         /// <summary>
-        /// Picks every item seen more than once, including ones already added, unlike MoveAll which
-        /// skips added items.
+        /// Picks every item seen more than once that is not added yet, as MoveAll skips added
+        /// items.
         /// </summary>
         private void ExcuteMoveExcludeUnique()
         {
             IList<IEntity> listEntity = new List<IEntity>();
             foreach (IReportItem item in this.clusterPresenter.ReportItems)
             {
-                if (item.Count > 1)
+                if (!item.IsAdded && item.Count > 1)
                     listEntity.Add(item);
             }
 

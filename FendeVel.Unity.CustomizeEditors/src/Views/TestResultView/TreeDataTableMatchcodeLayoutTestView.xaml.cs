@@ -4,13 +4,14 @@ using System.Windows.Controls;
 namespace FendeVel.Unity.CustomizeEditors.Views.TestResultView
 {
     /// <summary>
-    /// Marker interface; table test views only need to be disposable.
+    /// Table test views take a model and are disposable.
     /// </summary>
-    // ITreeDataTableTestView also stands in ISLNView.cs, with the Model member its views implement;
-    // that copy is built and this one is kept out.
+    // ITreeDataTableTestView also stands in ISLNView.cs, with the same Model member its views
+    // implement; that copy is built and this one is kept out.
 #if ITREEDATATABLETESTVIEW_COPY
     public interface ITreeDataTableTestView : IDisposable
     {
+        object Model { set; }
     }
 #endif
     /// <summary>

@@ -121,23 +121,21 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.Fuzzines
         public uint MaxNumSuggPerWord
         {
             get { return maxNumSuggPerWord; }
-            // Keeps per-word at or below total by raising the total first. For example, with
-            // per-word 3 and total 5, setting per-word to 10 makes the total 10, then per-word 10.
+            // Keeps per-word at or below total by raising the total after it. For example, with
+            // per-word 3 and total 5, setting per-word to 10 makes per-word 10, then the total 10.
             set
             {
-                // This must run before the field is stored. The total setter compares against the
-                // old per-word value, so it does not call back here, and the pair cannot recurse
-                // forever.
-                if (value > MaxNumSuggTotal)
-                {
-                    MaxNumSuggTotal = value;
-                }
-                // The comparison runs after the total may have changed, so a clamp can fire two
-                // notifications: MaxNumSuggTotal and then MaxNumSuggPerWord.
+                // The field is stored first, so the total setter compares against the new per-word
+                // value and does not call back here, and the pair cannot recurse forever, even
+                // when a load left per-word above the total.
                 if (maxNumSuggPerWord != value)
                 {
                     maxNumSuggPerWord = value;
                     FirePropertyChanged("MaxNumSuggPerWord");
+                }
+                if (value > MaxNumSuggTotal)
+                {
+                    MaxNumSuggTotal = value;
                 }
             }
         }

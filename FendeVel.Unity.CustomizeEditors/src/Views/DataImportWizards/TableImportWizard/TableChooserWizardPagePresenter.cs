@@ -89,7 +89,7 @@ namespace FendeVel.Unity.CustomizeEditors.Views.DataImportWizards.TableImportWiz
 
             if (SelectedTable != null)
             {
-                foreach (IColumn item in tbService.GetColumns(SelectedTable))
+                foreach (IColumn item in tbService.GetColumns(SelectedTable) ?? new List<IColumn>())
                 {
                     IField fieldInfo = new ColumnChooserWizardPage.Field()
                     {

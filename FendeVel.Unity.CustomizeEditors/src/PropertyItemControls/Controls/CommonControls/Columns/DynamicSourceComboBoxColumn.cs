@@ -109,10 +109,10 @@ namespace FendeVel.Unity.CustomizeEditors.PropertyItemControls.Controls.CommonCo
                     // -1 means no choice; such rows reserve nothing.
                     if (index != -1 && index != value)
                     {
-                        // First throws if a row holds an index that is not in the cache, such as
-                        // after UpdateItems with a shorter list.
-                        GridEntity v = itemsCache.First(pair => pair.Key.Index == index).Key;
-                        itemsCache[v] = false;
+                        // A row may hold an index that is not in the cache, such as after
+                        // UpdateItems with a shorter list; it reserves nothing.
+                        GridEntity v = itemsCache.FirstOrDefault(pair => pair.Key.Index == index).Key;
+                        if (v != null) itemsCache[v] = false;
                     }
                 }
                 ((ComboBox)ctrl).ItemsSource = GetItemsSource();
